@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Modules.Floor.UI
+{
+    /// <summary>
+    /// Gold floor.
+    /// </summary>
+    class GoldFloor
+    {
+    }
+}

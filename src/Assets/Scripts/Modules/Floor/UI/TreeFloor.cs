@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Modules.Floor.UI
+{
+    /// <summary>
+    /// Tree floor.
+    /// </summary>
+    class TreeFloor
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Modules.Gift
+{
+    /// <summary>
+    /// Gift processor.
+    /// </summary>
+    class GiftProcessor
+    {
+    }
+}

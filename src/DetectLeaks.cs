@@ -1,0 +1,8 @@
+using UnityEngine;
+ 
+public class DetectLeaks : MonoBehaviour
+{
+    void OnGUI()
+    {
+    }
+}

@@ -1,0 +1,27 @@
+public class SC_DAYPAY_UI : PacketWorker
+{
+	/// <summary>
+	/// Builds five bonus item/count pairs in a fixed slot order, keyed B1..B5 with a "C" suffix for
+	/// counts.
+	/// </summary>
+	public SC_DAYPAY_UI (int _GiftId,int _BonusItem1,int _BonusItemCount1,
+	                    int _Bonusitem2,int _BonusItemCount2,int _BonusItem3,
+	                    int _BonusItemCount3,int _Bonusitem4,int _BonusItemCount4,
+	                    int _Bonusitem5,int _BonusItemCount5)
+	{
+		_ht.Add("NAME","SC_DAYPAY_UI");
+		// The gift id shares the "PID" key with the request, so a reply can be matched to it.
+		_ht.Add("PID",_GiftId.ToString());
+		// Keys must stay unique because Hashtable.Add throws on a duplicate key.
+		_ht.Add("B1",_BonusItem1.ToString());
+		_ht.Add("B1C",_BonusItemCount1.ToString());
+		_ht.Add ("B2",_Bonusitem2.ToString());
+		_ht.Add ("B2C",_BonusItemCount2.ToString());
+		_ht.Add ("B3",_BonusItem3.ToString());
+		_ht.Add ("B3C",_BonusItemCount3.ToString());
+		_ht.Add ("B4",_Bonusitem4.ToString());
+		_ht.Add ("B4C",_BonusItemCount4.ToString());
+		_ht.Add ("B5",_Bonusitem5.ToString());
+		_ht.Add ("B5C",_BonusItemCount5.ToString());
+	}
+}
