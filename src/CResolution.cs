@@ -32,6 +32,6 @@ public class CResolution
 		if (height <= MAX_HEIGHT)
 			return;
 		int width = Screen.width * MAX_HEIGHT / height;
-		Screen.SetResolution(width, MAX_HEIGHT, Screen.fullScreen);
+		Screen.SetResolution(width, MAX_HEIGHT, true);
 	}
 }
