@@ -88,7 +88,7 @@ public class FightBackMainScenBehaviour : LoadingBehaviour
 			VentureLoader.GetInstance ().m_GotoNewVenture = true;
 			VentureLoader.GetInstance ().m_NewVentureConfirm = true;
 		}
-		else if (GameMng.GAME_TYPE == GameMng.GameType.STORY && 
+		else if (GameMng.GAME_TYPE == GAMETYPE.GameType.NORMAL && 
 			!NewTutorialMng.bRunning && 
 			!PlayerData.CURRENTPLAYER.EventStatus.IsLevelUp){
 			if(PanelVentureEx.m_NowTab == PanelVentureEx.VENTURE_TAB.SUPERVENTURE){

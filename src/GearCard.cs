@@ -1,5 +1,4 @@
 using UnityEngine;
-using GearTable;
 
 public class GearCard : MonoBehaviour {
 	Transform mTrans = null;

@@ -26,9 +26,9 @@ public class GiftUI : GeneralBehaviour
 
 		// Server list replies come back as events. Each handler fills GiftTable and then redraws
 		// the tab without sending another request.
-		AddListener(EventNameTable.REFRESH_GIFT_BOX, ChangeToGift);
+		AddListener(EventDefine.REFRESH_GIFT_BOX, ChangeToGift);
 
-		AddListener(EventNameTable.REFRESH_GIFT_FRIEND, ChangeToFriend);
+		AddListener(EventDefine.REFRESH_GIFT_FRIEND, ChangeToFriend);
 
 	}
 

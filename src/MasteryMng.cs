@@ -340,7 +340,7 @@ public class MasteryMng : MonoBehaviour
 	/// </summary>
 	public MasteryMng.Ablilty GetMasteryAblilty( bool bFriendly  )
 	{
-		if( GameMng.GAME_TYPE == GameMng.GAMETYPE.SOLO ) return bFriendly ? myMastery.GetAblity() : enemyMastery.GetAblity();
+		if( GameMng.GAME_TYPE == GAMETYPE.GameType.NORMAL ) return bFriendly ? myMastery.GetAblity() : enemyMastery.GetAblity();
 		else return bFriendly ? enemyMastery.GetAblity() : myMastery.GetAblity();
 	}
 

@@ -76,7 +76,7 @@ public class ResourceItem : MonoBehaviour {
     {
         // Does nothing in base mode. In other modes it clears the box and stops the per-minute
         // UpdateAmount loop.
-        if (GameMng.GAME_TYPE == GameMng.GAME_MODE.BASE)
+        if (GameMng.GAME_TYPE == GAMETYPE.GameType.NORMAL)
           return;
 
         UpdateSpriteImage(DISABLE_BOX);
@@ -97,7 +97,7 @@ public class ResourceItem : MonoBehaviour {
         {
             // Outside base mode, sprite 0 is always shown whatever index was asked for, and the
             // button is hidden.
-            if (GameMng.GAME_TYPE != GameMng.GAME_MODE.BASE)
+            if (GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
             {
                 Sprite_Box.spriteName = UiString.FoodInven[0];
                 Button_Get.SetActive(false);
@@ -108,7 +108,7 @@ public class ResourceItem : MonoBehaviour {
         }
         else if (m_ResourceTable.Type == ResourceMng.RESOURCE_TYPE.GOLD)
         {
-            if (GameMng.GAME_TYPE != GameMng.GAME_MODE.BASE)
+            if (GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
             {
                 Sprite_Box.spriteName = UiString.GoldInven[0];
                 Button_Get.SetActive(false);
@@ -122,7 +122,7 @@ public class ResourceItem : MonoBehaviour {
     // 시간 지난 양을 계속 더해주기 위해서 60초 후에 스스로 호출해준다.
     public void UpdateAmount()
     {
-        if (GameMng.GAME_TYPE == GameMng.GAME_MODE.BASE)
+        if (GameMng.GAME_TYPE == GAMETYPE.GameType.NORMAL)
         {
             Button_Get.SetActive(!ResourceMng.GetInstance().IsInVenture());
             UpdateSpriteImage(GET_BOX);           
@@ -180,7 +180,7 @@ public class ResourceItem : MonoBehaviour {
         // Shown only in base mode, outside a venture, with some stock, and once the table is
         // loaded.
         Button_Get.SetActive(m_ResourceTable != null && 
-			                 GameMng.GAME_TYPE == GameMng.GAME_MODE.BASE && 
+			                 GameMng.GAME_TYPE == GAMETYPE.GameType.NORMAL && 
 			                 !ResourceMng.GetInstance().IsInVenture() && 
 			                 m_ResourceTable.iAmount > 0);
     }
@@ -196,7 +196,7 @@ public class ResourceItem : MonoBehaviour {
         }     
 
         // 베이스씬 모드가 아니거나, 가드/수호체 팩이 풀리지 않은 상태에서는 작업하지 않는다.
-        if ( GuardMng.RunningPack() || GameMng.GAME_TYPE != GameMng.GAME_MODE.BASE)
+        if ( GuardMng.RunningPack() || GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
             return;
 
 
@@ -263,7 +263,7 @@ public class ResourceItem : MonoBehaviour {
         }      
 
         // 베이스씬 모드가 아니거나, 가드/수호체 팩이 풀리지 않은 상태에서는 작업하지 않는다.
-        if ( GuardMng.RunningPack() || GameMng.GAME_TYPE != GameMng.GAME_MODE.BASE)
+        if ( GuardMng.RunningPack() || GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
             return;
 
         // 해당 박스가 개방되지 않았을때는 선택을 할수 없다

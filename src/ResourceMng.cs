@@ -153,7 +153,7 @@ public class ResourceMng : MonoBehaviour
 				int.Parse(ht["SEC"].ToString()));
 		}
 	
-		if(GameMng.GAME_TYPE == GAME_MODE.TYPE_BASIC)
+		if(GameMng.GAME_TYPE == GAMETYPE.GameType.NORMAL)
 		{
 			SetFoodFloor();
 			SetGoldFloor();

@@ -13,21 +13,21 @@ public class VentureProcessor : GeneralProcessor
 
   protected override void InitProtocolMap()
   {
-    this.m_ProtocolMap["SC_CLEAR_CHAPTER"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_CLEAR_CHAPTER);
-    this.m_ProtocolMap["SC_SUCC_VENTURELIST"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_SUCC_VENTURELIST);
-    this.m_ProtocolMap["SC_CHPREWARD_INFO"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_CHPREWARD_INFO);
-    this.m_ProtocolMap["SC_GET_VENTRUE_CHAPTER_REWARD"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_GET_VENTRUE_CHAPTER_REWARD);
-    this.m_ProtocolMap["SC_STARTVENTURE"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_STARTVENTURE);
-    this.m_ProtocolMap["SC_FINISHVENTURE"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_FINISHVENTURE);
-    this.m_ProtocolMap["SC_INFINITE_INFO"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_INFINITE_INFO);
-    this.m_ProtocolMap["SC_INFINITE_START"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_INFINITE_START);
-    this.m_ProtocolMap["SC_INFINITE_RESULT"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_INFINITE_RESULT);
-    this.m_ProtocolMap["SC_STARTSUPERVENTURE"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_STARTSUPERVENTURE);
-    this.m_ProtocolMap["SC_FINISHSUPERVENTURE"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_FINISHSUPERVENTURE);
-    this.m_ProtocolMap["SC_STARTSUPERVENTURE_FAIL"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_STARTSUPERVENTURE_FAIL);
-    this.m_ProtocolMap["SC_HERO_VENTURE"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_HERO_VENTURE);
-    this.m_ProtocolMap["SC_GEAR_VENTURE"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_GEAR_VENTURE);
-    this.m_ProtocolMap["SC_ITEM_VENTURE"] = new GeneralProcessor.ProtocolHandler(this.ON_SC_ITEM_VENTURE);
+    this.m_ProtocolMap["SC_CLEAR_CHAPTER"] = new ProtocolHandler(this.ON_SC_CLEAR_CHAPTER);
+    this.m_ProtocolMap["SC_SUCC_VENTURELIST"] = new ProtocolHandler(this.ON_SC_SUCC_VENTURELIST);
+    this.m_ProtocolMap["SC_CHPREWARD_INFO"] = new ProtocolHandler(this.ON_SC_CHPREWARD_INFO);
+    this.m_ProtocolMap["SC_GET_VENTRUE_CHAPTER_REWARD"] = new ProtocolHandler(this.ON_SC_GET_VENTRUE_CHAPTER_REWARD);
+    this.m_ProtocolMap["SC_STARTVENTURE"] = new ProtocolHandler(this.ON_SC_STARTVENTURE);
+    this.m_ProtocolMap["SC_FINISHVENTURE"] = new ProtocolHandler(this.ON_SC_FINISHVENTURE);
+    this.m_ProtocolMap["SC_INFINITE_INFO"] = new ProtocolHandler(this.ON_SC_INFINITE_INFO);
+    this.m_ProtocolMap["SC_INFINITE_START"] = new ProtocolHandler(this.ON_SC_INFINITE_START);
+    this.m_ProtocolMap["SC_INFINITE_RESULT"] = new ProtocolHandler(this.ON_SC_INFINITE_RESULT);
+    this.m_ProtocolMap["SC_STARTSUPERVENTURE"] = new ProtocolHandler(this.ON_SC_STARTSUPERVENTURE);
+    this.m_ProtocolMap["SC_FINISHSUPERVENTURE"] = new ProtocolHandler(this.ON_SC_FINISHSUPERVENTURE);
+    this.m_ProtocolMap["SC_STARTSUPERVENTURE_FAIL"] = new ProtocolHandler(this.ON_SC_STARTSUPERVENTURE_FAIL);
+    this.m_ProtocolMap["SC_HERO_VENTURE"] = new ProtocolHandler(this.ON_SC_HERO_VENTURE);
+    this.m_ProtocolMap["SC_GEAR_VENTURE"] = new ProtocolHandler(this.ON_SC_GEAR_VENTURE);
+    this.m_ProtocolMap["SC_ITEM_VENTURE"] = new ProtocolHandler(this.ON_SC_ITEM_VENTURE);
   }
 
   private void ON_SC_INFINITE_INFO(Hashtable GPakcet)
@@ -155,7 +155,7 @@ public class VentureProcessor : GeneralProcessor
     Util.CustomLog("ON_SC_FINISHVENTURE战斗结果返回：：：：：：：：：");
     // Clearing the stored finish packet marks the reply as received; it is done before the result
     // is parsed, so it stays cleared even if parsing later throws.
-    PacketLossMng.GetInstance().pk_finish_venture = (Hashtable) null;
+    PacketLossMng.GetInstance().pk_finish_venture = null;
     bool isSuccess = false;
     if (GPakcet["bSucc"].ToString().Contains("True"))
       isSuccess = true;
@@ -246,7 +246,7 @@ public class VentureProcessor : GeneralProcessor
   {
     EventDispatcher.SELF.Publish("ON_BATTLE_RESULT_BACK");
     Util.CustomLog("ON_SC_FINISHSUPERVENTURE战斗结果返回：：：：：：：：：");
-    PacketLossMng.GetInstance().pk_finish_super_venture = (Hashtable) null;
+    PacketLossMng.GetInstance().pk_finish_super_venture = null;
     bool isSuccess = false;
     if (GPakcet["bSucc"].ToString().Contains("True"))
       isSuccess = true;
@@ -328,7 +328,7 @@ public class VentureProcessor : GeneralProcessor
   {
     EventDispatcher.SELF.Publish("ON_BATTLE_RESULT_BACK");
     Util.CustomLog("ON_SC_INFINITE_RESULT战斗结果返回：：：：：：：：：");
-    PacketLossMng.GetInstance().pk_finish_infinite = (Hashtable) null;
+    PacketLossMng.GetInstance().pk_finish_infinite = null;
     DropMng.GetInstance().ClearDrop();
     Floor.AllClearEnemyList();
     ObjectMng.GetInstance().RemoveAllMonster();

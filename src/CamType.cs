@@ -1,0 +1,7 @@
+/// <summary>
+/// Where Util.TopFloorCamMove puts the scroll camera.
+/// </summary>
+public enum CamType
+{
+	INVASION,
+}
