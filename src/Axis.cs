@@ -3,6 +3,5 @@
 /// </summary>
 public enum Axis
 {
-	X,
 	Y,
 }
