@@ -85,11 +85,13 @@ public class LoginProcessor : GeneralProcessor
 	}
 
 	/// <summary>
-	/// The player's own data; it also answers later CS_REQUESTPLAYERINFO requests.
+	/// The player's own data; it also answers later CS_REQUESTPLAYERINFO requests. KEY makes the
+	/// player count as being on the game server.
 	/// </summary>
 	private void ON_SC_PLAYERINFO(Hashtable GPakcet)
 	{
-		PlayerData.CURRENTPLAYER.SetPlayerInfo(GPakcet);
+		PlayerData.CURRENTPLAYER.SetProperties(GPakcet, "NICK", "KEY", "LV", "EXP", "CR", "Gold", "Food", "MAXGOLD", "MAXFOOD",
+			"Stamina", "MaxStamina", "ActingPower", "MaxActingPower", "BP", "RP", "PEACE");
 		PlayerPrefs.SetInt("PLAYER_KEY", PlayerData.CURRENTPLAYER.PlayerKey);
 		PlayerPrefs.Save();
 		EventDispatcher.SELF.Publish(EventDefine.GAME_SERVER_LOGIN_RESULT, true);
