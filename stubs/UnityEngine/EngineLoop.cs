@@ -155,7 +155,7 @@ namespace UnityEngine
 					if (m != null && b.m_Started && IsRunning(b))
 						Call(b, m, null);
 				}
-				CheckTriggers();
+				CheckTriggers(behaviours);
 				StepCoroutines(true);
 				RunDestroys();
 				RunLevelLoad();
@@ -193,6 +193,7 @@ namespace UnityEngine
 			Resources.ClearCache();
 			Time.ResetTime();
 			Input.mousePosition = Vector3.zero;
+			Random.ResetSeed();
 			PlayerPrefs.Reload();
 		}
 
@@ -233,12 +234,18 @@ namespace UnityEngine
 			return res;
 		}
 
+		static bool s_Dirty;
+
 		static void Compact()
 		{
 			lock (s_Lock)
 			{
-				s_Objects.RemoveAll(go => go.m_Destroyed);
-				s_Behaviours.RemoveAll(b => b.m_Destroyed);
+				if (s_Dirty)
+				{
+					s_Objects.RemoveAll(go => go.m_Destroyed);
+					s_Behaviours.RemoveAll(b => b.m_Destroyed);
+					s_Dirty = false;
+				}
 				s_Coroutines.RemoveAll(c => c.m_Done);
 			}
 			s_Invokes.RemoveAll(e => e.Cancelled);
@@ -697,6 +704,7 @@ namespace UnityEngine
 						c.m_Destroyed = true;
 					g.m_Destroyed = true;
 				}
+				s_Dirty = true;
 				Transform p = go.m_Transform.m_Parent;
 				if (p != null)
 					p.m_Children.Remove(go.m_Transform);
@@ -714,6 +722,7 @@ namespace UnityEngine
 					Deactivate((MonoBehaviour)comp);
 				CallOnDestroy(comp);
 				comp.m_Destroyed = true;
+				s_Dirty = true;
 				if (comp.m_GameObject != null)
 					lock (s_Lock)
 						comp.m_GameObject.m_Components.Remove(comp);
@@ -887,33 +896,46 @@ namespace UnityEngine
 
 		// ---- trigger messages between BoxColliders ----
 
-		static void CheckTriggers()
+		static void CheckTriggers(MonoBehaviour[] behaviours)
 		{
+			HashSet<GameObject> listeners = new HashSet<GameObject>(ReferenceEqualityComparer.Instance);
+			foreach (MonoBehaviour b in behaviours)
+				if (!b.m_Destroyed && Info(b.GetType()).HasTrigger && b.m_GameObject.activeInHierarchy)
+					listeners.Add(b.m_GameObject);
+			if (listeners.Count == 0 && s_TriggerPairs.Count == 0)
+				return;
 			List<BoxCollider> live = new List<BoxCollider>();
 			foreach (BoxCollider c in BoxCollider.Live())
 				if (c.m_Enabled && !c.m_Destroyed && c.m_GameObject.activeInHierarchy)
 					live.Add(c);
 			Dictionary<long, BoxCollider[]> now = new Dictionary<long, BoxCollider[]>();
-			if (live.Count > 1)
+			bool[] listens = new bool[live.Count];
+			bool anyListener = false;
+			for (int i = 0; i < live.Count; i++)
+				if (listeners.Contains(live[i].m_GameObject))
+					listens[i] = anyListener = true;
+			if (live.Count > 1 && anyListener)
 			{
-				Bounds[] bounds = new Bounds[live.Count];
-				bool[] listens = new bool[live.Count];
-				for (int i = 0; i < live.Count; i++)
+				int n = live.Count;
+				Vector3[] lo = new Vector3[n], hi = new Vector3[n];
+				for (int i = 0; i < n; i++)
 				{
-					bounds[i] = live[i].bounds;
-					foreach (Component c in live[i].m_GameObject.m_Components)
-						if (c is MonoBehaviour && Info(c.GetType()).HasTrigger)
-							listens[i] = true;
+					Bounds bd = live[i].bounds;
+					lo[i] = bd.min;
+					hi[i] = bd.max;
 				}
-				for (int i = 0; i < live.Count; i++)
+				for (int i = 0; i < n; i++)
 				{
 					if (!listens[i])
 						continue;
-					for (int j = 0; j < live.Count; j++)
+					Vector3 l = lo[i], h = hi[i];
+					GameObject gi = live[i].m_GameObject;
+					for (int j = 0; j < n; j++)
 					{
-						if (i == j || (listens[j] && j < i) || live[i].m_GameObject == live[j].m_GameObject)
+						if (l.x > hi[j].x || h.x < lo[j].x || l.y > hi[j].y || h.y < lo[j].y || l.z > hi[j].z || h.z < lo[j].z)
 							continue;
-						if (bounds[i].Intersects(bounds[j]))
+						if (i == j || (listens[j] && j < i) || ReferenceEquals(gi, live[j].m_GameObject))
+							continue;
 						{
 							BoxCollider a = live[i], b = live[j];
 							if (a.m_InstanceId > b.m_InstanceId)

@@ -63,11 +63,12 @@ namespace UnityEngine
 		{
 			get
 			{
-				Transform t = transform;
-				Vector3 c = t.TransformPoint(center);
-				Vector3 s = Vector3.Scale(size, t.lossyScale);
+				Vector3 pos, scale;
+				Quaternion r;
+				transform.World(out pos, out r, out scale);
+				Vector3 c = pos + r * Vector3.Scale(scale, center);
+				Vector3 s = Vector3.Scale(size, scale);
 				Vector3 e = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) * 0.5f;
-				Quaternion r = t.rotation;
 				if (!r.IsIdentity)
 				{
 					Vector3 ax = r * new Vector3(e.x, 0f, 0f), ay = r * new Vector3(0f, e.y, 0f), az = r * new Vector3(0f, 0f, e.z);

@@ -349,7 +349,13 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
+			get
+			{
+				Vector3 p, sc;
+				Quaternion r;
+				World(out p, out r, out sc);
+				return p;
+			}
 			set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
 		}
 		public Quaternion rotation
@@ -362,11 +368,35 @@ namespace UnityEngine
 			get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
 		}
 
-		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+		// World position, rotation and scale in one walk from the root down.
+		internal void World(out Vector3 pos, out Quaternion rot, out Vector3 scale)
+		{
+			if (m_Parent == null)
+			{
+				pos = m_LocalPosition;
+				rot = m_LocalRotation;
+				scale = m_LocalScale;
+				return;
+			}
+			m_Parent.World(out pos, out rot, out scale);
+			pos = pos + rot * Vector3.Scale(scale, m_LocalPosition);
+			rot = rot * m_LocalRotation;
+			scale = Vector3.Scale(scale, m_LocalScale);
+		}
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 pos, scale;
+			Quaternion rot;
+			World(out pos, out rot, out scale);
+			return pos + rot * Vector3.Scale(scale, p);
+		}
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
-			Vector3 s = lossyScale;
-			Vector3 v = Quaternion.Inverse(rotation) * (p - position);
+			Vector3 pos, s;
+			Quaternion rot;
+			World(out pos, out rot, out s);
+			Vector3 v = Quaternion.Inverse(rot) * (p - pos);
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }

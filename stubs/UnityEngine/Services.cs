@@ -267,6 +267,8 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Type type = systemTypeInstance ?? typeof(Object);
+			if (type == typeof(Object) && PrefabTokens(path) != null)
+				type = typeof(GameObject);
 			string key = type.FullName + "|" + path;
 			lock (s_Lock)
 			{
@@ -521,6 +523,8 @@ namespace UnityEngine
 		static System.Random s_Random = new System.Random(0);
 
 		static int s_Seed;
+
+		internal static void ResetSeed() { seed = 0; }
 
 		public static int seed { get { return s_Seed; } set { s_Seed = value; s_Random = new System.Random(value); } }
 		public static float value { get { return (float)s_Random.NextDouble(); } }
