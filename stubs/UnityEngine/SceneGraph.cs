@@ -132,7 +132,7 @@ namespace UnityEngine
 				for (Transform t = m_Transform; t != null; t = t.m_Parent)
 				{
 					GameObject g = t.m_GameObject;
-					if (!g.m_ActiveSelf || g.m_Asset)
+					if (!g.m_ActiveSelf || g.m_Asset || g.m_Destroyed)
 						return false;
 				}
 				return true;
@@ -467,6 +467,8 @@ namespace UnityEngine
 		// The view rule: scenes and prefabs are not in the source, so a missing child is made (empty, active).
 		public Transform Find(string name)
 		{
+			if (m_Destroyed)
+				throw new MissingReferenceException("The object of type 'Transform' has been destroyed but you are still trying to access it.");
 			Transform cur = this;
 			foreach (string part in name.Split('/'))
 			{
