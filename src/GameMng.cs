@@ -89,6 +89,16 @@ public class GameMng : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Shows the "new" mark on the construction button while a floor can be built.
+	/// </summary>
+	public void IsShowConstructionNew()
+	{
+		SceneMng scene = SceneMng.GetInstance();
+		if (scene != null && scene.m_ConstructionNew != null)
+			scene.m_ConstructionNew.SetActive(PlayerData.CURRENTPLAYER.IsNewFloorValid());
+	}
+
+	/// <summary>
 	/// Closes the game connection and goes back to the title (or restarts the game scene).
 	/// </summary>
 	public static void LogOut(GAME_LOGOUT_REASON reason)
