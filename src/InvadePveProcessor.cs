@@ -1,0 +1,25 @@
+using System.Collections;
+
+/// <summary>
+/// The end of a PVE invasion: the server's verdict on the reported fight.
+/// </summary>
+public class InvadePveProcessor : GeneralProcessor
+{
+	protected override void InitProtocolMap()
+	{
+		m_ProtocolMap["SC_INVADE_PVE_RESULT"] = ON_SC_INVADE_PVE_RESULT;
+	}
+
+	/// <summary>
+	/// The kept result packet is dropped, the new GOLD, FOOD and RP totals are taken and LVUP
+	/// ("True") flags a level-up for the main screen.
+	/// </summary>
+	private void ON_SC_INVADE_PVE_RESULT(Hashtable GPakcet)
+	{
+		EventDispatcher.SELF.Publish("ON_BATTLE_RESULT_BACK");
+		PacketLossMng.GetInstance().pk_pve_result = null;
+		PlayerData.CURRENTPLAYER.SetProperties(GPakcet, "GOLD", "FOOD", "RP");
+		if (GPakcet["LVUP"] != null && GPakcet["LVUP"].ToString().Contains("True"))
+			PlayerData.CURRENTPLAYER.EventStatus.IsLevelUp = true;
+	}
+}
