@@ -29,6 +29,8 @@ using System.Collections;
 			m_ProtocolMap[ "SC_LVUP_RBOX" ] = new ProtocolHandler( ON_SC_LVUP_RBOX ) ;
 			m_ProtocolMap[ "SC_LEVELUP" ] = new ProtocolHandler( ON_SC_LEVELUP ) ;
 			m_ProtocolMap[ "SC_PLAYER_MAIN_INFO" ] = new ProtocolHandler( ON_SC_PLAYER_MAIN_INFO ) ;
+			m_ProtocolMap[ "SC_RBOX_INFO" ] = new ProtocolHandler( ON_SC_RBOX_INFO ) ;
+			m_ProtocolMap[ "SC_TAKE_RBOX" ] = new ProtocolHandler( ON_SC_TAKE_RBOX ) ;
 		}
 		
 		private void ON_SC_ASYNCGF( Hashtable GPakcet )
@@ -169,6 +171,17 @@ using System.Collections;
 
             PlayerData.CURRENTPLAYER.SetPlayerMainInfo(Stamina, ActingPower, FoodValue, GoldValue, BPValue);
         }
+		
+		private void ON_SC_RBOX_INFO( Hashtable GPakcet )
+		{
+			ResourceMng.GetInstance().SetResourceTable( (ArrayList)GPakcet[ "BOX" ] ) ;
+		}
+		
+		// The box was emptied down to REMAIN; the collected amount comes as SC_ADD_GOLD/SC_ADD_FOOD.
+		private void ON_SC_TAKE_RBOX( Hashtable GPakcet )
+		{
+			ResourceMng.GetInstance().UpdateAmount( int.Parse( GPakcet[ "HANDLE" ].ToString() ) , int.Parse( GPakcet[ "REMAIN" ].ToString() ) ) ;
+		}
 		
 		private void ON_SC_UPDATEEXP( Hashtable GPakcet )
 		{

@@ -16,11 +16,25 @@ public class FloorProcessor : GeneralProcessor
         m_ProtocolMap["SC_FLOOR_HEROINFOS"] = new ProtocolHandler(ON_SC_FLOOR_HEROINFOS);
         m_ProtocolMap["SC_FLOORINFOS"] = new ProtocolHandler(ON_SC_FLOORINFOS);
         m_ProtocolMap["SC_GEARINFOS"] = new ProtocolHandler(ON_SC_GEARINFOS);
+        m_ProtocolMap["SC_MAKEDONEFLOOR"] = new ProtocolHandler(ON_SC_MAKEDONEFLOOR);
     }
     
     private void ON_SC_GEARINFOS(Hashtable GPakcet)
     {
         FloorMng.SELF.SetMyFloorGears(GPakcet);
+    }
+    /// <summary>
+    /// With bAble "True" the floor is built: Gold and CR are the totals after paying, and the new
+    /// floor joins the table and the grid.
+    /// </summary>
+    private void ON_SC_MAKEDONEFLOOR(Hashtable GPakcet)
+    {
+        if (!GPakcet["bAble"].ToString().Contains("True")) return;
+        PlayerData.CURRENTPLAYER.SetProperties(GPakcet, "Gold", "CR");
+        int nFloor = int.Parse(GPakcet["Floor"].ToString());
+        FloorData data = new FloorData(nFloor, nFloor);
+        FloorMng.SELF.GetFloorTableData().AddFloor(data, false);
+        UIMng.SELF.m_floorGrid.AddFloor_GUARDIAN(data);
     }
     private void ON_SC_FLOORINFOS(Hashtable GPakcet)
     {

@@ -22,6 +22,7 @@ public class GearProcessor : GeneralProcessor
         m_ProtocolMap["SC_GEARMIX_FAIL"] = new ProtocolHandler(ON_SC_GEARMIX_FAIL);
         m_ProtocolMap["SC_GEARMAXLVUP_FLOOR"] = new ProtocolHandler(ON_SC_GEARMAXLVUP_FLOOR);
         m_ProtocolMap["SC_SELLGEAR"] = new ProtocolHandler(ON_SC_SELLGEAR);
+        m_ProtocolMap["SC_INVEN_GEARINFOS"] = new ProtocolHandler(ON_SC_INVEN_GEARINFOS);
     }
 
     #region Callback Handler
@@ -102,6 +103,11 @@ public class GearProcessor : GeneralProcessor
             if (pObj)
                 pObj.GetComponent<IGear>().SetGearExp(iExp);
         }
+    }
+
+    private void ON_SC_INVEN_GEARINFOS(Hashtable GPakcet)
+    {
+        GearMng.GetInstance().AddGearBag((ArrayList)GPakcet["GINFO"]);
     }
 
     private void ON_SC_GEAR_ITEM(Hashtable GPakcet)

@@ -28,6 +28,8 @@ public class HeroProcessor : GeneralProcessor
         m_ProtocolMap[StringTable.SC_EVOLUTION] = ON_SC_EVOLUTION;
         m_ProtocolMap[StringTable.SC_EVOLUTION_FAIL] = ON_SC_EVOLUTION_FAIL;
         m_ProtocolMap[StringTable.SC_HERO_HOLD] = ON_SC_HERO_HOLD;
+        m_ProtocolMap["SC_INVEN_HEROINFOS"] = ON_SC_INVEN_HEROINFOS;
+        m_ProtocolMap["SC_DELETE_HEROS"] = ON_SC_DELETE_HEROS;
     }
 
     /// <summary>
@@ -37,6 +39,22 @@ public class HeroProcessor : GeneralProcessor
     {
     }
 
+
+    private void ON_SC_INVEN_HEROINFOS(Hashtable GPakcet)
+    {
+        HeroMng.GetInstance().AddHero((System.Collections.ArrayList)GPakcet["HEROS"], false);
+    }
+
+    /// <summary>
+    /// Sold heroes (H, handles) leave; FOOD is the total after the sale.
+    /// </summary>
+    private void ON_SC_DELETE_HEROS(Hashtable GPakcet)
+    {
+        foreach (object handle in (System.Collections.ArrayList)GPakcet["H"])
+            HeroMng.GetInstance().RemoveHero(int.Parse(handle.ToString()));
+        PlayerData.CURRENTPLAYER.SetProperties(GPakcet, StringTable.FOOD);
+        UIMng.SELF.PanelHeroInfoUI.ShowSellResult();
+    }
 
     private void ON_SC_HEROINFO(Hashtable GPakcet) //장수1명의상세정보
     {

@@ -28,6 +28,7 @@ public class RankingUI : MonoBehaviour {
 	{
 		PVP,
 		PVE,
+		WORLD_RANK,
 	};
     /// <summary>
     /// This is static, so the chosen mode outlives this component and is reused by the next

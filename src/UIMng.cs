@@ -243,7 +243,11 @@ class UIMng : MonoBehaviour
 		
 		Inventory,				// 보유목록(인벤토리)
 		SellHero,				// 영웅판매
-		SellGear                // 장비판매
+		SellGear,               // 장비판매
+		WantHero,
+		WantGear,
+		Calender,
+		Gacha
     }
 
     GameObject mWhatCanDo { get { return SELF.GetUI(PANEL_WHAT_CAN_DO); } }
@@ -332,6 +336,10 @@ class UIMng : MonoBehaviour
             case WhatCanDo.Inventory:			SELF.ShowInventory();								break;
 			case WhatCanDo.SellHero:			SELF.ShowHeroList(PanelHeroInfo.HERO_TAB.SELL);		break;
 			case WhatCanDo.SellGear:			SELF.ShowGearList(PanelGearInfo.GEAR_TAB.Sell);		break;
+			case WhatCanDo.WantHero:			SELF.ShowHeroList(PanelHeroInfo.HERO_TAB.SELL);		break;
+			case WhatCanDo.WantGear:			SELF.ShowGearList(PanelGearInfo.GEAR_TAB.Sell);		break;
+			case WhatCanDo.Calender:			SELF.ShowCalender();								break;
+			case WhatCanDo.Gacha:				SELF.ShowShop(PanelNewShopUI.SELL_TAB.HERO);		break;
         }
     }
 
@@ -5380,7 +5388,7 @@ class UIMng : MonoBehaviour
     /// </summary>
     public void ShowItemInfoTip(int shopItemID)
     {
-        ShopTable.SHOP_ITEM shopItem = ShopTable.GetInstance().GetShopItem(shopItemID);
+        ShopTable.ShopItem shopItem = ShopTable.GetInstance().GetShopItem(shopItemID);
        
         if(shopItem.bIsPackage)
         {
