@@ -6,8 +6,7 @@ using System.Xml;
 /// Daily activity: the day's tasks and their progress, the activity points earned and the reward
 /// chests those points open. Task targets come from DailyActive.xml (ID, Count, CR: crystals to
 /// finish it at once), chests from DailyActiveReward.xml (ID 22001.., Active, Gold, Food, Crystal,
-/// Item1/Item1Count...). Progress comes from the server (SC_DAILY_ACTIVE_INFO: ACTIVE, TASKS of ID,
-/// COUNT, STATE, REWARDS of ID, STATE).
+/// Item1/Item1Count...). Progress comes from the server's daily activity replies.
 /// </summary>
 public class DailyActiveMng
 {
@@ -155,37 +154,46 @@ public class DailyActiveMng
 		return cr;
 	}
 
+	/// <summary>
+	/// POINT is the activity earned, REWARDS the chests (ID, POINT needed), TAKEN the chests opened
+	/// and TASKS, when sent, the tasks (ID, COUNT, STATE).
+	/// </summary>
 	public void SetActiveInfo(Hashtable packet)
 	{
-		ActiveValue = float.Parse(packet["ACTIVE"].ToString());
+		ActiveValue = float.Parse(packet["POINT"].ToString());
 		m_MyActives.Clear();
-		foreach (Hashtable t in (ArrayList)packet["TASKS"])
+		if (packet["TASKS"] != null)
 		{
-			DailyTask task = new DailyTask();
-			task.ID = int.Parse(t["ID"].ToString());
-			task.Count = int.Parse(t["COUNT"].ToString());
-			task.State = (DailyTask.STATE_TYPE)int.Parse(t["STATE"].ToString());
-			m_MyActives[task.ID] = task;
+			foreach (Hashtable t in (ArrayList)packet["TASKS"])
+			{
+				DailyTask task = new DailyTask();
+				task.ID = int.Parse(t["ID"].ToString());
+				task.Count = int.Parse(t["COUNT"].ToString());
+				task.State = (DailyTask.STATE_TYPE)int.Parse(t["STATE"].ToString());
+				m_MyActives[task.ID] = task;
+			}
+		}
+		List<int> taken = new List<int>();
+		if (packet["TAKEN"] != null)
+		{
+			foreach (object id in (ArrayList)packet["TAKEN"])
+				taken.Add(int.Parse(id.ToString()));
 		}
 		m_MyRewards.Clear();
 		foreach (Hashtable r in (ArrayList)packet["REWARDS"])
 		{
 			DailyTaskReward reward = new DailyTaskReward();
 			reward.ID = int.Parse(r["ID"].ToString());
-			reward.State = (DailyTaskReward.STATE_TYPE)int.Parse(r["STATE"].ToString());
-			m_MyRewards.Add(reward);
-		}
-	}
-
-	/// <summary>
-	/// The chest was opened.
-	/// </summary>
-	public void SetRewarded(int id)
-	{
-		foreach (DailyTaskReward reward in m_MyRewards)
-		{
-			if (reward.ID == id)
+			int need = int.Parse(r["POINT"].ToString());
+			if (taken.Contains(reward.ID))
 				reward.State = DailyTaskReward.STATE_TYPE.Reward;
+			else if (ActiveValue >= need)
+				reward.State = DailyTaskReward.STATE_TYPE.Finished;
+			else
+				reward.State = DailyTaskReward.STATE_TYPE.None;
+			if (need > MaxActiveValue)
+				MaxActiveValue = need;
+			m_MyRewards.Add(reward);
 		}
 	}
 }

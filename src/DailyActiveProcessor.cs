@@ -2,7 +2,8 @@ using System.Collections;
 
 /// <summary>
 /// Daily activity and achievement replies: updates DailyActiveMng and AchievementMng and raises
-/// the events PanelAchievement redraws on.
+/// the events PanelAchievement redraws on. Crystals a reward gives arrive on their own as
+/// SC_ADD_CR.
 /// </summary>
 public class DailyActiveProcessor : GeneralProcessor
 {
@@ -16,41 +17,36 @@ public class DailyActiveProcessor : GeneralProcessor
 	}
 
 	/// <summary>
-	/// ACTIVE, TASKS and REWARDS replace the day's state; both the task list and the chests redraw.
+	/// The day's whole state (POINT, REWARDS, TAKEN); the task list and the chests redraw.
 	/// </summary>
 	private void ON_SC_DAILY_ACTIVE_INFO(Hashtable GPakcet)
 	{
-		DailyActiveMng.GetInstance().SetActiveInfo(GPakcet);
-		UpdateNew();
+		SetActiveInfo(GPakcet);
 		EventDispatcher.SELF.Publish("ON_SC_DAILY_ACTIVE_INFO");
 		EventDispatcher.SELF.Publish("ON_SC_DAILY_ACTIVE_REWARD");
 	}
 
 	/// <summary>
-	/// Every task finished with crystals: CR is the crystals left, the rest as the info reply.
+	/// Everything finished at once with crystals; the reply carries the new state.
 	/// </summary>
 	private void ON_SC_DAILY_ACTIVE(Hashtable GPakcet)
 	{
-		PlayerData.CURRENTPLAYER.SetProperties(GPakcet, "CR");
 		ON_SC_DAILY_ACTIVE_INFO(GPakcet);
 	}
 
 	/// <summary>
-	/// A chest was opened: ID, the new GOLD, FOOD and CR totals and the ITEMS it gave.
+	/// A chest was opened (RewardID, SUCC); the reply carries the new state.
 	/// </summary>
 	private void ON_SC_DAILY_ACTIVE_REWARD(Hashtable GPakcet)
 	{
-		DailyActiveMng.GetInstance().SetRewarded(int.Parse(GPakcet["ID"].ToString()));
-		PlayerData.CURRENTPLAYER.SetProperties(GPakcet, "GOLD", "FOOD", "CR");
-		if (GPakcet["ITEMS"] != null)
-			ShopTable.GetInstance().AddItemList((ArrayList)GPakcet["ITEMS"]);
-		UpdateNew();
+		SetActiveInfo(GPakcet);
 		EventDispatcher.SELF.Publish("ON_SC_DAILY_ACTIVE_REWARD");
 	}
 
 	// The activity button is new while a chest can be opened.
-	private void UpdateNew()
+	private void SetActiveInfo(Hashtable GPakcet)
 	{
+		DailyActiveMng.GetInstance().SetActiveInfo(GPakcet);
 		bool bNew = false;
 		foreach (DailyActiveMng.DailyTaskReward reward in DailyActiveMng.GetInstance().m_MyRewards)
 			bNew |= reward.State == DailyActiveMng.DailyTaskReward.STATE_TYPE.Finished;
@@ -65,15 +61,12 @@ public class DailyActiveProcessor : GeneralProcessor
 	}
 
 	/// <summary>
-	/// A claimed achievement step (G, SUCC); the reward's new totals come with it.
+	/// A claimed achievement step (G, SUCC) moves its group on to the next step.
 	/// </summary>
 	private void ON_SC_AR_GET(Hashtable GPakcet)
 	{
 		if (!GPakcet["SUCC"].ToString().Contains("True"))
 			return;
-		PlayerData.CURRENTPLAYER.SetProperties(GPakcet, "GOLD", "FOOD", "CR", "BP");
-		if (GPakcet["ITEMS"] != null)
-			ShopTable.GetInstance().AddItemList((ArrayList)GPakcet["ITEMS"]);
 		AchievementMng.GetInstance().SetRewarded(int.Parse(GPakcet["G"].ToString()));
 		EventDispatcher.SELF.Publish("ON_SC_AR_INFO");
 	}
