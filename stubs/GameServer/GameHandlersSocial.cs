@@ -284,13 +284,13 @@ namespace GameServer
 			return e;
 		}
 
-		/// <summary>Looks for targets: costs InvadeRefreshGold unless FREE; lists up to five players with built floors.</summary>
+		/// <summary>Looks for targets: costs InvadeRefreshGold unless FREE; lists up to five players (not friends) with built floors.</summary>
 		void CS_ATTACK_OTHER(Session s, Hashtable req)
 		{
 			PlayerState p = State.Player;
 			bool ok = Flag(req, "FREE") || State.Spend(State.Catalog.InvadeRefreshGold, 0, 0);
 			s.Send(Msg("SC_ATTACK_OTHER", "GOLD", p.Gold, "FOOD", p.Food, "ABLE", ok, "REASON", ok ? "" : "GOLD"));
-			if (ok) s.Send(Msg("SC_DEFENDER", "DINFO", State.Others.Where(o => o.Floors.Count > 0).Take(5).Select(DefenderEntry)));
+			if (ok) s.Send(Msg("SC_DEFENDER", "DINFO", State.Others.Where(o => o.Floors.Count > 0 && !IsFriend(o.Key)).Take(5).Select(DefenderEntry)));
 		}
 
 		void CS_ABLE_ATTACK(Session s, Hashtable req)
