@@ -79,7 +79,7 @@ public class G_Grandscythe : IGear {
         if(model.renderer.isVisible)
             SoundMng.GetInstance().PlaySound("cythe_hit",myTransform.position);
 
-        ObjectMng.GetInstance().CreateSfx(80009, this.gameObject);
+        ObjectMng.GetInstance().CreateSfx(80009, myTransform.position);
 
         // The counter is reset before the search starts again.
         nLiveTargetCount = 0;    

@@ -52,6 +52,7 @@ public class ProcessorManager
         LoadProcessor<DailyActiveProcessor>();
         LoadProcessor<VentureProcessor>();
         LoadProcessor<InvadePveProcessor>();
+        LoadProcessor<InvadeFightProcessor>();
         LoadProcessor<TutorialProcessor>();
         LoadProcessor<SDKPlusProcessor>();
         LoadProcessor<PayProcessor>();

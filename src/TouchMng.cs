@@ -5,7 +5,7 @@ using System;
 /// <summary>
 /// Makes an invisible proxy collider for each hero or gear handle and turns taps on them into a
 /// pick list that drives the hero and gear menus. Every entry point does nothing unless the game
-/// type is ATTACK_BATTLE.
+/// type is NORMAL (the player's own floors).
 /// </summary>
 public class TouchMng : MonoBehaviour {
 	public enum TOUCH_TYPE{
@@ -73,7 +73,7 @@ public class TouchMng : MonoBehaviour {
 	
 	public void AddHeroCollider(int handle, GameObject obj)
 	{
-		if(GameMng.GAME_TYPE != GAME_TYPE.ATTACK_BATTLE)
+		if(GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
 			return;
 
 		// A handle that is already registered is ignored, so only its first proxy is kept.
@@ -92,7 +92,7 @@ public class TouchMng : MonoBehaviour {
 	
 	public void AddGearCollider(int handle, GameObject obj)
 	{
-		if(GameMng.GAME_TYPE != GAME_TYPE.ATTACK_BATTLE)
+		if(GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
 			return;
 
 		if(m_GearTouchList.ContainsKey(handle) == true)
@@ -108,7 +108,7 @@ public class TouchMng : MonoBehaviour {
 	
 	public void DeleteCollider(int handle, TOUCH_TYPE type)
 	{
-		if(GameMng.GAME_TYPE != GAME_TYPE.ATTACK_BATTLE)
+		if(GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
 			return;
 
 		// Deleting any collider also closes an open hero menu, even when the handle is a different
@@ -141,7 +141,7 @@ public class TouchMng : MonoBehaviour {
 	
 	public void UpdateColliderPosition(int handle, Transform mTran, TOUCH_TYPE type)
 	{
-		if(GameMng.GAME_TYPE != GAME_TYPE.ATTACK_BATTLE)
+		if(GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
 			return;
 
 		// Copies position and scale only. The collider size set by SetCollider is left as it is.
@@ -182,7 +182,7 @@ public class TouchMng : MonoBehaviour {
 		if(ObjectArrangeControl.GetInstance() == null || ObjectArrangeControl.GetInstance().IsObjectsisNew() == true)
 			return;
 		
-		if(GameMng.GAME_TYPE != GAME_TYPE.ATTACK_BATTLE)
+		if(GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
 			return;
 
 		if(type == TOUCH_TYPE.HERO)
@@ -234,7 +234,7 @@ public class TouchMng : MonoBehaviour {
 	{
 		Util.CustomLog("***************************************--------------------TouchMng: OnTouchEvent");
 
-		if(GameMng.GAME_TYPE != GAME_TYPE.ATTACK_BATTLE)
+		if(GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
 			return;
 		
 
@@ -322,7 +322,7 @@ public class TouchMng : MonoBehaviour {
 		if(obj.GetComponent<IGear>() == null)
 		   return;
 		
-		if(GameMng.GAME_TYPE != GAME_TYPE.ATTACK_BATTLE)
+		if(GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
 			return;
 		
 		if(SceneMng.m_bSubMenuShow == true)
@@ -352,7 +352,7 @@ public class TouchMng : MonoBehaviour {
 		if(obj.GetComponent<CHero>() == null)
 			return;
 
-		if(GameMng.GAME_TYPE != GAME_TYPE.ATTACK_BATTLE)
+		if(GameMng.GAME_TYPE != GAMETYPE.GameType.NORMAL)
 			return;
 
 		if(SceneMng.m_bSubMenuShow == true)

@@ -1,0 +1,8 @@
+/// <summary>
+/// Screen axis along which Util.IsInCameraViewPort tests a position.
+/// </summary>
+public enum Axis
+{
+	X = 0,
+	Y,
+}
