@@ -1,7 +1,7 @@
 /// <summary>
-/// Camera placements for Util.TopFloorCamMove.
+/// Where Util.TopFloorCamMove puts the scroll camera.
 /// </summary>
 public enum CamType
 {
-	INVASION = 0,
+	INVASION,
 }
