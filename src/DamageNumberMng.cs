@@ -33,7 +33,7 @@ public class DamageNumberMng
 			return;
 		number.transform.position = vPos;
 		UILabel label = number.GetComponent<UILabel>();
-		label.color = bCritical ? Color.yellow : Color.white;
+		label.color = bCritical ? new Color(1.0f, 0.92f, 0.016f, 1.0f) : Color.white;
 		label.text = nDamage.ToString();
 		Object.Destroy(number, 2.0f);
 		m_Numbers.Add(number);

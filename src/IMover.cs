@@ -27,7 +27,7 @@ public class IMover : IAttacker
 	const float SHAKE_SIZE				= 0.01f;
 
 	public static Color MonsterHPColor	= Color.red;
-	public static Color HeroHPColor		= Color.green;
+	public static Color HeroHPColor		= new Color(0.0f, 1.0f, 0.0f, 1.0f);
 	static System.Random s_Random		= new System.Random();
 
 	public OType.MoverType	m_type				= OType.MoverType.HERO;

@@ -20,7 +20,8 @@ public class ISkillButton : MonoBehaviour
 	// Targets given to the next use (a gear passes the monster it struck).
 	public List<GameObject>		m_TargetObj			= new List<GameObject>();
 
-	protected SkillTable.SkillDB m_skillDB			= null;
+	// A zero id marks no skill (the table returns a default row for an unknown id).
+	protected SkillTable.SkillDB m_skillDB;
 	protected int				m_nSkillID			= 0;
 	protected int				m_nSkillCoolTime	= 0;
 	// Time the cool time started; moved on by the time spent silenced.
@@ -41,7 +42,7 @@ public class ISkillButton : MonoBehaviour
 	{
 		m_bStarted = true;
 		Init();
-		if (m_skillDB != null)
+		if (m_skillDB.m_iID != 0)
 			StartCoolTime();
 	}
 
@@ -63,7 +64,7 @@ public class ISkillButton : MonoBehaviour
 		m_MasterGO = goMaster;
 		m_nSkillID = nSkillID;
 		m_skillDB = SkillTable.GetInstance().GetData(nSkillID);
-		if (m_bStarted)
+		if (m_bStarted && m_skillDB.m_iID != 0)
 			StartCoolTime();
 	}
 
@@ -163,7 +164,7 @@ public class ISkillButton : MonoBehaviour
 	/// </summary>
 	public IEnumerator UseSkill(int nFloor)
 	{
-		if (!m_bReadySkill || m_MasterGO == null || m_skillDB == null)
+		if (!m_bReadySkill || m_MasterGO == null || m_skillDB.m_iID == 0)
 			yield break;
 
 		m_bReadySkill = false;
