@@ -79,8 +79,9 @@ public class IMover : IAttacker
 	/// <summary>
 	/// Buff rates, one table per stat, keyed by the handle of the Skill* effect that added the
 	/// entry so that its removal takes back exactly that entry. Speed, attack speed, the powers and
-	/// the defences are scaled by (100 + sum) percent and never drop below 0; hit, critical and
-	/// dodge add their sum in percentage points.
+	/// the defences are scaled by (100 + rate) percent for each entry, never below 0, so a stun of
+	/// -100 stops a unit whatever else it has; hit, critical and dodge add their rates in
+	/// percentage points.
 	/// </summary>
 	enum RATE { SPEED, ATKSPEED, ATTACKPOWER, SPELLPOWER, DEFENCE, SPELLDEFENCE, HIT, CRITICAL, DODGE, COUNT }
 	Dictionary<int, float>[] m_Rates;
@@ -777,7 +778,10 @@ public class IMover : IAttacker
 
 	float RateFactor(RATE rate)
 	{
-		return Mathf.Max(0.0f, 1.0f + SumRate(rate) * 0.01f);
+		float fFactor = 1.0f;
+		foreach (float fValue in Rates(rate).Values)
+			fFactor *= Mathf.Max(0.0f, 1.0f + fValue * 0.01f);
+		return fFactor;
 	}
 
 	public float GetAttackPower()		{ return m_fAttackPower * RateFactor(RATE.ATTACKPOWER); }
