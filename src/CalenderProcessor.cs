@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Turns the server's calendar packets into CalenderMng state. Only SC_GETDAY and
-/// SC_DAILYEVENT_GIFTS are registered in the protocol map.
+/// Turns the server's calendar packets into CalenderMng state.
 /// </summary>
 public class CalenderProcessor : GeneralProcessor
 {
@@ -16,6 +15,7 @@ public class CalenderProcessor : GeneralProcessor
     {
         m_ProtocolMap["SC_GETDAY"] = ON_SC_GETDAY;
         m_ProtocolMap["SC_DAILYEVENT_GIFTS"] = ON_SC_DAILYEVENT_GIFTS;
+        m_ProtocolMap["SC_REQ_DAILYGIFT"] = ON_SC_REQ_DAILYGIFT;
     }
 
     private void ON_SC_DAILYEVENT_GIFTS(Hashtable GPakcet)
