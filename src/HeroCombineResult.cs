@@ -6,7 +6,8 @@ public class HeroCombineResult : MonoBehaviour {
 	{
 		HERO,
 		GEAR,
-		NONE
+		NONE,
+		DEPLOY
 	}
 
 	CALL_TYPE			m_Call = CALL_TYPE.NONE;

@@ -149,7 +149,7 @@ public class PanelHeroInfo : MonoBehaviour
 
     void Awake()
     {
-        UIMng.AddTweenScale(this.gameObject);
+        UIMng.AddTweenScale(this.gameObject, 0.2f);
 
         this.strSortName   = new string[PanelHeroInfo.SORTMAX];
         this.strSortName[0] = StringMng.GetInstance().Get(1149);  //등급순

@@ -277,7 +277,7 @@ class UIMng : MonoBehaviour
                 // Scrolls the camera past the floor stack. The offset is 642 plus one floor height
                 // for every floor counted by GetTotalFloor(true), then negated. Example: height
                 // 100 and 5 floors gives -(642 + 500) = -1142.
-                SceneMng.GetInstance().SetCameraPos(-(642f + Floor.GetTopFloor().GetFloorHeight() * Floor.GetTotalFloor(true)));
+                SceneMng.GetInstance().SetCameraPos(-(642f + Floor.GetTopFloor().GetFloorHeight() * Floor.GetTotalFloor(true)), true);
                 break;
             case WhatCanDo.HeroList:
                 SELF.ShowHeroList(PanelHeroInfo.HERO_TAB.NONE);
@@ -288,7 +288,7 @@ class UIMng : MonoBehaviour
             case WhatCanDo.BuildFloor:
                 // The fixed -642 is the same base offset used above with no floors added, i.e. the
                 // bottom of the build area.
-                SceneMng.GetInstance().SetCameraPos(-642f);
+                SceneMng.GetInstance().SetCameraPos(-642f, true);
                 break;
             case WhatCanDo.FirstBuy:
                 // Event tab index 1, as in ShowCrystalEvent. DailyReturn below uses index 2.
@@ -5380,7 +5380,7 @@ class UIMng : MonoBehaviour
     /// </summary>
     public void ShowItemInfoTip(int shopItemID)
     {
-        ShopTable.SHOP_ITEM shopItem = ShopTable.GetInstance().GetShopItem(shopItemID);
+        ShopTable.ShopItem shopItem = ShopTable.GetInstance().GetShopItem(shopItemID);
        
         if(shopItem.bIsPackage)
         {

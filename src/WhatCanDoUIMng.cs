@@ -60,21 +60,21 @@ public class WhatCanDoUIMng
     {
         get
         {
-            return UIMng.GetInstance().GetUI(PANEL_WHAT_CAN_DO);
+            return UIMng.SELF.GetUI(PANEL_WHAT_CAN_DO);
         }
     }
     GameObject mBattleFail
     {
         get
         {
-            return UIMng.GetInstance().GetUI(PANEL_BATTLE_FAIL);
+            return UIMng.SELF.GetUI(PANEL_BATTLE_FAIL);
         }
     }
     GameObject mFunctionOpen
     {
         get
         {
-            return UIMng.GetInstance ().GetUI (PANEL_FUNCTION_OPEN);
+            return UIMng.SELF.GetUI (PANEL_FUNCTION_OPEN);
         }
     }
 
@@ -87,10 +87,10 @@ public class WhatCanDoUIMng
         switch(type)
         {
             case WhatCanDoUIMng.WhatCanDo.HeroList:
-            UIMng.GetInstance().ShowHeroList(PanelHeroInfo.HERO_TAB.NONE);
+            UIMng.SELF.ShowHeroList(PanelHeroInfo.HERO_TAB.NONE);
                 break;
             case WhatCanDoUIMng.WhatCanDo.GearList:
-            UIMng.GetInstance().ShowGearList(PanelGearInfo.GEAR_TAB.NONE);
+            UIMng.SELF.ShowGearList(PanelGearInfo.GEAR_TAB.NONE);
                 break;
             case WhatCanDoUIMng.WhatCanDo.BuildFloor:
                 // This uses the same base offset as ResourceBox, without any floor height added.
@@ -112,16 +112,16 @@ public class WhatCanDoUIMng
                 SceneMng.GetInstance().SetCameraPos(-(642f + Floor.GetTopFloor().GetFloorHeight() * Floor.GetTotalFloor(true)), true);
                 break;
             case WhatCanDoUIMng.WhatCanDo.FirstBuy:
-                UIMng.GetInstance().ShowCrystal(1);
+                UIMng.SELF.ShowCrystal(1);
                 break;
             case WhatCanDoUIMng.WhatCanDo.VipGift:
-                UIMng.GetInstance().ShowShop(PanelNewShopUI.SELL_TAB.VIP);
+                UIMng.SELF.ShowShop(PanelNewShopUI.SELL_TAB.VIP);
                 break;
             case WhatCanDoUIMng.WhatCanDo.DailyReturn:
-                UIMng.GetInstance().ShowCrystal(2);
+                UIMng.SELF.ShowCrystal(2);
                 break;
             case WhatCanDoUIMng.WhatCanDo.DailyReward:
-                UIMng.GetInstance().ShowCalender();
+                UIMng.SELF.ShowCalender();
                 break;
             case WhatCanDoUIMng.WhatCanDo.DailyActive:
                 AchievementUIMng.SELF.ShowAchievement(PanelAchievement.TopTabType.TAB_ACTIVE);
@@ -131,16 +131,16 @@ public class WhatCanDoUIMng
                 break;
             // AttackSupport and FriendMobility open the same friend tab.
             case WhatCanDoUIMng.WhatCanDo.AttackSupport:
-                UIMng.GetInstance().ShowGiftUI(GiftUI.Tab.Friend);
+                UIMng.SELF.ShowGiftBox(GiftUI.Tab.Friend);
                 break;
             case WhatCanDoUIMng.WhatCanDo.PVE:
-                UIMng.GetInstance().ShowPVE();
+                UIMng.SELF.ShowPVE();
                 break;
             case WhatCanDoUIMng.WhatCanDo.PVP:
-                UIMng.GetInstance().ShowPVP();
+                UIMng.SELF.ShowPVP();
                 break;
             case WhatCanDoUIMng.WhatCanDo.FriendMobility:
-                UIMng.GetInstance().ShowGiftUI(GiftUI.Tab.Friend);
+                UIMng.SELF.ShowGiftBox(GiftUI.Tab.Friend);
                 break;
             case WhatCanDoUIMng.WhatCanDo.Rank:
                 RankUIMng.SELF.ShowRank(RankingUI.RANK_TYPE.PVP);
@@ -149,10 +149,10 @@ public class WhatCanDoUIMng
 				RankUIMng.SELF.ShowRank(RankingUI.RANK_TYPE.PVE);
 				break;
             case WhatCanDoUIMng.WhatCanDo.HeroShop:
-                UIMng.GetInstance().ShowShop(PanelNewShopUI.SELL_TAB.HERO);
+                UIMng.SELF.ShowShop(PanelNewShopUI.SELL_TAB.HERO);
                 break;
             case WhatCanDoUIMng.WhatCanDo.ItemShop:
-                UIMng.GetInstance().ShowShop(PanelNewShopUI.SELL_TAB.ITEM);
+                UIMng.SELF.ShowShop(PanelNewShopUI.SELL_TAB.ITEM);
                 break;
             case WhatCanDoUIMng.WhatCanDo.WantResource:
                 // This goes through SELF rather than this, which is the same object because the
@@ -160,13 +160,13 @@ public class WhatCanDoUIMng
                 SELF.ShowWhatCanDo(PanelWhatCanDo.Tab.Resource);
                 break;
             case WhatCanDoUIMng.WhatCanDo.Inventory:
-                UIMng.GetInstance().ShowInventory();
+                UIMng.SELF.ShowInventory();
                 break;
             case WhatCanDoUIMng.WhatCanDo.SellHero:
-                UIMng.GetInstance().ShowHeroList(PanelHeroInfo.HERO_TAB.SELL);
+                UIMng.SELF.ShowHeroList(PanelHeroInfo.HERO_TAB.SELL);
                 break;
             case WhatCanDoUIMng.WhatCanDo.SellGear:
-                UIMng.GetInstance().ShowGearList(PanelGearInfo.GEAR_TAB.Sell);
+                UIMng.SELF.ShowGearList(PanelGearInfo.GEAR_TAB.Sell);
             break;
         }
     }
@@ -181,7 +181,7 @@ public class WhatCanDoUIMng
             // The panel is looked up again by path after CreateUI, so Init only runs on a freshly
             // created panel. An existing panel is only reactivated, and the requested tab is
             // ignored in that case.
-            UIMng.GetInstance().CreateUI(PANEL_WHAT_CAN_DO);
+            UIMng.SELF.CreateUI(PANEL_WHAT_CAN_DO);
             mWhatCanDo.GetComponent<PanelWhatCanDo>().Init(tab);
         }
         else
@@ -196,7 +196,7 @@ public class WhatCanDoUIMng
     /// </summary>
     public void DestroyWhatCanDo()
     {
-        UIMng.GetInstance().DestroyUI(PANEL_WHAT_CAN_DO);
+        UIMng.SELF.DestroyUI(PANEL_WHAT_CAN_DO);
     }
     #endregion
 
@@ -209,7 +209,7 @@ public class WhatCanDoUIMng
     {
         if(!mBattleFail)
         {
-            UIMng.GetInstance().CreateUI(PANEL_BATTLE_FAIL);
+            UIMng.SELF.CreateUI(PANEL_BATTLE_FAIL);
             mBattleFail.GetComponent<PanelBattleFail>().SetCallType(type);
             mBattleFail.GetComponent<PanelBattleFail>().SetMessage(go, functionName);
             mBattleFail.GetComponent<PanelBattleFail>().Init();
@@ -224,7 +224,7 @@ public class WhatCanDoUIMng
 	{
 		if(!mBattleFail)
 		{
-			UIMng.GetInstance().CreateUI(PANEL_BATTLE_FAIL);
+			UIMng.SELF.CreateUI(PANEL_BATTLE_FAIL);
 			mBattleFail.GetComponent<PanelBattleFail>().SetCallType(type);
 			mBattleFail.GetComponent<PanelBattleFail>().Init();
 		}
@@ -239,7 +239,7 @@ public class WhatCanDoUIMng
 	}
     public void DestroyBattleFail()
     {
-        UIMng.GetInstance().DestroyUI(PANEL_BATTLE_FAIL);
+        UIMng.SELF.DestroyUI(PANEL_BATTLE_FAIL);
     }
     #endregion
 
@@ -250,7 +250,7 @@ public class WhatCanDoUIMng
     {
         if(!mFunctionOpen)
         {
-            UIMng.GetInstance().CreateUI(PANEL_FUNCTION_OPEN);
+            UIMng.SELF.CreateUI(PANEL_FUNCTION_OPEN);
             mFunctionOpen.GetComponent<PanelFunctionOpen>().Init();
         }
         else
@@ -261,7 +261,7 @@ public class WhatCanDoUIMng
 
     public void DestroyFunctionOpen()
     {
-        UIMng.GetInstance().DestroyUI(PANEL_FUNCTION_OPEN);
+        UIMng.SELF.DestroyUI(PANEL_FUNCTION_OPEN);
     }
     #endregion
 }
