@@ -3,11 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// The shop. Tabs: hero summoning (BP or crystal draws through ShopMng.SendPullHero), gear, VIP
-/// packs and other items. The gear, VIP and item lists come from the server (CS_VIP_PURCHASE,
-/// answered by SC_VIP_PURCHASE, which ShopProcessor hands to GearInit / VipInit / EtcInit); their
-/// rows are ShopItemData and GiftBagShopItemData, which find this panel four parents up
-/// (row, Grid, List, tab panel) and buy through CS_BUY_ITEM.
+/// The shop. Tabs: hero summoning (BP or crystal draws through ShopMng.SendPullHero) with the hero
+/// packs, gear, VIP packs and other items. The lists come from ShopTable by sell type; a list the
+/// server sends with purchase limits (SC_VIP_PURCHASE, handed over by ShopProcessor to GearInit /
+/// VipInit / EtcInit) replaces the table's. Rows are ShopItemData and GiftBagShopItemData, which
+/// find this panel four parents up (row, Grid, List, tab panel) and buy through CS_BUY_ITEM.
 /// </summary>
 public class PanelNewShopUI : MonoBehaviour
 {
@@ -49,7 +49,7 @@ public class PanelNewShopUI : MonoBehaviour
 	private CALL_TYPE m_CallType = CALL_TYPE.NONE;
 	private int m_FloorIndex = -1;
 
-	// The rows of the last lists from the server, kept for redrawing.
+	// The last list of each tab, kept for redrawing.
 	private ArrayList m_GearItems = new ArrayList();
 	private ArrayList m_EtcItems = new ArrayList();
 	private ArrayList m_VipItems = new ArrayList();
@@ -142,23 +142,35 @@ public class PanelNewShopUI : MonoBehaviour
 		{
 			case SELL_TAB.HERO:
 				SetHeroPanel();
+				FillList(SELL_TAB.HERO, TableItems(ShopTable.SELL_TYPE.HERO), "GiftBagShopItem");
 				break;
 			case SELL_TAB.GEAR:
-				RequestList(ShopTable.SELL_TYPE.GEAR);
+				FillList(SELL_TAB.GEAR, TableItems(ShopTable.SELL_TYPE.GEAR), "ShopItem");
 				break;
 			case SELL_TAB.VIP:
-				RequestList(ShopTable.SELL_TYPE.VIP);
+				FillList(SELL_TAB.VIP, TableItems(ShopTable.SELL_TYPE.VIP), "GiftBagShopItem");
 				break;
 			case SELL_TAB.ITEM:
-				RequestList(ShopTable.SELL_TYPE.OTHER);
+				ArrayList items = TableItems(ShopTable.SELL_TYPE.OTHER);
+				items.AddRange(TableItems(ShopTable.SELL_TYPE.SHIELD));
+				FillList(SELL_TAB.ITEM, items, "ShopItem");
 				break;
 		}
 	}
 
-	private void RequestList(ShopTable.SELL_TYPE type)
+	/// <summary>
+	/// The table's items of one sell type, in the entry form the server lists use, with no limit.
+	/// </summary>
+	private ArrayList TableItems(ShopTable.SELL_TYPE type)
 	{
-		CS_VIP_PURCHASE packet = new CS_VIP_PURCHASE(type.ToString());
-		ConnectMng.GetInstance().SendPacket(packet, new string[] { "SC_VIP_PURCHASE" });
+		ArrayList items = new ArrayList();
+		foreach (ShopTable.ShopItem item in ShopTable.GetInstance().GetShopItemList(type))
+		{
+			Hashtable entry = new Hashtable();
+			entry["ID"] = item.id.ToString();
+			items.Add(entry);
+		}
+		return items;
 	}
 
 	/// <summary>
@@ -183,7 +195,7 @@ public class PanelNewShopUI : MonoBehaviour
 	{
 		switch (m_NowTab)
 		{
-			case SELL_TAB.HERO:	SetHeroPanel();				break;
+			case SELL_TAB.HERO:	ChangePanel(SELL_TAB.HERO);	break;
 			case SELL_TAB.GEAR:	GearInit(m_GearItems);		break;
 			case SELL_TAB.VIP:	VipInit(m_VipItems);		break;
 			case SELL_TAB.ITEM:	EtcInit(m_EtcItems);		break;
@@ -253,24 +265,21 @@ public class PanelNewShopUI : MonoBehaviour
 
 	#region Item lists
 	/// <summary>
-	/// Gear for sale: each entry of ITEM holds the shop item id (ID) and how many may still be
-	/// bought (LIMIT, -1 for no limit).
+	/// Gear for sale: each entry holds the shop item id (ID) and, in server lists, how many may
+	/// still be bought (LIMIT, none meaning no limit).
 	/// </summary>
 	public void GearInit(ArrayList items)
 	{
-		m_GearItems = items;
 		FillList(SELL_TAB.GEAR, items, "ShopItem");
 	}
 
 	public void EtcInit(ArrayList items)
 	{
-		m_EtcItems = items;
 		FillList(SELL_TAB.ITEM, items, "ShopItem");
 	}
 
 	public void VipInit(ArrayList items)
 	{
-		m_VipItems = items;
 		FillList(SELL_TAB.VIP, items, "GiftBagShopItem");
 	}
 
@@ -280,6 +289,10 @@ public class PanelNewShopUI : MonoBehaviour
 	/// </summary>
 	private void FillList(SELL_TAB tab, ArrayList items, string template)
 	{
+		if (tab == SELL_TAB.GEAR) m_GearItems = items;
+		else if (tab == SELL_TAB.VIP) m_VipItems = items;
+		else if (tab == SELL_TAB.ITEM) m_EtcItems = items;
+
 		Transform grid = transform.FindChild(TAB_PANELS[(int)tab]).FindChild("List").FindChild("Grid");
 		for (int i = grid.childCount - 1; i >= 0; i--)
 			NGUITools.Destroy(grid.GetChild(i).gameObject);
