@@ -99,8 +99,8 @@ public class PanelHeroFullTips : MonoBehaviour {
             onJump();
         }
 
-        // Button 1 frees space directly: selling heroes or selling gear.
-        UIMng.SELF.Jump(mCallType == CALL_TYPE.Hero ? UIMng.WhatCanDo.SellHero : UIMng.WhatCanDo.SellGear);
+        // Button 1 frees space directly: WantHero for heroes, WantGear for gear.
+        UIMng.SELF.Jump(mCallType == CALL_TYPE.Hero ? UIMng.WhatCanDo.WantHero : UIMng.WhatCanDo.WantGear);
         OnClose();
     }
 

@@ -111,12 +111,12 @@ public class PanelLuckNotEnough : MonoBehaviour
         // 附魔：前往签到
         if (mCallType == CALL_TYPE.Enchant)
         {
-            UIMng.SELF.Jump(UIMng.WhatCanDo.DailyReward);
+            UIMng.SELF.Jump(UIMng.WhatCanDo.Calender);
         }
         // 练技能：前往转蛋
         else
         {
-            UIMng.SELF.Jump(UIMng.WhatCanDo.HeroShop);
+            UIMng.SELF.Jump(UIMng.WhatCanDo.Gacha);
         }
         OnClose();
     }
