@@ -1,6 +1,5 @@
 /// <summary>
-/// One crystal pack sold for real money: the store product id, the crystals it gives and the price
-/// text. CrystalTable fills these from SC_REQ_CRINFOS; the payment code sends them to the store.
+/// One crystal product of the store: its store id, the crystals it gives and its price text.
 /// </summary>
 public class CrystalItem
 {
