@@ -1,18 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// One row of the daily activity list (PanelAchievement): the task's name, its progress against
-/// the target from DailyActiveMng, and a finished mark once its reward state is reached.
+/// One row of the daily activity list (PanelAchievement): the task's progress against the target
+/// from DailyActiveMng, the crystals that finish it at once, and a finished mark once its reward
+/// state is reached. The row is named after the task id.
 /// </summary>
 public class DailyActiveItem : MonoBehaviour
 {
 	public void SetAchieveItem(DailyActiveMng.DailyTask dt)
 	{
 		DailyActiveMng.ActiveData data = DailyActiveMng.GetInstance().GetAcitiveData(dt.ID);
-		// The row is named after the task id, as the achievement rows are.
 		name = dt.ID.ToString();
 
-		transform.FindChild("Label_Name").GetComponent<UILabel>().text = data.strName;
+		transform.FindChild("Label_CR").GetComponent<UILabel>().text = data.CR.ToString();
 
 		bool bDone = dt.State >= DailyActiveMng.DailyTask.STATE_TYPE.Reward;
 		Transform progress = transform.FindChild("InProgress");

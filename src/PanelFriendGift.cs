@@ -4,8 +4,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Friend tab of the gift box (GiftUI): friendship gifts ("hello") sent by friends and attack
-/// supporters. The list comes with SC_HELLO_INFO into GiftTable's BP list; each gift is taken
-/// with CS_GET_HELLO, or all at once with CS_GET_HELLO_ALL. The neighbour of PanelGift.
+/// supporters. The list comes with SC_HELLO_INFO (through GiftUI into GiftTable's BP list); each
+/// gift is taken with CS_GET_HELLO, or all at once with CS_GET_HELLO_ALL. The neighbour of
+/// PanelGift.
 /// </summary>
 public class PanelFriendGift : GeneralBehaviour
 {
@@ -18,7 +19,6 @@ public class PanelFriendGift : GeneralBehaviour
 
 	void Awake()
 	{
-		AddProtocolListener("SC_HELLO_INFO", OnHelloInfo);
 		AddProtocolListener("SC_GET_HELLO", OnGetHello);
 		AddProtocolListener("SC_GET_HELLO_ALL", OnGetHelloAll);
 	}
@@ -47,14 +47,6 @@ public class PanelFriendGift : GeneralBehaviour
 		{
 			AddGiftList();
 		}
-	}
-
-	/// <summary>
-	/// HELLO may come in parts; GiftTable refreshes the window once FINISH is true.
-	/// </summary>
-	private void OnHelloInfo(Hashtable packet)
-	{
-		GiftTable.GetInstance().AddBpGiftBoxList((ArrayList)packet["HELLO"], bool.Parse(packet["FINISH"].ToString()));
 	}
 
 	/// <summary>

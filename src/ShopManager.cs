@@ -4,8 +4,6 @@ using UnityEngine;
 using System;
 using System.Linq;
 
-using TooLogic;
-using TooCongifData;
 
 /// <summary>
 /// Holds the shop state for the current draw and the VIP slots; a pull count of -1 means none set

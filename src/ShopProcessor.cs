@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using TooLogic;
 
 public class ShopProcessor : GeneralProcessor
 {
