@@ -1,4 +1,3 @@
-using GAME;
 using TwistedLogic.TooltipSystem;
 using UnityEngine;
 

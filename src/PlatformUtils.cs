@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using Too.Encryption;
 
 public class PlatformUtils
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using TooLogic;
 
 /// <summary>
 /// Lazily created singleton holding the server list and the player's chosen server; Reset clears

@@ -1,6 +1,5 @@
 using System.Collections;
 
-using TooLogic;
 
 public class ServerProcessor : GeneralProcessor
 {

@@ -4,8 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Xml;
 
-using Assets.Scripts.UI.Common;
-using Assets.Scripts.UI.Window;
 
 public class StringMng
 {
