@@ -1,0 +1,7 @@
+/// <summary>
+/// Screen axis along which Util.IsInCameraViewPort tests a position.
+/// </summary>
+public enum Axis
+{
+	Y,
+}
