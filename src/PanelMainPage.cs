@@ -8,11 +8,13 @@ using UnityEngine;
 public class PanelMainPage : GeneralBehaviour
 {
 	/// <summary>
-	/// Main buttons under PanelButtons and the UIMng method each one calls.
+	/// Main buttons under PanelButtons and the UIMng method each one calls. A button sends itself
+	/// along, so of two overloads the one without parameters answers (ShowShop).
 	/// </summary>
 	private static readonly string[,] MAIN_BUTTONS =
 	{
 		{ "Button_Menu",			"ShowMenu" },
+		{ "Button_Shop",			"ShowShop" },
 		{ "Button_Build",			"ShowBuildingMenu" },
 		{ "Button_Venture",			"ShowVentureDefault" },
 		{ "Button_Invade",			"ShowPVP" },
@@ -39,32 +41,17 @@ public class PanelMainPage : GeneralBehaviour
 			message.functionName = MAIN_BUTTONS[i, 1];
 		}
 
-		// The shop has two ShowShop overloads on UIMng, so its button goes through this panel.
-		m_PanelButtons.FindChild("Button_Shop").GetComponent<UIButtonMessage>().target = gameObject;
-		m_PanelButtons.FindChild("Button_Shop").GetComponent<UIButtonMessage>().functionName = "OnShop";
-
 		// PanelCollection points the top bar buttons at UIMng; these are the screens they open.
 		Transform top = transform.FindChild("PanelTop");
 		top.FindChild("Button_Player").GetComponent<UIButtonMessage>().functionName = "ShowPlayerInfoHelp";
 		top.FindChild("Button_Crystal").GetComponent<UIButtonMessage>().functionName = "ShowShopCrystal2";
-		top.FindChild("VipButton").GetComponent<UIButtonMessage>().target = gameObject;
-		top.FindChild("VipButton").GetComponent<UIButtonMessage>().functionName = "OnVip";
+		top.FindChild("VipButton").GetComponent<UIButtonMessage>().functionName = "ShowPanelVip";
 
 		AddListener(EventDefine.UPDATE_MAIN_PAGE_BUTTON_POS, OnUpdateButtons);
 		AddListener(EventDefine.SET_FUNCTION_OPEN, OnFunctionOpen);
 
 		m_PanelButtons.FindChild("Button_FunctionOpen").FindChild("Sprite_New").gameObject.SetActive(false);
 		RefreshButtons();
-	}
-
-	void OnShop()
-	{
-		UIMng.SELF.ShowShop();
-	}
-
-	void OnVip()
-	{
-		UIMng.SELF.ShowPanelVip();
 	}
 
 	private void OnUpdateButtons(EventData data)
