@@ -9,7 +9,7 @@ using UnityEngine;
 public class LaunchStep : MonoBehaviour
 {
 	private BaseProcess m_Process;
-	private Dictionary<string, EventHandler> m_Events = new Dictionary<string, EventHandler>();
+	private readonly Dictionary<string, EventHandler> m_Events = new Dictionary<string, EventHandler>();
 
 	public void Begin(BaseProcess process)
 	{
