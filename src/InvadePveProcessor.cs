@@ -11,7 +11,7 @@ public class InvadePveProcessor : GeneralProcessor
 	}
 
 	/// <summary>
-	/// The kept result packet is dropped, the new GOLD, FOOD and RP totals are taken and LVUP
+	/// The kept result packet is dropped; GOLD, FOOD and RP totals, when sent, are taken and LVUP
 	/// ("True") flags a level-up for the main screen.
 	/// </summary>
 	private void ON_SC_INVADE_PVE_RESULT(Hashtable GPakcet)

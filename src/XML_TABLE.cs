@@ -26,7 +26,8 @@ public enum XML_TABLE
 	Mastery,
 	consumptionrebate,
 	consumptionlottery,
-	// Read by the data classes below.
+	// Tables of HeroMng, ConstValueTable, ItemTable, DropBoxTable, DailyActiveMng, AchievementMng
+	// and VenturePack.
 	Hero,
 	Evolutioncost,
 	Enchantcost,
