@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Tutorial step HERO_ENCHANT: TT0 opens the hero list, TT1 opens the first hero's ENCHANT tab, TT2
+/// enchants it with the enchant item (the tutorial's item mode) and ends the step.
+/// </summary>
+public class HeroEnchantTutorial : MonoBehaviour
+{
+	const int TOUCH_COUNT = 3;
+
+	int m_iEventStep = 0;
+	int m_iMessageIndex = 101200;
+	Transform m_BlackPanel;
+	List<GameObject> m_TouchList = new List<GameObject>();
+
+	public void InitControl()
+	{
+		m_BlackPanel = transform.FindChild("BlackPanel");
+
+		for (int i = 0; i < TOUCH_COUNT; i++)
+		{
+			m_TouchList.Add(transform.FindChild("TT" + i).gameObject);
+			m_TouchList[i].SetActive(false);
+			UIButtonMessage button = m_TouchList[i].transform.FindChild("Button").GetComponent<UIButtonMessage>();
+			button.target = gameObject;
+			button.functionName = "Touch" + i;
+		}
+
+		MessageEvent();
+	}
+
+	void MessageEvent()
+	{
+		NewTutorialMng.GetInstance().ShowTouch(m_BlackPanel, m_TouchList[m_iEventStep], m_iMessageIndex + m_iEventStep);
+		m_iEventStep++;
+	}
+
+	void Touch0()
+	{
+		m_TouchList[0].SetActive(false);
+		UIMng.SELF.ShowHeroList();
+		MessageEvent();
+	}
+
+	void Touch1()
+	{
+		m_TouchList[1].SetActive(false);
+		UIMng.SELF.ShowHeroManage(PanelHeroManage.MANAGE_TAB.ENCHANT, HeroMng.GetInstance().GetHeroList()[0]);
+		MessageEvent();
+	}
+
+	void Touch2()
+	{
+		m_TouchList[2].SetActive(false);
+		// What the panel's confirm button does.
+		UIMng.SELF.GetUI(UIMng.PANEL_HERO_MANAGE).GetComponentInChildren<PanelHeroEnchant>().SendMessage("OnConfirm");
+		NewTutorialMng.GetInstance().NextStep();
+	}
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Tutorial step HERO_GROW: levels up the tutorial hero on the top floor. TT0 opens its hero
+/// menu, TT1 the level panel, TT2 starts the auto level-up, whose full bar ends the step itself
+/// (PanelHeroLevel sends CS_TUTORIAL at this step); then TT3 closes the panel.
+/// </summary>
+public class HeroGrowTutorial : MonoBehaviour
+{
+	const int TOUCH_COUNT = 4;
+
+	int m_iEventStep = 0;
+	int m_iMessageIndex = 100700;
+	Transform m_BlackPanel;
+	List<GameObject> m_TouchList = new List<GameObject>();
+
+	public void InitControl()
+	{
+		m_BlackPanel = transform.FindChild("BlackPanel");
+
+		for (int i = 0; i < TOUCH_COUNT; i++)
+		{
+			m_TouchList.Add(transform.FindChild("TT" + i).gameObject);
+			m_TouchList[i].SetActive(false);
+			UIButtonMessage button = m_TouchList[i].transform.FindChild("Button").GetComponent<UIButtonMessage>();
+			button.target = gameObject;
+			button.functionName = "Touch" + i;
+		}
+
+		MessageEvent();
+		NewTutorialMng.GetInstance().RegistHandler(MessageEvent);
+	}
+
+	void MessageEvent()
+	{
+		NewTutorialMng.GetInstance().ShowTouch(m_BlackPanel, m_TouchList[m_iEventStep], m_iMessageIndex + m_iEventStep);
+		m_iEventStep++;
+	}
+
+	void Touch0()
+	{
+		m_TouchList[0].SetActive(false);
+		TouchMng.GetInstance().ShowTutorialHeroMenu();
+		MessageEvent();
+	}
+
+	void Touch1()
+	{
+		m_TouchList[1].SetActive(false);
+		// What the hero menu's level button does.
+		TouchMng.GetInstance().GetHeroMenu().SendMessage("OnLevel");
+		MessageEvent();
+	}
+
+	void Touch2()
+	{
+		m_TouchList[2].SetActive(false);
+		m_BlackPanel.gameObject.SetActive(false);
+		UIMng.SELF.DisableTutorialMessage();
+		UIMng.SELF.GetUI(UIMng.PANEL_HERO_MANAGE).GetComponentInChildren<PanelHeroLevel>().OnAuto();
+		// The registered MessageEvent shows TT3 once the level-up has ended the step.
+	}
+
+	void Touch3()
+	{
+		m_TouchList[3].SetActive(false);
+		UIMng.SELF.HideHeroManage();
+		NewTutorialMng.GetInstance().Show();
+	}
+}
