@@ -53,6 +53,13 @@ public class AttackSupportUI : GeneralBehaviour
 	private int[] m_RentTime = new int[3];
 	private int[] m_RentCost = new int[3];
 
+	void Awake()
+	{
+		// Replies that no processor takes: the lent hero's details and the rent offer.
+		AddProtocolListener("SC_HELPERHERO", new ProtocolHandler(OnHelperHero));
+		AddProtocolListener("SC_RENTALHERO", new ProtocolHandler(OnRentalHero));
+	}
+
 	public void InitControl()
 	{
 		m_Grid = transform.FindChild("PanelList").FindChild("Grid");
@@ -72,10 +79,6 @@ public class AttackSupportUI : GeneralBehaviour
 			SetButton(m_PanelRent.FindChild("Option" + i), "OnRentOption");
 
 		SetTitleText(m_curType);
-
-		// Replies that no processor takes: the lent hero's details and the rent offer.
-		AddProtocolListener("SC_HELPERHERO", new ProtocolHandler(OnHelperHero));
-		AddProtocolListener("SC_RENTALHERO", new ProtocolHandler(OnRentalHero));
 	}
 
 	private void SetButton(Transform button, string functionName)
@@ -210,6 +213,7 @@ public class AttackSupportUI : GeneralBehaviour
 		AttackSelectUI.m_nInvasionPlayerKey = PanelInvade.m_targetPlayerId;
 
 		// A started fight closes this panel; a refused one is closed by PanelInvade.
+		RemoveListener("PVE_FIGHT_START_BACK");
 		AddListener("PVE_FIGHT_START_BACK", new EventHandler(OnFightStart));
 		UIMng.SELF.AbleAttack();
 	}
