@@ -1,4 +1,3 @@
-using Utilities;
 
 /// <summary>
 /// Battle report type for endless venture; it adds no members.

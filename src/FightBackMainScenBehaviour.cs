@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Utilities;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Utilities;
 
 public class FightData
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TooLogic;
 
 public class PanelShare : MonoBehaviour {
 

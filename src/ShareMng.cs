@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using TooLogic;
+using LitJson;
 using System.IO;
 /*
  * 1.截图

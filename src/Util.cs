@@ -1,9 +1,10 @@
 using System;
+using System.Collections;
 using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// Small helpers used all over the game: logging, number text, chance rolls.
+/// Small helpers used all over the game: logging, number text, chance rolls, camera moves.
 /// </summary>
 public class Util
 {
@@ -12,6 +13,10 @@ public class Util
 	// Set at launch (Logo) and when the floor heroes were requested (FloorMng).
 	public static DateTime g_date2;
 	public static DateTime g_Herodate;
+
+	// Loading screen tips are the text rows TIP_FIRST_ID .. TIP_FIRST_ID + TIP_COUNT - 1.
+	const int TIP_FIRST_ID = 29001;
+	const int TIP_COUNT = 5;
 
 	// Player names are 2 to 12 wide, a character outside ASCII counting as 2.
 	const int NAME_MIN_WIDTH = 2;
@@ -107,6 +112,11 @@ public class Util
 		return width >= NAME_MIN_WIDTH && width <= NAME_MAX_WIDTH;
 	}
 
+	public static string GetGameTipRand()
+	{
+		return StringMng.GetInstance().Get(TIP_FIRST_ID + s_Random.Next(TIP_COUNT));
+	}
+
 	// A number in [0, max).
 	public float xRandomF(float max)
 	{
@@ -122,6 +132,52 @@ public class Util
 	public bool SphereIntersection(Vector3 a, Vector3 b, float radiusA, float radiusB)
 	{
 		return Vector3.Distance(a, b) <= radiusA + radiusB;
+	}
+
+	/// <summary>
+	/// Whether the position is on the scroll camera's screen along the axis; true when there is no
+	/// camera to ask.
+	/// </summary>
+	public bool IsInCameraViewPort(Vector3 position, Axis axis)
+	{
+		Camera camera = SceneMng.ScrollCamera;
+		if (camera == null)
+			return true;
+		Vector3 point = camera.WorldToScreenPoint(position);
+		return point.y >= 0.0f && point.y <= Screen.height;
+	}
+
+	/// <summary>
+	/// Shakes the object around where it stands for the given seconds, then puts it back.
+	/// </summary>
+	public void ShakePosition(GameObject target, float x, float y, float time)
+	{
+		if (target == null || SceneMng.GetInstance() == null)
+			return;
+		SceneMng.GetInstance().StartCoroutine(Shake(target.transform, x, y, time));
+	}
+
+	IEnumerator Shake(Transform target, float x, float y, float time)
+	{
+		Vector3 start = target.localPosition;
+		for (float t = 0.0f; t < time && target != null; t += Time.deltaTime)
+		{
+			target.localPosition = start + new Vector3(xRandomF(2 * x) - x, xRandomF(2 * y) - y, 0.0f);
+			yield return null;
+		}
+		if (target != null)
+			target.localPosition = start;
+	}
+
+	/// <summary>
+	/// Puts the scroll camera just above the top floor.
+	/// </summary>
+	public static void TopFloorCamMove(CamType type)
+	{
+		Floor top = Floor.GetTopFloor();
+		if (top == null || SceneMng.GetInstance() == null)
+			return;
+		SceneMng.GetInstance().SetCameraPos(top.transform.localPosition.y + top.GetFloorHeight(), false);
 	}
 
 	/// <summary>
