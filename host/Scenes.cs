@@ -41,6 +41,7 @@ namespace Host
 			game.m_enableUpdate = false;
 
 			Root<TOOSocket>("TOOSocket");
+			Root<ConnectMng>("ConnectMng");
 			UIMng ui = Root<UIMng>("UIMng");
 			Root<MsgBoxMng>("MsgBoxMng");
 			Root<ModelMng>("ModelMng");
