@@ -278,12 +278,19 @@ public class LoginMng : MonoBehaviour
 	}
 
 	/// <summary>
-	/// SC_MAKE_ID: the new character's key becomes the selected server's account.
+	/// SC_MAKE_ID: the new character's key becomes the selected server's account. Key 0 means the
+	/// name was refused; another name is proposed.
 	/// </summary>
 	public void OnMakeId(Hashtable packet)
 	{
 		if (m_State != STATE.NICKNAME)
 			return;
+		if (packet["KEY"].ToString() == "0")
+		{
+			EventDispatcher.SELF.Publish(EventDefine.CREATE_NICKNAME_BACK, false);
+			RequestRandomNickName();
+			return;
+		}
 		ServerData server = ServerMng.SELF.SelectedServer;
 		server.keyid = packet["KEY"].ToString();
 		server.nick = packet["NICK"].ToString();
