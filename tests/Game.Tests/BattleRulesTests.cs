@@ -114,4 +114,100 @@ public class BattleRulesTests
 		EngineLoop.Frames(50);
 		Assert.Equal(990f, target.GetHP(), 3);
 	}
+
+	// The battle's managers with the shipped Model table, and one floor (index 4, facing left)
+	// 4 wide around x = 0.
+	static Floor BattleFloor()
+	{
+		new GameObject("ModelMng").AddComponent<ModelMng>().LoadXmlData();
+		new GameObject("ObjectMng").AddComponent<ObjectMng>();
+
+		GameObject go = new GameObject("Floor");
+		go.SetActive(false);
+		Floor floor = go.AddComponent<Floor>();
+		floor.m_FloorType = Floor.FloorType.METAL;
+		go.GetComponent<BoxCollider>().size = new Vector3(4, 1, 1);
+		go.SetActive(true);
+		floor.SetFloor(4);
+		return floor;
+	}
+
+	// A table monster (70001) stopped at x on the floor.
+	static CMonster StandingMonster(Floor floor, float x)
+	{
+		CMonster monster = ObjectMng.GetInstance().AddMonster(70001, 1, 1, 1, 1).GetComponent<CMonster>();
+		monster.SetX(x);
+		monster.SetAction(Action.ActionType.ACTION_MOVE_STOP);
+		return monster;
+	}
+
+	[Fact]
+	public void GuardStrikesOnlyMonstersWithinItsReach()
+	{
+		Fresh();
+		Floor floor = BattleFloor();
+		CMonster near = StandingMonster(floor, -0.6f);
+		CMonster far = StandingMonster(floor, 1.5f);
+		float full = near.GetMaxHP();
+
+		// Table gear 201 on this prototype is a seal stone: 30 damage at level 1.
+		G_Sealstone gear = ObjectMng.GetInstance().AddGear(floor, 1, 201, 1, 0).GetComponent<G_Sealstone>();
+		gear.SetPosition(0.0f);
+		Assert.Equal(30f, gear.GetGearPower(), 3);
+
+		// Both monsters stand on the floor, so both are in its enemy list.
+		EngineLoop.Frame();
+		Assert.Equal(2, floor.GetEnemyList().Count);
+
+		// A swing only in a fight; its hit reaches the monster whose half width overlaps the
+		// stone's, not the one 1.5 away. Defence 2 takes 30 to 30 * 100 / 102.
+		gear.onAttack();
+		EngineLoop.Frames(40);
+		Assert.Equal(full, near.GetHP(), 3);
+		GuardMng.SetRunningPack(true);
+		gear.onAttack();
+		EngineLoop.Frames(40);
+		GuardMng.SetRunningPack(false);
+		float dealt = full - near.GetHP();
+		Assert.True(System.Math.Abs(dealt - 3000f / 102f) < 0.01f || System.Math.Abs(dealt - 4500f / 102f) < 0.01f, "dealt " + dealt);
+		Assert.Equal(far.GetMaxHP(), far.GetHP(), 3);
+	}
+
+	[Fact]
+	public void DeadMonsterDropsItsRewardAndATapCollectsIt()
+	{
+		Fresh();
+		Floor floor = BattleFloor();
+		MoverTable.MoverDB db = Stats(100, 10, 0, 0);
+		db.m_iDropGold = 10;
+		db.m_iDropRating = 100;
+		CMonster monster = StandingMonster(floor, 0.0f);
+		monster.SetMoverData(70001, 1, db, 1, 1, 1);
+		monster.SetDropCard(new DropMng.Generate.CardData());
+
+		// Cleared away without a fight: no reward.
+		CMonster cleared = StandingMonster(floor, 1.0f);
+		cleared.SetMoverData(70001, 1, db, 1, 1, 1);
+		cleared.ForceDie();
+		Assert.False(ObjectMng.GetInstance().IsDropItem());
+
+		// Beaten: its gold (rating 100 means always) and its card lie where it fell.
+		monster.AddDamage(1000, null, false, true);
+		Assert.True(monster.IsDeath());
+		DropResourceItem gold = Object.FindObjectOfType(typeof(DropResourceItem)) as DropResourceItem;
+		Assert.NotNull(gold);
+		Assert.NotNull(Object.FindObjectOfType(typeof(DropCardItem)));
+		Assert.Equal(monster.transform.position.x, gold.transform.position.x, 3);
+
+		// The dead unit leaves the floor's enemies and is switched off after its death time.
+		Assert.DoesNotContain(monster, floor.GetEnemyList());
+		EngineLoop.Frames(70);
+		Assert.False(monster.gameObject.activeSelf);
+
+		// A tap collects the item, the way the item's button message does it.
+		ObjectMng.GetInstance().ClickGoldItem(gold.gameObject);
+		ObjectMng.GetInstance().ClickDropCardItem((Object.FindObjectOfType(typeof(DropCardItem)) as DropCardItem).gameObject);
+		EngineLoop.Frame();
+		Assert.False(ObjectMng.GetInstance().IsDropItem());
+	}
 }
