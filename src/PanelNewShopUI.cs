@@ -313,7 +313,10 @@ public class PanelNewShopUI : MonoBehaviour
 			if (itemData != null)
 			{
 				itemData.InitControl(id, limit);
-				SetRowButtons(row.transform, "OnSelect", "ShowItemInfo");
+				SetRowButtons(row.transform, "OnBuy", "ShowItemInfo");
+				// The pack button opens the choices of 1, 10 or 50 under the row.
+				row.transform.FindChild("Button_Pack").GetComponent<UIButtonMessage>().target = row.gameObject;
+				row.transform.FindChild("Button_Pack").GetComponent<UIButtonMessage>().functionName = "OnSelect";
 			}
 			GiftBagShopItemData bagData = row.GetComponent<GiftBagShopItemData>();
 			if (bagData != null)
