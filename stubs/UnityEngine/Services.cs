@@ -311,8 +311,23 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
-		public static Object[] LoadAll(string path) { return new Object[0]; }
+		// One asset per file in the folder Resources/<path> (subfolders too), named after the file.
+		public static Object[] LoadAll(string path, Type systemTypeInstance)
+		{
+			string dir = Path.Combine(Application.dataPath, "Resources", path);
+			if (!Directory.Exists(dir))
+				return new Object[0];
+			List<Object> found = new List<Object>();
+			foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
+			{
+				string name = Path.GetRelativePath(Path.Combine(Application.dataPath, "Resources"), file).Replace('\\', '/');
+				Object o = Load(name.Substring(0, name.Length - Path.GetExtension(name).Length), systemTypeInstance ?? typeof(Object));
+				if (o != null)
+					found.Add(o);
+			}
+			return found.ToArray();
+		}
+		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(true); }
 
 		static string LastSegment(string path)
