@@ -1,0 +1,72 @@
+extern alias server;
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game as the host does: the stand-in server on free ports, the host's scenes, scene 0,
+/// then frames until the title offers its server; Login presses its start button and runs frames
+/// until the main page is up.
+/// </summary>
+public sealed class GameStart : IDisposable
+{
+	public readonly server::GameServer.StandInServer Server;
+
+	public GameStart()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
+		EngineLoop.Reset();
+		Server = new server::GameServer.StandInServer();
+		Server.Settings.Log = false;
+		var ports = Server.Start(0, 0);
+		LoginMng.LOGIN_SERVER_IP = "127.0.0.1";
+		LoginMng.LOGIN_SERVER_PORT = ports.login;
+		Host.Scenes.Register();
+		EngineLoop.LoadScene(0);
+	}
+
+	public server::GameServer.AccountState State { get { return Server.State; } }
+
+	/// <summary>Frames, with the network given time between them; false when cond never held.</summary>
+	public static bool RunUntil(Func<bool> cond, int maxFrames = 3000)
+	{
+		for (int i = 0; i < maxFrames; i++)
+		{
+			if (cond())
+				return true;
+			EngineLoop.Frame();
+			if (i % 4 == 0)
+				Thread.Sleep(1);
+		}
+		return cond();
+	}
+
+	public static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
+	}
+
+	/// <summary>What the player's tap on a button does: its UIButtonMessage sends its message.</summary>
+	public static void Click(Transform button)
+	{
+		button.GetComponent<UIButtonMessage>().OnClick();
+	}
+
+	/// <summary>The title's start button, then frames until the main page shows.</summary>
+	public PanelMainPage Login()
+	{
+		if (!RunUntil(() => Find<Title>() != null && ServerMng.SELF != null && ServerMng.SELF.ServerList.Count > 0))
+			throw new Exception("the title never offered a server");
+		Click(Find<Title>().transform.Find("PanelServer/Button_Start"));
+		if (!RunUntil(() => Find<PanelMainPage>() != null && Find<Title>() == null))
+			throw new Exception("the main page never showed");
+		return Find<PanelMainPage>();
+	}
+
+	public void Dispose()
+	{
+		EngineLoop.Reset();
+		Server.Stop();
+	}
+}
