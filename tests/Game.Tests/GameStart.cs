@@ -12,11 +12,15 @@ using UnityEngine;
 public sealed class GameStart : IDisposable
 {
 	public readonly server::GameServer.StandInServer Server;
+	private readonly TextWriter m_Console;
+	private readonly StringWriter m_Log = new StringWriter();
 
 	public GameStart()
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		EngineLoop.Reset();
+		m_Console = Console.Out;
+		Console.SetOut(TextWriter.Synchronized(m_Log));
 		Server = new server::GameServer.StandInServer();
 		Server.Settings.Log = false;
 		var ports = Server.Start(0, 0);
@@ -27,6 +31,9 @@ public sealed class GameStart : IDisposable
 	}
 
 	public server::GameServer.AccountState State { get { return Server.State; } }
+
+	/// <summary>What the game wrote to its log (Debug.Log*) so far; errors and exceptions start with "Error:".</summary>
+	public string Log { get { return m_Log.ToString(); } }
 
 	/// <summary>Frames, with the network given time between them; false when cond never held.</summary>
 	public static bool RunUntil(Func<bool> cond, int maxFrames = 3000)
@@ -68,5 +75,6 @@ public sealed class GameStart : IDisposable
 	{
 		EngineLoop.Reset();
 		Server.Stop();
+		Console.SetOut(m_Console);
 	}
 }

@@ -1,0 +1,59 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Main page screens (issue 6): each test opens a screen as the player's button does, does one job
+/// through the button's message and checks what the screen shows or the server holds afterwards.
+/// </summary>
+public class ScreenTests
+{
+	/// <summary>Taps the button at path under root, then runs frames until cond holds.</summary>
+	internal static void Tap(Transform root, string path, Func<bool> cond = null, string what = null)
+	{
+		Transform button = root.Find(path);
+		Assert.True(button != null, "no button " + path);
+		GameStart.Click(button);
+		if (cond != null)
+			Assert.True(GameStart.RunUntil(cond), what ?? ("after " + path));
+	}
+
+	internal static string Text(Transform root, string path)
+	{
+		return root.Find(path).GetComponent<UILabel>().text;
+	}
+
+	/// <summary>A main page button; the screen it opens is found by its script.</summary>
+	internal static T Open<T>(PanelMainPage page, string button) where T : Component
+	{
+		Tap(page.transform, "PanelButtons/" + button, () => GameStart.Find<T>() != null, button + " never opened " + typeof(T).Name);
+		return GameStart.Find<T>();
+	}
+
+	/// <summary>The main page's menu, then one of its entries.</summary>
+	internal static void Menu(PanelMainPage page, string entry)
+	{
+		MenuUI menu = Open<MenuUI>(page, "Button_Menu");
+		Tap(menu.transform, "PanelMenu/" + entry);
+	}
+
+	[Fact]
+	public void BuildingMenuBuildsTheNextFloorForGold()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int floors = Floor.instances.Count;
+			int gold = PlayerData.CURRENTPLAYER.Gold;
+			BuildingMenu menu = Open<BuildingMenu>(page, "Button_Build");
+			Assert.StartsWith((floors - Floor.BASE_FLOOR_COUNT + 1) + "/", Text(menu.transform, "Label_Floor"));
+
+			Tap(menu.transform, "Button_Gold", () => Floor.instances.Count == floors + 1, "no new floor");
+			lock (game.State)
+				Assert.Equal(3, game.State.Floors.Count);
+			Assert.True(PlayerData.CURRENTPLAYER.Gold < gold);
+			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			Assert.Null(GameStart.Find<BuildingMenu>());
+		}
+	}
+}
