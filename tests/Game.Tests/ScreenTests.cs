@@ -56,4 +56,29 @@ public class ScreenTests
 			Assert.Null(GameStart.Find<BuildingMenu>());
 		}
 	}
+
+	[Fact]
+	public void BoxWindowRaisesTheFirstGoldBoxOneLevel()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			ResourceMng.ResourceData box = ResourceMng.GetInstance().GetResourceTable(ResourceMng.RESOURCE_TYPE.GOLD, 0);
+			int level = box.iLevel;
+			// The tap on the box: the first box of the gold floor.
+			foreach (ResourceItem item in UnityEngine.Object.FindObjectsOfType(typeof(ResourceItem)))
+				if (item.name == "0" && item.transform.parent.parent.GetComponent<Floor>().m_FloorType == Floor.FloorType.GOLD)
+					item.SendMessage("OnBox");
+			PanelBoxUI panel = GameStart.Find<PanelBoxUI>();
+			Assert.NotNull(panel);
+			Assert.Equal("Lv." + level + " > Lv." + (level + 1), Text(panel.transform, "Label_Level"));
+			Assert.True(panel.transform.Find("Sprite_Gold").gameObject.activeSelf);
+
+			Tap(panel.transform, "Button_Confirm", () => GameStart.Find<PanelBoxUI>() == null, "the box window stayed");
+			Assert.Equal(level + 1, box.iLevel);
+			lock (game.State)
+				Assert.Equal(level + 1, game.State.Boxes.Find(b => b.Handle == box.iHandle).Lv);
+			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+		}
+	}
 }
