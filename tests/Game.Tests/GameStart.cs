@@ -26,6 +26,9 @@ public sealed class GameStart : IDisposable
 		var ports = Server.Start(0, 0);
 		LoginMng.LOGIN_SERVER_IP = "127.0.0.1";
 		LoginMng.LOGIN_SERVER_PORT = ports.login;
+		// The game's own restart cleanup: a new run starts without the static state of an earlier
+		// game in this process (server list, in-game flags).
+		Assets.Scripts.Table.StaticTable.Reset();
 		Host.Scenes.Register();
 		EngineLoop.LoadScene(0);
 	}
@@ -64,10 +67,10 @@ public sealed class GameStart : IDisposable
 	public PanelMainPage Login()
 	{
 		if (!RunUntil(() => Find<Title>() != null && ServerMng.SELF != null && ServerMng.SELF.ServerList.Count > 0))
-			throw new Exception("the title never offered a server");
+			throw new Exception("the title never offered a server\n" + Log);
 		Click(Find<Title>().transform.Find("PanelServer/Button_Start"));
 		if (!RunUntil(() => Find<PanelMainPage>() != null && Find<Title>() == null))
-			throw new Exception("the main page never showed");
+			throw new Exception("the main page never showed\n" + Log);
 		return Find<PanelMainPage>();
 	}
 

@@ -81,4 +81,51 @@ public class ScreenTests
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 		}
 	}
+
+	[Fact]
+	public void ShopItemTabBuysAGoldBagForCrystals()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int bags = ShopTable.GetInstance().GetItemCount(302);
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			PanelNewShopUI shop = Open<PanelNewShopUI>(page, "Button_Shop");
+			Tap(shop.transform, "PanelBack/Button_Item");
+			Transform row = shop.transform.Find("PanelItem/List/Grid/302");
+			Assert.NotNull(row);
+
+			Tap(row, "Button_Buy", () => ShopTable.GetInstance().GetItemCount(302) == bags + 1, "the bag never came");
+			Assert.Equal(crystals - ShopTable.GetInstance().GetShopItem(302).price[0], PlayerData.CURRENTPLAYER.CP);
+			lock (game.State)
+			{
+				Assert.Equal(bags + 1, game.State.ItemCount(302));
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+			}
+		}
+	}
+
+	[Fact]
+	public void InventoryUsesAGoldBag()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int gold = PlayerData.CURRENTPLAYER.Gold;
+			Menu(page, "Button_Inventory");
+			InventoryUI inventory = GameStart.Find<InventoryUI>();
+			Assert.NotNull(inventory);
+			Transform row = inventory.transform.Find("PanelItems/Grid/302");
+			Assert.True(row != null, game.Log);
+			Assert.Equal("x2", Text(row, "Label_Count"));
+
+			Tap(row, "Button_Use", () => Text(row, "Label_Count") == "x1", "the count never went down");
+			Assert.True(GameStart.RunUntil(() => PlayerData.CURRENTPLAYER.Gold > gold));
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.ItemCount(302));
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+		}
+	}
 }
