@@ -18,6 +18,14 @@ public class ScreenTests
 			Assert.True(GameStart.RunUntil(cond), what ?? ("after " + path));
 	}
 
+	/// <summary>What a button that its prefab points at the screen does: the screen gets the button's message.</summary>
+	internal static void Send(Component screen, string functionName, Func<bool> cond = null, string what = null)
+	{
+		screen.SendMessage(functionName);
+		if (cond != null)
+			Assert.True(GameStart.RunUntil(cond), what ?? ("after " + functionName));
+	}
+
 	internal static string Text(Transform root, string path)
 	{
 		return root.Find(path).GetComponent<UILabel>().text;
@@ -126,6 +134,46 @@ public class ScreenTests
 				Assert.Equal(1, game.State.ItemCount(302));
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
+		}
+	}
+
+	[Fact]
+	public void OptionsTurnTheMusicOffAndKeepIt()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			Menu(page, "Button_Option");
+			PanelOption option = GameStart.Find<PanelOption>();
+			Assert.NotNull(option);
+			Transform music = option.transform.Find("PanelSound/Button_Music");
+			Assert.True(music.Find("Check").gameObject.activeSelf);
+
+			Tap(option.transform, "PanelSound/Button_Music");
+			Assert.False(music.Find("Check").gameObject.activeSelf);
+			Tap(option.transform, "Button_Close", () => GameStart.Find<PanelOption>() == null);
+			Assert.Equal(0f, PlayerPrefs.GetFloat("TOO_MusicVolume", 1f));
+		}
+	}
+
+	[Fact]
+	public void GiftCodeFromTheOptionsBringsItsItem()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int bags = ShopTable.GetInstance().GetItemCount(302);
+			Menu(page, "Button_Option");
+			Tap(GameStart.Find<PanelOption>().transform, "Button_GiftCode", () => GameStart.Find<PanelGiftCode>() != null);
+			PanelGiftCode panel = GameStart.Find<PanelGiftCode>();
+			panel.transform.Find("PanelInput/Input/Label").GetComponent<UILabel>().text = "WELCOME";
+
+			// The prefab points its OK button at the panel's OnOK.
+			panel.SendMessage("OnOK");
+			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the code's item never came");
+			Assert.False(panel.transform.Find("PanelInput").gameObject.activeSelf);
+			lock (game.State)
+				Assert.Contains("WELCOME", game.State.UsedGiftCodes);
 		}
 	}
 }
