@@ -26,6 +26,15 @@ public class ScreenTests
 			Assert.True(GameStart.RunUntil(cond), what ?? ("after " + functionName));
 	}
 
+	/// <summary>The first shown row of a list (a child of a Grid) with script T.</summary>
+	internal static T Row<T>() where T : Component
+	{
+		foreach (T row in UnityEngine.Object.FindObjectsOfType(typeof(T)))
+			if (row.gameObject.activeInHierarchy && row.transform.parent != null && row.transform.parent.name == "Grid")
+				return row;
+		return null;
+	}
+
 	internal static string Text(Transform root, string path)
 	{
 		return root.Find(path).GetComponent<UILabel>().text;
@@ -174,6 +183,29 @@ public class ScreenTests
 			Assert.False(panel.transform.Find("PanelInput").gameObject.activeSelf);
 			lock (game.State)
 				Assert.Contains("WELCOME", game.State.UsedGiftCodes);
+		}
+	}
+
+	[Fact]
+	public void AchievementTabTakesAReachedAchievementsCrystals()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			PanelAchievement panel = Open<PanelAchievement>(page, "Button_DailyActive");
+			AchievementItem row = null;
+			Send(panel, "OnAchievement");
+			// The account's reached achievement is a venture one: the PVE tab.
+			Send(panel, "OnPVE", () => (row = Row<AchievementItem>()) != null, "no achievement rows");
+
+			// The row's get button sends OnAchieveGet to its row.
+			Send(row, "OnAchieveGet", () => PlayerData.CURRENTPLAYER.CP > crystals, "no crystals came");
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.Achievements[0].P);
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+			}
 		}
 	}
 }
