@@ -48,7 +48,7 @@ namespace Host
 			Root<SpawnPool>("ObjectPool").poolName = "Pool";
 			Root<ObjectMng>("ObjectMng");
 			Root<TouchMng>("TouchMng");
-			Root<ObjectArrangeControl>("ObjectArrangeControl");
+			Root<ObjectArrangeControl>("ObjectArrangeControl").transform.Find("ButtonMove").gameObject.AddComponent<GearMoveControl>();
 			Root<ResourceMng>("ResourceMng");
 			Root<VipMng>("VipMng");
 			Root<SocialMng>("SocialMng");
@@ -142,7 +142,14 @@ namespace Host
 		static GameObject FloorPrefab(string path, Floor.FloorType type)
 		{
 			GameObject prefab = (GameObject)Resources.Load(path, typeof(GameObject));
-			prefab.GetComponent<Floor>().m_FloorType = type;
+			Floor floor = prefab.GetComponent<Floor>();
+			floor.m_FloorType = type;
+			// The grid of placement cells a gear is moved over: a sprite a cell, named y*100+x.
+			GameObject grid = Child(prefab, "RestrictGrid");
+			for (int y = 0; y < Floor.iGridY; y++)
+				for (int x = 0; x < Floor.iGridX; x++)
+					Child(grid, (y * 100 + x).ToString()).AddComponent<UISprite>();
+			floor.RestrictPrefab = grid;
 			return prefab;
 		}
 	}

@@ -17,6 +17,7 @@ public sealed class GameStart : IDisposable
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		EngineLoop.Reset();
+		Assets.Scripts.Table.StaticTable.Reset();
 		Server = new server::GameServer.StandInServer();
 		Server.Settings.Log = false;
 		var ports = Server.Start(0, 0);

@@ -11,95 +11,72 @@ public class TutorialTests
 	[Fact]
 	public void NewAccountRunsItsFirstTutorialAndTellsTheServerEachStep()
 	{
-		// The game's own reset of its static state, as on a restart, before and after: another start
-		// in this process leaves its account and login state behind.
-		Assets.Scripts.Table.StaticTable.Reset();
-		try
+		using (GameStart game = new GameStart())
 		{
-			using (GameStart game = new GameStart())
+			game.State.Player.Created = false;
+			game.State.Player.Lv = 1;
+			game.State.Player.Tutorial = 0;
+			game.State.TutorialSteps.Clear();
+			// One built floor above the base floors, nothing on it; every gear in the bag.
+			game.State.Floors.RemoveAll(f => f.Floor != 4);
+			foreach (var gear in game.State.Gears)
 			{
-				game.State.Player.Created = false;
-				game.State.Player.Lv = 1;
-				game.State.Player.Tutorial = 0;
-				game.State.TutorialSteps.Clear();
-				// One built floor above the base floors, nothing on it; every gear in the bag.
-				game.State.Floors.RemoveAll(f => f.Floor != 4);
-				foreach (var gear in game.State.Gears)
-				{
-					gear.Floor = 255;
-					gear.Pos = 0;
-				}
-				foreach (var hero in game.State.Heroes)
-					hero.Floor = -1;
-
-				Assert.True(GameStart.RunUntil(() => GameStart.Find<Title>() != null && ServerMng.SELF.ServerList.Count > 0));
-				Title title = GameStart.Find<Title>();
-				GameStart.Click(title.transform.Find("PanelServer/Button_Start"));
-				Assert.True(GameStart.RunUntil(() => title.transform.Find("PanelNick").gameObject.activeInHierarchy));
-				title.SetNickName("Newcomer");
-				GameStart.Click(title.transform.Find("PanelNick/Button_OK"));
-
-				// The intro story: each tap on the dialogue shows the next line.
-				Assert.True(GameStart.RunUntil(() => DialogueMng.GetInstance() != null && UIMng.SELF.PanelDialogueObject != null));
-				Assert.False(NewTutorialMng.bRunning);
-				int taps = 0;
-				while (DialogueMng.GetInstance() != null && taps < 20)
-				{
-					GameStart.Click(UIMng.SELF.PanelDialogueObject.transform.Find("Button"));
-					taps++;
-					GameStart.RunUntil(() => false, 2);
-				}
-				Assert.Equal(5, taps);
-
-				// Step 0 is told; the first tutorial offers itself with its start dialog.
-				Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(0) && UIMng.SELF.PanelTutorialStartObject != null));
-				Assert.Equal(1, game.State.Player.Tutorial);
-				Assert.True(NewTutorialMng.bRunning);
-				Assert.Equal((int)NewTutorialMng.TUTORIAL_STEP.ADD_GEAR, NewTutorialMng.m_nTutorialStep);
-				// Its OK button (the prefab names the handler; TutorialStart does not set it).
-				UIMng.SELF.PanelTutorialStartObject.SendMessage("OnOk");
-				GameStart.RunUntil(() => false, 2);
-				Assert.True(UIMng.SELF.PanelTutorialStartObject == null);
-
-				// Each of the first three gears: added at the top floor, then set there.
-				Transform overlay = UIMng.SELF.AddGearTutorialObject.transform;
-				List<GearMng.GearData> gears = new List<GearMng.GearData>(GearMng.GetInstance().GetGearList());
-				Floor top = Floor.GetTopFloor();
-				// Placing a gear needs two scene pieces the host does not build yet: the floor's
-				// restriction grid prefab (iGridX * iGridY cells named y*100+x) and the move button's
-				// GearMoveControl under ObjectArrangeControl. Made here as the scene would have them.
-				GameObject grid = new GameObject("RestrictGrid");
-				for (int y = 0; y < Floor.iGridY; y++)
-					for (int x = 0; x < Floor.iGridX; x++)
-					{
-						GameObject cell = new GameObject((y * 100 + x).ToString());
-						cell.transform.parent = grid.transform;
-						cell.AddComponent<UISprite>();
-					}
-				top.RestrictPrefab = grid;
-				ObjectArrangeControl.GetInstance().transform.Find("ButtonMove").gameObject.AddComponent<GearMoveControl>();
-				for (int i = 0; i < 3; i++)
-				{
-					Assert.True(overlay.Find("TT0").gameObject.activeSelf);
-					GameStart.Click(overlay.Find("TT0/Button"));
-					GameStart.RunUntil(() => false, 2);
-					Assert.True(overlay.Find("TT1").gameObject.activeSelf);
-					GameStart.Click(overlay.Find("TT1/Button"));
-					GameStart.RunUntil(() => false, 2);
-					Assert.Equal(top.GetFloorIndex(), GearMng.GetInstance().GetGearInfoHandle(gears[i].iHandle).iFloorIndex);
-				}
-
-				// Its end tells the server step 1 with the three gears, and the next step shows.
-				Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(1)));
-				Assert.Equal(2, game.State.Player.Tutorial);
-				Assert.Equal((int)NewTutorialMng.TUTORIAL_STEP.HERO_SUMMON, NewTutorialMng.m_nTutorialStep);
-				Assert.True(UIMng.SELF.AddGearTutorialObject == null);
-				Assert.True(UIMng.SELF.HeroSummonTutorialObject != null);
+				gear.Floor = 255;
+				gear.Pos = 0;
 			}
-		}
-		finally
-		{
-			Assets.Scripts.Table.StaticTable.Reset();
+			foreach (var hero in game.State.Heroes)
+				hero.Floor = -1;
+
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<Title>() != null && ServerMng.SELF.ServerList.Count > 0));
+			Title title = GameStart.Find<Title>();
+			GameStart.Click(title.transform.Find("PanelServer/Button_Start"));
+			Assert.True(GameStart.RunUntil(() => title.transform.Find("PanelNick").gameObject.activeInHierarchy));
+			title.SetNickName("Newcomer");
+			GameStart.Click(title.transform.Find("PanelNick/Button_OK"));
+
+			// The intro story: each tap on the dialogue shows the next line.
+			Assert.True(GameStart.RunUntil(() => DialogueMng.GetInstance() != null && UIMng.SELF.PanelDialogueObject != null));
+			Assert.False(NewTutorialMng.bRunning);
+			int taps = 0;
+			while (DialogueMng.GetInstance() != null && taps < 20)
+			{
+				GameStart.Click(UIMng.SELF.PanelDialogueObject.transform.Find("Button"));
+				taps++;
+				GameStart.RunUntil(() => false, 2);
+			}
+			Assert.Equal(5, taps);
+
+			// Step 0 is told; the first tutorial offers itself with its start dialog.
+			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(0) && UIMng.SELF.PanelTutorialStartObject != null));
+			Assert.Equal(1, game.State.Player.Tutorial);
+			Assert.True(NewTutorialMng.bRunning);
+			Assert.Equal((int)NewTutorialMng.TUTORIAL_STEP.ADD_GEAR, NewTutorialMng.m_nTutorialStep);
+			// Its OK button (the prefab names the handler; TutorialStart does not set it).
+			UIMng.SELF.PanelTutorialStartObject.SendMessage("OnOk");
+			GameStart.RunUntil(() => false, 2);
+			Assert.True(UIMng.SELF.PanelTutorialStartObject == null);
+
+			// Each of the first three gears: added at the top floor, then set there.
+			Transform overlay = UIMng.SELF.AddGearTutorialObject.transform;
+			List<GearMng.GearData> gears = new List<GearMng.GearData>(GearMng.GetInstance().GetGearList());
+			Floor top = Floor.GetTopFloor();
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.True(overlay.Find("TT0").gameObject.activeSelf);
+				GameStart.Click(overlay.Find("TT0/Button"));
+				GameStart.RunUntil(() => false, 2);
+				Assert.True(overlay.Find("TT1").gameObject.activeSelf);
+				GameStart.Click(overlay.Find("TT1/Button"));
+				GameStart.RunUntil(() => false, 2);
+				Assert.Equal(top.GetFloorIndex(), GearMng.GetInstance().GetGearInfoHandle(gears[i].iHandle).iFloorIndex);
+			}
+
+			// Its end tells the server step 1 with the three gears, and the next step shows.
+			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(1)));
+			Assert.Equal(2, game.State.Player.Tutorial);
+			Assert.Equal((int)NewTutorialMng.TUTORIAL_STEP.HERO_SUMMON, NewTutorialMng.m_nTutorialStep);
+			Assert.True(UIMng.SELF.AddGearTutorialObject == null);
+			Assert.True(UIMng.SELF.HeroSummonTutorialObject != null);
 		}
 	}
 }
