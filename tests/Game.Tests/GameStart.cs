@@ -19,6 +19,7 @@ public sealed class GameStart : IDisposable
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		EngineLoop.Reset();
+		Assets.Scripts.Table.StaticTable.Reset();
 		m_Console = Console.Out;
 		Console.SetOut(TextWriter.Synchronized(m_Log));
 		Server = new server::GameServer.StandInServer();
@@ -26,9 +27,6 @@ public sealed class GameStart : IDisposable
 		var ports = Server.Start(0, 0);
 		LoginMng.LOGIN_SERVER_IP = "127.0.0.1";
 		LoginMng.LOGIN_SERVER_PORT = ports.login;
-		// The game's own restart cleanup: a new run starts without the static state of an earlier
-		// game in this process (server list, in-game flags).
-		Assets.Scripts.Table.StaticTable.Reset();
 		Host.Scenes.Register();
 		EngineLoop.LoadScene(0);
 	}
