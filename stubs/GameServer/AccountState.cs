@@ -174,7 +174,7 @@ namespace GameServer
 
 	public class HeroState
 	{
-		public int Handle, Id, Skill, SkLv, USkill, USkLv, Floor = -1, ASlot, Lv = 1, Exp, Limit, Left;
+		public int Handle, Id, Skill, SkLv, USkill, USkLv, Floor = -1, ASlot = -1, Lv = 1, Exp, Limit, Left;
 		public long Time, FTime;
 		public bool Rent;
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +41,54 @@ public class HeroTests
 				Assert.Equal(game.State.Heroes.Count, HeroMng.GetInstance().GetHeroList().Count);
 			HeroData first = HeroMng.GetInstance().GetHeroList()[0];
 			Assert.Equal(first.m_HeroXML.strHeroName, ScreenTests.Text(row.transform.parent.Find("0"), "Label_Name"));
+		}
+	}
+
+	/// <summary>The first shown row whose hero is off the floors and not the helper (rows are named after their index).</summary>
+	static HeroItem FreeRow(GameStart game, out int handle)
+	{
+		List<HeroData> heroes = HeroMng.GetInstance().GetHeroList();
+		int helper;
+		lock (game.State)
+			helper = game.State.Player.HelperHandle;
+		foreach (Transform row in ScreenTests.Row<HeroItem>().transform.parent)
+		{
+			HeroData hero = heroes[int.Parse(row.name)];
+			if (row.gameObject.activeInHierarchy && hero.iFloorNum == -1 && hero.iHandle != helper)
+			{
+				handle = hero.iHandle;
+				return row.GetComponent<HeroItem>();
+			}
+		}
+		throw new Exception("no free hero shown");
+	}
+
+	[Fact]
+	public void SellTabSellsACheckedHeroForFood()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			PanelHeroInfo list = OpenHeroList(game, page);
+			// The tab button's prefab points it at the panel.
+			ScreenTests.Send(list, "OnSellTab");
+			int food = PlayerData.CURRENTPLAYER.Food;
+			int handle;
+			ScreenTests.Tap(FreeRow(game, out handle).transform, "Button_Sell");
+			Assert.True(PanelHeroInfo.m_SellList.ContainsKey(handle));
+			ScreenTests.Send(list, "OnSellHero", () => GameStart.Find<MessageBoxYesNo>() != null, "no sell question");
+			// The box's YES button is pointed at OnYes by its prefab.
+			ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes", () => HeroMng.GetInstance().GetHeroInfoHandle(handle) == null, "the hero was not sold\n" + game.Log);
+
+			NoFault(game);
+			lock (game.State)
+			{
+				Assert.Null(game.State.Hero(handle));
+				Assert.True(game.State.Player.Food > food);
+				Assert.Equal(game.State.Player.Food, PlayerData.CURRENTPLAYER.Food);
+			}
+			Assert.Empty(PanelHeroInfo.m_SellList);
+			Assert.NotNull(GameStart.Find<MessageBoxOK>());
 		}
 	}
 }
