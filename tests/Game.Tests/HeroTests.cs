@@ -91,4 +91,42 @@ public class HeroTests
 			Assert.NotNull(GameStart.Find<MessageBoxOK>());
 		}
 	}
+
+	/// <summary>The hero list, a row's card (its prefab sends OnDescription), then one of the detail's buttons into the manage screen.</summary>
+	static PanelHeroManage OpenManage(GameStart game, PanelMainPage page, HeroItem row, string button)
+	{
+		HeroCard card = row.transform.Find("Card").GetComponentInChildren<HeroCard>();
+		Assert.NotNull(card);
+		ScreenTests.Send(card, "OnDescription", () => GameStart.Find<HeroDetail>() != null, "no hero detail");
+		ScreenTests.Tap(GameStart.Find<HeroDetail>().transform, "PanelButton/" + button, () => GameStart.Find<PanelHeroManage>() != null, "no manage screen\n" + game.Log);
+		NoFault(game);
+		Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDetail>() == null), "the detail stayed");
+		return GameStart.Find<PanelHeroManage>();
+	}
+
+	[Fact]
+	public void LevelTabFeedsFoodToAHero()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			OpenHeroList(game, page);
+			HeroData hero = HeroMng.GetInstance().GetHeroList()[0];
+			int lv = hero.iLV, food = PlayerData.CURRENTPLAYER.Food;
+			PanelHeroManage manage = OpenManage(game, page, ScreenTests.Row<HeroItem>().transform.parent.Find("0").GetComponent<HeroItem>(), "Button_LvUp");
+			PanelHeroLevel level = manage.GetComponentInChildren<PanelHeroLevel>();
+			Assert.Equal("Lv." + lv, ScreenTests.Text(level.transform, "PanelInfo/Label_BLevel"));
+
+			// The confirm button's prefab points it at the level panel.
+			ScreenTests.Send(level, "OnConfirm", () => PlayerData.CURRENTPLAYER.Food < food, "no food was fed\n" + game.Log);
+			NoFault(game);
+			lock (game.State)
+			{
+				Assert.True(game.State.Hero(hero.iHandle).Lv > lv);
+				Assert.Equal(game.State.Hero(hero.iHandle).Lv, HeroMng.GetInstance().GetHeroInfoHandle(hero.iHandle).iLV);
+				Assert.Equal(game.State.Player.Food, PlayerData.CURRENTPLAYER.Food);
+				Assert.Equal("Lv." + game.State.Hero(hero.iHandle).Lv, ScreenTests.Text(level.transform, "PanelInfo/Label_BLevel"));
+			}
+		}
+	}
 }
