@@ -92,6 +92,45 @@ public class HeroTests
 		}
 	}
 
+	/// <summary>
+	/// The hero the manage screen's strip shows first: the strip makes only the cards its clip shows, and
+	/// the selected hero's card must be among them (a scene without the prefab's layout shows few).
+	/// </summary>
+	static int ManageFirst()
+	{
+		List<HeroData> order = new List<HeroData>(HeroMng.GetInstance().GetHeroList());
+		HeroMng.GetInstance().RunSort(HeroMng.SORT_UI.MANAGE, order);
+		return order[0].iHandle;
+	}
+
+	/// <summary>
+	/// The manage screen's hero strip is laid out (in its prefab, not in the source) to show a page of
+	/// four cards; the strip makes as many cards as its clip shows, plus two.
+	/// </summary>
+	static void ManageStripShowsAPage()
+	{
+		Transform list = UIMng.SELF.LoadUIAsset(UIMng.PANEL_HERO_MANAGE).transform.Find("PanelHeroList/List");
+		list.GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 4 * list.Find("Grid").GetComponent<UIGrid>().cellWidth, 200);
+	}
+
+	/// <summary>Whether the manage screen's strip made a card for the hero.</summary>
+	static bool InStrip(PanelHeroManage manage, int handle)
+	{
+		foreach (Transform card in manage.transform.Find("PanelHeroList/List/Grid"))
+			if (card.name == handle.ToString())
+				return true;
+		return false;
+	}
+
+	/// <summary>The shown row of the hero list with the hero handle (rows are named after their index).</summary>
+	static HeroItem RowOf(int handle)
+	{
+		int index = HeroMng.GetInstance().GetHeroList().FindIndex(h => h.iHandle == handle);
+		Transform row = ScreenTests.Row<HeroItem>().transform.parent.Find(index.ToString());
+		Assert.True(row.GetComponent<HeroItem>() != null, "hero " + handle + " not shown");
+		return row.GetComponent<HeroItem>();
+	}
+
 	/// <summary>The hero list, a row's card (its prefab sends OnDescription), then one of the detail's buttons into the manage screen.</summary>
 	static PanelHeroManage OpenManage(GameStart game, PanelMainPage page, HeroItem row, string button)
 	{
@@ -126,6 +165,50 @@ public class HeroTests
 				Assert.Equal(game.State.Hero(hero.iHandle).Lv, HeroMng.GetInstance().GetHeroInfoHandle(hero.iHandle).iLV);
 				Assert.Equal(game.State.Player.Food, PlayerData.CURRENTPLAYER.Food);
 				Assert.Equal("Lv." + game.State.Hero(hero.iHandle).Lv, ScreenTests.Text(level.transform, "PanelInfo/Label_BLevel"));
+			}
+		}
+	}
+
+	/// <summary>The manage screen's confirm panel (materials worth keeping) answers OK when it shows.</summary>
+	static void ConfirmIfAsked(PanelHeroManage manage)
+	{
+		Transform confirm = manage.transform.Find("PanelConfirm");
+		if (confirm.gameObject.activeInHierarchy)
+			ScreenTests.Tap(confirm, "Button_OK");
+	}
+
+	[Fact]
+	public void EnchantTabUsesUpAMaterialHero()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			OpenHeroList(game, page);
+			ManageStripShowsAPage();
+			int handle = ManageFirst();
+			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Enchant");
+			PanelHeroEnchant enchant = manage.GetComponentInChildren<PanelHeroEnchant>();
+
+			// The material is picked by tapping its card in the enchant list.
+			HeroCard material = null;
+			foreach (HeroCard card in enchant.transform.Find("PanelItems/Grid").GetComponentsInChildren<HeroCard>())
+				if (material == null && InStrip(manage, int.Parse(card.name)))
+					material = card;
+			Assert.NotNull(material);
+			int mat = int.Parse(material.name);
+			ScreenTests.Send(material, "OnSelectAtEnchant");
+			// The confirm button's prefab points it at the enchant panel.
+			ScreenTests.Send(enchant, "OnConfirm");
+			ConfirmIfAsked(manage);
+			Assert.True(GameStart.RunUntil(() => HeroMng.GetInstance().GetHeroInfoHandle(mat) == null), "no enchant\n" + game.Log);
+
+			NoFault(game);
+			lock (game.State)
+			{
+				Assert.Null(game.State.Hero(mat));
+				Assert.Equal(1, game.State.Hero(handle).Limit);
+				Assert.Equal(1, HeroMng.GetInstance().GetHeroInfoHandle(handle).iLimit);
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
 		}
 	}
