@@ -212,4 +212,47 @@ public class HeroTests
 			}
 		}
 	}
+
+	[Fact]
+	public void EvolutionTabEvolvesAFullHeroWithAnEqualOne()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// A played account: two off-floor heroes of one kind at full level and full enchant.
+			int handle = 5, mat = 6, next;
+			lock (game.State)
+			{
+				foreach (int h in new[] { handle, mat })
+				{
+					game.State.Hero(h).Lv = game.State.Catalog.HeroMaxLevel;
+					game.State.Hero(h).Limit = game.State.Catalog.MaxEnchant;
+				}
+				next = game.State.Catalog.HeroOf(game.State.Hero(handle).Id).Evolution;
+			}
+			PanelMainPage page = game.Login();
+			PanelHeroInfo list = OpenHeroList(game, page);
+			// The player sorts the list by level, which brings the full heroes up after those on floors.
+			list.transform.Find("PanelHeroSort/Button_Combo").GetComponentInChildren<UIPopupList>().selection = StringMng.GetInstance().Get(1316);
+			ManageStripShowsAPage();
+			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Evolution");
+			PanelHeroEvolution evolution = manage.GetComponentInChildren<PanelHeroEvolution>();
+			Assert.True(InStrip(manage, mat));
+
+			// The confirm button's prefab points it at the evolution panel; the first material is chosen.
+			ScreenTests.Send(evolution, "OnConfirm");
+			if (GameStart.Find<MessageBoxYesNo>() != null)
+				ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes");
+			Assert.True(GameStart.RunUntil(() => HeroMng.GetInstance().GetHeroInfoHandle(mat) == null), "no evolution\n" + game.Log);
+
+			NoFault(game);
+			Assert.Equal(next, HeroMng.GetInstance().GetHeroInfoHandle(handle).m_HeroXML.moverID);
+			Assert.NotNull(GameStart.Find<HeroCombineResult>());
+			lock (game.State)
+			{
+				Assert.Null(game.State.Hero(mat));
+				Assert.Equal(next, game.State.Hero(handle).Id);
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+		}
+	}
 }
