@@ -100,6 +100,8 @@ namespace GameServer
 			PlayerState p = State.Player;
 			s.Send(Msg("SC_HERO_SK_UP", "BASE", hero.Handle, "MATERIAL", material, "Sk", sk, "SkLV", user ? hero.USkLv : hero.SkLv,
 				"GOLD", p.Gold, "FOOD", p.Food, "CR", p.Cr, "SUCC", true));
+			// The reply carries no item count: the card's new total comes as an item list.
+			if (useItem) s.Send(Msg("SC_ALL_ITEMS", "ITEMS", new ArrayList { ItemInfo(State.Item(material)) }, "COUNT", 1));
 		}
 
 		/// <summary>Enchant (limit break): target's Limit +1, the material hero (or one MITEMID item) is used up.</summary>
@@ -121,6 +123,7 @@ namespace GameServer
 			else State.Heroes.Remove(mat);
 			target.Limit++;
 			s.Send(Msg("SC_ENCHANT", "THANDLE", th, "MHANDLE", mh, "LIMIT", target.Limit, "GOLD", p.Gold, "FOOD", p.Food));
+			if (itemId != 0) s.Send(Msg("SC_ALL_ITEMS", "ITEMS", new ArrayList { ItemInfo(State.Item(itemId)) }, "COUNT", 1));
 		}
 
 		void CS_ENCHANT(Session s, Hashtable req)

@@ -1,3 +1,4 @@
+extern alias server;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -253,6 +254,35 @@ public class HeroTests
 				Assert.Equal(next, game.State.Hero(handle).Id);
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
+		}
+	}
+
+	[Fact]
+	public void SkillTabRaisesTheHeroSkillWithAnEnchantCard()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// The skill tab pays in its fixed enchant card item (PanelHeroSkill.ENCHANT_ITEM_ID).
+			const int CARD = 50041;
+			lock (game.State)
+				game.State.Items.Add(new server::GameServer.ItemState { Id = CARD, Count = 2 });
+			PanelMainPage page = game.Login();
+			OpenHeroList(game, page);
+			int handle = ManageFirst();
+			int skLv = HeroMng.GetInstance().GetHeroInfoHandle(handle).iSkillLv;
+			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Skill");
+			PanelHeroSkill skill = manage.GetComponentInChildren<PanelHeroSkill>();
+
+			// The confirm button's prefab points it at the skill panel.
+			ScreenTests.Send(skill, "OnConfirm", () => HeroMng.GetInstance().GetHeroInfoHandle(handle).iSkillLv > skLv, "no skill up\n" + game.Log);
+			NoFault(game);
+			lock (game.State)
+			{
+				Assert.Equal(skLv + 1, game.State.Hero(handle).SkLv);
+				Assert.Equal(1, game.State.ItemCount(CARD));
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+			Assert.Equal(1, ShopTable.GetInstance().GetItemCount(CARD));
 		}
 	}
 }
