@@ -10,13 +10,18 @@ using Xunit;
 /// </summary>
 public class HeroTests
 {
-	static PanelHeroInfo OpenHeroList(GameStart game, PanelMainPage page)
+	/// <summary>The start-up asks for the heroes off the floors after the main page shows.</summary>
+	static void AllHeroesCame(GameStart game)
 	{
-		// The start-up asks for the heroes off the floors after the main page shows.
 		int count;
 		lock (game.State)
 			count = game.State.Heroes.Count;
 		Assert.True(GameStart.RunUntil(() => HeroMng.GetInstance().GetHeroList().Count == count), "the heroes off the floors never came");
+	}
+
+	static PanelHeroInfo OpenHeroList(GameStart game, PanelMainPage page)
+	{
+		AllHeroesCame(game);
 		ScreenTests.Menu(page, "Button_Hero");
 		Assert.True(GameStart.RunUntil(() => GameStart.Find<PanelHeroInfo>() != null), "no hero list");
 		return GameStart.Find<PanelHeroInfo>();
@@ -105,13 +110,19 @@ public class HeroTests
 	}
 
 	/// <summary>
-	/// The manage screen's hero strip is laid out (in its prefab, not in the source) to show a page of
-	/// four cards; the strip makes as many cards as its clip shows, plus two.
+	/// A card strip is laid out (in its prefab, not in the source) to show a page of four cards; the
+	/// strip makes as many cards as its clip shows, plus two.
 	/// </summary>
+	static void StripShowsAPage(string prefab, string list)
+	{
+		Transform strip = UIMng.SELF.LoadUIAsset(prefab).transform.Find(list);
+		UIGrid grid = strip.Find("Grid").GetComponent<UIGrid>();
+		strip.GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 4 * grid.cellWidth, 4 * grid.cellHeight);
+	}
+
 	static void ManageStripShowsAPage()
 	{
-		Transform list = UIMng.SELF.LoadUIAsset(UIMng.PANEL_HERO_MANAGE).transform.Find("PanelHeroList/List");
-		list.GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 4 * list.Find("Grid").GetComponent<UIGrid>().cellWidth, 200);
+		StripShowsAPage(UIMng.PANEL_HERO_MANAGE, "PanelHeroList/List");
 	}
 
 	/// <summary>Whether the manage screen's strip made a card for the hero.</summary>
@@ -283,6 +294,43 @@ public class HeroTests
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
 			Assert.Equal(1, ShopTable.GetInstance().GetItemCount(CARD));
+		}
+	}
+
+	[Fact]
+	public void FloorToolBarPlacesAFreeHeroOnAFloor()
+	{
+		using (GameStart game = new GameStart())
+		{
+			const int FLOOR = 5;
+			game.Login();
+			AllHeroesCame(game);
+			StripShowsAPage(UIMng.PANEL_DEPLOY, "List");
+			Floor floor = Floor.GetFloorByStair(FLOOR);
+			int count = floor.GetSummonHero().FindAll(h => h != null).Count;
+			Assert.Equal(1, count);
+			// The toolbar's empty hero slot: its prefab sends OnHeroButtonClick with the button.
+			FloorToolBar bar = floor.GetFloorToolBar();
+			bar.SendMessage("OnHeroButtonClick", bar.m_hero2Btn);
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() != null), "no deploy panel\n" + game.Log);
+			NoFault(game);
+			HeroDeploy deploy = GameStart.Find<HeroDeploy>();
+
+			// A free hero's card is tapped, then the deploy button under it.
+			HeroCard card = null;
+			foreach (HeroCard c in deploy.transform.Find("List/Grid").GetComponentsInChildren<HeroCard>())
+				if (card == null && HeroMng.GetInstance().GetHeroInfoHandle(int.Parse(c.name)).iFloorNum == -1)
+					card = c;
+			Assert.NotNull(card);
+			int handle = int.Parse(card.name);
+			ScreenTests.Send(card, "OnSelectAtDeploy");
+			ScreenTests.Tap(card.transform, "SelectObject/Deploy", () => HeroMng.GetInstance().GetHeroInfoHandle(handle).iFloorNum == FLOOR, "not placed\n" + game.Log);
+
+			NoFault(game);
+			Assert.Equal(2, floor.GetSummonHero().FindAll(h => h != null).Count);
+			lock (game.State)
+				Assert.Equal(FLOOR, game.State.Hero(handle).Floor);
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() == null || !GameStart.Find<HeroDeploy>().gameObject.activeInHierarchy), "the deploy panel stayed");
 		}
 	}
 }
