@@ -13,10 +13,15 @@ public class HeroTests
 	/// <summary>The start-up asks for the heroes off the floors after the main page shows.</summary>
 	static void AllHeroesCame(GameStart game)
 	{
-		int count;
-		lock (game.State)
-			count = game.State.Heroes.Count;
-		Assert.True(GameStart.RunUntil(() => HeroMng.GetInstance().GetHeroList().Count == count), "the heroes off the floors never came");
+		Assert.True(GameStart.RunUntil(() =>
+		{
+			lock (game.State)
+				return game.State.Heroes.Count == HeroMng.GetInstance().GetHeroList().Count && game.State.Heroes.TrueForAll(h =>
+				{
+					HeroData hero = HeroMng.GetInstance().GetHeroInfoHandle(h.Handle);
+					return hero != null && hero.iLV == h.Lv && hero.iLimit == h.Limit && hero.iFloorNum == h.Floor;
+				});
+		}), "the heroes off the floors never came");
 	}
 
 	static PanelHeroInfo OpenHeroList(GameStart game, PanelMainPage page)
