@@ -338,4 +338,27 @@ public class HeroTests
 			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() == null || !GameStart.Find<HeroDeploy>().gameObject.activeInHierarchy), "the deploy panel stayed");
 		}
 	}
+
+	[Fact]
+	public void ShopHeroTabSummonsAHeroForBp()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			AllHeroesCame(game);
+			int count = HeroMng.GetInstance().GetHeroCount(), bp = PlayerData.CURRENTPLAYER.BP;
+			PanelNewShopUI shop = ScreenTests.Open<PanelNewShopUI>(page, "Button_Shop");
+			ScreenTests.Tap(shop.transform, "PanelHero/Button_BP1", () => HeroMng.GetInstance().GetHeroCount() == count + 1, "no hero came\n" + game.Log);
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroGacha>() != null), "no summon screen\n" + game.Log);
+
+			NoFault(game);
+			Assert.True(PlayerData.CURRENTPLAYER.BP < bp);
+			lock (game.State)
+			{
+				Assert.Equal(count + 1, game.State.Heroes.Count);
+				Assert.Equal(game.State.Player.Bp, PlayerData.CURRENTPLAYER.BP);
+				Assert.NotNull(HeroMng.GetInstance().GetHeroInfoHandle(game.State.Heroes[game.State.Heroes.Count - 1].Handle));
+			}
+		}
+	}
 }
