@@ -256,7 +256,7 @@ namespace GameServer
 		public List<int> LotteryItems = new List<int>();
 		public Dictionary<int, int> SpendReturn = new Dictionary<int, int>();     // spend threshold -> item id
 		public Dictionary<int, int> DailyActiveRewards = new Dictionary<int, int>(); // reward id -> points needed
-		public List<int> DayGifts = new List<int>();   // item id per attendance day
+		public List<int> DayGifts = new List<int>();   // gift box id per attendance day
 		public List<int> FirstBonus = new List<int>(); // item id, count, item id, count ...
 		public List<int> DayPayRewards = new List<int>(); // item id, count ... (crystal top-up of the day)
 		public int DayPayNeed = 60;

@@ -241,7 +241,7 @@ namespace GameServer
 			s.Send(Msg("SC_DAILYEVENT_GIFTS", "DAYGIFTS", gifts.Select((g, i) => Entry("DAY", i + 1, "GIFT", g))));
 		}
 
-		/// <summary>Today's attendance gift: once a day, the item of the next day in the list.</summary>
+		/// <summary>Today's attendance gift: once a day, the gift box of the next day in the list.</summary>
 		void CS_REQ_DAILYGIFT(Session s, Hashtable req)
 		{
 			PlayerState p = State.Player;
@@ -249,7 +249,8 @@ namespace GameServer
 			bool ok = p.AttendDate != Today && gifts.Count > 0;
 			if (ok)
 			{
-				State.AddItem(gifts[p.AttendDays % gifts.Count], 1);
+				ItemCount c = BoxContents(gifts[p.AttendDays % gifts.Count]);
+				State.AddItem(c.ItemId, c.Count);
 				p.AttendDays++;
 				p.AttendDate = Today;
 			}

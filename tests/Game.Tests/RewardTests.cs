@@ -36,4 +36,29 @@ public class RewardTests
 			}
 		}
 	}
+
+	[Fact]
+	public void CalendarGivesTodaysGift()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int bags = ShopTable.GetInstance().GetItemCount(302);
+			CalenderUI calendar = ScreenTests.Open<CalenderUI>(page, "Button_Calender");
+			Transform get = calendar.transform.Find("Button_Get");
+			Assert.True(GameStart.RunUntil(() => get.GetComponent<UIButton>().isEnabled), "today's gift was never offered\n" + game.Log);
+			// Day 1 is gift box 401: one gold bag.
+			Transform day1 = calendar.transform.Find("PanelDays/Grid/1");
+			Assert.Equal("x1", ScreenTests.Text(day1, "Label_Count"));
+			Assert.True(day1.Find("Sprite_Today").gameObject.activeSelf);
+
+			ScreenTests.Tap(calendar.transform, "Button_Get", () => GameStart.Find<CalenderUI>() == null, "the calendar stayed");
+			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the day's bag never came");
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.Player.AttendDays);
+				Assert.Equal(bags + 1, game.State.ItemCount(302));
+			}
+		}
+	}
 }
