@@ -61,4 +61,35 @@ public class RewardTests
 			}
 		}
 	}
+
+	[Fact]
+	public void DailyActiveChestGivesItsCrystals()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// Ten activity points, as one venture won today gives.
+			lock (game.State)
+				game.State.Player.DailyActivePoint = 10;
+			PanelMainPage page = game.Login();
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			PanelAchievement panel = ScreenTests.Open<PanelAchievement>(page, "Button_DailyActive");
+			Transform status = panel.transform.Find("PanelActive/ActiveStatus");
+			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(status, "Total") == "10/60"), "the activity never showed\n" + game.Log);
+			Assert.Equal("achievement_box_01_light", status.Find("Button1/Background").GetComponent<UISprite>().spriteName);
+
+			// The prefab points the first chest and the reward window's OK button at the panel.
+			ScreenTests.Send(panel, "OnActiveReward1");
+			Transform reward = panel.transform.Find("PanelActive/RewardPanel");
+			Assert.True(reward.gameObject.activeSelf);
+			Assert.True(reward.Find("ButtonPanel/ButtonOK").gameObject.activeSelf);
+			ScreenTests.Send(panel, "OnGetReward", () => PlayerData.CURRENTPLAYER.CP == crystals + 10, "the chest's crystals never came");
+			Assert.True(reward.Find("ButtonPanel/EndSprite").gameObject.activeSelf);
+			Assert.Equal("achievement_box_01_open", status.Find("Button1/Background").GetComponent<UISprite>().spriteName);
+			lock (game.State)
+			{
+				Assert.Contains(1, game.State.DailyActiveTaken);
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+			}
+		}
+	}
 }
