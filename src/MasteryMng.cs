@@ -322,6 +322,11 @@ public class MasteryMng : MonoBehaviour
 
 
 	public Dictionary<int, MasteryData> m_dataList = new Dictionary<int, MasteryData>();
+
+	void Awake()
+	{
+		LoadXmlData();
+	}
 	
 	public static MasteryMng GetInstance()
 	{

@@ -262,7 +262,7 @@ namespace GameServer
 		{
 			int spent = State.Masteries.Sum(m => m.Count);
 			return Msg(name, "MASTERYS", State.Masteries.Select(m => Entry("ID", m.Id, "COUNT", m.Count)),
-				"TOTAL", State.Player.MasteryPoint, "POINT", State.Player.MasteryPoint - spent);
+				"TOTAL", State.Player.MasteryPoint, "POINT", spent);
 		}
 
 		void CS_REQ_MASTERY(Session s, Hashtable req)

@@ -92,4 +92,31 @@ public class RewardTests
 			}
 		}
 	}
+
+	[Fact]
+	public void MasteryPutsAPointIntoToughness()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			ScreenTests.Menu(page, "Button_Mastery");
+			MasteryUI mastery = GameStart.Find<MasteryUI>();
+			Assert.NotNull(mastery);
+			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(mastery.transform, "Label_Remain") == "5"), "the points never showed\n" + game.Log);
+			Transform toughness = mastery.transform.Find("Hero/0");
+			Assert.Equal("0/5", ScreenTests.Text(toughness, "Label_Point"));
+
+			ScreenTests.Tap(toughness, "Button_Add");
+			Assert.Equal("1/5", ScreenTests.Text(toughness, "Label_Point"));
+			Assert.Equal("4", ScreenTests.Text(mastery.transform, "Label_Remain"));
+			ScreenTests.Tap(mastery.transform, "Button_Save", () => MasteryMng.GetInstance().GetRemainPoint() == 4, "the point was never saved");
+			Assert.Equal("1", ScreenTests.Text(mastery.transform, "Hero/Label_Total"));
+			lock (game.State)
+			{
+				Assert.Single(game.State.Masteries);
+				Assert.Equal(1, game.State.Masteries[0].Id);
+				Assert.Equal(1, game.State.Masteries[0].Count);
+			}
+		}
+	}
 }
