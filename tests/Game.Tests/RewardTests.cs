@@ -119,4 +119,31 @@ public class RewardTests
 			}
 		}
 	}
+
+	[Fact]
+	public void ShieldWindowBuysSixHoursOfPeace()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			// The top bar's shield points at UIMng's ShowShieldUI in its prefab.
+			UIMng.SELF.SendMessage("ShowShieldUI");
+			PanelShield shield = GameStart.Find<PanelShield>();
+			Assert.NotNull(shield);
+			Transform row = shield.transform.Find("PanelItems/0");
+			Assert.Equal("20", ScreenTests.Text(row, "Label_Cost"));
+			string noShield = ScreenTests.Text(shield.transform, "Label_Shield");
+
+			ScreenTests.Tap(row, "Button_Buy", () => PlayerData.CURRENTPLAYER.CP == crystals - 20, "the shield was never bought\n" + game.Log);
+			Assert.NotEqual(noShield, ScreenTests.Text(shield.transform, "Label_Shield"));
+			Assert.False(PlayerData.CURRENTPLAYER.isShieldBuy(5 * 3600));
+			lock (game.State)
+			{
+				Assert.True(game.State.Player.Peace);
+				Assert.True(new DateTime(game.State.Player.ShieldUntil) > DateTime.Now.AddHours(5.9));
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+			}
+		}
+	}
 }
