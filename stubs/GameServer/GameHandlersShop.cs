@@ -275,6 +275,7 @@ namespace GameServer
 				State.AddItem(item, 1);
 			}
 			s.Send(Msg("SC_GET_SPEND_RETURN_GIFT", "SPEND", spend, "REASON", reason));
+			if (reason == "Succ") s.Send(AllItems());
 		}
 
 		/// <summary>No timed discount runs: no time left.</summary>

@@ -146,4 +146,35 @@ public class RewardTests
 			}
 		}
 	}
+
+	[Fact]
+	public void EventSpendReturnGivesTheFirstTiersGift()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// 100 crystals spent this week reach the first spend-return tier.
+			lock (game.State)
+				game.State.Player.WeekSpend = 100;
+			PanelMainPage page = game.Login();
+			int bags = ShopTable.GetInstance().GetItemCount(302);
+			PanelEvent events = ScreenTests.Open<PanelEvent>(page, "Button_Event");
+			Assert.True(events.transform.Find("PanelBack/Tab3").gameObject.activeSelf);
+
+			ScreenTests.Tap(events.transform, "PanelBack/Tab3");
+			PanelSpendReturn spend = events.transform.Find("PanelSpendReturn").GetComponent<PanelSpendReturn>();
+			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(spend.transform, "PanelGifts/Spend/Label2") == "100"), "the week's spending never showed\n" + game.Log);
+			Transform tier = spend.transform.Find("PanelGifts/Gifts/100");
+			Assert.False(tier.Find("Already").gameObject.activeSelf);
+
+			// The prefab's tier and get buttons send themselves and OnGetGift to the panel.
+			spend.SendMessage("OnShowGiftInfo", tier.gameObject);
+			ScreenTests.Send(spend, "OnGetGift", () => tier.Find("Already").gameObject.activeSelf, "the tier was never taken\n" + game.Log);
+			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the tier's bag never came");
+			lock (game.State)
+			{
+				Assert.Contains(100, game.State.SpendReturnTaken);
+				Assert.Equal(bags + 1, game.State.ItemCount(302));
+			}
+		}
+	}
 }
