@@ -177,4 +177,19 @@ public class RewardTests
 			}
 		}
 	}
+
+	[Fact]
+	public void NoticeShowsTheServersTextAndCloses()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Server.Settings.Notice = "Maintenance at noon.";
+			game.Login();
+			NoticeUI notice = null;
+			Assert.True(GameStart.RunUntil(() => (notice = GameStart.Find<NoticeUI>()) != null), "no notice\n" + game.Log);
+			Assert.Equal("Maintenance at noon.", ScreenTests.Text(notice.transform, "Label_Message"));
+
+			ScreenTests.Tap(notice.transform, "Button_OK", () => GameStart.Find<NoticeUI>() == null, "the notice stayed");
+		}
+	}
 }
