@@ -359,7 +359,8 @@ public class LoginMng : MonoBehaviour
 		if (m_Loading != null)
 			m_Loading.SetProgress(SceneMng.m_nCurrentLoading, 1 + ModelMng.GetInstance().GetInitLoadCount());
 
-		if (m_State == STATE.DATA && FloorMng.SELF.GetFloorTableData().DataLoadFinished())
+		// The base floors are built one a frame by FloorGrid; the base tree needs them.
+		if (m_State == STATE.DATA && FloorMng.SELF.GetFloorTableData().DataLoadFinished() && Floor.GetFloorByStair(Floor.BASE_FLOOR_COUNT) != null)
 			FinishGameLoading();
 	}
 

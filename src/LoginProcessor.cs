@@ -92,6 +92,7 @@ public class LoginProcessor : GeneralProcessor
 	{
 		PlayerData.CURRENTPLAYER.SetProperties(GPakcet, "NICK", "KEY", "LV", "EXP", "CR", "Gold", "Food", "MAXGOLD", "MAXFOOD",
 			"Stamina", "MaxStamina", "ActingPower", "MaxActingPower", "BP", "RP", "PEACE");
+		NewTutorialMng.m_nTutorialStep = int.Parse(GPakcet["TUTORIAL"].ToString());
 		PlayerPrefs.SetInt("PLAYER_KEY", PlayerData.CURRENTPLAYER.PlayerKey);
 		PlayerPrefs.Save();
 		EventDispatcher.SELF.Publish(EventDefine.GAME_SERVER_LOGIN_RESULT, true);

@@ -42,7 +42,7 @@ public class PanelVentureEx : GeneralBehaviour
 	
 	public static bool[] m_ClearChapter = new bool[8];
 	
-	public static VentureLoader.VentureType m_nLastChp = VentureLoader.VentureType.NONE;
+	public static VentureLoader.VentureType m_nLastChp = VentureLoader.VentureType.I;
 	
 	private static Vector3 LastPos = Vector3.zero;
 	

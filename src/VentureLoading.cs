@@ -62,6 +62,8 @@ public class VentureLoading : MonoBehaviour
 		m_bLoading = false;
 
 		UIMng.SELF.DestroyVentureLoading();
+		// The fight is on: monsters and guards engage only while a pack runs.
+		GuardMng.SetRunningPack(true);
 		switch (m_Type)
 		{
 			case TYPE.VENTURE:
