@@ -73,7 +73,8 @@ namespace Host
 			UIDraggableCamera dragCamera = scroll.AddComponent<UIDraggableCamera>();
 
 			GameObject gridObject = Root("FloorGrid");
-			gridObject.AddComponent<UITable>();
+			// One floor a row, stacked downwards.
+			gridObject.AddComponent<UITable>().columns = 1;
 			FloorGrid grid = gridObject.AddComponent<FloorGrid>();
 			grid.floorFood = FloorPrefab("Floors/FloorFood", Floor.FloorType.FOOD);
 			grid.floorGold = FloorPrefab("Floors/FloorGold", Floor.FloorType.GOLD);

@@ -434,7 +434,8 @@ namespace UnityEngine
 		static readonly ConcurrentDictionary<Type, WireField[]> s_WireFields = new ConcurrentDictionary<Type, WireField[]>();
 
 		// Unity's loader would have filled serialized fields from the scene or prefab; the stand-in gives each unset
-		// GameObject/Transform/engine-component field a child named after the field, curves a default, lists empty.
+		// GameObject/Transform/engine-component field a child named after the field, curves a default, lists empty,
+		// component arrays the components of the children <field>/0, /1 ... the prefab lists.
 		static void Wire(Component c)
 		{
 			WireField[] fields = s_WireFields.GetOrAdd(c.GetType(), WireFieldsOf);
@@ -456,11 +457,39 @@ namespace UnityEngine
 						v = child.FindComponent(f.FieldType) ?? AddComponent(child, f.FieldType, 1);
 						break;
 					case 3: v = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)); break;
-					case 4: v = Array.CreateInstance(f.FieldType.GetElementType(), 0); break;
+					case 4: v = ChildArray(tr, f); break;
 					case 5: v = Activator.CreateInstance(f.FieldType); break;
 				}
 				f.SetValue(c, v);
 			}
+		}
+
+		// A prefab's component arrays once all its listed children are built (they were empty when wired).
+		internal static void WireArrays(GameObject root)
+		{
+			foreach (Component c in root.GetComponentsInChildren<Component>(true))
+				foreach (WireField wf in s_WireFields.GetOrAdd(c.GetType(), WireFieldsOf))
+				{
+					Array a = wf.Field.GetValue(c) as Array;
+					if (wf.Kind == 4 && a != null && a.Length == 0)
+						wf.Field.SetValue(c, ChildArray(c.transform, wf.Field));
+				}
+		}
+
+		// An array of components: those on the children <field>/0, <field>/1 ... that the prefab has, else empty.
+		static Array ChildArray(Transform tr, FieldInfo f)
+		{
+			Type et = f.FieldType.GetElementType();
+			Transform holder = tr.FindDirect(f.Name);
+			List<Component> found = new List<Component>();
+			Transform item;
+			if (holder != null && typeof(Component).IsAssignableFrom(et))
+				while ((item = holder.FindDirect(found.Count.ToString())) != null && item.m_GameObject.FindComponent(et) != null)
+					found.Add(item.m_GameObject.FindComponent(et));
+			Array a = Array.CreateInstance(et, found.Count);
+			for (int i = 0; i < found.Count; i++)
+				a.SetValue(found[i], i);
+			return a;
 		}
 
 		static WireField[] WireFieldsOf(Type type)

@@ -405,6 +405,7 @@ namespace UnityEngine
 						target.AddComponent(t);
 				}
 			}
+			EngineLoop.WireArrays(root);
 			return root;
 		}
 

@@ -64,9 +64,11 @@ public sealed class GameStart : IDisposable
 		return Find<PanelMainPage>();
 	}
 
+	/// <summary>The world and, as the game's own restart does, its static state go, so the next start is fresh.</summary>
 	public void Dispose()
 	{
 		EngineLoop.Reset();
 		Server.Stop();
+		Assets.Scripts.Table.StaticTable.Reset();
 	}
 }

@@ -1,0 +1,64 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The fight jobs (issue 7) from the main page through the fight to its result, as the player's
+/// buttons run them. Battles run on the frame loop (60 frames a game second).
+/// </summary>
+public class FightTests
+{
+	const int BATTLE_FRAMES = 60 * 300;
+
+	static T Shown<T>() where T : Component
+	{
+		T t = GameStart.Find<T>();
+		return (t != null && t.gameObject.activeInHierarchy) ? t : null;
+	}
+
+	static void Wait(Func<bool> cond, string what, int frames = 3000)
+	{
+		if (!GameStart.RunUntil(cond, frames))
+			throw new Exception("never: " + what);
+	}
+
+	/// <summary>A button on a panel: its message goes to its target, or, where the prefab wires the
+	/// target (not in code), to the panel it sits on.</summary>
+	static void Press(Component panel, string path)
+	{
+		UIButtonMessage button = panel.transform.Find(path).GetComponent<UIButtonMessage>();
+		if (button.target == null)
+			button.target = panel.gameObject;
+		button.OnClick();
+	}
+
+	/// <summary>The result screen once its counter has run up to the gold won ("+150"; "0" for none).</summary>
+	static PanelResultEx Result(int gold)
+	{
+		Wait(() => Shown<PanelResultEx>() != null, "the result screen", BATTLE_FRAMES);
+		PanelResultEx result = Shown<PanelResultEx>();
+		string shown = gold == 0 ? "0" : "+" + gold;
+		Wait(() => result.m_GoldLabel.gameObject.activeSelf && result.m_GoldLabel.text == shown, "the gold won on the result screen");
+		return result;
+	}
+
+	[Fact]
+	public void VentureChapterWonShowsTheResultAndPaysTheReward()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int gold = game.State.Player.Gold;
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
+			Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
+			// Venture 1 is cleared, so 2 is the newest open stage.
+			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
+			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
+			Press(Shown<PanelVentureInfo>(), "Button_OK");
+			Result(150);
+			Assert.Contains(game.State.Clears, c => c.Id == 2 && c.Mode == 0);
+			Assert.Equal(gold + 150, game.State.Player.Gold);
+			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+		}
+	}
+}
