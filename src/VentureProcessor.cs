@@ -28,6 +28,13 @@ public class VentureProcessor : GeneralProcessor
     this.m_ProtocolMap["SC_HERO_VENTURE"] = new ProtocolHandler(this.ON_SC_HERO_VENTURE);
     this.m_ProtocolMap["SC_GEAR_VENTURE"] = new ProtocolHandler(this.ON_SC_GEAR_VENTURE);
     this.m_ProtocolMap["SC_ITEM_VENTURE"] = new ProtocolHandler(this.ON_SC_ITEM_VENTURE);
+    this.m_ProtocolMap["SC_SUPER_VENTURE_INFO"] = new ProtocolHandler(this.ON_SC_SUPER_VENTURE_INFO);
+  }
+
+  private void ON_SC_SUPER_VENTURE_INFO(Hashtable GPakcet)
+  {
+    if (PanelVentureEx.instance != null)
+      PanelVentureEx.instance.InitPanelSuperVenture((ArrayList) GPakcet["LIST"]);
   }
 
   private void ON_SC_INFINITE_INFO(Hashtable GPakcet)

@@ -165,6 +165,7 @@ namespace GameServer
 		public int AttendDays;
 		public string AttendDate = "";  // yyyy-MM-dd of the last daily gift taken
 		public int InfiniteCount, InfiniteBest, PveScore, DailyActivePoint, SuperPlays;
+		public long SuperPlayTime;      // ticks of the last elite venture started
 		public string PlayDate = "";    // yyyy-MM-dd the daily play counts belong to
 		public int HelperHandle;
 		public bool FirstDrawTaken;
@@ -248,7 +249,7 @@ namespace GameServer
 		public int FloorGold = 1000, FloorCr = 50;
 		public int BoxOutputPerMinute = 5, BoxKeepPerLevel = 500, BoxAddGold = 500, BoxLvGold = 300, MaxBoxes = 5;
 		public int AttackStamina = 1, InvadeLevel = 1, InvadeRefreshGold = 100, InvadeGoldRate = 10, InvadeWinRp = 10;
-		public int InfiniteLimit = 3, InfiniteCost = 5, InfiniteGoldPerWave = 50, InfiniteFoodPerWave = 50, SuperLimit = 3;
+		public int InfiniteLimit = 3, InfiniteCost = 5, InfiniteGoldPerWave = 50, InfiniteFoodPerWave = 50, SuperLimit = 3, SuperCoolMinutes = 30;
 		public Dictionary<int, int> ChapterRewards = new Dictionary<int, int>(); // chapter*10+step -> gift box id
 		public int AchievementCr = 10;
 		public int HelloBp = 10, DailyActiveCr = 10;

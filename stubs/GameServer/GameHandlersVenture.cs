@@ -99,9 +99,11 @@ namespace GameServer
 			return "";
 		}
 
-		VentureKind FindVenture(int id, int mode)
+		/// <summary>Chapter and elite (chapter 0) ventures number their ids apart.</summary>
+		VentureKind FindVenture(int id, int mode, bool elite = false)
 		{
-			return State.Catalog.Ventures.FirstOrDefault(v => v.Id == id && v.Mode == mode) ?? State.Catalog.Ventures.FirstOrDefault(v => v.Id == id);
+			List<VentureKind> kinds = State.Catalog.Ventures.Where(v => v.Id == id && (v.Chapter == 0) == elite).ToList();
+			return kinds.FirstOrDefault(v => v.Mode == mode) ?? kinds.FirstOrDefault();
 		}
 
 		BattleState StartBattle(string kind, VentureKind v, int id, int mode, int cost)
@@ -126,7 +128,7 @@ namespace GameServer
 		void CS_STARTSUPERVENTURE(Session s, Hashtable req)
 		{
 			int id = Int(req, "NID"), mode = Int(req, "MODE"), race = Int(req, "RACE");
-			VentureKind v = FindVenture(id, mode);
+			VentureKind v = FindVenture(id, mode, true);
 			NewDay();
 			if (v != null && State.Player.Lv < v.Level)
 			{
@@ -136,7 +138,11 @@ namespace GameServer
 			string reason = v == null || v.Chapter != 0 ? "STEP" : State.Player.SuperPlays >= State.Catalog.SuperLimit ? "STEP" : VentureRefusal(v, 0);
 			if (reason == "S") reason = "";
 			BattleState b = reason == "" ? StartBattle("SUPER", v, id, mode, v.Cost) : null;
-			if (b != null) State.Player.SuperPlays++;
+			if (b != null)
+			{
+				State.Player.SuperPlays++;
+				State.Player.SuperPlayTime = DateTime.Now.Ticks;
+			}
 			int lv = v == null ? 1 : v.Level;
 			s.Send(Msg("SC_STARTSUPERVENTURE", "NID", id, "RACE", race, "ActingPower", State.Player.ActingPower, "MODE", mode,
 				"HpLv", lv, "AtkLv", lv, "DefLv", lv, "MLv", lv, "KEY", b == null ? 0 : b.Key, "UID", b == null ? 0 : b.Uid, "bAble", b != null,
@@ -197,16 +203,18 @@ namespace GameServer
 		void CS_FINISHVENTURE(Session s, Hashtable req) { FinishBattle(s, req, "VENTURE", "SC_FINISHVENTURE"); }
 		void CS_FINISHSUPERVENTURE(Session s, Hashtable req) { FinishBattle(s, req, "SUPER", "SC_FINISHSUPERVENTURE"); }
 
-		/// <summary>Today's and tomorrow's super ventures, each "id,race,plays left,time left" keyed by id.</summary>
+		/// <summary>Today's and tomorrow's super ventures, each "id,race,plays left,cool-down left" keyed by id; the
+		/// cool-down runs SuperCoolMinutes from the last elite venture started.</summary>
 		void CS_SUPER_VENTURE_INFO(Session s, Hashtable req)
 		{
 			NewDay();
-			string left = Span(DateTime.Today.AddDays(1) - DateTime.Now);
+			TimeSpan cool = new DateTime(State.Player.SuperPlayTime).AddMinutes(State.Catalog.SuperCoolMinutes) - DateTime.Now;
+			string left = Span(cool > TimeSpan.Zero ? cool : TimeSpan.Zero);
 			Hashtable today = new Hashtable(), tomorrow = new Hashtable();
 			foreach (VentureKind v in State.Catalog.Ventures.Where(x => x.Chapter == 0))
 			{
 				today[v.Id.ToString()] = v.Id + "," + v.Race + "," + Math.Max(0, State.Catalog.SuperLimit - State.Player.SuperPlays) + "," + left;
-				tomorrow[v.Id.ToString()] = v.Id + "," + v.Race + "," + State.Catalog.SuperLimit + "," + left;
+				tomorrow[v.Id.ToString()] = v.Id + "," + v.Race + "," + State.Catalog.SuperLimit + "," + Span(TimeSpan.Zero);
 			}
 			s.Send(Msg("SC_SUPER_VENTURE_INFO", "LIST", new ArrayList { today, tomorrow }));
 		}

@@ -24,12 +24,22 @@ public class FightTests
 
 	/// <summary>A button on a panel: its message goes to its target, or, where the prefab wires the
 	/// target (not in code), to the panel it sits on.</summary>
-	static void Press(Component panel, string path)
+	static void Press(Component panel, string path, string prefabFunction = null)
 	{
 		UIButtonMessage button = panel.transform.Find(path).GetComponent<UIButtonMessage>();
 		if (button.target == null)
 			button.target = panel.gameObject;
+		if (string.IsNullOrEmpty(button.functionName))
+			button.functionName = prefabFunction;
 		button.OnClick();
+	}
+
+	static PanelMainPage Venture(GameStart game)
+	{
+		PanelMainPage page = game.Login();
+		GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
+		Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
+		return page;
 	}
 
 	/// <summary>The result screen once its counter has run up to the gold won ("+150"; "0" for none).</summary>
@@ -47,10 +57,8 @@ public class FightTests
 	{
 		using (GameStart game = new GameStart())
 		{
-			PanelMainPage page = game.Login();
 			int gold = game.State.Player.Gold;
-			GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
-			Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
+			Venture(game);
 			// Venture 1 is cleared, so 2 is the newest open stage.
 			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
 			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
@@ -58,6 +66,26 @@ public class FightTests
 			Result(150);
 			Assert.Contains(game.State.Clears, c => c.Id == 2 && c.Mode == 0);
 			Assert.Equal(gold + 150, game.State.Player.Gold);
+			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+		}
+	}
+
+	[Fact]
+	public void EliteVentureWonShowsTheResultAndCountsThePlay()
+	{
+		using (GameStart game = new GameStart())
+		{
+			int gold = game.State.Player.Gold;
+			Venture(game);
+			Press(Shown<PanelVentureEx>(), "BackPanel/Button_SuperVenture", "OnSuperVentureTab");
+			Transform grid = Shown<PanelVentureEx>().transform.Find("PanelSuperVenture/PanelItems/Grid");
+			Wait(() => grid.childCount > 0, "the elite ventures of today");
+			Press(grid.Find("1").GetComponent<SuperVentureItem>(), "Challenge", "OnChallenge");
+			Wait(() => Shown<PanelVentureInfo>() != null, "the elite venture info");
+			Press(Shown<PanelVentureInfo>(), "Button_OK");
+			Result(500);
+			Assert.Equal(1, game.State.Player.SuperPlays);
+			Assert.Equal(gold + 500, game.State.Player.Gold);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 		}
 	}
