@@ -89,4 +89,32 @@ public class FightTests
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 		}
 	}
+
+	/// <summary>The yes of the message box asking the player.</summary>
+	static void Yes()
+	{
+		Wait(() => Shown<MessageBoxYesNo>() != null, "the question");
+		Press(Shown<MessageBoxYesNo>(), "Panel/Button_YES", "OnYes");
+	}
+
+	[Fact]
+	public void EndlessVentureGivenUpAfterAWaveShowsTheWavesAndPaysThem()
+	{
+		using (GameStart game = new GameStart())
+		{
+			int gold = game.State.Player.Gold;
+			Venture(game);
+			Press(Shown<PanelVentureEx>(), "BackPanel/Button_EndlessVenture", "OnBatchTab");
+			Press(Shown<PanelVentureEx>(), "PanelEndlessVenture/Button_Venture", "OnEndlessVenture");
+			Yes();
+			Wait(() => EndlessVenture.GetInstance().GetClearWave() >= 1, "a wave cleared", BATTLE_FRAMES);
+			Press(Shown<FightMenu>(), "GiveUpButton", "GiveUpMessageBox");
+			Yes();
+			int won = game.State.Catalog.InfiniteGoldPerWave * EndlessVenture.GetInstance().GetClearWave();
+			Result(won);
+			Assert.Equal(1, game.State.Player.InfiniteCount);
+			Assert.Equal(gold + won, game.State.Player.Gold);
+			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+		}
+	}
 }
