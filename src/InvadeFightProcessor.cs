@@ -86,6 +86,8 @@ public class InvadeFightProcessor : GeneralProcessor
 	/// </summary>
 	public void JumpToPveFightScene(InvasionPlayer target)
 	{
+		// The fight takes the screen: the invasion screen closes under it.
+		UIMng.SELF.HideAttackSelectUI();
 		Assets.Scripts.OperationLog.Clear();
 		UIMng.SELF.CreateInvadeBattleUI(target, m_EnemyFloors);
 	}

@@ -12,7 +12,8 @@ public class InvadePveProcessor : GeneralProcessor
 
 	/// <summary>
 	/// The kept result packet is dropped; GOLD, FOOD and RP totals, when sent, are taken and LVUP
-	/// ("True") flags a level-up for the main screen.
+	/// ("True") flags a level-up for the main screen. The result screen shows WIN and the gold and
+	/// food taken (EGOLD, EFOOD); closing it goes home as after an invasion.
 	/// </summary>
 	private void ON_SC_INVADE_PVE_RESULT(Hashtable GPakcet)
 	{
@@ -21,5 +22,10 @@ public class InvadePveProcessor : GeneralProcessor
 		PlayerData.CURRENTPLAYER.SetProperties(GPakcet, "GOLD", "FOOD", "RP");
 		if (GPakcet["LVUP"] != null && GPakcet["LVUP"].ToString().Contains("True"))
 			PlayerData.CURRENTPLAYER.EventStatus.IsLevelUp = true;
+
+		bool bWin = GPakcet["WIN"].ToString().Contains("True");
+		UIMng.SELF.PanelResultUI.Play(UIMng.SELF.gameObject, bWin ? "CloseAttackResult_Success" : "CloseAttackResult_Fail", bWin,
+			int.Parse(GPakcet["EGOLD"].ToString()), int.Parse(GPakcet["EFOOD"].ToString()), 0, 0, 0, 0, 0, 0, 0, 0, false,
+			PanelBattleTop.GetInstance());
 	}
 }

@@ -470,6 +470,8 @@ public class MasteryMng : MonoBehaviour
 	/// </summary>
 	public MasteryData GetMasteryData( int id )
 	{
+		if( m_dataList.Count == 0 )
+			LoadXmlData();
 		if( m_dataList.ContainsKey( id ) )
 		{
 			MasteryData data = new MasteryData() ;

@@ -22,6 +22,7 @@ namespace GameServer
 		public List<GiftState> Gifts = new List<GiftState>();
 		public List<HelloState> Hellos = new List<HelloState>();
 		public List<OtherPlayer> Others = new List<OtherPlayer>();
+		public List<OtherPlayer> PveDungeons = new List<OtherPlayer>();   // Key: dungeon id, Nick: its name
 		public List<RevengeState> Revenges = new List<RevengeState>();
 		public List<ClearState> Clears = new List<ClearState>();
 		public List<int> ChapterRewardsTaken = new List<int>();             // chapter*10+step taken
@@ -175,7 +176,7 @@ namespace GameServer
 
 	public class HeroState
 	{
-		public int Handle, Id, Skill, SkLv, USkill, USkLv, Floor = -1, ASlot, Lv = 1, Exp, Limit, Left;
+		public int Handle, Id, Skill, SkLv, USkill, USkLv, Floor = -1, ASlot = -1, Lv = 1, Exp, Limit, Left;
 		public long Time, FTime;
 		public bool Rent;
 	}
@@ -250,6 +251,8 @@ namespace GameServer
 		public int BoxOutputPerMinute = 5, BoxKeepPerLevel = 500, BoxAddGold = 500, BoxLvGold = 300, MaxBoxes = 5;
 		public int AttackStamina = 1, InvadeLevel = 1, InvadeRefreshGold = 100, InvadeGoldRate = 10, InvadeWinRp = 10;
 		public int InfiniteLimit = 3, InfiniteCost = 5, InfiniteGoldPerWave = 50, InfiniteFoodPerWave = 50, SuperLimit = 3, SuperCoolMinutes = 30;
+		public int RentHero = 104;                                               // the hero offered for rent
+		public int[] RentHours = { 24, 72, 168 }, RentCr = { 10, 25, 50 };
 		public Dictionary<int, int> ChapterRewards = new Dictionary<int, int>(); // chapter*10+step -> gift box id
 		public int AchievementCr = 10;
 		public int HelloBp = 10, DailyActiveCr = 10;

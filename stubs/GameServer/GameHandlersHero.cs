@@ -254,11 +254,11 @@ namespace GameServer
 		void CS_FRIENDHERO(Session s, Hashtable req) { FriendHero(s, req, "SC_FRIENDHERO"); }
 		void CS_HELPERHERO(Session s, Hashtable req) { FriendHero(s, req, "SC_HELPERHERO"); }
 
-		/// <summary>Friends who can help in a fight, and the player's own helper hero handle.</summary>
+		/// <summary>Friends who can help in a fight, then other players who offer a helper hero (same keys).</summary>
 		void CS_ALL_HELPERS(Session s, Hashtable req)
 		{
 			s.Send(Msg("SC_ALL_HELPERS", "FRIEND", State.Friends.Select(f => FriendEntry(State.Other(f.Key), f)).Where(e => e != null),
-				"HELPER", State.Player.HelperHandle));
+				"HELPER", State.Others.Where(o => !IsFriend(o.Key) && o.Helper.Handle != 0).Select(o => FriendEntry(o))));
 		}
 
 		/// <summary>Chooses the player's own helper hero.</summary>

@@ -437,12 +437,21 @@ namespace GameServer
 			s.Send(Msg("SC_GO_REVENGE", "KEY", r.Key));
 		}
 
-		/// <summary>The end of a player-dungeon fight: FLOORS cleared add to the PvE score.</summary>
+		/// <summary>The end of a player-dungeon fight: FLOORS cleared add to the PvE score; all of them is a win, which
+		/// takes the dungeon's gold and food (EGOLD/EFOOD won, GOLD/FOOD the player's totals).</summary>
 		void CS_INVADE_PVE_RESULT(Session s, Hashtable req)
 		{
+			PlayerState p = State.Player;
+			OtherPlayer d = Dungeon(Int(req, "ID"));
 			int floors = Math.Max(0, Int(req, "FLOORS"));
-			State.Player.PveScore += floors;
-			s.Send(Msg("SC_INVADE_PVE_RESULT", "ID", Int(req, "ID"), "FLOORS", floors, "SCORE", State.Player.PveScore, "WIN", floors > 0));
+			bool win = d != null && floors >= d.Floors.Count;
+			int gold = win ? Math.Min(d.Gold, Math.Max(0, p.MaxGold - p.Gold)) : 0, food = win ? Math.Min(d.Food, Math.Max(0, p.MaxFood - p.Food)) : 0;
+			p.Gold += gold;
+			p.Food += food;
+			p.PveScore += floors;
+			State.AttackTarget = 0;
+			s.Send(Msg("SC_INVADE_PVE_RESULT", "ID", Int(req, "ID"), "FLOORS", floors, "SCORE", p.PveScore, "WIN", win,
+				"EGOLD", gold, "EFOOD", food, "GOLD", p.Gold, "FOOD", p.Food, "RP", p.Rp, "LVUP", false));
 		}
 	}
 }

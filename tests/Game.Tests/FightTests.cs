@@ -117,4 +117,44 @@ public class FightTests
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 		}
 	}
+
+	/// <summary>The attack steps after a target is chosen: a hero into the first attack slot, no
+	/// support hero, then the fight, which the player gives up; the defeat shows.</summary>
+	static void AttackAndGiveUp(GameStart game)
+	{
+		Wait(() => Shown<PanelAttackBatch>() != null, "the attack slots");
+		Transform hero = Shown<PanelAttackBatch>().transform.Find("PanelList/Grid/5");
+		GameStart.Click(hero);
+		Wait(() => game.State.Hero(5).ASlot == 0 && HeroMng.GetInstance().GetHeroInfoHandle(5).iAtkslot == 0, "hero 5 in attack slot 0");
+		GameStart.Click(Shown<PanelAttackBatch>().transform.Find("Button_Next"));
+		Wait(() => Shown<AttackSupportUI>() != null, "the support heroes");
+		GameStart.Click(Shown<AttackSupportUI>().transform.Find("Button_Start"));
+		Wait(() => Shown<FightMenu>() != null && Shown<FightMenu>().transform.Find("GiveUpButton").gameObject.activeSelf, "the fight");
+		Assert.Null(Shown<PanelInvade>());
+		Press(Shown<FightMenu>(), "GiveUpButton", "GiveUpMessageBox");
+		Yes();
+		Result(0);
+	}
+
+	[Fact]
+	public void InvadingAPlayerAndGivingUpShowsTheDefeatAndSpendsTheStamina()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int gold = game.State.Player.Gold, stamina = game.State.Player.Stamina;
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
+			Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
+			Press(Shown<PanelInvade>(), "PanelFirst/Button_Refresh", "OnInvasionRefresh");
+			Transform row = Shown<PanelInvade>().transform.Find("PanelInvade/VertList/Grid/0");
+			Wait(() => row.gameObject.activeSelf && row.Find("Label_Name").GetComponent<UILabel>().text == "Rival", "the targets");
+			Press(Shown<PanelInvade>(), "PanelInvade/VertList/Grid/0/Button", "OnAttack");
+			AttackAndGiveUp(game);
+			Assert.Equal(gold - game.State.Catalog.InvadeRefreshGold, game.State.Player.Gold);
+			Assert.Equal(stamina - game.State.Catalog.AttackStamina, game.State.Player.Stamina);
+			Assert.Equal(1, game.State.Player.GAttack);
+			Assert.Equal(0, game.State.Player.GAttackSucc);
+			Assert.Equal(8000, game.State.Other(2002).Gold);
+		}
+	}
 }
