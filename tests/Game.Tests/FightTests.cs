@@ -157,4 +157,27 @@ public class FightTests
 			Assert.Equal(8000, game.State.Other(2002).Gold);
 		}
 	}
+
+	[Fact]
+	public void RevengeOnAnAttackerAndGivingUpShowsTheDefeatAndSpendsTheRevenge()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int stamina = game.State.Player.Stamina;
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
+			Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
+			Press(Shown<PanelInvade>(), "BackPanel/Button_Revenge", "OnRevengeTab");
+			Transform grid = Shown<PanelInvade>().transform.Find("PanelRevenge/VertList/Grid");
+			Wait(() => grid.childCount > 0, "the attackers to pay back");
+			Transform row = grid.GetChild(0);
+			Assert.Equal("Rival", row.Find("Label_Name").GetComponent<UILabel>().text);
+			// The row's revenge button sends its row (named by its index) to the screen.
+			Shown<PanelInvade>().SendMessage("RunRevange", row.gameObject);
+			AttackAndGiveUp(game);
+			Assert.True(game.State.Revenges[0].Revenged);
+			Assert.Equal(stamina - game.State.Catalog.AttackStamina, game.State.Player.Stamina);
+			Assert.Equal(0, game.State.Player.GAttackSucc);
+		}
+	}
 }
