@@ -180,4 +180,25 @@ public class FightTests
 			Assert.Equal(0, game.State.Player.GAttackSucc);
 		}
 	}
+
+	[Fact]
+	public void InvadingADungeonAndGivingUpShowsTheDefeatAndSpendsTheStamina()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int gold = game.State.Player.Gold, stamina = game.State.Player.Stamina;
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
+			Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
+			Press(Shown<PanelInvade>(), "BackPanel/Button_PVE", "OnPveTab");
+			Transform grid = Shown<InvadePvePanel>().transform.Find("VertList/Grid");
+			Wait(() => grid.childCount > 0, "the dungeons");
+			Assert.Equal("Goblin Den", grid.GetChild(0).Find("Label_Name").GetComponent<UILabel>().text);
+			GameStart.Click(grid.GetChild(0).Find("Button"));
+			AttackAndGiveUp(game);
+			Assert.Equal(stamina - game.State.Catalog.AttackStamina, game.State.Player.Stamina);
+			Assert.Equal(gold, game.State.Player.Gold);
+			Assert.Equal(0, game.State.AttackTarget);
+		}
+	}
 }
