@@ -23,6 +23,9 @@ public class InvadePveProcessor : GeneralProcessor
 		if (GPakcet["LVUP"] != null && GPakcet["LVUP"].ToString().Contains("True"))
 			PlayerData.CURRENTPLAYER.EventStatus.IsLevelUp = true;
 
+		// Only a reply with the verdict (WIN) has a result to show.
+		if (GPakcet["WIN"] == null)
+			return;
 		bool bWin = GPakcet["WIN"].ToString().Contains("True");
 		UIMng.SELF.PanelResultUI.Play(UIMng.SELF.gameObject, bWin ? "CloseAttackResult_Success" : "CloseAttackResult_Fail", bWin,
 			int.Parse(GPakcet["EGOLD"].ToString()), int.Parse(GPakcet["EFOOD"].ToString()), 0, 0, 0, 0, 0, 0, 0, 0, false,

@@ -359,7 +359,7 @@ public class LoginMng : MonoBehaviour
 		if (m_Loading != null)
 			m_Loading.SetProgress(SceneMng.m_nCurrentLoading, 1 + ModelMng.GetInstance().GetInitLoadCount());
 
-		// The base floors are built one a frame by FloorGrid; the base tree needs them.
+		// The base floors are built one a frame once the grid starts; the data may come in sooner.
 		if (m_State == STATE.DATA && FloorMng.SELF.GetFloorTableData().DataLoadFinished() && Floor.GetFloorByStair(Floor.BASE_FLOOR_COUNT) != null)
 			FinishGameLoading();
 	}

@@ -12,11 +12,16 @@ using UnityEngine;
 public sealed class GameStart : IDisposable
 {
 	public readonly server::GameServer.StandInServer Server;
+	private readonly TextWriter m_Console;
+	private readonly StringWriter m_Log = new StringWriter();
 
 	public GameStart()
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		EngineLoop.Reset();
+		Assets.Scripts.Table.StaticTable.Reset();
+		m_Console = Console.Out;
+		Console.SetOut(TextWriter.Synchronized(m_Log));
 		Server = new server::GameServer.StandInServer();
 		Server.Settings.Log = false;
 		var ports = Server.Start(0, 0);
@@ -27,6 +32,9 @@ public sealed class GameStart : IDisposable
 	}
 
 	public server::GameServer.AccountState State { get { return Server.State; } }
+
+	/// <summary>What the game wrote to its log (Debug.Log*) so far; errors and exceptions start with "Error:".</summary>
+	public string Log { get { return m_Log.ToString(); } }
 
 	/// <summary>Frames, with the network given time between them; false when cond never held.</summary>
 	public static bool RunUntil(Func<bool> cond, int maxFrames = 3000)
@@ -57,18 +65,17 @@ public sealed class GameStart : IDisposable
 	public PanelMainPage Login()
 	{
 		if (!RunUntil(() => Find<Title>() != null && ServerMng.SELF != null && ServerMng.SELF.ServerList.Count > 0))
-			throw new Exception("the title never offered a server");
+			throw new Exception("the title never offered a server\n" + Log);
 		Click(Find<Title>().transform.Find("PanelServer/Button_Start"));
 		if (!RunUntil(() => Find<PanelMainPage>() != null && Find<Title>() == null))
-			throw new Exception("the main page never showed");
+			throw new Exception("the main page never showed\n" + Log);
 		return Find<PanelMainPage>();
 	}
 
-	/// <summary>The world and, as the game's own restart does, its static state go, so the next start is fresh.</summary>
 	public void Dispose()
 	{
 		EngineLoop.Reset();
 		Server.Stop();
-		Assets.Scripts.Table.StaticTable.Reset();
+		Console.SetOut(m_Console);
 	}
 }

@@ -1,0 +1,211 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Main page screens (issue 6): each test opens a screen as the player's button does, does one job
+/// through the button's message and checks what the screen shows or the server holds afterwards.
+/// </summary>
+public class ScreenTests
+{
+	/// <summary>Taps the button at path under root, then runs frames until cond holds.</summary>
+	internal static void Tap(Transform root, string path, Func<bool> cond = null, string what = null)
+	{
+		Transform button = root.Find(path);
+		Assert.True(button != null, "no button " + path);
+		GameStart.Click(button);
+		if (cond != null)
+			Assert.True(GameStart.RunUntil(cond), what ?? ("after " + path));
+	}
+
+	/// <summary>What a button that its prefab points at the screen does: the screen gets the button's message.</summary>
+	internal static void Send(Component screen, string functionName, Func<bool> cond = null, string what = null)
+	{
+		screen.SendMessage(functionName);
+		if (cond != null)
+			Assert.True(GameStart.RunUntil(cond), what ?? ("after " + functionName));
+	}
+
+	/// <summary>The first shown row of a list (a child of a Grid) with script T.</summary>
+	internal static T Row<T>() where T : Component
+	{
+		foreach (T row in UnityEngine.Object.FindObjectsOfType(typeof(T)))
+			if (row.gameObject.activeInHierarchy && row.transform.parent != null && row.transform.parent.name == "Grid")
+				return row;
+		return null;
+	}
+
+	internal static string Text(Transform root, string path)
+	{
+		return root.Find(path).GetComponent<UILabel>().text;
+	}
+
+	/// <summary>A main page button; the screen it opens is found by its script.</summary>
+	internal static T Open<T>(PanelMainPage page, string button) where T : Component
+	{
+		Tap(page.transform, "PanelButtons/" + button, () => GameStart.Find<T>() != null, button + " never opened " + typeof(T).Name);
+		return GameStart.Find<T>();
+	}
+
+	/// <summary>The main page's menu, then one of its entries.</summary>
+	internal static void Menu(PanelMainPage page, string entry)
+	{
+		MenuUI menu = Open<MenuUI>(page, "Button_Menu");
+		Tap(menu.transform, "PanelMenu/" + entry);
+	}
+
+	[Fact]
+	public void BuildingMenuBuildsTheNextFloorForGold()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int floors = Floor.instances.Count;
+			int gold = PlayerData.CURRENTPLAYER.Gold;
+			BuildingMenu menu = Open<BuildingMenu>(page, "Button_Build");
+			Assert.StartsWith((floors - Floor.BASE_FLOOR_COUNT + 1) + "/", Text(menu.transform, "Label_Floor"));
+
+			Tap(menu.transform, "Button_Gold", () => Floor.instances.Count == floors + 1, "no new floor");
+			lock (game.State)
+				Assert.Equal(3, game.State.Floors.Count);
+			Assert.True(PlayerData.CURRENTPLAYER.Gold < gold);
+			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			Assert.Null(GameStart.Find<BuildingMenu>());
+		}
+	}
+
+	[Fact]
+	public void BoxWindowRaisesTheFirstGoldBoxOneLevel()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			ResourceMng.ResourceData box = ResourceMng.GetInstance().GetResourceTable(ResourceMng.RESOURCE_TYPE.GOLD, 0);
+			int level = box.iLevel;
+			// The tap on the box: the first box of the gold floor.
+			foreach (ResourceItem item in UnityEngine.Object.FindObjectsOfType(typeof(ResourceItem)))
+				if (item.name == "0" && item.transform.parent.parent.GetComponent<Floor>().m_FloorType == Floor.FloorType.GOLD)
+					item.SendMessage("OnBox");
+			PanelBoxUI panel = GameStart.Find<PanelBoxUI>();
+			Assert.NotNull(panel);
+			Assert.Equal("Lv." + level + " > Lv." + (level + 1), Text(panel.transform, "Label_Level"));
+			Assert.True(panel.transform.Find("Sprite_Gold").gameObject.activeSelf);
+
+			Tap(panel.transform, "Button_Confirm", () => GameStart.Find<PanelBoxUI>() == null, "the box window stayed");
+			Assert.Equal(level + 1, box.iLevel);
+			lock (game.State)
+				Assert.Equal(level + 1, game.State.Boxes.Find(b => b.Handle == box.iHandle).Lv);
+			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+		}
+	}
+
+	[Fact]
+	public void ShopItemTabBuysAGoldBagForCrystals()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int bags = ShopTable.GetInstance().GetItemCount(302);
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			PanelNewShopUI shop = Open<PanelNewShopUI>(page, "Button_Shop");
+			Tap(shop.transform, "PanelBack/Button_Item");
+			Transform row = shop.transform.Find("PanelItem/List/Grid/302");
+			Assert.NotNull(row);
+
+			Tap(row, "Button_Buy", () => ShopTable.GetInstance().GetItemCount(302) == bags + 1, "the bag never came");
+			Assert.Equal(crystals - ShopTable.GetInstance().GetShopItem(302).price[0], PlayerData.CURRENTPLAYER.CP);
+			lock (game.State)
+			{
+				Assert.Equal(bags + 1, game.State.ItemCount(302));
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+			}
+		}
+	}
+
+	[Fact]
+	public void InventoryUsesAGoldBag()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int gold = PlayerData.CURRENTPLAYER.Gold;
+			Menu(page, "Button_Inventory");
+			InventoryUI inventory = GameStart.Find<InventoryUI>();
+			Assert.NotNull(inventory);
+			Transform row = inventory.transform.Find("PanelItems/Grid/302");
+			Assert.True(row != null, game.Log);
+			Assert.Equal("x2", Text(row, "Label_Count"));
+
+			Tap(row, "Button_Use", () => Text(row, "Label_Count") == "x1", "the count never went down");
+			Assert.True(GameStart.RunUntil(() => PlayerData.CURRENTPLAYER.Gold > gold));
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.ItemCount(302));
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+		}
+	}
+
+	[Fact]
+	public void OptionsTurnTheMusicOffAndKeepIt()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			Menu(page, "Button_Option");
+			PanelOption option = GameStart.Find<PanelOption>();
+			Assert.NotNull(option);
+			Transform music = option.transform.Find("PanelSound/Button_Music");
+			Assert.True(music.Find("Check").gameObject.activeSelf);
+
+			Tap(option.transform, "PanelSound/Button_Music");
+			Assert.False(music.Find("Check").gameObject.activeSelf);
+			Tap(option.transform, "Button_Close", () => GameStart.Find<PanelOption>() == null);
+			Assert.Equal(0f, PlayerPrefs.GetFloat("TOO_MusicVolume", 1f));
+		}
+	}
+
+	[Fact]
+	public void GiftCodeFromTheOptionsBringsItsItem()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int bags = ShopTable.GetInstance().GetItemCount(302);
+			Menu(page, "Button_Option");
+			Tap(GameStart.Find<PanelOption>().transform, "Button_GiftCode", () => GameStart.Find<PanelGiftCode>() != null);
+			PanelGiftCode panel = GameStart.Find<PanelGiftCode>();
+			panel.transform.Find("PanelInput/Input/Label").GetComponent<UILabel>().text = "WELCOME";
+
+			// The prefab points its OK button at the panel's OnOK.
+			panel.SendMessage("OnOK");
+			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the code's item never came");
+			Assert.False(panel.transform.Find("PanelInput").gameObject.activeSelf);
+			lock (game.State)
+				Assert.Contains("WELCOME", game.State.UsedGiftCodes);
+		}
+	}
+
+	[Fact]
+	public void AchievementTabTakesAReachedAchievementsCrystals()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			PanelAchievement panel = Open<PanelAchievement>(page, "Button_DailyActive");
+			AchievementItem row = null;
+			Send(panel, "OnAchievement");
+			// The account's reached achievement is a venture one: the PVE tab.
+			Send(panel, "OnPVE", () => (row = Row<AchievementItem>()) != null, "no achievement rows");
+
+			// The row's get button sends OnAchieveGet to its row.
+			Send(row, "OnAchieveGet", () => PlayerData.CURRENTPLAYER.CP > crystals, "no crystals came");
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.Achievements[0].P);
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+			}
+		}
+	}
+}
