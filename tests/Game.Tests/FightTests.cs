@@ -151,6 +151,7 @@ public class FightTests
 			Press(Shown<PanelInvade>(), "PanelInvade/VertList/Grid/0/Button", "OnAttack");
 			AttackAndGiveUp(game);
 			Assert.Equal(gold - game.State.Catalog.InvadeRefreshGold, game.State.Player.Gold);
+			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			Assert.Equal(stamina - game.State.Catalog.AttackStamina, game.State.Player.Stamina);
 			Assert.Equal(1, game.State.Player.GAttack);
 			Assert.Equal(0, game.State.Player.GAttackSucc);
