@@ -23,7 +23,8 @@ public class FightTests
 	}
 
 	/// <summary>A button on a panel: its message goes to its target, or, where the prefab wires the
-	/// target (not in code), to the panel it sits on.</summary>
+	/// target (not the code), to the panel it sits on; prefabFunction is the prefab's function name
+	/// where the code sets none.</summary>
 	static void Press(Component panel, string path, string prefabFunction = null)
 	{
 		UIButtonMessage button = panel.transform.Find(path).GetComponent<UIButtonMessage>();
