@@ -91,6 +91,7 @@ public class FriendSearch : MonoBehaviour
 	public void ClearList()
 	{
 		m_IndexList.Clear();
+		m_DragScript.RemoveAll();
 		m_SearchList.Clear();
 		Util.GetInstance().Optimization();
 	}

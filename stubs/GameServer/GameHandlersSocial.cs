@@ -254,11 +254,12 @@ namespace GameServer
 				"REWARD", State.Catalog.RankRewards.Select(w => Entry("RANK", w.Rank, "RRANGE", w.Range, "ID", w.ItemId, "COUNT", w.Count)));
 		}
 
+		/// <summary>The boards are recounted every hour: RTIME is the minutes gone since the last count.</summary>
 		Hashtable MyRank(string name, bool pvp)
 		{
 			List<Ranked> ranks = Ranking(pvp);
 			int my = ranks.FindIndex(r => r.Me) + 1;
-			return Msg(name, "MYRANK", my, "SCORE", pvp ? State.Player.Rp : State.Player.PveScore, "RTIME", (int)WeekLeft().TotalSeconds);
+			return Msg(name, "MYRANK", my, "SCORE", pvp ? State.Player.Rp : State.Player.PveScore, "RTIME", DateTime.Now.Minute);
 		}
 
 		void CS_PVPRANK(Session s, Hashtable req) { s.Send(RankList("SC_PVPRANK", true)); }
