@@ -56,6 +56,31 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void KickingAllyFromHerSettingsDropsHerAfterTheYes()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			FriendRoot friends = OpenFriends(page);
+			FriendItemData row = null;
+			Assert.True(GameStart.RunUntil(() => (row = RowNamed<FriendItemData>("2001")) != null), "Ally's row never showed");
+			FriendList list = friends.GetFriendObj().GetComponent<FriendList>();
+			Transform setting = list.transform.Find("PanelSetting");
+
+			// The row's setting button opens the settings of the row's friend; its kick button sends OnKickButton.
+			list.SendMessage("OnSetting", int.Parse(row.name));
+			Assert.True(setting.gameObject.activeSelf);
+			ScreenTests.Send(list, "OnKickButton", () => GameStart.Find<MessageBoxYesNo>() != null, "no question before the kick");
+			// The box's yes button (pointed at the box by its code; its prefab named OnYes).
+			ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes", () => !SocialMng.GetInstance().IsFriend(2001), "Ally is still a friend");
+			Assert.False(setting.gameObject.activeSelf);
+			Assert.Null(RowNamed<FriendItemData>("2001"));
+			lock (game.State)
+				Assert.Empty(game.State.Friends);
+		}
+	}
+
+	[Fact]
 	public void AcceptingStrangersRequestMakesHimAFriend()
 	{
 		using (GameStart game = new GameStart())
