@@ -94,7 +94,7 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void MasteryPutsAPointIntoToughness()
+	public void MasteryPutsAPointIntoTheFirstHeroEntry()
 	{
 		using (GameStart game = new GameStart())
 		{
@@ -103,14 +103,17 @@ public class RewardTests
 			MasteryUI mastery = GameStart.Find<MasteryUI>();
 			Assert.NotNull(mastery);
 			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(mastery.transform, "Label_Remain") == "5"), "the points never showed\n" + game.Log);
-			Transform toughness = mastery.transform.Find("Hero/0");
-			Assert.Equal("0/5", ScreenTests.Text(toughness, "Label_Point"));
+			Transform might = mastery.transform.Find("Hero/0");
+			Assert.Equal("0/5", ScreenTests.Text(might, "Label_Point"));
+			Assert.Equal("Might", ScreenTests.Text(might, "Label_Name"));
 
-			ScreenTests.Tap(toughness, "Button_Add");
-			Assert.Equal("1/5", ScreenTests.Text(toughness, "Label_Point"));
+			ScreenTests.Tap(might, "Button_Add");
+			Assert.Equal("1/5", ScreenTests.Text(might, "Label_Point"));
 			Assert.Equal("4", ScreenTests.Text(mastery.transform, "Label_Remain"));
 			ScreenTests.Tap(mastery.transform, "Button_Save", () => MasteryMng.GetInstance().GetRemainPoint() == 4, "the point was never saved");
 			Assert.Equal("1", ScreenTests.Text(mastery.transform, "Hero/Label_Total"));
+			// Every entry of the three trees has its table row.
+			Assert.DoesNotContain("GetMasteryData id not Fount", game.Log);
 			lock (game.State)
 			{
 				Assert.Single(game.State.Masteries);
