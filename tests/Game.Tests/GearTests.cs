@@ -26,7 +26,7 @@ public class GearTests
 	static PanelGearInfo OpenGearList(PanelMainPage page)
 	{
 		// The bag's gears come after the main page shows (SceneMng.RequestHeroGearList).
-		Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearCount() == 5), "the bag's gears never came");
+		Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(15) != null), "the bag's gears never came");
 		ScreenTests.Menu(page, "Button_Gear");
 		PanelGearInfo panel = GameStart.Find<PanelGearInfo>();
 		Assert.NotNull(panel);
@@ -52,7 +52,7 @@ public class GearTests
 			Assert.True(row.m_SellCheck.activeSelf);
 			// The sell panel's button points at the panel; the yes/no box then sends SendSell to it.
 			ScreenTests.Send(panel, "OnSellGear", () => GameStart.Find<MessageBoxYesNo>() != null, "no yes/no box");
-			ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes", () => GearMng.GetInstance().GetGearCount() == 4, "the gear was never sold");
+			ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes", () => GearMng.GetInstance().GetGearInfoHandle(14) == null, "the gear was never sold");
 			lock (game.State)
 			{
 				Assert.Null(game.State.Gear(14));
@@ -60,6 +60,103 @@ public class GearTests
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
 			Assert.Null(RowOf(14));
+		}
+		}
+
+	/// <summary>The row's button (GearItem points it at the row; its prefab names the function), then the manage screen.
+	/// Its card strip builds only the first two cards here (the prefab's clip range is not known), so the
+	/// tests take gears that sort first there: the manage screen sorts by grade, then level.</summary>
+	static PanelGearManage Manage(int handle, string function)
+	{
+		GearItem row = RowOf(handle);
+		Assert.NotNull(row);
+		ScreenTests.Send(row, function, () => GameStart.Find<PanelGearManage>() != null, "no manage screen");
+		return GameStart.Find<PanelGearManage>();
+	}
+
+	[Fact]
+	public void LevelTabRaisesAPlacedGearOneLevelForGold()
+	{
+		using (GameStart game = new GameStart())
+		{
+			OpenGearList(game.Login());
+			PanelGearManage manage = Manage(12, "OnLvUp");
+			PanelGearLevel level = manage.GetComponentInChildren<PanelGearLevel>();
+			Assert.Equal("Lv.1", ScreenTests.Text(level.transform, "LevelInfo/Label_BLevel"));
+			Assert.Equal("Lv.2", ScreenTests.Text(level.transform, "LevelInfo/Label_ALevel"));
+			int gold = PlayerData.CURRENTPLAYER.Gold;
+
+			// The level tab's confirm button is pointed at PanelGearLevel; its prefab names OnConfirm.
+			ScreenTests.Send(level, "OnConfirm", () => GearMng.GetInstance().GetGearInfoHandle(12).LvLogic == 2, "no level-up");
+			Assert.Equal("Lv.2", ScreenTests.Text(level.transform, "LevelInfo/Label_BLevel"));
+			Assert.True(PlayerData.CURRENTPLAYER.Gold < gold);
+			lock (game.State)
+			{
+				Assert.Equal(2, game.State.Gear(12).Lv);
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+		}
+	}
+
+	[Fact]
+	public void EnchantTabUsesABagGearOnAPlacedGear()
+	{
+		using (GameStart game = new GameStart())
+		{
+			OpenGearList(game.Login());
+			PanelGearManage manage = Manage(12, "OnEnchant");
+			Assert.NotNull(manage.transform.Find("PanelSlot/PanelItems/Grid/14"));
+
+			ScreenTests.Tap(manage.transform, "PanelButton/Button_Confirm");
+			// A material worth warning about asks first.
+			MessageBoxYesNo ask = GameStart.Find<MessageBoxYesNo>();
+			if (ask != null)
+				ScreenTests.Send(ask, "OnYes");
+			Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(12).LimitLogic == 1), "no enchant");
+			Assert.Null(GearMng.GetInstance().GetGearInfoHandle(14));
+			Assert.Null(manage.transform.Find("PanelSlot/PanelItems/Grid/14"));
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.Gear(12).Enchant);
+				Assert.Null(game.State.Gear(14));
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+		}
+	}
+
+	[Fact]
+	public void EvolutionTabTurnsAFullGearIntoItsEvolution()
+	{
+		using (GameStart game = new GameStart())
+		{
+			int material = 15;
+			lock (game.State)
+			{
+				// Two spike traps at full level and enchant in the bag: one to evolve, one as material.
+				foreach (int handle in new[] { 14, material })
+				{
+					var gear = game.State.Gear(handle);
+					gear.Id = 201;
+					gear.Lv = 10;
+					gear.Enchant = 5;
+				}
+			}
+			PanelMainPage page = game.Login();
+			OpenGearList(page);
+			PanelGearManage manage = Manage(14, "OnEvolution");
+			PanelGearEvolution evolution = manage.GetComponentInChildren<PanelGearEvolution>();
+			Assert.NotNull(manage.transform.Find("PanelSlot/PanelItems/Grid/" + material));
+
+			// The confirm button is pointed at PanelGearEvolution; its prefab names OnConfirm.
+			ScreenTests.Send(evolution, "OnConfirm", () => GearMng.GetInstance().GetGearInfoHandle(14) == null, "no evolution");
+			Assert.Null(GearMng.GetInstance().GetGearInfoHandle(material));
+			Assert.Contains(GearMng.GetInstance().GetGearList(), g => g.iID == 203);
+			lock (game.State)
+			{
+				Assert.Null(game.State.Gear(14));
+				Assert.Contains(game.State.Gears, g => g.Id == 203);
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
 		}
 	}
 }
