@@ -172,6 +172,15 @@ public class GearMng
 		return instance;
 	}
 
+	/// <summary>
+	/// Forgets the gears of an earlier login; the game server sends them all again.
+	/// </summary>
+	public void Reset()
+	{
+		m_GearList.Clear();
+		m_GearDict.Clear();
+	}
+
 	public List<GearData> GetGearList()
 	{
 		return m_GearList;

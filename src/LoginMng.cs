@@ -346,6 +346,7 @@ public class LoginMng : MonoBehaviour
 		}
 		m_State = STATE.DATA;
 		FloorMng.SELF.Reset();
+		GearMng.GetInstance().Reset();
 		FloorMng.SELF.RequestMyFloorInfo();
 		FloorMng.SELF.RequestMyFloorHeros();
 	}

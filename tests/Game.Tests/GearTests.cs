@@ -17,6 +17,15 @@ public class GearTests
 		return null;
 	}
 
+	/// <summary>A shown card of this gear in a card strip (Find would make the child when missing).</summary>
+	static bool HasCard(Transform manage, string strip, int handle)
+	{
+		foreach (Transform card in manage.Find(strip + "/Grid"))
+			if (card.name == handle.ToString() && card.gameObject.activeSelf && card.GetComponent<GearCard>() != null)
+				return true;
+		return false;
+	}
+
 	static int Handle(GearItem row)
 	{
 		GearCard card = row.GetComponentInChildren<GearCard>();
@@ -105,20 +114,19 @@ public class GearTests
 		{
 			OpenGearList(game.Login());
 			PanelGearManage manage = Manage(12, "OnEnchant");
-			Assert.NotNull(manage.transform.Find("PanelSlot/PanelItems/Grid/14"));
+			// The material strip holds the bag's gears in the list's order (grade first), and its first card is chosen.
+			int material = 15;
+			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", 14));
+			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", material));
 
-			ScreenTests.Tap(manage.transform, "PanelButton/Button_Confirm");
-			// A material worth warning about asks first.
-			MessageBoxYesNo ask = GameStart.Find<MessageBoxYesNo>();
-			if (ask != null)
-				ScreenTests.Send(ask, "OnYes");
-			Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(12).LimitLogic == 1), "no enchant");
-			Assert.Null(GearMng.GetInstance().GetGearInfoHandle(14));
-			Assert.Null(manage.transform.Find("PanelSlot/PanelItems/Grid/14"));
+			// A fresh crossbow of the same grade needs no warning: the enchant goes out at once.
+			ScreenTests.Tap(manage.transform, "PanelButton/Button_Confirm", () => GearMng.GetInstance().GetGearInfoHandle(12).LimitLogic == 1, "no enchant");
+			Assert.Null(GearMng.GetInstance().GetGearInfoHandle(material));
+			Assert.False(HasCard(manage.transform, "PanelSlot/PanelItems", material));
 			lock (game.State)
 			{
 				Assert.Equal(1, game.State.Gear(12).Enchant);
-				Assert.Null(game.State.Gear(14));
+				Assert.Null(game.State.Gear(material));
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
 		}
@@ -145,7 +153,7 @@ public class GearTests
 			OpenGearList(page);
 			PanelGearManage manage = Manage(14, "OnEvolution");
 			PanelGearEvolution evolution = manage.GetComponentInChildren<PanelGearEvolution>();
-			Assert.NotNull(manage.transform.Find("PanelSlot/PanelItems/Grid/" + material));
+			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", material));
 
 			// The confirm button is pointed at PanelGearEvolution; its prefab names OnConfirm.
 			ScreenTests.Send(evolution, "OnConfirm", () => GearMng.GetInstance().GetGearInfoHandle(14) == null, "no evolution");
