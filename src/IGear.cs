@@ -209,6 +209,17 @@ public class IGear : IAttacker
 	/// </summary>
 	public void SetPosition(float x)
 	{
+		SetPosition(x, false);
+	}
+
+	/// <summary>
+	/// While the gear is being arranged, the arrange control snaps x to the floor's grid and checks
+	/// the spot (bFirst: the spot it was picked up at, taken as it is).
+	/// </summary>
+	void SetPosition(float x, bool bFirst)
+	{
+		if (m_State == STATE.EDIT && ObjectArrangeControl.GetInstance() != null)
+			x = ObjectArrangeControl.GetInstance().GetBatchPos(x, bFirst, false);
 		m_fX = x;
 		Vector3 pos = myTransform.position;
 		pos.x = x;
@@ -224,7 +235,7 @@ public class IGear : IAttacker
 	public void SetPositionAtFirst(float x)
 	{
 		m_fFirstX = x;
-		SetPosition(x);
+		SetPosition(x, true);
 	}
 
 	public void InitPostion(float fGearPos)			{ SetPositionAtFirst(fGearPos); }

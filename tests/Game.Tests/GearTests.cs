@@ -167,4 +167,37 @@ public class GearTests
 			}
 		}
 	}
+
+	[Fact]
+	public void FloorMenuPlacesABagGearOnAFloor()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(15) != null), "the bag's gears never came");
+			Floor floor = Floor.GetFloorByStair(5);
+			int gears = floor.GetGearCount();
+			// The floor's tap (TouchMng picks the floor) puts the floor menu on it.
+			ScreenTests.Send(floor, "OnFloorMenu");
+			FloorMenu menu = FloorMenu.GetInstance();
+			Assert.True(menu.transform.Find("Button_Buy").GetComponent<UIButtonMessage>().enabled);
+			// The gear button is pointed at the menu; its prefab names OnBuyBtn.
+			ScreenTests.Send(menu, "OnBuyBtn", () => GameStart.Find<GearDeploy>() != null, "no gear deploy list");
+			GearDeploy deploy = GameStart.Find<GearDeploy>();
+
+			// The bag's crossbow (second card in grade order): its card selects it, then the select
+			// marker's button, which its prefab points at the panel, places it.
+			Transform card = deploy.transform.Find("List/Grid/15");
+			Assert.NotNull(card.GetComponent<GearCard>());
+			GameStart.Click(card);
+			ScreenTests.Send(deploy, "OnDeploy", () => GearMng.GetInstance().GetGearInfoHandle(15).iFloorIndex == 5, "the gear was never placed");
+			Assert.Equal(gears + 1, floor.GetGearCount());
+			Assert.NotNull(floor.GetGear(15));
+			lock (game.State)
+			{
+				Assert.Equal(5, game.State.Gear(15).Floor);
+				Assert.Equal(game.State.Gear(15).Pos, GearMng.GetInstance().GetGearInfoHandle(15).fGearPos, 3);
+			}
+		}
+	}
 }
