@@ -200,4 +200,35 @@ public class GearTests
 			}
 		}
 	}
+
+	[Fact]
+	public void MoveButtonDragsAPlacedGearAlongItsFloor()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			Floor floor = Floor.GetFloorByStair(5);
+			GameObject gear = floor.GetGear(13);
+			float before = gear.transform.position.x;
+			// The press on the gear (TouchMng's pick) hands it to the arrange control.
+			TouchMng.GetInstance().SetGearPickObject(gear);
+			Assert.True(ObjectArrangeControl.GetInstance().gameObject.activeSelf);
+			GearMoveControl mover = ObjectArrangeControl.GetInstance().transform.Find("ButtonMove").GetComponent<GearMoveControl>();
+
+			// Press the move button, drag the pointer 0.3 along the floor, release.
+			ScreenTests.Send(mover, "OnMove");
+			Vector3 target = gear.transform.position;
+			target.x -= 0.3f;
+			Input.mousePosition = SceneMng.ScrollCamera.WorldToScreenPoint(target);
+			// A few frames of the held press: the gear follows the pointer.
+			GameStart.RunUntil(() => false, 5);
+			ScreenTests.Send(mover, "OnMoveRelease", () => Math.Abs(GearMng.GetInstance().GetGearInfoHandle(13).fGearPos - before) > 0.2f, "the gear never moved");
+			lock (game.State)
+			{
+				Assert.Equal(5, game.State.Gear(13).Floor);
+				Assert.Equal(game.State.Gear(13).Pos, GearMng.GetInstance().GetGearInfoHandle(13).fGearPos, 3);
+			}
+			Assert.Equal(GearMng.GetInstance().GetGearInfoHandle(13).fGearPos, gear.transform.position.x, 3);
+		}
+	}
 }
