@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The player's gear jobs: the gear list from the menu, selling, level-up, enchant, evolution and
-/// placing gear on a floor, each through the screen's own buttons.
+/// placing, swapping and moving gear on a floor, each through the screen's own buttons.
 /// </summary>
 public class GearTests
 {
@@ -229,6 +229,35 @@ public class GearTests
 				Assert.Equal(game.State.Gear(13).Pos, GearMng.GetInstance().GetGearInfoHandle(13).fGearPos, 3);
 			}
 			Assert.Equal(GearMng.GetInstance().GetGearInfoHandle(13).fGearPos, gear.transform.position.x, 3);
+		}
+	}
+
+	[Fact]
+	public void FloorToolBarSwapsAPlacedGearForABagGear()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(15) != null), "the bag's gears never came");
+			Floor floor = Floor.GetFloorByStair(4);
+			FloorToolBar toolBar = floor.GetComponentInChildren<FloorToolBar>();
+			// The tool bar's first gear button (it sends itself along) opens the list to swap that gear.
+			toolBar.SendMessage("OnGearButtonClick", toolBar.m_gear1Btn);
+			GearDeploy deploy = GameStart.Find<GearDeploy>();
+			Assert.NotNull(deploy);
+			int placed = deploy.transform.Find("NowDeploy").GetComponentInChildren<GearCard>().GetGearTable().iHandle;
+			Assert.Equal(4, GearMng.GetInstance().GetGearInfoHandle(placed).iFloorIndex);
+
+			// The bag's crossbow, first in grade order; the select marker's button is pointed at the panel.
+			GameStart.Click(deploy.transform.Find("List/Grid/15"));
+			ScreenTests.Send(deploy, "OnReplace", () => GearMng.GetInstance().GetGearInfoHandle(15).iFloorIndex == 4, "no swap");
+			Assert.Equal(255, GearMng.GetInstance().GetGearInfoHandle(placed).iFloorIndex);
+			Assert.NotNull(floor.GetGear(15));
+			lock (game.State)
+			{
+				Assert.Equal(4, game.State.Gear(15).Floor);
+				Assert.Equal(255, game.State.Gear(placed).Floor);
+			}
 		}
 	}
 }
