@@ -322,6 +322,11 @@ public class MasteryMng : MonoBehaviour
 
 
 	public Dictionary<int, MasteryData> m_dataList = new Dictionary<int, MasteryData>();
+
+	void Awake()
+	{
+		LoadXmlData();
+	}
 	
 	public static MasteryMng GetInstance()
 	{
@@ -470,6 +475,8 @@ public class MasteryMng : MonoBehaviour
 	/// </summary>
 	public MasteryData GetMasteryData( int id )
 	{
+		if( m_dataList.Count == 0 )
+			LoadXmlData();
 		if( m_dataList.ContainsKey( id ) )
 		{
 			MasteryData data = new MasteryData() ;

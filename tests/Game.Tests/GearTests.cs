@@ -1,0 +1,263 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The player's gear jobs: the gear list from the menu, selling, level-up, enchant, evolution and
+/// placing, swapping and moving gear on a floor, each through the screen's own buttons.
+/// </summary>
+public class GearTests
+{
+	/// <summary>The gear list's shown row of the gear with this handle.</summary>
+	static GearItem RowOf(int handle)
+	{
+		foreach (GearItem row in UnityEngine.Object.FindObjectsOfType(typeof(GearItem)))
+			if (row.gameObject.activeInHierarchy && row.transform.parent.name == "Grid" && Handle(row) == handle)
+				return row;
+		return null;
+	}
+
+	/// <summary>A shown card of this gear in a card strip (Find would make the child when missing).</summary>
+	static bool HasCard(Transform manage, string strip, int handle)
+	{
+		foreach (Transform card in manage.Find(strip + "/Grid"))
+			if (card.name == handle.ToString() && card.gameObject.activeSelf && card.GetComponent<GearCard>() != null)
+				return true;
+		return false;
+	}
+
+	static int Handle(GearItem row)
+	{
+		GearCard card = row.GetComponentInChildren<GearCard>();
+		return card == null ? -1 : card.GetGearTable().iHandle;
+	}
+
+	static PanelGearInfo OpenGearList(PanelMainPage page)
+	{
+		// The bag's gears come after the main page shows (SceneMng.RequestHeroGearList).
+		Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(15) != null), "the bag's gears never came");
+		ScreenTests.Menu(page, "Button_Gear");
+		PanelGearInfo panel = GameStart.Find<PanelGearInfo>();
+		Assert.NotNull(panel);
+		return panel;
+	}
+
+	[Fact]
+	public void GearListSellsABagGearForItsPrice()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			PanelGearInfo panel = OpenGearList(page);
+			Assert.True(RowOf(11) != null && RowOf(14) != null, "rows missing");
+			int gold;
+			lock (game.State)
+				gold = game.State.Player.Gold;
+
+			ScreenTests.Tap(panel.transform, "BackPanel/Button_Sell");
+			GearItem row = RowOf(14);
+			// The row's sell button (m_BtnSell) is pointed at the row by GearItem; its prefab names OnSell.
+			ScreenTests.Send(row, "OnSell");
+			Assert.True(row.m_SellCheck.activeSelf);
+			// The sell panel's button points at the panel; the yes/no box then sends SendSell to it.
+			ScreenTests.Send(panel, "OnSellGear", () => GameStart.Find<MessageBoxYesNo>() != null, "no yes/no box");
+			ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes", () => GearMng.GetInstance().GetGearInfoHandle(14) == null, "the gear was never sold");
+			lock (game.State)
+			{
+				Assert.Null(game.State.Gear(14));
+				Assert.Equal(gold + 100, game.State.Player.Gold);
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+			Assert.Null(RowOf(14));
+		}
+		}
+
+	/// <summary>The row's button (GearItem points it at the row; its prefab names the function), then the manage screen.
+	/// Its card strip builds only the first two cards here (the prefab's clip range is not known), so the
+	/// tests take gears that sort first there: the manage screen sorts by grade, then level.</summary>
+	static PanelGearManage Manage(int handle, string function)
+	{
+		GearItem row = RowOf(handle);
+		Assert.NotNull(row);
+		ScreenTests.Send(row, function, () => GameStart.Find<PanelGearManage>() != null, "no manage screen");
+		return GameStart.Find<PanelGearManage>();
+	}
+
+	[Fact]
+	public void LevelTabRaisesAPlacedGearOneLevelForGold()
+	{
+		using (GameStart game = new GameStart())
+		{
+			OpenGearList(game.Login());
+			PanelGearManage manage = Manage(12, "OnLvUp");
+			PanelGearLevel level = manage.GetComponentInChildren<PanelGearLevel>();
+			Assert.Equal("Lv.1", ScreenTests.Text(level.transform, "LevelInfo/Label_BLevel"));
+			Assert.Equal("Lv.2", ScreenTests.Text(level.transform, "LevelInfo/Label_ALevel"));
+			int gold = PlayerData.CURRENTPLAYER.Gold;
+
+			// The level tab's confirm button is pointed at PanelGearLevel; its prefab names OnConfirm.
+			ScreenTests.Send(level, "OnConfirm", () => GearMng.GetInstance().GetGearInfoHandle(12).LvLogic == 2, "no level-up");
+			Assert.Equal("Lv.2", ScreenTests.Text(level.transform, "LevelInfo/Label_BLevel"));
+			Assert.True(PlayerData.CURRENTPLAYER.Gold < gold);
+			lock (game.State)
+			{
+				Assert.Equal(2, game.State.Gear(12).Lv);
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+		}
+	}
+
+	[Fact]
+	public void EnchantTabUsesABagGearOnAPlacedGear()
+	{
+		using (GameStart game = new GameStart())
+		{
+			OpenGearList(game.Login());
+			PanelGearManage manage = Manage(12, "OnEnchant");
+			// The material strip holds the bag's gears in the list's order (grade first), and its first card is chosen.
+			int material = 15;
+			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", 14));
+			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", material));
+
+			// A fresh crossbow of the same grade needs no warning: the enchant goes out at once.
+			ScreenTests.Tap(manage.transform, "PanelButton/Button_Confirm", () => GearMng.GetInstance().GetGearInfoHandle(12).LimitLogic == 1, "no enchant");
+			Assert.Null(GearMng.GetInstance().GetGearInfoHandle(material));
+			Assert.False(HasCard(manage.transform, "PanelSlot/PanelItems", material));
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.Gear(12).Enchant);
+				Assert.Null(game.State.Gear(material));
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+		}
+	}
+
+	[Fact]
+	public void EvolutionTabTurnsAFullGearIntoItsEvolution()
+	{
+		using (GameStart game = new GameStart())
+		{
+			int material = 15;
+			lock (game.State)
+			{
+				// Two spike traps at full level and enchant in the bag: one to evolve, one as material.
+				foreach (int handle in new[] { 14, material })
+				{
+					var gear = game.State.Gear(handle);
+					gear.Id = 201;
+					gear.Lv = 10;
+					gear.Enchant = 5;
+				}
+			}
+			PanelMainPage page = game.Login();
+			OpenGearList(page);
+			PanelGearManage manage = Manage(14, "OnEvolution");
+			PanelGearEvolution evolution = manage.GetComponentInChildren<PanelGearEvolution>();
+			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", material));
+
+			// The confirm button is pointed at PanelGearEvolution; its prefab names OnConfirm.
+			ScreenTests.Send(evolution, "OnConfirm", () => GearMng.GetInstance().GetGearInfoHandle(14) == null, "no evolution");
+			Assert.Null(GearMng.GetInstance().GetGearInfoHandle(material));
+			Assert.Contains(GearMng.GetInstance().GetGearList(), g => g.iID == 203);
+			lock (game.State)
+			{
+				Assert.Null(game.State.Gear(14));
+				Assert.Contains(game.State.Gears, g => g.Id == 203);
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+		}
+	}
+
+	[Fact]
+	public void FloorMenuPlacesABagGearOnAFloor()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(15) != null), "the bag's gears never came");
+			Floor floor = Floor.GetFloorByStair(5);
+			int gears = floor.GetGearCount();
+			// The floor's tap (TouchMng picks the floor) puts the floor menu on it.
+			ScreenTests.Send(floor, "OnFloorMenu");
+			FloorMenu menu = FloorMenu.GetInstance();
+			Assert.True(menu.transform.Find("Button_Buy").GetComponent<UIButtonMessage>().enabled);
+			// The gear button is pointed at the menu; its prefab names OnBuyBtn.
+			ScreenTests.Send(menu, "OnBuyBtn", () => GameStart.Find<GearDeploy>() != null, "no gear deploy list");
+			GearDeploy deploy = GameStart.Find<GearDeploy>();
+
+			// The bag's crossbow (second card in grade order): its card selects it, then the select
+			// marker's button, which its prefab points at the panel, places it.
+			Transform card = deploy.transform.Find("List/Grid/15");
+			Assert.NotNull(card.GetComponent<GearCard>());
+			GameStart.Click(card);
+			ScreenTests.Send(deploy, "OnDeploy", () => GearMng.GetInstance().GetGearInfoHandle(15).iFloorIndex == 5, "the gear was never placed");
+			Assert.Equal(gears + 1, floor.GetGearCount());
+			Assert.NotNull(floor.GetGear(15));
+			lock (game.State)
+			{
+				Assert.Equal(5, game.State.Gear(15).Floor);
+				Assert.Equal(game.State.Gear(15).Pos, GearMng.GetInstance().GetGearInfoHandle(15).fGearPos, 3);
+			}
+		}
+	}
+
+	[Fact]
+	public void MoveButtonDragsAPlacedGearAlongItsFloor()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			Floor floor = Floor.GetFloorByStair(5);
+			GameObject gear = floor.GetGear(13);
+			float before = gear.transform.position.x;
+			// The press on the gear (TouchMng's pick) hands it to the arrange control.
+			TouchMng.GetInstance().SetGearPickObject(gear);
+			Assert.True(ObjectArrangeControl.GetInstance().gameObject.activeSelf);
+			GearMoveControl mover = ObjectArrangeControl.GetInstance().transform.Find("ButtonMove").GetComponent<GearMoveControl>();
+
+			// Press the move button, drag the pointer 0.3 along the floor, release.
+			ScreenTests.Send(mover, "OnMove");
+			Vector3 target = gear.transform.position;
+			target.x -= 0.3f;
+			Input.mousePosition = SceneMng.ScrollCamera.WorldToScreenPoint(target);
+			// A few frames of the held press: the gear follows the pointer.
+			GameStart.RunUntil(() => false, 5);
+			ScreenTests.Send(mover, "OnMoveRelease", () => Math.Abs(GearMng.GetInstance().GetGearInfoHandle(13).fGearPos - before) > 0.2f, "the gear never moved");
+			lock (game.State)
+			{
+				Assert.Equal(5, game.State.Gear(13).Floor);
+				Assert.Equal(game.State.Gear(13).Pos, GearMng.GetInstance().GetGearInfoHandle(13).fGearPos, 3);
+			}
+			Assert.Equal(GearMng.GetInstance().GetGearInfoHandle(13).fGearPos, gear.transform.position.x, 3);
+		}
+	}
+
+	[Fact]
+	public void FloorToolBarSwapsAPlacedGearForABagGear()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(15) != null), "the bag's gears never came");
+			Floor floor = Floor.GetFloorByStair(4);
+			FloorToolBar toolBar = floor.GetComponentInChildren<FloorToolBar>();
+			// The tool bar's first gear button (it sends itself along) opens the list to swap that gear.
+			toolBar.SendMessage("OnGearButtonClick", toolBar.m_gear1Btn);
+			GearDeploy deploy = GameStart.Find<GearDeploy>();
+			Assert.NotNull(deploy);
+			int placed = deploy.transform.Find("NowDeploy").GetComponentInChildren<GearCard>().GetGearTable().iHandle;
+			Assert.Equal(4, GearMng.GetInstance().GetGearInfoHandle(placed).iFloorIndex);
+
+			// The bag's crossbow, first in grade order; the select marker's button is pointed at the panel.
+			GameStart.Click(deploy.transform.Find("List/Grid/15"));
+			ScreenTests.Send(deploy, "OnReplace", () => GearMng.GetInstance().GetGearInfoHandle(15).iFloorIndex == 4, "no swap");
+			Assert.Equal(255, GearMng.GetInstance().GetGearInfoHandle(placed).iFloorIndex);
+			Assert.NotNull(floor.GetGear(15));
+			lock (game.State)
+			{
+				Assert.Equal(4, game.State.Gear(15).Floor);
+				Assert.Equal(255, game.State.Gear(placed).Floor);
+			}
+		}
+	}
+}
