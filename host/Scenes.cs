@@ -66,7 +66,8 @@ namespace Host
 			GameObject guiRoot = Root("GUIRoot");
 			guiRoot.AddComponent<UIRoot>();
 			Child(guiRoot, "CameraGUI").AddComponent<Camera>();
-			Child(guiRoot, "PanelFloorMenu").AddComponent<FloorMenu>();
+			// The floor menu puts itself under PanelFloorMenu when it opens.
+			Child(Child(guiRoot, "PanelFloorMenu"), "FloorMenu").AddComponent<FloorMenu>();
 
 			GameObject scroll = Root("CameraScroll");
 			scroll.AddComponent<Camera>();
