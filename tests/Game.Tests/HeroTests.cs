@@ -348,6 +348,8 @@ public class HeroTests
 			AllHeroesCame(game);
 			int count = HeroMng.GetInstance().GetHeroCount(), bp = PlayerData.CURRENTPLAYER.BP;
 			PanelNewShopUI shop = ScreenTests.Open<PanelNewShopUI>(page, "Button_Shop");
+			// The shop opens on the tab the player used last.
+			ScreenTests.Tap(shop.transform, "PanelBack/Button_Hero");
 			ScreenTests.Tap(shop.transform, "PanelHero/Button_BP1", () => HeroMng.GetInstance().GetHeroCount() == count + 1, "no hero came\n" + game.Log);
 			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroGacha>() != null), "no summon screen\n" + game.Log);
 
