@@ -347,6 +347,7 @@ public class LoginMng : MonoBehaviour
 		m_State = STATE.DATA;
 		FloorMng.SELF.Reset();
 		GearMng.GetInstance().Reset();
+		HeroMng.GetInstance().Reset();
 		FloorMng.SELF.RequestMyFloorInfo();
 		FloorMng.SELF.RequestMyFloorHeros();
 	}
