@@ -256,8 +256,7 @@ public class VenturePack : MonoBehaviour
 			return;
 		m_bFinished = true;
 		CancelInvoke("CheckFinish");
-		if (!NewTutorialMng.bRunning)
-			DropMng.GetInstance().SendFinishVenture(m_curPackList.iPackID, bWin, m_curPackList.m_curMode, dead, deadBoss);
+		DropMng.GetInstance().SendFinishVenture(m_curPackList.iPackID, bWin, m_curPackList.m_curMode, dead, deadBoss);
 	}
 
 	public void ReleaseMonsterPackModel()

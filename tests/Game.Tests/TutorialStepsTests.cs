@@ -38,10 +38,29 @@ public class TutorialStepsTests
 		GameStart.RunUntil(() => false, 2);
 	}
 
+	static void Wait(GameStart game, System.Func<bool> cond, string what, int frames = 3000)
+	{
+		if (!GameStart.RunUntil(cond, frames))
+		{
+			string log = game.Log;
+			throw new System.Exception("never: " + what + " " + Diag() + "\n" + log.Substring(System.Math.Max(0, log.Length - 4000)));
+		}
+	}
+
+	static string Diag()
+	{
+		return "battle=" + (UIMng.SELF.GetUI(UIMng.PANEL_BATTLE_TOP) != null) + " result=" + (GameStart.Find<PanelResultEx>() != null)
+			+ " ts=" + Time.timeScale + " type=" + GameMng.GAME_TYPE + " loading=" + (UIMng.SELF.VentureLoadingUI != null) + " step=" + NewTutorialMng.m_nTutorialStep + " run=" + NewTutorialMng.bRunning;
+	}
+
 	static void Tap(Transform overlay, int touch)
 	{
 		Assert.True(overlay.Find("TT" + touch).gameObject.activeSelf);
-		GameStart.Click(overlay.Find("TT" + touch + "/Button"));
+		UIButtonMessage button = overlay.Find("TT" + touch + "/Button").GetComponent<UIButtonMessage>();
+		// The first-commit overlays set only the target; their prefabs name TouchN.
+		if (string.IsNullOrEmpty(button.functionName))
+			button.functionName = "Touch" + touch;
+		button.OnClick();
 		GameStart.RunUntil(() => false, 2);
 	}
 
@@ -68,6 +87,42 @@ public class TutorialStepsTests
 			Assert.Contains(game.State.Heroes, h => h.Floor == 4);
 			Assert.True(GameStart.RunUntil(() => UIMng.SELF.PanelDeployObject == null));
 			Assert.True(UIMng.SELF.HeroSummonTutorialObject == null);
+		}
+	}
+
+	/// <summary>
+	/// Step 3 leads to the first venture and starts it; the venture is fought, and once the result
+	/// is closed and the main page is back the step's end tells the server.
+	/// </summary>
+	[Fact]
+	public void VentureStepFightsTheFirstVentureAndTellsTheServer()
+	{
+		using (GameStart game = new GameStart())
+		{
+			SetAfterAddGear(game);
+			game.State.Player.Tutorial = 3;
+			game.State.TutorialSteps.Add(2);
+			game.State.Heroes[0].Floor = 4;
+			game.State.Clears.Clear();
+			int gold = game.State.Player.Gold;
+			game.Login();
+			StartStep(NewTutorialMng.TUTORIAL_STEP.VENTURE);
+
+			Transform overlay = UIMng.SELF.VentureTutorialObject.transform;
+			Tap(overlay, 0);
+			Wait(game, () => GameStart.Find<PanelVentureEx>() != null, "the venture screen");
+			Tap(overlay, 1);
+			Assert.True(UIMng.SELF.PanelVentureInfoObject != null);
+			Tap(overlay, 2);
+
+			// The fight, its result (whose tutorial button closes it), and the way back.
+			Wait(game, () => GameStart.Find<PanelResultEx>() != null && GameStart.Find<PanelResultEx>().m_TutorialBtn.activeSelf, "the result with its tutorial button", 60 * 300);
+			Assert.Contains(game.State.Clears, c => c.Id == 1 && c.Mode == 0);
+			Assert.True(game.State.Player.Gold > gold);
+			GameStart.Find<PanelResultEx>().SendMessage("OnTutorial");
+			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(3)));
+			Assert.Equal(4, game.State.Player.Tutorial);
+			Assert.True(UIMng.SELF.VentureTutorialObject == null);
 		}
 	}
 }
