@@ -211,6 +211,13 @@ namespace GameServer
 			int step = Int(req, "STEP");
 			if (step > 0 && !State.TutorialSteps.Contains(step - 1)) State.TutorialSteps.Add(step - 1);
 			State.Player.Tutorial = Math.Max(State.Player.Tutorial, step);
+			// The gear level step (4) ends with the three gears it raised to level 2.
+			if (step == 5)
+				foreach (string key in new[] { "N1", "N2", "N3" })
+				{
+					GearState gear = State.Gear(Int(req, key));
+					if (gear != null && gear.Lv < 2) gear.Lv = 2;
+				}
 			PlayerState p = State.Player;
 			s.Send(Msg("SC_TUTORIAL_END", "GOLD", p.Gold, "FOOD", p.Food, "BP", p.Bp));
 		}

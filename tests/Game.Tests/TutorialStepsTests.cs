@@ -4,12 +4,15 @@ using Xunit;
 
 public class TutorialStepsTests
 {
+	static GameStart s_Game;
+
 	/// <summary>
 	/// The account as the first tutorial leaves it: level 1, steps 0 and 1 told, three gears on the
 	/// one built floor, no hero on a floor.
 	/// </summary>
 	static void SetAfterAddGear(GameStart game)
 	{
+		s_Game = game;
 		game.State.Player.Lv = 1;
 		game.State.Player.Exp = 0;
 		game.State.Player.Tutorial = 2;
@@ -55,7 +58,8 @@ public class TutorialStepsTests
 
 	static void Tap(Transform overlay, int touch)
 	{
-		Assert.True(overlay.Find("TT" + touch).gameObject.activeSelf);
+		if (!overlay.Find("TT" + touch).gameObject.activeSelf)
+			Wait(s_Game, () => false, "touch TT" + touch + " showing", 0);
 		UIButtonMessage button = overlay.Find("TT" + touch + "/Button").GetComponent<UIButtonMessage>();
 		// The first-commit overlays set only the target; their prefabs name TouchN.
 		if (string.IsNullOrEmpty(button.functionName))
@@ -123,6 +127,54 @@ public class TutorialStepsTests
 			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(3)));
 			Assert.Equal(4, game.State.Player.Tutorial);
 			Assert.True(UIMng.SELF.VentureTutorialObject == null);
+		}
+	}
+
+	/// <summary>The account at the given step, the steps before it told, one hero on the top floor.</summary>
+	static void SetAtStep(GameStart game, NewTutorialMng.TUTORIAL_STEP step)
+	{
+		SetAfterAddGear(game);
+		game.State.Player.Tutorial = (int)step;
+		for (int i = 2; i < (int)step; i++)
+			game.State.TutorialSteps.Add(i);
+		game.State.Heroes[0].Floor = 4;
+		game.State.Clears.RemoveAll(c => c.Id != 1 || c.Mode != 0);
+	}
+
+	/// <summary>
+	/// Step 4 levels up the three gears on the top floor one after another: each is picked, its
+	/// level panel opened and its level raised; the end tells the server with the three gears.
+	/// </summary>
+	[Fact]
+	public void GearLevelStepRaisesTheThreeGearsAndTellsTheServer()
+	{
+		using (GameStart game = new GameStart())
+		{
+			SetAtStep(game, NewTutorialMng.TUTORIAL_STEP.GEAR_LEVEL);
+			game.Login();
+			StartStep(NewTutorialMng.TUTORIAL_STEP.GEAR_LEVEL);
+
+			Transform overlay = UIMng.SELF.GearLevelTutorialObject.transform;
+			List<GearMng.GearData> gears = new List<GearMng.GearData>(GearMng.GetInstance().GetGearList());
+			for (int i = 0; i < 3; i++)
+			{
+				Tap(overlay, 0);
+				// The manage screen's card strip shows a page of four cards (it snaps to pages of
+				// four); the stand-in prefab has no clip range, which the prefab gives its list.
+				UIMng.SELF.PanelGearManageUI.transform.Find("PanelGearList/List").GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 800, 200);
+				Tap(overlay, 1);
+				Tap(overlay, 2);
+				Assert.Equal(2, GearMng.GetInstance().GetGearInfoHandle(gears[i].iHandle).LvLogic);
+				// The next touch shows after the level-up effect.
+				Wait(game, () => overlay.Find("TT3").gameObject.activeSelf, "the gear level's last touch", 200);
+				Tap(overlay, 3);
+			}
+
+			Wait(game, () => game.State.TutorialSteps.Contains(4), "step 4 told");
+			Assert.Equal(5, game.State.Player.Tutorial);
+			for (int i = 0; i < 3; i++)
+				Assert.Equal(2, game.State.Gear(gears[i].iHandle).Lv);
+			Assert.True(UIMng.SELF.GearLevelTutorialObject == null);
 		}
 	}
 }
