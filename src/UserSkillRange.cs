@@ -28,13 +28,14 @@ public class UserSkillRange : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only one button's picker is open at a time: the others lose their selection.
+	/// Only one button's picker is open at a time: the others (the shown ones, as the engine finds
+	/// only active objects) lose their selection.
 	/// </summary>
 	public void OnUserSkill()
 	{
 		foreach (UserSkillButton button in FindObjectsOfType<UserSkillButton>())
 		{
-			if (button != m_Button)
+			if (button != m_Button && button.gameObject.activeInHierarchy)
 				button.ResetShow();
 		}
 	}

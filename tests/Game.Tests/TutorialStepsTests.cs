@@ -8,7 +8,7 @@ public class TutorialStepsTests
 
 	/// <summary>
 	/// The account as the first tutorial leaves it: level 1, steps 0 and 1 told, three gears on the
-	/// one built floor, no hero on a floor.
+	/// one built floor, no hero on it.
 	/// </summary>
 	static void SetAfterAddGear(GameStart game)
 	{
@@ -26,8 +26,10 @@ public class TutorialStepsTests
 			gear.Pos = n < 3 ? -0.45f + 0.3f * n : 0;
 			n++;
 		}
+		// The heroes of the base floor (whose user skills are the player's) stay there.
 		foreach (var hero in game.State.Heroes)
-			hero.Floor = -1;
+			if (hero.Floor != 3)
+				hero.Floor = -1;
 	}
 
 	/// <summary>The start-up queue's start dialog for the open step, then its OK button.</summary>
@@ -175,6 +177,42 @@ public class TutorialStepsTests
 			for (int i = 0; i < 3; i++)
 				Assert.Equal(2, game.State.Gear(gears[i].iHandle).Lv);
 			Assert.True(UIMng.SELF.GearLevelTutorialObject == null);
+		}
+	}
+
+	/// <summary>
+	/// Step 5 starts the first venture again; nine seconds into the fight the game pauses on the
+	/// player skill, whose touch goes on. Once the result is closed the step's end tells the server.
+	/// </summary>
+	[Fact]
+	public void PlayerSkillStepPausesTheVentureOnThePlayerSkillAndTellsTheServer()
+	{
+		using (GameStart game = new GameStart())
+		{
+			SetAtStep(game, NewTutorialMng.TUTORIAL_STEP.USE_PLAYERSKILL);
+			game.Login();
+			StartStep(NewTutorialMng.TUTORIAL_STEP.USE_PLAYERSKILL);
+
+			Transform overlay = UIMng.SELF.PlayerSkillTutorialObject.transform;
+			Tap(overlay, 0);
+			// The venture screen tells the tutorial it is up, which shows the next touch.
+			Wait(game, () => GameStart.Find<PanelVentureEx>() != null && overlay.Find("TT1").gameObject.activeSelf, "the venture screen and its touch");
+			Tap(overlay, 1);
+			Tap(overlay, 2);
+
+			// The battle's start clears the screens; the tutorial builds its overlay again in it.
+			Wait(game, () => Time.timeScale == 0f && UIMng.SELF.PlayerSkillTutorialObject != null
+				&& UIMng.SELF.PlayerSkillTutorialObject.transform.Find("TT3").gameObject.activeSelf, "the pause on the player skill", 60 * 60);
+			Tap(UIMng.SELF.PlayerSkillTutorialObject.transform, 3);
+			Assert.Equal(1f, Time.timeScale);
+			// The touch opened the first player skill's floor picker.
+			Assert.True(UIMng.SELF.UserSkillPanelObject.transform.Find("TopUserSkillButton1/Select").gameObject.activeSelf);
+
+			Wait(game, () => GameStart.Find<PanelResultEx>() != null && GameStart.Find<PanelResultEx>().m_TutorialBtn.activeSelf, "the result with its tutorial button", 60 * 300);
+			GameStart.Find<PanelResultEx>().SendMessage("OnTutorial");
+			Wait(game, () => game.State.TutorialSteps.Contains(5), "step 5 told");
+			Assert.Equal(6, game.State.Player.Tutorial);
+			Assert.True(UIMng.SELF.PlayerSkillTutorialObject == null);
 		}
 	}
 }
