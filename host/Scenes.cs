@@ -47,7 +47,7 @@ namespace Host
 			Root<ModelMng>("ModelMng");
 			Root<SpawnPool>("ObjectPool").poolName = "Pool";
 			Root<ObjectMng>("ObjectMng");
-			Root<TouchMng>("TouchMng");
+			Root<TouchMng>("TouchMng").m_HeroMenuPrefab = (GameObject)Resources.Load("UI/HeroMenu");
 			Root<ObjectArrangeControl>("ObjectArrangeControl").transform.Find("ButtonMove").gameObject.AddComponent<GearMoveControl>();
 			Root<ResourceMng>("ResourceMng");
 			Root<VipMng>("VipMng");

@@ -3,12 +3,15 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Tutorial step HERO_SUMMON: puts a hero on the top floor through the deploy panel: TT0 opens
-/// it, TT1 picks the first hero not on a floor, TT2 deploys it (the reply places the hero and
+/// it, TT1 picks the character's first hero, TT2 deploys it (the reply places the hero and
 /// closes the panel) and ends the step.
 /// </summary>
 public class HeroSummonTutorial : MonoBehaviour
 {
 	const int TOUCH_COUNT = 3;
+	// The hero a new character is given; the hero grow step finds it on the top floor
+	// (TouchMng.ShowTutorialHeroMenu).
+	const int TUTORIAL_HERO = 17179998;
 
 	int m_iEventStep = 0;
 	int m_iMessageIndex = 100200;
@@ -47,14 +50,7 @@ public class HeroSummonTutorial : MonoBehaviour
 	void Touch1()
 	{
 		m_TouchList[1].SetActive(false);
-		foreach (HeroData hero in HeroMng.GetInstance().GetHeroList())
-		{
-			if (hero.iFloorNum == -1)
-			{
-				UIMng.SELF.PanelDeployObject.GetComponent<HeroDeploy>().OnSelectSlot(hero.iHandle);
-				break;
-			}
-		}
+		UIMng.SELF.PanelDeployObject.GetComponent<HeroDeploy>().OnSelectSlot(TUTORIAL_HERO);
 		MessageEvent();
 	}
 

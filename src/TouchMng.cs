@@ -605,7 +605,9 @@ public class TouchMng : MonoBehaviour {
 	{
 		Reset();
 		// The top floor has to hold a hero with this fixed handle. Otherwise .gameObject throws.
-		m_PickList.Add(Floor.GetTopFloor().GetCHeroByHandle(17179998).gameObject);
+		// It is the touched floor, as HideHeroMenu looks the hero up there.
+		m_TouchFloor = Floor.GetTopFloor();
+		m_PickList.Add(m_TouchFloor.GetCHeroByHandle(17179998).gameObject);
 		ShowHeroMenu();
 	} 
 	

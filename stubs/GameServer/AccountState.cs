@@ -252,6 +252,7 @@ namespace GameServer
 		public int AttackStamina = 1, InvadeLevel = 1, InvadeRefreshGold = 100, InvadeGoldRate = 10, InvadeWinRp = 10;
 		public int InfiniteLimit = 3, InfiniteCost = 5, InfiniteGoldPerWave = 50, InfiniteFoodPerWave = 50, SuperLimit = 3, SuperCoolMinutes = 30;
 		public int RentHero = 104;                                               // the hero offered for rent
+		public int TutorialHero = 101, TutorialHeroHandle = 17179998;           // a new character's hero (the tutorial looks it up by handle)
 		public int[] RentHours = { 24, 72, 168 }, RentCr = { 10, 25, 50 };
 		public Dictionary<int, int> ChapterRewards = new Dictionary<int, int>(); // chapter*10+step -> gift box id
 		public int AchievementCr = 10;

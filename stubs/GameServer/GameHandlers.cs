@@ -94,6 +94,8 @@ namespace GameServer
 			{
 				p.Nick = nick;
 				p.Created = true;
+				HeroState hero = State.AddHero(State.Catalog.TutorialHero);
+				hero.Handle = State.Catalog.TutorialHeroHandle;
 			}
 			s.Send(Msg("SC_MAKE_ID", "NICK", nick, "UID", State.Uid, "KEY", ok ? p.Key : 0));
 		}

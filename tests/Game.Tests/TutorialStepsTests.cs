@@ -8,7 +8,7 @@ public class TutorialStepsTests
 
 	/// <summary>
 	/// The account as the first tutorial leaves it: level 1, steps 0 and 1 told, three gears on the
-	/// one built floor, no hero on it.
+	/// one built floor, no hero on it; the hero a new character is given.
 	/// </summary>
 	static void SetAfterAddGear(GameStart game)
 	{
@@ -30,6 +30,9 @@ public class TutorialStepsTests
 		foreach (var hero in game.State.Heroes)
 			if (hero.Floor != 3)
 				hero.Floor = -1;
+		// The hero the character was given when it was made.
+		var first = game.State.AddHero(game.State.Catalog.TutorialHero);
+		first.Handle = game.State.Catalog.TutorialHeroHandle;
 	}
 
 	/// <summary>The start-up queue's start dialog for the open step, then its OK button.</summary>
@@ -56,6 +59,15 @@ public class TutorialStepsTests
 	{
 		return "battle=" + (UIMng.SELF.GetUI(UIMng.PANEL_BATTLE_TOP) != null) + " result=" + (GameStart.Find<PanelResultEx>() != null)
 			+ " ts=" + Time.timeScale + " type=" + GameMng.GAME_TYPE + " loading=" + (UIMng.SELF.VentureLoadingUI != null) + " step=" + NewTutorialMng.m_nTutorialStep + " run=" + NewTutorialMng.bRunning;
+	}
+
+	/// <summary>
+	/// The manage screens' card strips show a page of four cards (they snap to pages of four); the
+	/// stand-in prefab has no clip range, which the prefab gives its list.
+	/// </summary>
+	static void PageOfFour(Transform list)
+	{
+		list.GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 4 * list.Find("Grid").GetComponent<UIGrid>().cellWidth, 200);
 	}
 
 	static void Tap(Transform overlay, int touch)
@@ -90,7 +102,7 @@ public class TutorialStepsTests
 
 			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(2)));
 			Assert.Equal(3, game.State.Player.Tutorial);
-			Assert.Contains(game.State.Heroes, h => h.Floor == 4);
+			Assert.Equal(4, game.State.Hero(game.State.Catalog.TutorialHeroHandle).Floor);
 			Assert.True(GameStart.RunUntil(() => UIMng.SELF.PanelDeployObject == null));
 			Assert.True(UIMng.SELF.HeroSummonTutorialObject == null);
 		}
@@ -108,7 +120,7 @@ public class TutorialStepsTests
 			SetAfterAddGear(game);
 			game.State.Player.Tutorial = 3;
 			game.State.TutorialSteps.Add(2);
-			game.State.Heroes[0].Floor = 4;
+			game.State.Hero(game.State.Catalog.TutorialHeroHandle).Floor = 4;
 			game.State.Clears.Clear();
 			int gold = game.State.Player.Gold;
 			game.Login();
@@ -132,14 +144,14 @@ public class TutorialStepsTests
 		}
 	}
 
-	/// <summary>The account at the given step, the steps before it told, one hero on the top floor.</summary>
+	/// <summary>The account at the given step, the steps before it told, its first hero on the top floor.</summary>
 	static void SetAtStep(GameStart game, NewTutorialMng.TUTORIAL_STEP step)
 	{
 		SetAfterAddGear(game);
 		game.State.Player.Tutorial = (int)step;
 		for (int i = 2; i < (int)step; i++)
 			game.State.TutorialSteps.Add(i);
-		game.State.Heroes[0].Floor = 4;
+		game.State.Hero(game.State.Catalog.TutorialHeroHandle).Floor = 4;
 		game.State.Clears.RemoveAll(c => c.Id != 1 || c.Mode != 0);
 	}
 
@@ -161,9 +173,7 @@ public class TutorialStepsTests
 			for (int i = 0; i < 3; i++)
 			{
 				Tap(overlay, 0);
-				// The manage screen's card strip shows a page of four cards (it snaps to pages of
-				// four); the stand-in prefab has no clip range, which the prefab gives its list.
-				UIMng.SELF.PanelGearManageUI.transform.Find("PanelGearList/List").GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 800, 200);
+				PageOfFour(UIMng.SELF.PanelGearManageUI.transform.Find("PanelGearList/List"));
 				Tap(overlay, 1);
 				Tap(overlay, 2);
 				Assert.Equal(2, GearMng.GetInstance().GetGearInfoHandle(gears[i].iHandle).LvLogic);
@@ -213,6 +223,34 @@ public class TutorialStepsTests
 			Wait(game, () => game.State.TutorialSteps.Contains(5), "step 5 told");
 			Assert.Equal(6, game.State.Player.Tutorial);
 			Assert.True(UIMng.SELF.PlayerSkillTutorialObject == null);
+		}
+	}
+
+	/// <summary>
+	/// Step 6 on the first hero on the top floor: its hero menu, its level panel, the auto
+	/// level-up, whose full bar ends the step (told to the server); the last touch closes the panel.
+	/// </summary>
+	[Fact]
+	public void HeroGrowStepRunsTheFirstHerosAutoLevelUpAndTellsTheServer()
+	{
+		using (GameStart game = new GameStart())
+		{
+			SetAtStep(game, NewTutorialMng.TUTORIAL_STEP.HERO_GROW);
+			game.Login();
+			StartStep(NewTutorialMng.TUTORIAL_STEP.HERO_GROW);
+
+			Transform overlay = UIMng.SELF.HeroGrowTutorialObject.transform;
+			Tap(overlay, 0);
+			PageOfFour(UIMng.SELF.PanelHeroManageUI.transform.Find("PanelHeroList/List"));
+			Tap(overlay, 1);
+			Wait(game, () => UIMng.SELF.GetUI(UIMng.PANEL_HERO_MANAGE) != null, "the hero's level panel", 0);
+			Tap(overlay, 2);
+			Wait(game, () => game.State.TutorialSteps.Contains(6) && overlay.Find("TT3").gameObject.activeSelf, "step 6 told and the last touch");
+			Assert.Equal(7, game.State.Player.Tutorial);
+			Tap(overlay, 3);
+			Assert.True(UIMng.SELF.GetUI(UIMng.PANEL_HERO_MANAGE) == null);
+			Assert.True(UIMng.SELF.HeroGrowTutorialObject == null);
+			Assert.Equal((int)NewTutorialMng.TUTORIAL_STEP.HERO_GACHA, NewTutorialMng.m_nTutorialStep);
 		}
 	}
 }
