@@ -253,4 +253,33 @@ public class TutorialStepsTests
 			Assert.Equal((int)NewTutorialMng.TUTORIAL_STEP.HERO_GACHA, NewTutorialMng.m_nTutorialStep);
 		}
 	}
+
+	/// <summary>
+	/// Step 7 draws one hero with BP in the shop's hero tab; closing the shop ends the step.
+	/// </summary>
+	[Fact]
+	public void HeroGachaStepDrawsAHeroAndTellsTheServer()
+	{
+		using (GameStart game = new GameStart())
+		{
+			SetAtStep(game, NewTutorialMng.TUTORIAL_STEP.HERO_GACHA);
+			int heroes = game.State.Heroes.Count, bp = game.State.Player.Bp;
+			game.Login();
+			StartStep(NewTutorialMng.TUTORIAL_STEP.HERO_GACHA);
+
+			Transform overlay = UIMng.SELF.HeroGachaTutorialObject.transform;
+			Tap(overlay, 0);
+			Assert.True(UIMng.SELF.GetUI(UIMng.PANEL_STORE_SHOP) != null);
+			Tap(overlay, 1);
+			Wait(game, () => HeroMng.GetInstance().GetHeroList().Count == heroes + 1, "the drawn hero");
+			Assert.Equal(heroes + 1, game.State.Heroes.Count);
+			Assert.Equal(bp - game.State.Catalog.HeroPickBp, game.State.Player.Bp);
+			Tap(overlay, 2);
+
+			Wait(game, () => game.State.TutorialSteps.Contains(7), "step 7 told");
+			Assert.Equal(8, game.State.Player.Tutorial);
+			Assert.True(UIMng.SELF.GetUI(UIMng.PANEL_STORE_SHOP) == null);
+			Assert.True(UIMng.SELF.HeroGachaTutorialObject == null);
+		}
+	}
 }
