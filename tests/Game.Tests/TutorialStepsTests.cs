@@ -282,4 +282,33 @@ public class TutorialStepsTests
 			Assert.True(UIMng.SELF.HeroGachaTutorialObject == null);
 		}
 	}
+
+	/// <summary>
+	/// Step 8 builds a floor with gold from the building menu; the build ends the step, and with it
+	/// the tutorials open at level 1.
+	/// </summary>
+	[Fact]
+	public void AddFloorStepBuildsAFloorAndTellsTheServer()
+	{
+		using (GameStart game = new GameStart())
+		{
+			SetAtStep(game, NewTutorialMng.TUTORIAL_STEP.ADD_FLOOR);
+			int gold = game.State.Player.Gold;
+			game.Login();
+			StartStep(NewTutorialMng.TUTORIAL_STEP.ADD_FLOOR);
+
+			Transform overlay = UIMng.SELF.AddFloorTutorialObject.transform;
+			Tap(overlay, 0);
+			Tap(overlay, 1);
+
+			Wait(game, () => game.State.TutorialSteps.Contains(8) && game.State.HasFloor(5), "step 8 told and the floor built");
+			Assert.Equal(9, game.State.Player.Tutorial);
+			// The second built floor costs twice the first.
+			Assert.Equal(gold - 2 * game.State.Catalog.FloorGold, game.State.Player.Gold);
+			Wait(game, () => Floor.GetTopFloor().GetFloorIndex() == 5, "the new top floor");
+			Assert.True(UIMng.SELF.AddFloorTutorialObject == null);
+			// No tutorial is open at level 1 after this one.
+			Assert.False(NewTutorialMng.bRunning);
+		}
+	}
 }
