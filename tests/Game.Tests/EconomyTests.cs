@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Economy jobs: collecting from the resource boxes, buying gold/food with crystals, the mini shop,
+/// the crystal shop (a purchase stays unpaid) and the VIP screen.
+/// </summary>
+public class EconomyTests
+{
+	static ResourceItem Box(Floor.FloorType type, string num)
+	{
+		foreach (ResourceItem item in UnityEngine.Object.FindObjectsOfType(typeof(ResourceItem)))
+			if (item.name == num && item.transform.parent.parent.GetComponent<Floor>().m_FloorType == type)
+				return item;
+		return null;
+	}
+
+	[Fact]
+	public void CollectingTheGoldBoxAddsItsGold()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			int gold = PlayerData.CURRENTPLAYER.Gold;
+			ResourceItem box = Box(Floor.FloorType.GOLD, "0");
+			Assert.True(box.Button_Get.activeSelf, "no collect button on the gold box");
+			// Button_Get's prefab message: GetResource on the box.
+			box.SendMessage("GetResource");
+			Assert.True(GameStart.RunUntil(() => PlayerData.CURRENTPLAYER.Gold > gold), "no gold came\n" + game.Log);
+			Assert.False(box.Button_Get.activeSelf);
+			lock (game.State)
+			{
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+				Assert.Equal(0, game.State.Boxes.Find(b => b.Type == 1).Stored);
+			}
+		}
+	}
+}
