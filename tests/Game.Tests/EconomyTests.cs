@@ -36,4 +36,25 @@ public class EconomyTests
 			}
 		}
 	}
+
+	[Fact]
+	public void CrystalShopPurchaseIsNotPaid()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			ScreenTests.Tap(page.transform, "PanelTop/Button_Crystal", () => GameStart.Find<ShopCristal>() != null, "no crystal shop");
+			Assert.True(GameStart.RunUntil(() => ScreenTests.Row<CrystalItemLabel>() != null), "no crystal packs\n" + game.Log);
+			CrystalItemLabel row = ScreenTests.Row<CrystalItemLabel>();
+			Assert.NotEqual("", ScreenTests.Text(row.transform, "Label_Money"));
+
+			// The pack's buy button: the store path answers unpaid, so no crystals come.
+			ScreenTests.Tap(row.transform, "Button_Buy", () => GameStart.Find<MessageBoxOK>() != null && GameStart.Find<MessageBoxOK>().gameObject.activeSelf, "no failure shown\n" + game.Log);
+			Assert.Equal(StringMng.GetInstance().Get(1305), ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
+			Assert.Equal(crystals, PlayerData.CURRENTPLAYER.CP);
+			lock (game.State)
+				Assert.Equal(crystals, game.State.Player.Cr);
+		}
+	}
 }
