@@ -57,4 +57,27 @@ public class EconomyTests
 				Assert.Equal(crystals, game.State.Player.Cr);
 		}
 	}
+
+	[Fact]
+	public void VipScreenShowsTheWayToTheNextLevelAndLeadsToTheCrystalShop()
+	{
+		using (GameStart game = new GameStart())
+		{
+			lock (game.State)
+			{
+				game.State.Player.VipTotal = 150;
+				game.State.Player.VipLevel = 1;
+			}
+			PanelMainPage page = game.Login();
+			int need = VipTable.GetInstance().GetButCrystal(2);
+			ScreenTests.Tap(page.transform, "PanelTop/VipButton", () => GameStart.Find<PanelVip>() != null, "no VIP screen");
+			PanelVip vip = GameStart.Find<PanelVip>();
+			Assert.Equal("150/" + need, ScreenTests.Text(vip.transform, "PanelSlider/Label"));
+			Assert.Equal(150f / need, vip.transform.Find("PanelSlider/Slider").GetComponent<UISlider>().sliderValue, 3);
+			Assert.Equal(StringMng.GetInstance().Get(1924, (need - 150).ToString(), "VIP2"), ScreenTests.Text(vip.transform, "Label"));
+
+			// The screen's button (its prefab points it at ShowCrystalShop) leads to the crystal shop.
+			ScreenTests.Send(vip, "ShowCrystalShop", () => GameStart.Find<ShopCristal>() != null && GameStart.Find<PanelVip>() == null, "no crystal shop in place of the VIP screen");
+		}
+	}
 }
