@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -78,6 +79,48 @@ public class EconomyTests
 
 			// The screen's button (its prefab points it at ShowCrystalShop) leads to the crystal shop.
 			ScreenTests.Send(vip, "ShowCrystalShop", () => GameStart.Find<ShopCristal>() != null && GameStart.Find<PanelVip>() == null, "no crystal shop in place of the VIP screen");
+		}
+	}
+
+	/// <summary>The hero list from the menu, the hero first in the manage order, its detail, then its skill tab.</summary>
+	static PanelHeroSkill OpenSkillTab(GameStart game, PanelMainPage page)
+	{
+		Assert.True(GameStart.RunUntil(() => { lock (game.State) return HeroMng.GetInstance().GetHeroList().Count == game.State.Heroes.Count; }), "no heroes");
+		ScreenTests.Menu(page, "Button_Hero");
+		Assert.True(GameStart.RunUntil(() => ScreenTests.Row<HeroItem>() != null), "no hero list");
+		List<HeroData> order = new List<HeroData>(HeroMng.GetInstance().GetHeroList());
+		HeroMng.GetInstance().RunSort(HeroMng.SORT_UI.MANAGE, order);
+		int index = HeroMng.GetInstance().GetHeroList().IndexOf(order[0]);
+		Transform row = ScreenTests.Row<HeroItem>().transform.parent.Find(index.ToString());
+		// The row's card prefab sends OnDescription.
+		ScreenTests.Send(row.Find("Card").GetComponentInChildren<HeroCard>(), "OnDescription", () => GameStart.Find<HeroDetail>() != null, "no hero detail");
+		ScreenTests.Tap(GameStart.Find<HeroDetail>().transform, "PanelButton/Button_Skill", () => GameStart.Find<PanelHeroManage>() != null, "no manage screen");
+		return GameStart.Find<PanelHeroManage>().GetComponentInChildren<PanelHeroSkill>();
+	}
+
+	[Fact]
+	public void MiniShopBuysTheMissingSkillCard()
+	{
+		using (GameStart game = new GameStart())
+		{
+			const int CARD = 50041;
+			PanelMainPage page = game.Login();
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			PanelHeroSkill skill = OpenSkillTab(game, page);
+
+			// The skill tab's buy button (its prefab points it at OnPurchase) opens the quick-buy window.
+			ScreenTests.Send(skill, "OnPurchase", () => GameStart.Find<MiniItemShopUI>() != null, "no mini shop");
+			MiniItemShopUI shop = GameStart.Find<MiniItemShopUI>();
+			Assert.Equal("0", ScreenTests.Text(shop.transform, "Label_Count"));
+			ScreenTests.Tap(shop.transform, "Button_Buy1", () => ShopTable.GetInstance().GetItemCount(CARD) == 1, "no card came\n" + game.Log);
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<MiniItemShopUI>() == null), "the mini shop stayed");
+			int price = ShopTable.GetInstance().GetShopItem(CARD).price[0];
+			Assert.Equal(crystals - price, PlayerData.CURRENTPLAYER.CP);
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.ItemCount(CARD));
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+			}
 		}
 	}
 }
