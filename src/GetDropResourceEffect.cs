@@ -81,7 +81,7 @@ public class GetDropResourceEffect : MonoBehaviour
         // frame until the first one despawns the object.
         if (transform.position == m_vDestPos)
         {
-            StartCoroutine("DelayDestroy", 1);
+            StartCoroutine("DelayDestroy", 1f);
         }
     }
 }

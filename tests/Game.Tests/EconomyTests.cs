@@ -123,4 +123,53 @@ public class EconomyTests
 			}
 		}
 	}
+
+	/// <summary>A button whose prefab (not the code) names its function and target: what its tap does.</summary>
+	static void Press(Component panel, string path, string prefabFunction)
+	{
+		UIButtonMessage button = panel.transform.Find(path).GetComponent<UIButtonMessage>();
+		if (button.target == null)
+			button.target = panel.gameObject;
+		if (string.IsNullOrEmpty(button.functionName))
+			button.functionName = prefabFunction;
+		button.OnClick();
+	}
+
+	static DropResourceItem GoldDrop()
+	{
+		foreach (DropResourceItem drop in UnityEngine.Object.FindObjectsOfType(typeof(DropResourceItem)))
+			if (drop.gameObject.activeInHierarchy)
+				return drop;
+		return null;
+	}
+
+	[Fact]
+	public void GoldDroppedInAVentureIsPickedUp()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<VentureImageItem>() != null), "no chapter map");
+			// Venture 1 is cleared, so 2 is the newest open stage.
+			GameStart.Click(GameStart.Find<VentureImageItem>().transform.Find("2"));
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<PanelVentureInfo>() != null), "no venture info");
+			Press(GameStart.Find<PanelVentureInfo>(), "Button_OK", null);
+
+			// A monster that dies leaves its gold on the floor (the boss always, the others by chance).
+			Assert.True(GameStart.RunUntil(() => GoldDrop() != null, 60 * 300), "nothing dropped\n" + game.Log);
+			DropResourceItem drop = GoldDrop();
+			UILabel gold = PanelBattleTop.GetInstance().transform.Find("PanelPVE/Panel_Gold/Label").GetComponent<UILabel>();
+			Assert.Equal("0", gold.text);
+			// What the monster dropped (DropResourceItem keeps it to itself).
+			string value = typeof(DropResourceItem).GetField("m_nValue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(drop).ToString();
+			// The drop's prefab sends ClickGoldItem to ObjectMng (the code sets the target).
+			Press(drop, "", "ClickGoldItem");
+			Assert.True(GameStart.RunUntil(() => gold.text == value, 60 * 30), "the gold never reached the counter\n" + game.Log);
+			Assert.False(drop.gameObject.activeInHierarchy, "the drop stayed on the floor");
+			// It flies in once: the counter stays.
+			GameStart.RunUntil(() => false, 120);
+			Assert.Equal(value, gold.text);
+		}
+	}
 }
