@@ -187,6 +187,14 @@ namespace GameServer
 			foreach (Session s in sessions) s.Send(msg);
 		}
 
+		/// <summary>Closes every game connection, as a server that drops its clients.</summary>
+		public void DropGameSessions()
+		{
+			Session[] sessions;
+			lock (m_Sessions) sessions = m_Sessions.Where(s => s.IsGame).ToArray();
+			foreach (Session s in sessions) s.Close();
+		}
+
 		void AcceptLoop(TcpListener listener, bool game)
 		{
 			while (m_Running)
