@@ -34,4 +34,53 @@ public class SessionTests
 			Assert.True(GameStart.RunUntil(() => game.Log.Contains("[server] game -> CS_HERATBEAT")), "no heartbeat answer\n" + game.Log);
 		}
 	}
+
+	static T Shown<T>() where T : Component
+	{
+		T t = GameStart.Find<T>();
+		return (t != null && t.gameObject.activeInHierarchy) ? t : null;
+	}
+
+	static void Wait(Func<bool> cond, string what, int frames = 3000)
+	{
+		Assert.True(GameStart.RunUntil(cond, frames), "never: " + what);
+	}
+
+	[Fact]
+	public void VentureWonToTheNextLevelShowsTheLevelUpPanel()
+	{
+		using (GameStart game = new GameStart())
+		{
+			int lv;
+			lock (game.State)
+			{
+				lv = game.State.Player.Lv;
+				game.State.Player.Exp = game.State.Catalog.PlayerNextExp(lv) - 1;
+			}
+			PanelMainPage page = game.Login();
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
+			Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
+			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
+			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
+			// Its start button (the code sets the function, the prefab the target: the panel).
+			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
+			if (start.target == null)
+				start.target = Shown<PanelVentureInfo>().gameObject;
+			start.OnClick();
+			Wait(() => Shown<PanelResultEx>() != null, "the result screen", 60 * 300);
+			Wait(() => PlayerData.CURRENTPLAYER.Level == lv + 1, "the new level");
+			lock (game.State)
+				Assert.Equal(lv + 1, game.State.Player.Lv);
+
+			// The result's close button: the level-up panel shows the new level.
+			ScreenTests.Send(Shown<PanelResultEx>(), "OnClose");
+			Wait(() => Shown<PanelLevelUp>() != null, "the level-up panel");
+			PanelLevelUp panel = Shown<PanelLevelUp>();
+			Assert.Equal(StringMng.GetInstance().Get(2046, (lv + 1).ToString()), ScreenTests.Text(panel.transform, "Panel/Label_Title"));
+			Assert.False(PlayerData.CURRENTPLAYER.EventStatus.IsLevelUp);
+
+			// Its close button (the prefab points it at the panel's HidePanel).
+			ScreenTests.Send(panel, "HidePanel", () => GameStart.Find<PanelLevelUp>() == null, "the level-up panel stayed");
+		}
+	}
 }
