@@ -97,7 +97,7 @@ public class PanelInvasionAlarm : MonoBehaviour
 
     private void OnClose()
     {
-        Destroy(gameObject);
+        UIMng.SELF.HideInvasionAlarm();
     }
 
     private void GoTitle()
@@ -108,7 +108,7 @@ public class PanelInvasionAlarm : MonoBehaviour
 
     private void GoRevange()
     {
-        Destroy(gameObject);
+        UIMng.SELF.HideInvasionAlarm();
         UIMng.SELF.ShowInvasionTab(PanelInvade.INVADE_TAB.REVENGE);
     }
 

@@ -83,4 +83,39 @@ public class SessionTests
 			ScreenTests.Send(panel, "HidePanel", () => GameStart.Find<PanelLevelUp>() == null, "the level-up panel stayed");
 		}
 	}
+
+	static string AlarmName(int i)
+	{
+		return ScreenTests.Text(Shown<PanelInvasionAlarm>().transform, "PanelInGame/list" + i);
+	}
+
+	[Fact]
+	public void AttacksShowTheInvasionAlarmWhoseButtonOpensTheRevengeList()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// An attack while the player was away: the alarm after login names the attacker once.
+			game.Login();
+			Wait(() => Shown<PanelInvasionAlarm>() != null, "the invasion alarm after login");
+			Assert.Equal("Rival", AlarmName(1));
+			Assert.Equal("", AlarmName(2));
+			lock (game.State)
+				Assert.True(game.State.Revenges[0].Seen);
+			ScreenTests.Send(Shown<PanelInvasionAlarm>(), "OnClose", () => GameStart.Find<PanelInvasionAlarm>() == null, "the alarm stayed");
+
+			// An attack while the player is in: the server tells the attackers' names.
+			game.Server.Push(server::GameServer.StandInServer.Msg("SC_1ST_ATTACKED_NAME", "HERO",
+				server::GameServer.StandInServer.List(new[] { server::GameServer.StandInServer.Entry("NAME", "Stranger"), server::GameServer.StandInServer.Entry("NAME", "Stranger") })));
+			Wait(() => Shown<PanelInvasionAlarm>() != null, "the invasion alarm in the game");
+			Assert.Equal("Stranger", AlarmName(1));
+			Assert.Equal("", AlarmName(2));
+
+			// Its revenge button (the prefab's GoRevange): the revenge tab lists the attackers.
+			ScreenTests.Send(Shown<PanelInvasionAlarm>(), "GoRevange", () => Shown<PanelInvade>() != null, "no invasion screen");
+			Transform grid = Shown<PanelInvade>().transform.Find("PanelRevenge/VertList/Grid");
+			Wait(() => grid.childCount > 0, "the attackers to pay back");
+			Assert.Equal("Rival", grid.GetChild(0).Find("Label_Name").GetComponent<UILabel>().text);
+			Assert.Null(GameStart.Find<PanelInvasionAlarm>());
+		}
+	}
 }
