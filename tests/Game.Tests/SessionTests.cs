@@ -118,4 +118,34 @@ public class SessionTests
 			Assert.Null(GameStart.Find<PanelInvasionAlarm>());
 		}
 	}
+
+	[Fact]
+	public void ShortOfGoldInTheShopThePromptsShortcutOpensTheInvasionScreen()
+	{
+		using (GameStart game = new GameStart())
+		{
+			lock (game.State)
+				game.State.Player.Gold = 100;
+			PanelMainPage page = game.Login();
+			int stones = ShopTable.GetInstance().GetItemCount(309);
+			PanelNewShopUI shop = ScreenTests.Open<PanelNewShopUI>(page, "Button_Shop");
+			ScreenTests.Tap(shop.transform, "PanelBack/Button_Item");
+			ScreenTests.Tap(shop.transform.Find("PanelItem/List/Grid/309"), "Button_Buy");
+			Wait(() => Shown<PanelResourceNotEnough>() != null, "the not-enough-gold prompt");
+			PanelResourceNotEnough prompt = Shown<PanelResourceNotEnough>();
+			Assert.Equal("gold_item", prompt.transform.Find("Sprite").GetComponent<UISprite>().spriteName);
+			Assert.Equal(StringMng.GetInstance().Get(27068), ScreenTests.Text(prompt.transform, "Guide/Label2"));
+
+			// Its second shortcut (the prefab's OnGo_2): the shop closes and the invasion screen opens.
+			ScreenTests.Send(prompt, "OnGo_2", () => Shown<PanelInvade>() != null, "no invasion screen");
+			Wait(() => GameStart.Find<PanelResourceNotEnough>() == null, "the prompt closed");
+			Assert.Null(Shown<PanelNewShopUI>());
+			Assert.Equal(stones, ShopTable.GetInstance().GetItemCount(309));
+			lock (game.State)
+			{
+				Assert.Equal(100, game.State.Player.Gold);
+				Assert.Equal(stones, game.State.ItemCount(309));
+			}
+		}
+	}
 }
