@@ -148,4 +148,54 @@ public class SessionTests
 			}
 		}
 	}
+
+	[Fact]
+	public void GuideFunctionListAndBattleFailAdviceJumpToTheirScreens()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+
+			// "What can I do": the resource tab's venture row opens the chapter map.
+			PanelWhatCanDo guide = ScreenTests.Open<PanelWhatCanDo>(page, "Button_WhatCanDo");
+			Transform grid = guide.transform.Find("PanelItems/Grid");
+			ScreenTests.Tap(guide.transform, "PanelBack/Button_Resource");
+			Transform row = grid.Find(((int)UIMng.WhatCanDo.ResourceBox).ToString());
+			Assert.True(row.gameObject.activeSelf);
+			Assert.False(grid.Find(((int)UIMng.WhatCanDo.HeroShop).ToString()).gameObject.activeSelf);
+			ScreenTests.Tap(grid.Find(((int)UIMng.WhatCanDo.Guard).ToString()), "Button_Go", () => Shown<VentureImageItem>() != null, "no chapter map");
+			Wait(() => GameStart.Find<PanelWhatCanDo>() == null, "the guide closed");
+
+			// A venture given up: the battle-fail advice; its hero row opens the hero list.
+			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
+			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
+			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
+			if (start.target == null)
+				start.target = Shown<PanelVentureInfo>().gameObject;
+			start.OnClick();
+			Wait(() => Shown<FightMenu>() != null && Shown<FightMenu>().transform.Find("GiveUpButton").gameObject.activeSelf, "the fight");
+			ScreenTests.Send(Shown<FightMenu>(), "GiveUpMessageBox", () => Shown<MessageBoxYesNo>() != null, "the give-up question");
+			ScreenTests.Send(Shown<MessageBoxYesNo>(), "OnYes");
+			Wait(() => Shown<PanelBattleFail>() != null, "the battle-fail advice", 60 * 300);
+			PanelBattleFail fail = Shown<PanelBattleFail>();
+			Assert.Equal(StringMng.GetInstance().Get(14142), ScreenTests.Text(fail.transform, "Label_Message"));
+			ScreenTests.Tap(fail.transform.Find("PanelItems/Grid/" + (int)UIMng.WhatCanDo.HeroList), "Button_Go", () => Shown<PanelHeroInfo>() != null, "no hero list");
+			Wait(() => GameStart.Find<PanelBattleFail>() == null, "the advice closed");
+		}
+	}
+
+	[Fact]
+	public void FunctionOpenListShowsTheLevelsAndOpensAnOpenFeature()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			PanelFunctionOpen list = ScreenTests.Open<PanelFunctionOpen>(page, "Button_FunctionOpen");
+			Transform pvp = list.transform.Find("PanelItems/Grid/" + (int)UIMng.WhatCanDo.PVP);
+			Assert.Equal("Lv." + ConstValueTable.GetInstance().GetInvadeLevel(), ScreenTests.Text(pvp, "Label_Level"));
+			Assert.Equal(PlayerData.CURRENTPLAYER.Level >= ConstValueTable.GetInstance().GetInvadeLevel(), pvp.Find("Button_Go").gameObject.activeSelf);
+			ScreenTests.Tap(pvp, "Button_Go", () => Shown<PanelInvade>() != null, "no invasion screen");
+			Wait(() => GameStart.Find<PanelFunctionOpen>() == null, "the list closed");
+		}
+	}
 }
