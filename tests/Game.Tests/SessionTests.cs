@@ -198,4 +198,31 @@ public class SessionTests
 			Wait(() => GameStart.Find<PanelFunctionOpen>() == null, "the list closed");
 		}
 	}
+
+	[Fact]
+	public void MainHelpTurnsItsPageThenClosesAndTheInvasionHelpShowsTheTabsPage()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			MainHelp help = ScreenTests.Open<MainHelp>(page, "Button_Help");
+			Assert.True(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
+			Assert.False(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
+			// Its close button (the prefab's OnClose): the first turns to page B, the second closes.
+			ScreenTests.Send(help, "OnClose");
+			Assert.False(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
+			Assert.True(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
+			ScreenTests.Send(help, "OnClose", () => GameStart.Find<MainHelp>() == null, "the help stayed");
+
+			// The invasion screen's help button (the prefab's ShowInvadeHelp) on the revenge tab.
+			PanelInvade invade = ScreenTests.Open<PanelInvade>(page, "Button_Invade");
+			ScreenTests.Send(invade, "OnRevengeTab");
+			ScreenTests.Send(invade, "ShowInvadeHelp", () => Shown<InvadeHelp>() != null, "no invasion help");
+			InvadeHelp invadeHelp = Shown<InvadeHelp>();
+			Assert.True(invadeHelp.transform.Find("PanelDescription_Revenge").gameObject.activeSelf);
+			Assert.False(invadeHelp.transform.Find("PanelDescription_Invade").gameObject.activeSelf);
+			ScreenTests.Tap(invadeHelp.transform, "Button_Close", () => GameStart.Find<InvadeHelp>() == null, "the invasion help stayed");
+			Assert.NotNull(Shown<PanelInvade>());
+		}
+	}
 }
