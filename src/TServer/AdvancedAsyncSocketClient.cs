@@ -101,7 +101,9 @@ namespace TServer
 					break;
 				Split(buffer, count);
 			}
+			// Ended by the other side: closed here too, so ClientSocket no longer reads as connected.
 			m_bConnected = false;
+			socket.Close();
 			if (!m_bClosed && OnClose != null)
 				OnClose(this, new AsyncSocketConnectionEventArgs());
 		}

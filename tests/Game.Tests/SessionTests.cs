@@ -94,6 +94,8 @@ public class SessionTests
 	{
 		using (GameStart game = new GameStart())
 		{
+			// The game checks for attacks once a run; an earlier test's login in this process used it.
+			PlayerData.CURRENTPLAYER.SetAttackChecked(false);
 			// An attack while the player was away: the alarm after login names the attacker once.
 			game.Login();
 			Wait(() => Shown<PanelInvasionAlarm>() != null, "the invasion alarm after login");
@@ -223,6 +225,29 @@ public class SessionTests
 			Assert.False(invadeHelp.transform.Find("PanelDescription_Invade").gameObject.activeSelf);
 			ScreenTests.Tap(invadeHelp.transform, "Button_Close", () => GameStart.Find<InvadeHelp>() == null, "the invasion help stayed");
 			Assert.NotNull(Shown<PanelInvade>());
+		}
+	}
+
+	[Fact]
+	public void DuplicateLoginSendsThePlayerBackToTheTitleWithoutAReconnect()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			// Someone logs in to the account elsewhere: the server says so.
+			game.Server.Push(server::GameServer.StandInServer.Msg("GC_DUPPLAYER"));
+			Wait(() => Shown<MessageBoxOK>() != null, "the forced-logout message");
+			MessageBoxOK box = Shown<MessageBoxOK>();
+			Assert.Equal(StringMng.GetInstance().Get(27151), ScreenTests.Text(box.transform, "Panel/Label_Message"));
+
+			ScreenTests.Tap(box.transform, "Panel/Button-OK", () => GameStart.Find<Title>() != null, "the title never came back");
+			Assert.False(GameMng.m_bInGame);
+			Assert.Null(GameStart.Find<PanelReConnect>());
+
+			// Once the title offers its server again, its start button logs in again.
+			Wait(() => GameStart.Find<Title>().transform.Find("PanelServer").gameObject.activeSelf, "the title's server panel");
+			game.Login();
+			Assert.True(GameStart.RunUntil(() => GameMng.m_bInGame), "not in the game again");
 		}
 	}
 }
