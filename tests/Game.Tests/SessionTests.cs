@@ -250,4 +250,49 @@ public class SessionTests
 			Assert.True(GameStart.RunUntil(() => GameMng.m_bInGame), "not in the game again");
 		}
 	}
+
+	[Fact]
+	public void VentureWithoutActingPowerOffersTheCakeWhoseUseStartsTheVenture()
+	{
+		using (GameStart game = new GameStart())
+		{
+			lock (game.State)
+			{
+				game.State.Player.ActingPower = 0;
+				game.State.AddItem(50216, 1);
+			}
+			PanelMainPage page = game.Login();
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
+			Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
+			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
+			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
+			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
+			if (start.target == null)
+				start.target = Shown<PanelVentureInfo>().gameObject;
+			start.OnClick();
+
+			// Too little acting power: the prompt offers the held cake and the potion to buy.
+			Wait(() => Shown<PanelMobilityNotEnough>() != null, "the not-enough-acting-power prompt");
+			PanelMobilityNotEnough prompt = Shown<PanelMobilityNotEnough>();
+			Assert.StartsWith("0/", ScreenTests.Text(prompt.transform, "State/Label"));
+			Transform cake = prompt.transform.Find("Guide/Grid/50216");
+			Assert.True(cake != null, "no cake slot");
+			Assert.True(cake.Find("Btn").GetComponent<BoxCollider>().enabled);
+			Assert.Equal("OnBuy", prompt.transform.Find("Guide/Grid/50073/Btn").GetComponent<UIButtonMessage>().functionName);
+			Assert.False(prompt.transform.Find("Guide/Grid/50003/Btn").GetComponent<BoxCollider>().enabled);
+
+			// The cake's use button (it sends itself): the cake is eaten and the venture starts.
+			UIButtonMessage use = cake.Find("Btn").GetComponent<UIButtonMessage>();
+			Assert.Equal("OnUse", use.functionName);
+			prompt.SendMessage(use.functionName, use.gameObject);
+			Wait(() => Shown<FightMenu>() != null, "the venture never started");
+			Wait(() => GameStart.Find<PanelMobilityNotEnough>() == null, "the prompt closed");
+			Assert.Equal(0, ShopTable.GetInstance().GetItemCount(50216));
+			lock (game.State)
+			{
+				Assert.Equal(0, game.State.ItemCount(50216));
+				Assert.Equal(10 - 5, game.State.Player.ActingPower);
+			}
+		}
+	}
 }
