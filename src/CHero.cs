@@ -4,6 +4,9 @@ using UnityEngine;
 /// A hero placed on a floor. It stands at its hold position facing the way monsters come, fights
 /// the monsters that lock onto it, and carries a name label and an HP bar. Its stats come from its
 /// HeroData.
+/// A hero not placed by a floor is an invader (the Deck sends it in from the top floor): it takes
+/// the monster side (tag, attacker kind), walks the defender's floors down, fights the defending
+/// heroes it meets, and each guardian floor it leaves counts as taken (Floor.CalcAttackFloor).
 /// </summary>
 public class CHero : IMover
 {
@@ -33,6 +36,13 @@ public class CHero : IMover
 			return;
 
 		ProcessShake();
+		if (!m_bFloorBatchHeros)
+		{
+			if (ProcessMove())
+				StepDownFloor();
+			CheckInError();
+			return;
+		}
 		if (ProcessMove() && IsWalking() && ReachedHold())
 		{
 			m_fX = GetHoldX();
@@ -75,11 +85,21 @@ public class CHero : IMover
 		return (m_HeroData != null) ? m_HeroData.fMAXHP : m_MaxHP;
 	}
 
+	public override IAttacker.AttackerKind GetAttackerKind()
+	{
+		return m_bFloorBatchHeros ? IAttacker.AttackerKind.Hero : IAttacker.AttackerKind.Monster;
+	}
+
 	public override void SetFloor(Floor floor)
 	{
+		if (!m_bFloorBatchHeros)
+			gameObject.tag = IMover.TAG_MONSTER;
 		base.SetFloor(floor);
 
 		m_fX = floor.GetFloorX();
+		// An invader enters at the floor's start, its front edge on the start point.
+		if (!m_bFloorBatchHeros)
+			m_fX = floor.GetStartPos().x + (floor.IsDirectionLeft() ? GetHalfWidth() : -GetHalfWidth());
 		m_fHoldX = m_fX;
 		ApplyPosition();
 		SyncFloorDirection(floor);
@@ -128,6 +148,73 @@ public class CHero : IMover
 		}
 		FaceIncoming();
 		SetAction(Action.ActionType.ACTION_MOVE_STOP);
+	}
+
+	float GetHalfWidth()
+	{
+		return (boxCollider != null) ? boxCollider.bounds.size.x * 0.5f : 0.0f;
+	}
+
+	/// <summary>
+	/// An invader that has walked off its floor goes one floor down, like a monster. Leaving a
+	/// guardian floor takes it: the floors left above the base are what CalcAttackFloor counts.
+	/// Below the lowest floor it stops.
+	/// </summary>
+	void StepDownFloor()
+	{
+		if (m_currentFloor.IsInFloor(m_fX, GetHalfWidth() * 2.0f, true))
+			return;
+
+		int nIndex = m_currentFloor.GetFloorIndex();
+		if (nIndex > Floor.BASE_FLOOR_COUNT && GameMng.GAME_TYPE == GAMETYPE.GameType.ATTACK)
+			Floor.CalcAttackFloor(nIndex - Floor.BASE_FLOOR_COUNT - 1);
+
+		Floor next = Floor.GetNextFloor(m_currentFloor, true);
+		if (next == null)
+		{
+			SetAction(Action.ActionType.ACTION_MOVE_STOP);
+			return;
+		}
+		m_currentFloor = next;
+		ApplyPosition();
+		SyncFloorDirection(next);
+	}
+
+	/// <summary>
+	/// An invader locks onto a defending hero it touches on its own floor, and the defender onto
+	/// it unless that one is already fighting (as monsters do in a wave).
+	/// </summary>
+	void OnTriggerEnter(Collider collider)
+	{
+		EngageDefender(collider);
+	}
+
+	void OnTriggerStay(Collider collider)
+	{
+		EngageDefender(collider);
+	}
+
+	void EngageDefender(Collider collider)
+	{
+		if (m_bFloorBatchHeros || GameMng.GAME_TYPE != GAMETYPE.GameType.ATTACK)
+			return;
+		if (IsDeath() || IsAttack() || m_TargetObj != null || m_currentFloor == null)
+			return;
+		if (!IsAttackType(collider.tag, OType.MoverType.MONSTER) || !IsAttackable(collider.gameObject))
+			return;
+		IMover target = collider.gameObject.GetComponent<IMover>();
+		if (target.GetFloor() != m_currentFloor)
+			return;
+
+		SetAction(Action.ActionType.ACTION_ATTACK);
+		SetTargetObj(target);
+		TargetDirection(collider.gameObject);
+		if (!target.IsAttack())
+		{
+			target.SetAction(Action.ActionType.ACTION_ATTACK);
+			target.SetTargetObj(this);
+			target.TargetDirection(gameObject);
+		}
 	}
 
 	/// <summary>

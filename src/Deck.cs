@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The attacking side of an invasion: the heroes in the player's attack slots, in slot order,
 /// which enter the defender's building from the top floor when the fight starts. The target's
-/// floors are already loaded by then. Once every attacker has fallen (beaten, given up or out of
-/// time) the fight is over: the floors brought down go to the server (CS_ATTACK_RESULT, or
+/// floors are already loaded by then. Once every guardian floor is taken (Floor.AttackFloor down to
+/// 0) or every attacker has fallen (beaten, given up or out of time) the fight is over: the floors brought down go to the server (CS_ATTACK_RESULT, or
 /// CS_INVADE_PVE_RESULT for a dungeon), kept by PacketLossMng until the reply.
 /// </summary>
 public class Deck : MonoBehaviour
@@ -51,7 +51,9 @@ public class Deck : MonoBehaviour
 
 	void Update()
 	{
-		if (m_bReported || m_Attackers.Count == 0 || m_Attackers.Exists(delegate(IMover m) { return m && !m.IsDeath(); }))
+		if (m_bReported || m_Attackers.Count == 0)
+			return;
+		if (Floor.AttackFloor > 0 && m_Attackers.Exists(delegate(IMover m) { return m && !m.IsDeath(); }))
 			return;
 		m_bReported = true;
 		SendResult();
@@ -63,6 +65,7 @@ public class Deck : MonoBehaviour
 	/// </summary>
 	private void SendResult()
 	{
+		PanelBattleTop.GetInstance().SetStopTime();
 		UIMng.SELF.OnBattleFinish();
 		int floors = Mathf.Max(0, Floor.GetTopFloor().GetFloorIndex() - Floor.BASE_FLOOR_COUNT - Floor.AttackFloor);
 		Hashtable log = Assets.Scripts.OperationLog.battleInfo.GetHashtable();

@@ -55,6 +55,12 @@ public class IGear : IAttacker
 	/// </summary>
 	protected virtual void Update()
 	{
+		// A gear whose floor was destroyed (the floors swapped out for an invasion's) goes with it.
+		if (!ReferenceEquals(m_currentFloor, null) && m_currentFloor == null)
+		{
+			DestroyGear();
+			return;
+		}
 		if (m_LevelObject != null)
 		{
 			Vector3 pos = myTransform.position;

@@ -1,0 +1,79 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Invasions won: the attacking heroes go down the defender's floors, beat the defenders, and
+/// the result pays the loot. Battles run on the frame loop (60 frames a game second).
+/// </summary>
+public class InvasionWinTests
+{
+	const int BATTLE_FRAMES = 60 * 300;
+
+	static T Shown<T>() where T : Component
+	{
+		T t = GameStart.Find<T>();
+		return (t != null && t.gameObject.activeInHierarchy) ? t : null;
+	}
+
+	static void Wait(Func<bool> cond, string what, int frames = 3000)
+	{
+		if (!GameStart.RunUntil(cond, frames))
+			throw new Exception("never: " + what);
+	}
+
+	/// <summary>A button whose target and function the prefab wires: its message goes to the panel.</summary>
+	static void Press(Component panel, string path, string prefabFunction)
+	{
+		UIButtonMessage button = panel.transform.Find(path).GetComponent<UIButtonMessage>();
+		if (button.target == null)
+			button.target = panel.gameObject;
+		if (string.IsNullOrEmpty(button.functionName))
+			button.functionName = prefabFunction;
+		button.OnClick();
+	}
+
+	/// <summary>Heroes 5, 6 and 7 into the attack slots, no support hero, then the fight runs on its own
+	/// to the result screen, which shows the gold won.</summary>
+	static PanelResultEx AttackAndWin(GameStart game, int gold)
+	{
+		Wait(() => Shown<PanelAttackBatch>() != null, "the attack slots");
+		foreach (int handle in new int[] { 5, 6, 7 })
+		{
+			GameStart.Click(Shown<PanelAttackBatch>().transform.Find("PanelList/Grid/" + handle));
+			Wait(() => game.State.Hero(handle).ASlot != -1 && HeroMng.GetInstance().GetHeroInfoHandle(handle).iAtkslot != -1, "hero " + handle + " in an attack slot");
+		}
+		GameStart.Click(Shown<PanelAttackBatch>().transform.Find("Button_Next"));
+		Wait(() => Shown<AttackSupportUI>() != null, "the support heroes");
+		GameStart.Click(Shown<AttackSupportUI>().transform.Find("Button_Start"));
+		Wait(() => Shown<PanelResultEx>() != null, "the result screen", BATTLE_FRAMES);
+		PanelResultEx result = Shown<PanelResultEx>();
+		Wait(() => result.m_GoldLabel.gameObject.activeSelf && result.m_GoldLabel.text == "+" + gold, "the gold won on the result screen");
+		Assert.True(result.IsSuccessReport());
+		return result;
+	}
+
+	[Fact]
+	public void InvadingAPlayerWinsTheFloorsAndPaysTheLoot()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
+			Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
+			Press(Shown<PanelInvade>(), "PanelFirst/Button_Refresh", "OnInvasionRefresh");
+			Transform row = Shown<PanelInvade>().transform.Find("PanelInvade/VertList/Grid/0");
+			Wait(() => row.gameObject.activeSelf && row.Find("Label_Name").GetComponent<UILabel>().text == "Rival", "the targets");
+			int gold = game.State.Player.Gold, loot = 8000 * game.State.Catalog.InvadeGoldRate / 100;
+			Press(Shown<PanelInvade>(), "PanelInvade/VertList/Grid/0/Button", "OnAttack");
+			AttackAndWin(game, loot);
+			Assert.Equal(0, Floor.AttackFloor);
+			Assert.Equal(1, game.State.Player.GAttackSucc);
+			Assert.Equal(8000 - loot, game.State.Other(2002).Gold);
+			Assert.Equal(gold + loot, game.State.Player.Gold);
+			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			// The player's own gears, whose floors the defender's replaced, stay quiet.
+			Assert.DoesNotContain("at G_", game.Log);
+		}
+	}
+}
