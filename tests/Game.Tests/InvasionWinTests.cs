@@ -76,4 +76,24 @@ public class InvasionWinTests
 			Assert.DoesNotContain("at G_", game.Log);
 		}
 	}
+
+	[Fact]
+	public void InvadingADungeonWinsItsFloorAndPaysItsStock()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int gold = game.State.Player.Gold, score = game.State.Player.PveScore;
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
+			Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
+			Press(Shown<PanelInvade>(), "BackPanel/Button_PVE", "OnPveTab");
+			Transform grid = Shown<InvadePvePanel>().transform.Find("VertList/Grid");
+			Wait(() => grid.childCount > 0 && grid.GetChild(0).Find("Label_Name").GetComponent<UILabel>().text == "Goblin Den", "the dungeons");
+			GameStart.Click(grid.GetChild(0).Find("Button"));
+			AttackAndWin(game, 400);
+			Assert.Equal(score + 1, game.State.Player.PveScore);
+			Assert.Equal(gold + 400, game.State.Player.Gold);
+			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+		}
+	}
 }
