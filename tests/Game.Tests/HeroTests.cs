@@ -1,0 +1,366 @@
+extern alias server;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The player's hero jobs: the hero list from the menu, its sell tab, and the hero manage screens
+/// (level, enchant, evolve, skill) reached from a hero's detail; placing a hero on a floor.
+/// </summary>
+public class HeroTests
+{
+	/// <summary>The start-up asks for the heroes off the floors after the main page shows.</summary>
+	static void AllHeroesCame(GameStart game)
+	{
+		Assert.True(GameStart.RunUntil(() =>
+		{
+			lock (game.State)
+				return game.State.Heroes.Count == HeroMng.GetInstance().GetHeroList().Count && game.State.Heroes.TrueForAll(h =>
+				{
+					HeroData hero = HeroMng.GetInstance().GetHeroInfoHandle(h.Handle);
+					return hero != null && hero.iLV == h.Lv && hero.iLimit == h.Limit && hero.iFloorNum == h.Floor;
+				});
+		}), "the heroes off the floors never came");
+	}
+
+	static PanelHeroInfo OpenHeroList(GameStart game, PanelMainPage page)
+	{
+		AllHeroesCame(game);
+		ScreenTests.Menu(page, "Button_Hero");
+		Assert.True(GameStart.RunUntil(() => GameStart.Find<PanelHeroInfo>() != null), "no hero list");
+		return GameStart.Find<PanelHeroInfo>();
+	}
+
+	/// <summary>No exception reached the game's log.</summary>
+	static void NoFault(GameStart game)
+	{
+		Assert.False(game.Log.Contains("Exception"), game.Log);
+	}
+
+	[Fact]
+	public void HeroListShowsTheAccountsHeroes()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			PanelHeroInfo list = OpenHeroList(game, page);
+			NoFault(game);
+			HeroItem row = ScreenTests.Row<HeroItem>();
+			Assert.NotNull(row);
+			lock (game.State)
+				Assert.Equal(game.State.Heroes.Count, HeroMng.GetInstance().GetHeroList().Count);
+			HeroData first = HeroMng.GetInstance().GetHeroList()[0];
+			Assert.Equal(first.m_HeroXML.strHeroName, ScreenTests.Text(row.transform.parent.Find("0"), "Label_Name"));
+		}
+	}
+
+	/// <summary>The first shown row whose hero is off the floors and not the helper (rows are named after their index).</summary>
+	static HeroItem FreeRow(GameStart game, out int handle)
+	{
+		List<HeroData> heroes = HeroMng.GetInstance().GetHeroList();
+		int helper;
+		lock (game.State)
+			helper = game.State.Player.HelperHandle;
+		foreach (Transform row in ScreenTests.Row<HeroItem>().transform.parent)
+		{
+			HeroData hero = heroes[int.Parse(row.name)];
+			if (row.gameObject.activeInHierarchy && hero.iFloorNum == -1 && hero.iHandle != helper)
+			{
+				handle = hero.iHandle;
+				return row.GetComponent<HeroItem>();
+			}
+		}
+		throw new Exception("no free hero shown");
+	}
+
+	[Fact]
+	public void SellTabSellsACheckedHeroForFood()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			PanelHeroInfo list = OpenHeroList(game, page);
+			// The tab button's prefab points it at the panel.
+			ScreenTests.Send(list, "OnSellTab");
+			int food = PlayerData.CURRENTPLAYER.Food;
+			int handle;
+			ScreenTests.Tap(FreeRow(game, out handle).transform, "Button_Sell");
+			Assert.True(PanelHeroInfo.m_SellList.ContainsKey(handle));
+			ScreenTests.Send(list, "OnSellHero", () => GameStart.Find<MessageBoxYesNo>() != null, "no sell question");
+			// The box's YES button is pointed at OnYes by its prefab.
+			ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes", () => HeroMng.GetInstance().GetHeroInfoHandle(handle) == null, "the hero was not sold\n" + game.Log);
+
+			NoFault(game);
+			lock (game.State)
+			{
+				Assert.Null(game.State.Hero(handle));
+				Assert.True(game.State.Player.Food > food);
+				Assert.Equal(game.State.Player.Food, PlayerData.CURRENTPLAYER.Food);
+			}
+			Assert.Empty(PanelHeroInfo.m_SellList);
+			Assert.NotNull(GameStart.Find<MessageBoxOK>());
+		}
+	}
+
+	/// <summary>
+	/// The hero the manage screen's strip shows first: the strip makes only the cards its clip shows, and
+	/// the selected hero's card must be among them (a scene without the prefab's layout shows few).
+	/// </summary>
+	static int ManageFirst()
+	{
+		List<HeroData> order = new List<HeroData>(HeroMng.GetInstance().GetHeroList());
+		HeroMng.GetInstance().RunSort(HeroMng.SORT_UI.MANAGE, order);
+		return order[0].iHandle;
+	}
+
+	/// <summary>
+	/// A card strip is laid out (in its prefab, not in the source) to show a page of four cards; the
+	/// strip makes as many cards as its clip shows, plus two.
+	/// </summary>
+	static void StripShowsAPage(string prefab, string list)
+	{
+		Transform strip = UIMng.SELF.LoadUIAsset(prefab).transform.Find(list);
+		UIGrid grid = strip.Find("Grid").GetComponent<UIGrid>();
+		strip.GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 4 * grid.cellWidth, 4 * grid.cellHeight);
+	}
+
+	static void ManageStripShowsAPage()
+	{
+		StripShowsAPage(UIMng.PANEL_HERO_MANAGE, "PanelHeroList/List");
+	}
+
+	/// <summary>Whether the manage screen's strip made a card for the hero.</summary>
+	static bool InStrip(PanelHeroManage manage, int handle)
+	{
+		foreach (Transform card in manage.transform.Find("PanelHeroList/List/Grid"))
+			if (card.name == handle.ToString())
+				return true;
+		return false;
+	}
+
+	/// <summary>The shown row of the hero list with the hero handle (rows are named after their index).</summary>
+	static HeroItem RowOf(int handle)
+	{
+		int index = HeroMng.GetInstance().GetHeroList().FindIndex(h => h.iHandle == handle);
+		Transform row = ScreenTests.Row<HeroItem>().transform.parent.Find(index.ToString());
+		Assert.True(row.GetComponent<HeroItem>() != null, "hero " + handle + " not shown");
+		return row.GetComponent<HeroItem>();
+	}
+
+	/// <summary>The hero list, a row's card (its prefab sends OnDescription), then one of the detail's buttons into the manage screen.</summary>
+	static PanelHeroManage OpenManage(GameStart game, PanelMainPage page, HeroItem row, string button)
+	{
+		HeroCard card = row.transform.Find("Card").GetComponentInChildren<HeroCard>();
+		Assert.NotNull(card);
+		ScreenTests.Send(card, "OnDescription", () => GameStart.Find<HeroDetail>() != null, "no hero detail");
+		ScreenTests.Tap(GameStart.Find<HeroDetail>().transform, "PanelButton/" + button, () => GameStart.Find<PanelHeroManage>() != null, "no manage screen\n" + game.Log);
+		NoFault(game);
+		Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDetail>() == null), "the detail stayed");
+		return GameStart.Find<PanelHeroManage>();
+	}
+
+	[Fact]
+	public void LevelTabFeedsFoodToAHero()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			OpenHeroList(game, page);
+			HeroData hero = HeroMng.GetInstance().GetHeroList()[0];
+			int lv = hero.iLV, food = PlayerData.CURRENTPLAYER.Food;
+			PanelHeroManage manage = OpenManage(game, page, ScreenTests.Row<HeroItem>().transform.parent.Find("0").GetComponent<HeroItem>(), "Button_LvUp");
+			PanelHeroLevel level = manage.GetComponentInChildren<PanelHeroLevel>();
+			Assert.Equal("Lv." + lv, ScreenTests.Text(level.transform, "PanelInfo/Label_BLevel"));
+
+			// The confirm button's prefab points it at the level panel.
+			ScreenTests.Send(level, "OnConfirm", () => PlayerData.CURRENTPLAYER.Food < food, "no food was fed\n" + game.Log);
+			NoFault(game);
+			lock (game.State)
+			{
+				Assert.True(game.State.Hero(hero.iHandle).Lv > lv);
+				Assert.Equal(game.State.Hero(hero.iHandle).Lv, HeroMng.GetInstance().GetHeroInfoHandle(hero.iHandle).iLV);
+				Assert.Equal(game.State.Player.Food, PlayerData.CURRENTPLAYER.Food);
+				Assert.Equal("Lv." + game.State.Hero(hero.iHandle).Lv, ScreenTests.Text(level.transform, "PanelInfo/Label_BLevel"));
+			}
+		}
+	}
+
+	/// <summary>The manage screen's confirm panel (materials worth keeping) answers OK when it shows.</summary>
+	static void ConfirmIfAsked(PanelHeroManage manage)
+	{
+		Transform confirm = manage.transform.Find("PanelConfirm");
+		if (confirm.gameObject.activeInHierarchy)
+			ScreenTests.Tap(confirm, "Button_OK");
+	}
+
+	[Fact]
+	public void EnchantTabUsesUpAMaterialHero()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			OpenHeroList(game, page);
+			ManageStripShowsAPage();
+			int handle = ManageFirst();
+			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Enchant");
+			PanelHeroEnchant enchant = manage.GetComponentInChildren<PanelHeroEnchant>();
+
+			// The material is picked by tapping its card in the enchant list.
+			HeroCard material = null;
+			foreach (HeroCard card in enchant.transform.Find("PanelItems/Grid").GetComponentsInChildren<HeroCard>())
+				if (material == null && InStrip(manage, int.Parse(card.name)))
+					material = card;
+			Assert.NotNull(material);
+			int mat = int.Parse(material.name);
+			ScreenTests.Send(material, "OnSelectAtEnchant");
+			// The confirm button's prefab points it at the enchant panel.
+			ScreenTests.Send(enchant, "OnConfirm");
+			ConfirmIfAsked(manage);
+			Assert.True(GameStart.RunUntil(() => HeroMng.GetInstance().GetHeroInfoHandle(mat) == null), "no enchant\n" + game.Log);
+
+			NoFault(game);
+			lock (game.State)
+			{
+				Assert.Null(game.State.Hero(mat));
+				Assert.Equal(1, game.State.Hero(handle).Limit);
+				Assert.Equal(1, HeroMng.GetInstance().GetHeroInfoHandle(handle).iLimit);
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+		}
+	}
+
+	[Fact]
+	public void EvolutionTabEvolvesAFullHeroWithAnEqualOne()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// A played account: two off-floor heroes of one kind at full level and full enchant.
+			int handle = 5, mat = 6, next;
+			lock (game.State)
+			{
+				foreach (int h in new[] { handle, mat })
+				{
+					game.State.Hero(h).Lv = game.State.Catalog.HeroMaxLevel;
+					game.State.Hero(h).Limit = game.State.Catalog.MaxEnchant;
+				}
+				next = game.State.Catalog.HeroOf(game.State.Hero(handle).Id).Evolution;
+			}
+			PanelMainPage page = game.Login();
+			PanelHeroInfo list = OpenHeroList(game, page);
+			// The player sorts the list by level, which brings the full heroes up after those on floors.
+			list.transform.Find("PanelHeroSort/Button_Combo").GetComponentInChildren<UIPopupList>().selection = StringMng.GetInstance().Get(1316);
+			ManageStripShowsAPage();
+			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Evolution");
+			PanelHeroEvolution evolution = manage.GetComponentInChildren<PanelHeroEvolution>();
+			Assert.True(InStrip(manage, mat));
+
+			// The confirm button's prefab points it at the evolution panel; the first material is chosen.
+			ScreenTests.Send(evolution, "OnConfirm");
+			if (GameStart.Find<MessageBoxYesNo>() != null)
+				ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes");
+			Assert.True(GameStart.RunUntil(() => HeroMng.GetInstance().GetHeroInfoHandle(mat) == null), "no evolution\n" + game.Log);
+
+			NoFault(game);
+			Assert.Equal(next, HeroMng.GetInstance().GetHeroInfoHandle(handle).m_HeroXML.moverID);
+			Assert.NotNull(GameStart.Find<HeroCombineResult>());
+			lock (game.State)
+			{
+				Assert.Null(game.State.Hero(mat));
+				Assert.Equal(next, game.State.Hero(handle).Id);
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+		}
+	}
+
+	[Fact]
+	public void SkillTabRaisesTheHeroSkillWithAnEnchantCard()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// The skill tab pays in its fixed enchant card item (PanelHeroSkill.ENCHANT_ITEM_ID).
+			const int CARD = 50041;
+			lock (game.State)
+				game.State.Items.Add(new server::GameServer.ItemState { Id = CARD, Count = 2 });
+			PanelMainPage page = game.Login();
+			OpenHeroList(game, page);
+			int handle = ManageFirst();
+			int skLv = HeroMng.GetInstance().GetHeroInfoHandle(handle).iSkillLv;
+			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Skill");
+			PanelHeroSkill skill = manage.GetComponentInChildren<PanelHeroSkill>();
+
+			// The confirm button's prefab points it at the skill panel.
+			ScreenTests.Send(skill, "OnConfirm", () => HeroMng.GetInstance().GetHeroInfoHandle(handle).iSkillLv > skLv, "no skill up\n" + game.Log);
+			NoFault(game);
+			lock (game.State)
+			{
+				Assert.Equal(skLv + 1, game.State.Hero(handle).SkLv);
+				Assert.Equal(1, game.State.ItemCount(CARD));
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			}
+			Assert.Equal(1, ShopTable.GetInstance().GetItemCount(CARD));
+		}
+	}
+
+	[Fact]
+	public void FloorToolBarPlacesAFreeHeroOnAFloor()
+	{
+		using (GameStart game = new GameStart())
+		{
+			const int FLOOR = 5;
+			game.Login();
+			AllHeroesCame(game);
+			StripShowsAPage(UIMng.PANEL_DEPLOY, "List");
+			Floor floor = Floor.GetFloorByStair(FLOOR);
+			int count = floor.GetSummonHero().FindAll(h => h != null).Count;
+			Assert.Equal(1, count);
+			// The toolbar's empty hero slot: its prefab sends OnHeroButtonClick with the button.
+			FloorToolBar bar = floor.GetFloorToolBar();
+			bar.SendMessage("OnHeroButtonClick", bar.m_hero2Btn);
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() != null), "no deploy panel\n" + game.Log);
+			NoFault(game);
+			HeroDeploy deploy = GameStart.Find<HeroDeploy>();
+
+			// A free hero's card is tapped, then the deploy button under it.
+			HeroCard card = null;
+			foreach (HeroCard c in deploy.transform.Find("List/Grid").GetComponentsInChildren<HeroCard>())
+				if (card == null && HeroMng.GetInstance().GetHeroInfoHandle(int.Parse(c.name)).iFloorNum == -1)
+					card = c;
+			Assert.NotNull(card);
+			int handle = int.Parse(card.name);
+			ScreenTests.Send(card, "OnSelectAtDeploy");
+			ScreenTests.Tap(card.transform, "SelectObject/Deploy", () => HeroMng.GetInstance().GetHeroInfoHandle(handle).iFloorNum == FLOOR, "not placed\n" + game.Log);
+
+			NoFault(game);
+			Assert.Equal(2, floor.GetSummonHero().FindAll(h => h != null).Count);
+			lock (game.State)
+				Assert.Equal(FLOOR, game.State.Hero(handle).Floor);
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() == null || !GameStart.Find<HeroDeploy>().gameObject.activeInHierarchy), "the deploy panel stayed");
+		}
+	}
+
+	[Fact]
+	public void ShopHeroTabSummonsAHeroForBp()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			AllHeroesCame(game);
+			int count = HeroMng.GetInstance().GetHeroCount(), bp = PlayerData.CURRENTPLAYER.BP;
+			PanelNewShopUI shop = ScreenTests.Open<PanelNewShopUI>(page, "Button_Shop");
+			// The shop opens on the tab the player used last.
+			ScreenTests.Tap(shop.transform, "PanelBack/Button_Hero");
+			ScreenTests.Tap(shop.transform, "PanelHero/Button_BP1", () => HeroMng.GetInstance().GetHeroCount() == count + 1, "no hero came\n" + game.Log);
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroGacha>() != null), "no summon screen\n" + game.Log);
+
+			NoFault(game);
+			Assert.True(PlayerData.CURRENTPLAYER.BP < bp);
+			lock (game.State)
+			{
+				Assert.Equal(count + 1, game.State.Heroes.Count);
+				Assert.Equal(game.State.Player.Bp, PlayerData.CURRENTPLAYER.BP);
+				Assert.NotNull(HeroMng.GetInstance().GetHeroInfoHandle(game.State.Heroes[game.State.Heroes.Count - 1].Handle));
+			}
+		}
+	}
+}

@@ -1,0 +1,198 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Rewards: gift box, calendar, daily activity, events, mastery, shield. Each test opens the screen
+/// as the player's button does, takes the reward and checks what the screen and the server hold.
+/// </summary>
+public class RewardTests
+{
+	[Fact]
+	public void GiftBoxGivesOneGiftsItem()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int bags = ShopTable.GetInstance().GetItemCount(302);
+			GiftUI gift = ScreenTests.Open<GiftUI>(page, "Button_Gift");
+			InventorySlotData row = null;
+			Assert.True(GameStart.RunUntil(() => (row = ScreenTests.Row<InventorySlotData>()) != null), "no gift rows\n" + game.Log);
+			Transform grid = row.transform.parent;
+			Assert.Equal(2, grid.childCount);
+			// The GM's gift (box 401: one gold bag).
+			Transform welcome = null;
+			foreach (Transform r in grid)
+				if (ScreenTests.Text(r, "Label_From") == "GM(Welcome)")
+					welcome = r;
+			Assert.NotNull(welcome);
+
+			ScreenTests.Tap(welcome, "Button_Get", () => ShopTable.GetInstance().GetItemCount(302) == bags + 1, "the gift's bag never came");
+			Assert.True(GameStart.RunUntil(() => grid.childCount == 1), "the taken gift's row stayed");
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.Gifts.Count);
+				Assert.Equal(bags + 1, game.State.ItemCount(302));
+			}
+		}
+	}
+
+	[Fact]
+	public void CalendarGivesTodaysGift()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int bags = ShopTable.GetInstance().GetItemCount(302);
+			CalenderUI calendar = ScreenTests.Open<CalenderUI>(page, "Button_Calender");
+			Transform get = calendar.transform.Find("Button_Get");
+			Assert.True(GameStart.RunUntil(() => get.GetComponent<UIButton>().isEnabled), "today's gift was never offered\n" + game.Log);
+			// Day 1 is gift box 401: one gold bag.
+			Transform day1 = calendar.transform.Find("PanelDays/Grid/1");
+			Assert.Equal("x1", ScreenTests.Text(day1, "Label_Count"));
+			Assert.True(day1.Find("Sprite_Today").gameObject.activeSelf);
+
+			ScreenTests.Tap(calendar.transform, "Button_Get", () => GameStart.Find<CalenderUI>() == null, "the calendar stayed");
+			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the day's bag never came");
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.Player.AttendDays);
+				Assert.Equal(bags + 1, game.State.ItemCount(302));
+			}
+		}
+	}
+
+	[Fact]
+	public void DailyActiveChestGivesItsCrystals()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// Ten activity points, as one venture won today gives.
+			lock (game.State)
+				game.State.Player.DailyActivePoint = 10;
+			PanelMainPage page = game.Login();
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			PanelAchievement panel = ScreenTests.Open<PanelAchievement>(page, "Button_DailyActive");
+			Transform status = panel.transform.Find("PanelActive/ActiveStatus");
+			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(status, "Total") == "10/60"), "the activity never showed\n" + game.Log);
+			Assert.Equal("achievement_box_01_light", status.Find("Button1/Background").GetComponent<UISprite>().spriteName);
+
+			// The prefab points the first chest and the reward window's OK button at the panel.
+			ScreenTests.Send(panel, "OnActiveReward1");
+			Transform reward = panel.transform.Find("PanelActive/RewardPanel");
+			Assert.True(reward.gameObject.activeSelf);
+			Assert.True(reward.Find("ButtonPanel/ButtonOK").gameObject.activeSelf);
+			ScreenTests.Send(panel, "OnGetReward", () => PlayerData.CURRENTPLAYER.CP == crystals + 10, "the chest's crystals never came");
+			Assert.True(reward.Find("ButtonPanel/EndSprite").gameObject.activeSelf);
+			Assert.Equal("achievement_box_01_open", status.Find("Button1/Background").GetComponent<UISprite>().spriteName);
+			lock (game.State)
+			{
+				Assert.Contains(1, game.State.DailyActiveTaken);
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+			}
+		}
+	}
+
+	[Fact]
+	public void MasteryPutsAPointIntoTheFirstHeroEntry()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			ScreenTests.Menu(page, "Button_Mastery");
+			MasteryUI mastery = GameStart.Find<MasteryUI>();
+			Assert.NotNull(mastery);
+			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(mastery.transform, "Label_Remain") == "5"), "the points never showed\n" + game.Log);
+			Transform might = mastery.transform.Find("Hero/0");
+			Assert.Equal("0/5", ScreenTests.Text(might, "Label_Point"));
+			Assert.Equal("Might", ScreenTests.Text(might, "Label_Name"));
+
+			ScreenTests.Tap(might, "Button_Add");
+			Assert.Equal("1/5", ScreenTests.Text(might, "Label_Point"));
+			Assert.Equal("4", ScreenTests.Text(mastery.transform, "Label_Remain"));
+			ScreenTests.Tap(mastery.transform, "Button_Save", () => MasteryMng.GetInstance().GetRemainPoint() == 4, "the point was never saved");
+			Assert.Equal("1", ScreenTests.Text(mastery.transform, "Hero/Label_Total"));
+			// Every entry of the three trees has its table row.
+			Assert.DoesNotContain("GetMasteryData id not Fount", game.Log);
+			lock (game.State)
+			{
+				Assert.Single(game.State.Masteries);
+				Assert.Equal(1, game.State.Masteries[0].Id);
+				Assert.Equal(1, game.State.Masteries[0].Count);
+			}
+		}
+	}
+
+	[Fact]
+	public void ShieldWindowBuysSixHoursOfPeace()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			// The top bar's shield points at UIMng's ShowShieldUI in its prefab.
+			UIMng.SELF.SendMessage("ShowShieldUI");
+			PanelShield shield = GameStart.Find<PanelShield>();
+			Assert.NotNull(shield);
+			Transform row = shield.transform.Find("PanelItems/0");
+			Assert.Equal("20", ScreenTests.Text(row, "Label_Cost"));
+			string noShield = ScreenTests.Text(shield.transform, "Label_Shield");
+
+			ScreenTests.Tap(row, "Button_Buy", () => PlayerData.CURRENTPLAYER.CP == crystals - 20, "the shield was never bought\n" + game.Log);
+			Assert.NotEqual(noShield, ScreenTests.Text(shield.transform, "Label_Shield"));
+			Assert.False(PlayerData.CURRENTPLAYER.isShieldBuy(5 * 3600));
+			lock (game.State)
+			{
+				Assert.True(game.State.Player.Peace);
+				Assert.True(new DateTime(game.State.Player.ShieldUntil) > DateTime.Now.AddHours(5.9));
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+			}
+		}
+	}
+
+	[Fact]
+	public void EventSpendReturnGivesTheFirstTiersGift()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// 100 crystals spent this week reach the first spend-return tier.
+			lock (game.State)
+				game.State.Player.WeekSpend = 100;
+			PanelMainPage page = game.Login();
+			int bags = ShopTable.GetInstance().GetItemCount(302);
+			PanelEvent events = ScreenTests.Open<PanelEvent>(page, "Button_Event");
+			Assert.True(events.transform.Find("PanelBack/Tab3").gameObject.activeSelf);
+
+			ScreenTests.Tap(events.transform, "PanelBack/Tab3");
+			PanelSpendReturn spend = events.transform.Find("PanelSpendReturn").GetComponent<PanelSpendReturn>();
+			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(spend.transform, "PanelGifts/Spend/Label2") == "100"), "the week's spending never showed\n" + game.Log);
+			Transform tier = spend.transform.Find("PanelGifts/Gifts/100");
+			Assert.False(tier.Find("Already").gameObject.activeSelf);
+
+			// The prefab's tier and get buttons send themselves and OnGetGift to the panel.
+			spend.SendMessage("OnShowGiftInfo", tier.gameObject);
+			ScreenTests.Send(spend, "OnGetGift", () => tier.Find("Already").gameObject.activeSelf, "the tier was never taken\n" + game.Log);
+			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the tier's bag never came");
+			lock (game.State)
+			{
+				Assert.Contains(100, game.State.SpendReturnTaken);
+				Assert.Equal(bags + 1, game.State.ItemCount(302));
+			}
+		}
+	}
+
+	[Fact]
+	public void NoticeShowsTheServersTextAndCloses()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Server.Settings.Notice = "Maintenance at noon.";
+			game.Login();
+			NoticeUI notice = null;
+			Assert.True(GameStart.RunUntil(() => (notice = GameStart.Find<NoticeUI>()) != null), "no notice\n" + game.Log);
+			Assert.Equal("Maintenance at noon.", ScreenTests.Text(notice.transform, "Label_Message"));
+
+			ScreenTests.Tap(notice.transform, "Button_OK", () => GameStart.Find<NoticeUI>() == null, "the notice stayed");
+		}
+	}
+}
