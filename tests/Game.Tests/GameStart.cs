@@ -20,6 +20,9 @@ public sealed class GameStart : IDisposable
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		EngineLoop.Reset();
 		Assets.Scripts.Table.StaticTable.Reset();
+		// As in a fresh process: the player data is static, and the login does not carry everything
+		// in it (a shield bought in one test would still stand in the next).
+		PlayerData.CURRENTPLAYER = new PlayerData();
 		m_Console = Console.Out;
 		Console.SetOut(TextWriter.Synchronized(m_Log));
 		Server = new server::GameServer.StandInServer();
