@@ -83,13 +83,35 @@ public class InvadeFightProcessor : GeneralProcessor
 
 	/// <summary>
 	/// Builds the defender's floors and starts the battle against target, with a fresh battle log.
+	/// The game is an attack from here on: the start message and the battle top read the type.
 	/// </summary>
 	public void JumpToPveFightScene(InvasionPlayer target)
 	{
 		// The fight takes the screen: the invasion screen closes under it.
 		UIMng.SELF.HideAttackSelectUI();
 		Assets.Scripts.OperationLog.Clear();
+		GameMng.SetGameType(GAMETYPE.GameType.ATTACK);
+		KeepMyBaseFloorHeros();
 		UIMng.SELF.CreateInvadeBattleUI(target, m_EnemyFloors);
+	}
+
+	/// <summary>
+	/// The player's own heroes of the base floor lend their user skills to the attack
+	/// (Floor.MyBaseFloorHeros). The defender's heroes take that floor, so they leave its list and
+	/// stand switched off until UIMng.ClearMyBaseHeros after the fight.
+	/// </summary>
+	void KeepMyBaseFloorHeros()
+	{
+		UIMng.SELF.ClearMyBaseHeros();
+		Floor floor = Floor.GetFloorByStair(Floor.BASE_FLOOR_COUNT);
+		List<CHero> heroes = (floor != null) ? floor.GetSummonHero() : new List<CHero>();
+		Floor.MyBaseFloorHeros = new List<CHero>(heroes);
+		heroes.Clear();
+		foreach (CHero hero in Floor.MyBaseFloorHeros)
+		{
+			hero.ReturnPool_NameLabel();
+			hero.gameObject.SetActive(false);
+		}
 	}
 
 	void Publish()

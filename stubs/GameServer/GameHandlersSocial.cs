@@ -277,9 +277,12 @@ namespace GameServer
 			return new object[] { "HUR", n[6], "UR", n[5], "HSR", n[4], "SR", n[3], "R", n[2], "N", n[1] };
 		}
 
+		/// <summary>GOLD/FOOD are what a win takes (as the revenge list's AGOLD/AFOOD): the fight's top bar counts up to them.</summary>
 		Hashtable DefenderEntry(OtherPlayer o)
 		{
-			Hashtable e = Entry("KEY", o.Key, "LV", o.Lv, "ROBOT", o.Robot ? "1" : "0", "RP", o.Rp, "GOLD", o.Gold, "FOOD", o.Food, "NAME", o.Nick, "VIP", o.Vip);
+			int rate = State.Catalog.InvadeGoldRate;
+			Hashtable e = Entry("KEY", o.Key, "LV", o.Lv, "ROBOT", o.Robot ? "1" : "0", "RP", o.Rp, "GOLD", o.Gold * rate / 100, "FOOD", o.Food * rate / 100,
+				"NAME", o.Nick, "VIP", o.Vip);
 			object[] g = Grades(o.Heroes);
 			for (int i = 0; i < g.Length; i += 2) e[g[i]] = g[i + 1].ToString();
 			return e;

@@ -34,7 +34,8 @@ public class InvasionWinTests
 	}
 
 	/// <summary>Heroes 5, 6 and 7 into the attack slots, no support hero, then the fight runs on its own
-	/// to the result screen, which shows the gold won.</summary>
+	/// to the result screen, which shows the gold won; the fight's top bar counted it over from the
+	/// defender's side as the floors fell.</summary>
 	static PanelResultEx AttackAndWin(GameStart game, int gold)
 	{
 		Wait(() => Shown<PanelAttackBatch>() != null, "the attack slots");
@@ -46,10 +47,23 @@ public class InvasionWinTests
 		GameStart.Click(Shown<PanelAttackBatch>().transform.Find("Button_Next"));
 		Wait(() => Shown<AttackSupportUI>() != null, "the support heroes");
 		GameStart.Click(Shown<AttackSupportUI>().transform.Find("Button_Start"));
-		Wait(() => Shown<PanelResultEx>() != null, "the result screen", BATTLE_FRAMES);
+		string takenShown = null, leftShown = null;
+		Wait(() =>
+		{
+			if (Shown<PanelBattleTop>() != null)
+			{
+				Transform pvp = Shown<PanelBattleTop>().transform.Find("PanelPVP");
+				takenShown = pvp.Find("Panel_Gold/Label").GetComponent<UILabel>().text;
+				leftShown = pvp.Find("Panel_Gold_Defender/Label").GetComponent<UILabel>().text;
+			}
+			return Shown<PanelResultEx>() != null;
+		}, "the result screen", BATTLE_FRAMES);
 		PanelResultEx result = Shown<PanelResultEx>();
 		Wait(() => result.m_GoldLabel.gameObject.activeSelf && result.m_GoldLabel.text == "+" + gold, "the gold won on the result screen");
 		Assert.True(result.IsSuccessReport());
+		// The result came before the count-up ended: what it showed taken and left make up the loot.
+		Assert.True(int.Parse(takenShown) > 0);
+		Assert.Equal(gold, int.Parse(takenShown) + int.Parse(leftShown));
 		return result;
 	}
 
