@@ -6,7 +6,8 @@ using UnityEngine;
 /// The attacking side of an invasion: the heroes in the player's attack slots, in slot order,
 /// which enter the defender's building from the top floor when the fight starts. The target's
 /// floors are already loaded by then. Once every guardian floor is taken (Floor.AttackFloor down to
-/// 0) or every attacker has fallen (beaten, given up or out of time) the fight is over: the floors brought down go to the server (CS_ATTACK_RESULT, or
+/// 0) or every attacker has fallen (beaten, given up or out of time) the fight is over: the floors
+/// brought down go to the server (CS_ATTACK_RESULT, or
 /// CS_INVADE_PVE_RESULT for a dungeon), kept by PacketLossMng until the reply.
 /// </summary>
 public class Deck : MonoBehaviour
