@@ -1,0 +1,298 @@
+extern alias server;
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The session around the screens: reconnect and heartbeat, level-up, invasion alerts, the
+/// "not enough" prompts and the guide screens.
+/// </summary>
+public class SessionTests
+{
+	[Fact]
+	public void DroppedGameConnectionReconnectsAndTheHeartbeatIsAnswered()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			game.Server.Settings.Log = true;
+			int gold = PlayerData.CURRENTPLAYER.Gold;
+
+			// The game server drops the connection: the reconnect panel shows, the game connects
+			// again and logs in with CS_RELOGIN; its RESUCCPACKET closes the panel.
+			game.Server.DropGameSessions();
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<PanelReConnect>() != null), "no reconnect panel\n" + game.Log);
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<PanelReConnect>() == null), "the reconnect panel stayed\n" + game.Log);
+			Assert.Contains("[server] game -> CS_RELOGIN", game.Log);
+			Assert.True(GameMng.m_bInGame);
+			Assert.NotNull(GameStart.Find<PanelMainPage>());
+			Assert.Equal(gold, PlayerData.CURRENTPLAYER.Gold);
+
+			// The new session is logged in: the server's heartbeat reaches it and is answered.
+			game.Server.Push(server::GameServer.StandInServer.Msg("SC_HERATBEAT"));
+			Assert.True(GameStart.RunUntil(() => game.Log.Contains("[server] game -> CS_HERATBEAT")), "no heartbeat answer\n" + game.Log);
+		}
+	}
+
+	static T Shown<T>() where T : Component
+	{
+		T t = GameStart.Find<T>();
+		return (t != null && t.gameObject.activeInHierarchy) ? t : null;
+	}
+
+	static void Wait(Func<bool> cond, string what, int frames = 3000)
+	{
+		Assert.True(GameStart.RunUntil(cond, frames), "never: " + what);
+	}
+
+	[Fact]
+	public void VentureWonToTheNextLevelShowsTheLevelUpPanel()
+	{
+		using (GameStart game = new GameStart())
+		{
+			int lv;
+			lock (game.State)
+			{
+				lv = game.State.Player.Lv;
+				game.State.Player.Exp = game.State.Catalog.PlayerNextExp(lv) - 1;
+			}
+			PanelMainPage page = game.Login();
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
+			Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
+			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
+			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
+			// Its start button (the code sets the function, the prefab the target: the panel).
+			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
+			if (start.target == null)
+				start.target = Shown<PanelVentureInfo>().gameObject;
+			start.OnClick();
+			Wait(() => Shown<PanelResultEx>() != null, "the result screen", 60 * 300);
+			Wait(() => PlayerData.CURRENTPLAYER.Level == lv + 1, "the new level");
+			lock (game.State)
+				Assert.Equal(lv + 1, game.State.Player.Lv);
+
+			// The result's close button: the level-up panel shows the new level.
+			ScreenTests.Send(Shown<PanelResultEx>(), "OnClose");
+			Wait(() => Shown<PanelLevelUp>() != null, "the level-up panel");
+			PanelLevelUp panel = Shown<PanelLevelUp>();
+			Assert.Equal(StringMng.GetInstance().Get(2046, (lv + 1).ToString()), ScreenTests.Text(panel.transform, "Panel/Label_Title"));
+			Assert.False(PlayerData.CURRENTPLAYER.EventStatus.IsLevelUp);
+
+			// Its close button (the prefab points it at the panel's HidePanel).
+			ScreenTests.Send(panel, "HidePanel", () => GameStart.Find<PanelLevelUp>() == null, "the level-up panel stayed");
+		}
+	}
+
+	static string AlarmName(int i)
+	{
+		return ScreenTests.Text(Shown<PanelInvasionAlarm>().transform, "PanelInGame/list" + i);
+	}
+
+	[Fact]
+	public void AttacksShowTheInvasionAlarmWhoseButtonOpensTheRevengeList()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// The game checks for attacks once a run; an earlier test's login in this process used it.
+			PlayerData.CURRENTPLAYER.SetAttackChecked(false);
+			// An attack while the player was away: the alarm after login names the attacker once.
+			game.Login();
+			Wait(() => Shown<PanelInvasionAlarm>() != null, "the invasion alarm after login");
+			Assert.Equal("Rival", AlarmName(1));
+			Assert.Equal("", AlarmName(2));
+			lock (game.State)
+				Assert.True(game.State.Revenges[0].Seen);
+			ScreenTests.Send(Shown<PanelInvasionAlarm>(), "OnClose", () => GameStart.Find<PanelInvasionAlarm>() == null, "the alarm stayed");
+
+			// An attack while the player is in: the server tells the attackers' names.
+			game.Server.Push(server::GameServer.StandInServer.Msg("SC_1ST_ATTACKED_NAME", "HERO",
+				server::GameServer.StandInServer.List(new[] { server::GameServer.StandInServer.Entry("NAME", "Stranger"), server::GameServer.StandInServer.Entry("NAME", "Stranger") })));
+			Wait(() => Shown<PanelInvasionAlarm>() != null, "the invasion alarm in the game");
+			Assert.Equal("Stranger", AlarmName(1));
+			Assert.Equal("", AlarmName(2));
+
+			// Its revenge button (the prefab's GoRevange): the revenge tab lists the attackers.
+			ScreenTests.Send(Shown<PanelInvasionAlarm>(), "GoRevange", () => Shown<PanelInvade>() != null, "no invasion screen");
+			Transform grid = Shown<PanelInvade>().transform.Find("PanelRevenge/VertList/Grid");
+			Wait(() => grid.childCount > 0, "the attackers to pay back");
+			Assert.Equal("Rival", grid.GetChild(0).Find("Label_Name").GetComponent<UILabel>().text);
+			Assert.Null(GameStart.Find<PanelInvasionAlarm>());
+		}
+	}
+
+	[Fact]
+	public void ShortOfGoldInTheShopThePromptsShortcutOpensTheInvasionScreen()
+	{
+		using (GameStart game = new GameStart())
+		{
+			lock (game.State)
+				game.State.Player.Gold = 100;
+			PanelMainPage page = game.Login();
+			int stones = ShopTable.GetInstance().GetItemCount(309);
+			PanelNewShopUI shop = ScreenTests.Open<PanelNewShopUI>(page, "Button_Shop");
+			ScreenTests.Tap(shop.transform, "PanelBack/Button_Item");
+			ScreenTests.Tap(shop.transform.Find("PanelItem/List/Grid/309"), "Button_Buy");
+			Wait(() => Shown<PanelResourceNotEnough>() != null, "the not-enough-gold prompt");
+			PanelResourceNotEnough prompt = Shown<PanelResourceNotEnough>();
+			Assert.Equal("gold_item", prompt.transform.Find("Sprite").GetComponent<UISprite>().spriteName);
+			Assert.Equal(StringMng.GetInstance().Get(27068), ScreenTests.Text(prompt.transform, "Guide/Label2"));
+
+			// Its second shortcut (the prefab's OnGo_2): the shop closes and the invasion screen opens.
+			ScreenTests.Send(prompt, "OnGo_2", () => Shown<PanelInvade>() != null, "no invasion screen");
+			Wait(() => GameStart.Find<PanelResourceNotEnough>() == null, "the prompt closed");
+			Assert.Null(Shown<PanelNewShopUI>());
+			Assert.Equal(stones, ShopTable.GetInstance().GetItemCount(309));
+			lock (game.State)
+			{
+				Assert.Equal(100, game.State.Player.Gold);
+				Assert.Equal(stones, game.State.ItemCount(309));
+			}
+		}
+	}
+
+	[Fact]
+	public void GuideFunctionListAndBattleFailAdviceJumpToTheirScreens()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+
+			// "What can I do": the resource tab's venture row opens the chapter map.
+			PanelWhatCanDo guide = ScreenTests.Open<PanelWhatCanDo>(page, "Button_WhatCanDo");
+			Transform grid = guide.transform.Find("PanelItems/Grid");
+			ScreenTests.Tap(guide.transform, "PanelBack/Button_Resource");
+			Transform row = grid.Find(((int)UIMng.WhatCanDo.ResourceBox).ToString());
+			Assert.True(row.gameObject.activeSelf);
+			Assert.False(grid.Find(((int)UIMng.WhatCanDo.HeroShop).ToString()).gameObject.activeSelf);
+			ScreenTests.Tap(grid.Find(((int)UIMng.WhatCanDo.Guard).ToString()), "Button_Go", () => Shown<VentureImageItem>() != null, "no chapter map");
+			Wait(() => GameStart.Find<PanelWhatCanDo>() == null, "the guide closed");
+
+			// A venture given up: the battle-fail advice; its hero row opens the hero list.
+			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
+			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
+			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
+			if (start.target == null)
+				start.target = Shown<PanelVentureInfo>().gameObject;
+			start.OnClick();
+			Wait(() => Shown<FightMenu>() != null && Shown<FightMenu>().transform.Find("GiveUpButton").gameObject.activeSelf, "the fight");
+			ScreenTests.Send(Shown<FightMenu>(), "GiveUpMessageBox", () => Shown<MessageBoxYesNo>() != null, "the give-up question");
+			ScreenTests.Send(Shown<MessageBoxYesNo>(), "OnYes");
+			Wait(() => Shown<PanelBattleFail>() != null, "the battle-fail advice", 60 * 300);
+			PanelBattleFail fail = Shown<PanelBattleFail>();
+			Assert.Equal(StringMng.GetInstance().Get(14142), ScreenTests.Text(fail.transform, "Label_Message"));
+			ScreenTests.Tap(fail.transform.Find("PanelItems/Grid/" + (int)UIMng.WhatCanDo.HeroList), "Button_Go", () => Shown<PanelHeroInfo>() != null, "no hero list");
+			Wait(() => GameStart.Find<PanelBattleFail>() == null, "the advice closed");
+		}
+	}
+
+	[Fact]
+	public void FunctionOpenListShowsTheLevelsAndOpensAnOpenFeature()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			PanelFunctionOpen list = ScreenTests.Open<PanelFunctionOpen>(page, "Button_FunctionOpen");
+			Transform pvp = list.transform.Find("PanelItems/Grid/" + (int)UIMng.WhatCanDo.PVP);
+			Assert.Equal("Lv." + ConstValueTable.GetInstance().GetInvadeLevel(), ScreenTests.Text(pvp, "Label_Level"));
+			Assert.Equal(PlayerData.CURRENTPLAYER.Level >= ConstValueTable.GetInstance().GetInvadeLevel(), pvp.Find("Button_Go").gameObject.activeSelf);
+			ScreenTests.Tap(pvp, "Button_Go", () => Shown<PanelInvade>() != null, "no invasion screen");
+			Wait(() => GameStart.Find<PanelFunctionOpen>() == null, "the list closed");
+		}
+	}
+
+	[Fact]
+	public void MainHelpTurnsItsPageThenClosesAndTheInvasionHelpShowsTheTabsPage()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			MainHelp help = ScreenTests.Open<MainHelp>(page, "Button_Help");
+			Assert.True(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
+			Assert.False(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
+			// Its close button (the prefab's OnClose): the first turns to page B, the second closes.
+			ScreenTests.Send(help, "OnClose");
+			Assert.False(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
+			Assert.True(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
+			ScreenTests.Send(help, "OnClose", () => GameStart.Find<MainHelp>() == null, "the help stayed");
+
+			// The invasion screen's help button (the prefab's ShowInvadeHelp) on the revenge tab.
+			PanelInvade invade = ScreenTests.Open<PanelInvade>(page, "Button_Invade");
+			ScreenTests.Send(invade, "OnRevengeTab");
+			ScreenTests.Send(invade, "ShowInvadeHelp", () => Shown<InvadeHelp>() != null, "no invasion help");
+			InvadeHelp invadeHelp = Shown<InvadeHelp>();
+			Assert.True(invadeHelp.transform.Find("PanelDescription_Revenge").gameObject.activeSelf);
+			Assert.False(invadeHelp.transform.Find("PanelDescription_Invade").gameObject.activeSelf);
+			ScreenTests.Tap(invadeHelp.transform, "Button_Close", () => GameStart.Find<InvadeHelp>() == null, "the invasion help stayed");
+			Assert.NotNull(Shown<PanelInvade>());
+		}
+	}
+
+	[Fact]
+	public void DuplicateLoginSendsThePlayerBackToTheTitleWithoutAReconnect()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			// Someone logs in to the account elsewhere: the server says so.
+			game.Server.Push(server::GameServer.StandInServer.Msg("GC_DUPPLAYER"));
+			Wait(() => Shown<MessageBoxOK>() != null, "the forced-logout message");
+			MessageBoxOK box = Shown<MessageBoxOK>();
+			Assert.Equal(StringMng.GetInstance().Get(27151), ScreenTests.Text(box.transform, "Panel/Label_Message"));
+
+			ScreenTests.Tap(box.transform, "Panel/Button-OK", () => GameStart.Find<Title>() != null, "the title never came back");
+			Assert.False(GameMng.m_bInGame);
+			Assert.Null(GameStart.Find<PanelReConnect>());
+
+			// Once the title offers its server again, its start button logs in again.
+			Wait(() => GameStart.Find<Title>().transform.Find("PanelServer").gameObject.activeSelf, "the title's server panel");
+			game.Login();
+			Assert.True(GameStart.RunUntil(() => GameMng.m_bInGame), "not in the game again");
+		}
+	}
+
+	[Fact]
+	public void VentureWithoutActingPowerOffersTheCakeWhoseUseStartsTheVenture()
+	{
+		using (GameStart game = new GameStart())
+		{
+			lock (game.State)
+			{
+				game.State.Player.ActingPower = 0;
+				game.State.AddItem(50216, 1);
+			}
+			PanelMainPage page = game.Login();
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
+			Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
+			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
+			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
+			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
+			if (start.target == null)
+				start.target = Shown<PanelVentureInfo>().gameObject;
+			start.OnClick();
+
+			// Too little acting power: the prompt offers the held cake and the potion to buy.
+			Wait(() => Shown<PanelMobilityNotEnough>() != null, "the not-enough-acting-power prompt");
+			PanelMobilityNotEnough prompt = Shown<PanelMobilityNotEnough>();
+			Assert.StartsWith("0/", ScreenTests.Text(prompt.transform, "State/Label"));
+			Transform cake = prompt.transform.Find("Guide/Grid/50216");
+			Assert.True(cake != null, "no cake slot");
+			Assert.True(cake.Find("Btn").GetComponent<BoxCollider>().enabled);
+			Assert.Equal("OnBuy", prompt.transform.Find("Guide/Grid/50073/Btn").GetComponent<UIButtonMessage>().functionName);
+			Assert.False(prompt.transform.Find("Guide/Grid/50003/Btn").GetComponent<BoxCollider>().enabled);
+
+			// The cake's use button (it sends itself): the cake is eaten and the venture starts.
+			UIButtonMessage use = cake.Find("Btn").GetComponent<UIButtonMessage>();
+			Assert.Equal("OnUse", use.functionName);
+			prompt.SendMessage(use.functionName, use.gameObject);
+			Wait(() => Shown<FightMenu>() != null, "the venture never started");
+			Wait(() => GameStart.Find<PanelMobilityNotEnough>() == null, "the prompt closed");
+			Assert.Equal(0, ShopTable.GetInstance().GetItemCount(50216));
+			lock (game.State)
+			{
+				Assert.Equal(0, game.State.ItemCount(50216));
+				Assert.Equal(10 - 5, game.State.Player.ActingPower);
+			}
+		}
+	}
+}
