@@ -46,19 +46,14 @@ public class TutorialStepsTests
 		GameStart.RunUntil(() => false, 2);
 	}
 
+	/// <summary>Frames until cond holds; otherwise fails with the end of the game's log.</summary>
 	static void Wait(GameStart game, System.Func<bool> cond, string what, int frames = 3000)
 	{
 		if (!GameStart.RunUntil(cond, frames))
 		{
 			string log = game.Log;
-			throw new System.Exception("never: " + what + " " + Diag() + "\n" + log.Substring(System.Math.Max(0, log.Length - 4000)));
+			throw new System.Exception("never: " + what + "\n" + log.Substring(System.Math.Max(0, log.Length - 4000)));
 		}
-	}
-
-	static string Diag()
-	{
-		return "battle=" + (UIMng.SELF.GetUI(UIMng.PANEL_BATTLE_TOP) != null) + " result=" + (GameStart.Find<PanelResultEx>() != null)
-			+ " ts=" + Time.timeScale + " type=" + GameMng.GAME_TYPE + " loading=" + (UIMng.SELF.VentureLoadingUI != null) + " step=" + NewTutorialMng.m_nTutorialStep + " run=" + NewTutorialMng.bRunning;
 	}
 
 	/// <summary>
@@ -70,10 +65,10 @@ public class TutorialStepsTests
 		list.GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 4 * list.Find("Grid").GetComponent<UIGrid>().cellWidth, 200);
 	}
 
+	/// <summary>A tap on the overlay's touch TTn (shown): its button.</summary>
 	static void Tap(Transform overlay, int touch)
 	{
-		if (!overlay.Find("TT" + touch).gameObject.activeSelf)
-			Wait(s_Game, () => false, "touch TT" + touch + " showing", 0);
+		Wait(s_Game, () => overlay.Find("TT" + touch).gameObject.activeSelf, "touch TT" + touch + " showing", 0);
 		UIButtonMessage button = overlay.Find("TT" + touch + "/Button").GetComponent<UIButtonMessage>();
 		// The first-commit overlays set only the target; their prefabs name TouchN.
 		if (string.IsNullOrEmpty(button.functionName))
