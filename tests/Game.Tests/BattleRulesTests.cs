@@ -33,6 +33,7 @@ public class BattleRulesTests
 		EngineLoop.Reset();
 		GameMng.GAME_TYPE = GAMETYPE.GameType.NORMAL;
 		CBaseTree.bLive = true;
+		GuardMng.SetRunningPack(false);
 	}
 
 	[Fact]
