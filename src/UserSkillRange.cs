@@ -14,7 +14,14 @@ public class UserSkillRange : MonoBehaviour
 	{
 		m_Button = button;
 		foreach (Floor floor in Floor.instances)
+		{
 			floor.SetRange(nFloorCount);
+			// The floors of the base outlive the UI cleared when a fight starts: their marks
+			// point at this picker again.
+			Transform mark = floor.transform.FindChild("Range/Background");
+			if (mark != null && mark.GetComponent<UIButtonMessage>() != null)
+				mark.GetComponent<UIButtonMessage>().target = gameObject;
+		}
 		ShowRange(true);
 	}
 

@@ -1,0 +1,87 @@
+extern alias server;
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle HUD of a venture fight (job 60): the player's skill buttons, a hero's skill button and
+/// the speed toggle, through the buttons the player taps.
+/// </summary>
+public class BattleHudTests
+{
+	const int BATTLE_FRAMES = 60 * 300;
+
+	static T Shown<T>() where T : Component
+	{
+		T t = GameStart.Find<T>();
+		return (t != null && t.gameObject.activeInHierarchy) ? t : null;
+	}
+
+	static void Wait(Func<bool> cond, string what, int frames = 3000)
+	{
+		if (!GameStart.RunUntil(cond, frames))
+			throw new Exception("never: " + what);
+	}
+
+	static void Press(Component panel, string path, string prefabFunction = null)
+	{
+		Send(panel.transform.Find(path).GetComponent<UIButtonMessage>(), panel, prefabFunction);
+	}
+
+	static void Send(UIButtonMessage button, Component panel, string prefabFunction)
+	{
+		if (button.target == null)
+			button.target = panel.gameObject;
+		if (string.IsNullOrEmpty(button.functionName))
+			button.functionName = prefabFunction;
+		button.OnClick();
+	}
+
+	/// <summary>Venture 2 from the chapter map, up to the fight's HUD.</summary>
+	static void StartVenture(GameStart game)
+	{
+		game.State.Clears.Add(new server::GameServer.ClearState { Id = 2, Mode = 0 });
+		PanelMainPage page = game.Login();
+		GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
+		Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
+		GameStart.Click(Shown<VentureImageItem>().transform.Find("3"));
+		Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
+		Press(Shown<PanelVentureInfo>(), "Button_OK");
+		Wait(() => Shown<FightMenu>() != null && Shown<FightMenu>().transform.Find("GiveUpButton").gameObject.activeSelf, "the fight");
+	}
+
+	/// <summary>A button's own tap; where the prefab wires its message (not the code), it goes to the
+	/// button itself with the prefab's function name.</summary>
+	static void Tap(Component button, string prefabFunction)
+	{
+		Send(button.GetComponent<UIButtonMessage>(), button, prefabFunction);
+	}
+
+	[Fact]
+	public void UserSkillOnAFloorHurtsItsMonsters()
+	{
+		using (GameStart game = new GameStart())
+		{
+			StartVenture(game);
+			// Hero 4 on the base floor holds user skill 2001 (a tenth of the HP of every monster on a floor).
+			UserSkillButton button = Shown<UserSkillPanel>().transform.Find("TopUserSkillButton1").GetComponent<UserSkillButton>();
+			Assert.Equal(2001, HeroMng.GetInstance().GetHeroInfoHandle(4).iUserSkillID);
+			Assert.Equal(4, button.m_MasterGO.GetComponent<CHero>().GetHeroData().iHandle);
+			Assert.False(Shown<UserSkillPanel>().transform.Find("TopUserSkillButton2").gameObject.activeSelf);
+			Wait(() => button.m_bReadySkill, "the user skill ready", BATTLE_FRAMES);
+			Floor floor = Floor.GetFloorByStair(4);
+			IMover monster = floor.GetEnemyList().First(m => !m.IsDeath());
+			float hp = monster.GetHP();
+
+			Tap(button, "ShowRange");
+			Transform mark = floor.transform.Find("Range");
+			Assert.True(mark.gameObject.activeSelf);
+			Press(floor, "Range/Background", "OnSelectFloor");
+			Assert.False(mark.gameObject.activeSelf);
+			Assert.False(button.m_bReadySkill);
+			Assert.True(button.IsCoolTimeRunning());
+			Wait(() => monster.GetHP() <= hp - monster.GetMaxHP() * 0.1f + 0.01f, "the monster hurt by a tenth of its HP", 60);
+		}
+	}
+}
