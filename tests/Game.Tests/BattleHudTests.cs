@@ -84,4 +84,46 @@ public class BattleHudTests
 			Wait(() => monster.GetHP() <= hp - monster.GetMaxHP() * 0.1f + 0.01f, "the monster hurt by a tenth of its HP", 60);
 		}
 	}
+
+	[Fact]
+	public void HeroSkillCountsDownAndFiresWhileTheHeroFights()
+	{
+		using (GameStart game = new GameStart())
+		{
+			StartVenture(game);
+			// Hero 1 on floor 4 holds skill 1101 (10 s cool time); its button follows it.
+			DockSkillButton button = UnityEngine.Object.FindObjectsOfType<DockSkillButton>()
+				.First(b => b.m_MasterGO != null && b.m_MasterGO.GetComponent<CHero>().GetHeroData().iHandle == 1);
+			Assert.True(button.IsCoolTimeRunning());
+			Assert.False(button.GetComponent<UIButton>().isEnabled);
+			Wait(() => button.m_timeText.gameObject.activeSelf && button.m_timeText.text == "5", "the cool time shown counting down", BATTLE_FRAMES);
+			int used = Assets.Scripts.OperationLog.battleInfo.hero_skill_count;
+			Wait(() => Assets.Scripts.OperationLog.battleInfo.hero_skill_count > used, "the hero using its skill", BATTLE_FRAMES);
+			Assert.False(button.m_bReadySkill);
+			Assert.True(button.IsCoolTimeRunning());
+		}
+	}
+
+	[Fact]
+	public void SpeedToggleStepsUpToTheLevelsLimitThenBack()
+	{
+		using (GameStart game = new GameStart())
+		{
+			StartVenture(game);
+			// A level 10 player without VIP may go up to step 2 (x1.3).
+			FrequenceButton speed = Shown<FightMenu>().transform.Find("FrequenceButton").GetComponent<FrequenceButton>();
+			UISlicedSprite sprite = speed.transform.Find("Background").GetComponent<UISlicedSprite>();
+			string key = ServerMng.SELF.ServerName + "_" + PlayerData.CURRENTPLAYER.UserID + "Frequence";
+			Assert.Equal(1f, Time.timeScale);
+			Tap(speed, "NextFrequenceTime");
+			Assert.Equal(1.3f, Time.timeScale);
+			Assert.Equal("Frequence2x", sprite.spriteName);
+			Assert.Equal(2f, PlayerPrefs.GetFloat(key));
+			Tap(speed, "NextFrequenceTime");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal("Frequence1x", sprite.spriteName);
+			Assert.Equal(1f, PlayerPrefs.GetFloat(key));
+			Assert.Equal("At level 15 the battle speed goes up to x3.", Shown<PanelPopupText>().transform.Find("Label").GetComponent<UILabel>().text);
+		}
+	}
 }
