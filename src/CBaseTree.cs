@@ -45,6 +45,13 @@ public class CBaseTree : IMover
 		bLive = true;
 	}
 
+	// Follows its floor when the floors are laid out again (a new floor pushes the base down).
+	void LateUpdate()
+	{
+		if (m_currentFloor != null)
+			ProcessMove();
+	}
+
 	protected override void SyncFloorDirection(Floor floor)
 	{
 		if (IsDeath())

@@ -70,7 +70,8 @@ public class BattleHudTests
 			Assert.Equal(4, button.m_MasterGO.GetComponent<CHero>().GetHeroData().iHandle);
 			Assert.False(Shown<UserSkillPanel>().transform.Find("TopUserSkillButton2").gameObject.activeSelf);
 			Wait(() => button.m_bReadySkill, "the user skill ready", BATTLE_FRAMES);
-			Floor floor = Floor.GetFloorByStair(4);
+			Floor floor = null;
+			Wait(() => (floor = Floor.instances.FirstOrDefault(f => f.GetEnemyList().Any(m => !m.IsDeath()))) != null, "a floor with a monster on it");
 			IMover monster = floor.GetEnemyList().First(m => !m.IsDeath());
 			float hp = monster.GetHP();
 
@@ -90,10 +91,11 @@ public class BattleHudTests
 	{
 		using (GameStart game = new GameStart())
 		{
+			// Hero 3 on floor 5, where the monsters come in, holds skill 1103 (12 s cool time); its
+			// button follows it.
 			StartVenture(game);
-			// Hero 1 on floor 4 holds skill 1101 (10 s cool time); its button follows it.
 			DockSkillButton button = UnityEngine.Object.FindObjectsOfType<DockSkillButton>()
-				.First(b => b.m_MasterGO != null && b.m_MasterGO.GetComponent<CHero>().GetHeroData().iHandle == 1);
+				.First(b => b.m_MasterGO != null && b.m_MasterGO.GetComponent<CHero>().GetHeroData().iHandle == 3);
 			Assert.True(button.IsCoolTimeRunning());
 			Assert.False(button.GetComponent<UIButton>().isEnabled);
 			Wait(() => button.m_timeText.gameObject.activeSelf && button.m_timeText.text == "5", "the cool time shown counting down", BATTLE_FRAMES);
