@@ -128,4 +128,50 @@ public class BattleHudTests
 			Assert.Equal("At level 15 the battle speed goes up to x3.", Shown<PanelPopupText>().transform.Find("Label").GetComponent<UILabel>().text);
 		}
 	}
+
+	/// <summary>The support step of an attack on the first dungeon, hero 5 in the first slot.</summary>
+	static AttackSupportUI AttackSupport(GameStart game)
+	{
+		PanelMainPage page = game.Login();
+		GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
+		Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
+		Press(Shown<PanelInvade>(), "BackPanel/Button_PVE", "OnPveTab");
+		Transform grid = Shown<InvadePvePanel>().transform.Find("VertList/Grid");
+		Wait(() => grid.childCount > 0, "the dungeons");
+		GameStart.Click(grid.GetChild(0).Find("Button"));
+		Wait(() => Shown<PanelAttackBatch>() != null, "the attack slots");
+		GameStart.Click(Shown<PanelAttackBatch>().transform.Find("PanelList/Grid/5"));
+		Wait(() => game.State.Hero(5).ASlot == 0 && HeroMng.GetInstance().GetHeroInfoHandle(5).iAtkslot == 0, "hero 5 in attack slot 0");
+		GameStart.Click(Shown<PanelAttackBatch>().transform.Find("Button_Next"));
+		Wait(() => Shown<AttackSupportUI>() != null, "the support heroes");
+		return Shown<AttackSupportUI>();
+	}
+
+	[Fact]
+	public void RentingAHeroFromTheSupportScreenSpendsCrystalsAndAddsTheHero()
+	{
+		using (GameStart game = new GameStart())
+		{
+			AttackSupportUI support = AttackSupport(game);
+			int cr = game.State.Player.Cr, heroes = game.State.Heroes.Count;
+			GameStart.Click(support.transform.Find("Button_Rent"));
+			Transform rent = support.transform.Find("PanelRent");
+			Wait(() => rent.gameObject.activeSelf, "the rent offer");
+			Assert.Equal("72h / 25", rent.Find("Option1/Label").GetComponent<UILabel>().text);
+			GameStart.Click(rent.Find("Option1"));
+			Assert.False(rent.gameObject.activeSelf);
+			HeroRentDetail detail = Shown<HeroRentDetail>();
+			Assert.Equal("72h", detail.transform.Find("Label_Time").GetComponent<UILabel>().text);
+			GameStart.Click(detail.transform.Find("Button_Rent"));
+			Wait(() => Shown<HeroRentDetail>() == null && PlayerData.CURRENTPLAYER.CP == cr - 25, "the rent paid");
+			Assert.Equal(cr - 25, game.State.Player.Cr);
+			Assert.Equal(heroes + 1, game.State.Heroes.Count);
+			server::GameServer.HeroState hero = game.State.Heroes.Last();
+			Assert.True(hero.Rent);
+			Assert.Equal(104, hero.Id);
+			Assert.Equal(72 * 3600, hero.Left);
+			Assert.NotNull(HeroMng.GetInstance().GetHeroInfoHandle(hero.Handle));
+			Assert.NotNull(Shown<HeroGacha>());
+		}
+	}
 }
