@@ -174,4 +174,35 @@ public class BattleHudTests
 			Assert.NotNull(Shown<HeroGacha>());
 		}
 	}
+
+	/// <summary>Job 35: the gift box's friend tab lists the greetings of friends; one is taken with
+	/// its button, the rest with the take-all button, each giving friendship points.</summary>
+	[Fact]
+	public void FriendGiftsAreTakenInTheGiftBoxsFriendTab()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.State.Hellos.Add(new server::GameServer.HelloState { Key = 52, From = 2001, Tick = 638700000000000000 });
+			PanelMainPage page = game.Login();
+			int bp = game.State.Player.Bp, each = game.State.Catalog.HelloBp;
+			GiftUI box = ScreenTests.Open<GiftUI>(page, "Button_Gift");
+			Press(box, "PanelBack/Button_Friend", "OnFriendTab");
+			PanelFriendGift tab = Shown<PanelFriendGift>();
+			Transform grid = tab.transform.Find("PanelItems/Grid");
+			Wait(() => grid.childCount == 2, "the friends' gifts");
+			Assert.StartsWith("Ally", grid.Find("51/Label_From").GetComponent<UILabel>().text);
+
+			GameStart.Click(grid.Find("51/Button_Get"));
+			Wait(() => grid.childCount == 1 && grid.GetChild(0).name == "52", "the taken gift's row gone");
+			Assert.Equal(bp + each, PlayerData.CURRENTPLAYER.BP);
+			Assert.Equal(bp + each, game.State.Player.Bp);
+
+			GameStart.Click(tab.transform.Find("Button_All"));
+			Wait(() => grid.childCount == 0, "every gift taken");
+			Assert.True(tab.transform.Find("Label_Empty").gameObject.activeSelf);
+			Assert.Equal(bp + 2 * each, PlayerData.CURRENTPLAYER.BP);
+			Assert.Equal(bp + 2 * each, game.State.Player.Bp);
+			Assert.Empty(game.State.Hellos);
+		}
+	}
 }
