@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Economy jobs: collecting from the resource boxes, buying gold/food with crystals, the mini shop,
+/// the crystal shop (a purchase stays unpaid) and the VIP screen.
+/// </summary>
+public class EconomyTests
+{
+	static ResourceItem Box(Floor.FloorType type, string num)
+	{
+		foreach (ResourceItem item in UnityEngine.Object.FindObjectsOfType(typeof(ResourceItem)))
+			if (item.name == num && item.transform.parent.parent.GetComponent<Floor>().m_FloorType == type)
+				return item;
+		return null;
+	}
+
+	[Fact]
+	public void CollectingTheGoldBoxAddsItsGold()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			int gold = PlayerData.CURRENTPLAYER.Gold;
+			ResourceItem box = Box(Floor.FloorType.GOLD, "0");
+			Assert.True(box.Button_Get.activeSelf, "no collect button on the gold box");
+			// Button_Get's prefab message: GetResource on the box.
+			box.SendMessage("GetResource");
+			Assert.True(GameStart.RunUntil(() => PlayerData.CURRENTPLAYER.Gold > gold), "no gold came\n" + game.Log);
+			Assert.False(box.Button_Get.activeSelf);
+			lock (game.State)
+			{
+				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+				Assert.Equal(0, game.State.Boxes.Find(b => b.Type == 1).Stored);
+			}
+		}
+	}
+
+	[Fact]
+	public void CrystalShopPurchaseIsNotPaid()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			ScreenTests.Tap(page.transform, "PanelTop/Button_Crystal", () => GameStart.Find<ShopCristal>() != null, "no crystal shop");
+			Assert.True(GameStart.RunUntil(() => ScreenTests.Row<CrystalItemLabel>() != null), "no crystal packs\n" + game.Log);
+			CrystalItemLabel row = ScreenTests.Row<CrystalItemLabel>();
+			Assert.NotEqual("", ScreenTests.Text(row.transform, "Label_Money"));
+
+			// The pack's buy button: the store path answers unpaid, so no crystals come.
+			ScreenTests.Tap(row.transform, "Button_Buy", () => GameStart.Find<MessageBoxOK>() != null && GameStart.Find<MessageBoxOK>().gameObject.activeSelf, "no failure shown\n" + game.Log);
+			Assert.Equal(StringMng.GetInstance().Get(1305), ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
+			Assert.Equal(crystals, PlayerData.CURRENTPLAYER.CP);
+			lock (game.State)
+				Assert.Equal(crystals, game.State.Player.Cr);
+		}
+	}
+
+	[Fact]
+	public void VipScreenShowsTheWayToTheNextLevelAndLeadsToTheCrystalShop()
+	{
+		using (GameStart game = new GameStart())
+		{
+			lock (game.State)
+			{
+				game.State.Player.VipTotal = 150;
+				game.State.Player.VipLevel = 1;
+			}
+			PanelMainPage page = game.Login();
+			int need = VipTable.GetInstance().GetButCrystal(2);
+			ScreenTests.Tap(page.transform, "PanelTop/VipButton", () => GameStart.Find<PanelVip>() != null, "no VIP screen");
+			PanelVip vip = GameStart.Find<PanelVip>();
+			Assert.Equal("150/" + need, ScreenTests.Text(vip.transform, "PanelSlider/Label"));
+			Assert.Equal(150f / need, vip.transform.Find("PanelSlider/Slider").GetComponent<UISlider>().sliderValue, 3);
+			Assert.Equal(StringMng.GetInstance().Get(1924, (need - 150).ToString(), "VIP2"), ScreenTests.Text(vip.transform, "Label"));
+
+			// The screen's button (its prefab points it at ShowCrystalShop) leads to the crystal shop.
+			ScreenTests.Send(vip, "ShowCrystalShop", () => GameStart.Find<ShopCristal>() != null && GameStart.Find<PanelVip>() == null, "no crystal shop in place of the VIP screen");
+		}
+	}
+
+	/// <summary>The hero list from the menu, the hero first in the manage order, its detail, then its skill tab.</summary>
+	static PanelHeroSkill OpenSkillTab(GameStart game, PanelMainPage page)
+	{
+		Assert.True(GameStart.RunUntil(() => { lock (game.State) return HeroMng.GetInstance().GetHeroList().Count == game.State.Heroes.Count; }), "no heroes");
+		ScreenTests.Menu(page, "Button_Hero");
+		Assert.True(GameStart.RunUntil(() => ScreenTests.Row<HeroItem>() != null), "no hero list");
+		List<HeroData> order = new List<HeroData>(HeroMng.GetInstance().GetHeroList());
+		HeroMng.GetInstance().RunSort(HeroMng.SORT_UI.MANAGE, order);
+		int index = HeroMng.GetInstance().GetHeroList().IndexOf(order[0]);
+		Transform row = ScreenTests.Row<HeroItem>().transform.parent.Find(index.ToString());
+		// The row's card prefab sends OnDescription.
+		ScreenTests.Send(row.Find("Card").GetComponentInChildren<HeroCard>(), "OnDescription", () => GameStart.Find<HeroDetail>() != null, "no hero detail");
+		ScreenTests.Tap(GameStart.Find<HeroDetail>().transform, "PanelButton/Button_Skill", () => GameStart.Find<PanelHeroManage>() != null, "no manage screen");
+		return GameStart.Find<PanelHeroManage>().GetComponentInChildren<PanelHeroSkill>();
+	}
+
+	[Fact]
+	public void MiniShopBuysTheMissingSkillCard()
+	{
+		using (GameStart game = new GameStart())
+		{
+			const int CARD = 50041;
+			PanelMainPage page = game.Login();
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			PanelHeroSkill skill = OpenSkillTab(game, page);
+
+			// The skill tab's buy button (its prefab points it at OnPurchase) opens the quick-buy window.
+			ScreenTests.Send(skill, "OnPurchase", () => GameStart.Find<MiniItemShopUI>() != null, "no mini shop");
+			MiniItemShopUI shop = GameStart.Find<MiniItemShopUI>();
+			Assert.Equal("0", ScreenTests.Text(shop.transform, "Label_Count"));
+			ScreenTests.Tap(shop.transform, "Button_Buy1", () => ShopTable.GetInstance().GetItemCount(CARD) == 1, "no card came\n" + game.Log);
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<MiniItemShopUI>() == null), "the mini shop stayed");
+			int price = ShopTable.GetInstance().GetShopItem(CARD).price[0];
+			Assert.Equal(crystals - price, PlayerData.CURRENTPLAYER.CP);
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.ItemCount(CARD));
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+			}
+		}
+	}
+
+	/// <summary>A button whose prefab (not the code) names its function and target: what its tap does.</summary>
+	static void Press(Component panel, string path, string prefabFunction)
+	{
+		UIButtonMessage button = panel.transform.Find(path).GetComponent<UIButtonMessage>();
+		if (button.target == null)
+			button.target = panel.gameObject;
+		if (string.IsNullOrEmpty(button.functionName))
+			button.functionName = prefabFunction;
+		button.OnClick();
+	}
+
+	static DropResourceItem GoldDrop()
+	{
+		foreach (DropResourceItem drop in UnityEngine.Object.FindObjectsOfType(typeof(DropResourceItem)))
+			if (drop.gameObject.activeInHierarchy)
+				return drop;
+		return null;
+	}
+
+	[Fact]
+	public void GoldDroppedInAVentureIsPickedUp()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<VentureImageItem>() != null), "no chapter map");
+			// Venture 1 is cleared, so 2 is the newest open stage.
+			GameStart.Click(GameStart.Find<VentureImageItem>().transform.Find("2"));
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<PanelVentureInfo>() != null), "no venture info");
+			Press(GameStart.Find<PanelVentureInfo>(), "Button_OK", null);
+
+			// A monster that dies leaves its gold on the floor (the boss always, the others by chance).
+			Assert.True(GameStart.RunUntil(() => GoldDrop() != null, 60 * 300), "nothing dropped\n" + game.Log);
+			DropResourceItem drop = GoldDrop();
+			UILabel gold = PanelBattleTop.GetInstance().transform.Find("PanelPVE/Panel_Gold/Label").GetComponent<UILabel>();
+			Assert.Equal("0", gold.text);
+			// What the monster dropped (DropResourceItem keeps it to itself).
+			string value = typeof(DropResourceItem).GetField("m_nValue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(drop).ToString();
+			// The drop's prefab sends ClickGoldItem to ObjectMng (the code sets the target).
+			Press(drop, "", "ClickGoldItem");
+			Assert.True(GameStart.RunUntil(() => gold.text == value, 60 * 30), "the gold never reached the counter\n" + game.Log);
+			Assert.False(drop.gameObject.activeInHierarchy, "the drop stayed on the floor");
+			// It flies in once: the counter stays.
+			GameStart.RunUntil(() => false, 120);
+			Assert.Equal(value, gold.text);
+		}
+	}
+}
