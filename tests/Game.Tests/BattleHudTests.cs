@@ -175,6 +175,28 @@ public class BattleHudTests
 		}
 	}
 
+	[Fact]
+	public void SupportScreenListsTheFriendsHeroAndShowsItsDetails()
+	{
+		using (GameStart game = new GameStart())
+		{
+			AttackSupportUI support = AttackSupport(game);
+			// Friends first: Ally (2001) lends the archer, level 10.
+			Transform grid = support.transform.Find("PanelList/Grid");
+			Wait(() => grid.childCount > 0, "the support rows");
+			Transform row = grid.GetChild(0);
+			Assert.Equal("Ally", row.Find("Label_Name").GetComponent<UILabel>().text);
+			Assert.True(row.Find("Sprite_Friend").gameObject.activeSelf);
+			GameStart.Click(row.Find("Button_Info"));
+			Transform info = support.transform.Find("PanelHeroInfo");
+			Wait(() => info.gameObject.activeSelf, "the lent hero's details");
+			Assert.Equal("Lv.10", info.Find("Label_Level").GetComponent<UILabel>().text);
+			Assert.Equal("Rally", info.Find("Label_SkillName").GetComponent<UILabel>().text);
+			GameStart.Click(row.Find("Button_Select"));
+			Assert.True(row.Find("Sprite_Select").gameObject.activeSelf);
+		}
+	}
+
 	/// <summary>Job 35: the gift box's friend tab lists the greetings of friends; one is taken with
 	/// its button, the rest with the take-all button, each giving friendship points.</summary>
 	[Fact]
