@@ -6,7 +6,8 @@ using Xunit;
 
 /// <summary>
 /// The battle HUD of a venture fight (job 60): the player's skill buttons, a hero's skill button and
-/// the speed toggle, through the buttons the player taps.
+/// the speed toggle, through the buttons the player taps; the support step of an attack with a
+/// rented or lent hero (job 50); friend gifts in the gift box (job 35).
 /// </summary>
 public class BattleHudTests
 {
@@ -38,7 +39,7 @@ public class BattleHudTests
 		button.OnClick();
 	}
 
-	/// <summary>Venture 2 from the chapter map, up to the fight's HUD.</summary>
+	/// <summary>Venture 3 (its boss makes the fight last) from the chapter map, up to the fight's HUD.</summary>
 	static void StartVenture(GameStart game)
 	{
 		game.State.Clears.Add(new server::GameServer.ClearState { Id = 2, Mode = 0 });
@@ -126,6 +127,25 @@ public class BattleHudTests
 			Assert.Equal("Frequence1x", sprite.spriteName);
 			Assert.Equal(1f, PlayerPrefs.GetFloat(key));
 			Assert.Equal("At level 15 the battle speed goes up to x3.", Shown<PanelPopupText>().transform.Find("Label").GetComponent<UILabel>().text);
+		}
+	}
+
+	/// <summary>Holding the base floor's user skill slot shows what the skill of the hero placed
+	/// there does.</summary>
+	[Fact]
+	public void HoldingTheBaseFloorsUserSkillShowsItsInfo()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			FloorUserSkill slot = Floor.GetFloorByStair(Floor.BASE_FLOOR_COUNT).transform.Find("UserSkillButton1").GetComponent<FloorUserSkill>();
+			// The prefab's press and release messages of the slot.
+			slot.SendMessage("OnPressSkillInfo");
+			Wait(() => Shown<PanelUserSkillInfo>() != null, "the skill info", 120);
+			slot.SendMessage("OnReleaseSkillInfo");
+			Transform info = Shown<PanelUserSkillInfo>().transform;
+			Assert.Equal("Meteor", info.Find("Panel_Info/Label_SkillName").GetComponent<UILabel>().text);
+			Assert.StartsWith("Lv1/", info.Find("Panel_Info/Label_Lv").GetComponent<UILabel>().text);
 		}
 	}
 
