@@ -52,6 +52,13 @@ public class BattleHudTests
 		Wait(() => Shown<FightMenu>() != null && Shown<FightMenu>().transform.Find("GiveUpButton").gameObject.activeSelf, "the fight");
 	}
 
+	/// <summary>The fight runs to its result screen, which ends the venture's run (a later test
+	/// finds no fight going on).</summary>
+	static void FightEnds()
+	{
+		Wait(() => Shown<PanelResultEx>() != null && !GuardMng.RunningPack(), "the result screen", BATTLE_FRAMES);
+	}
+
 	/// <summary>A button's own tap; where the prefab wires its message (not the code), it goes to the
 	/// button itself with the prefab's function name.</summary>
 	static void Tap(Component button, string prefabFunction)
@@ -84,6 +91,7 @@ public class BattleHudTests
 			Assert.False(button.m_bReadySkill);
 			Assert.True(button.IsCoolTimeRunning());
 			Wait(() => monster.GetHP() <= hp - monster.GetMaxHP() * 0.1f + 0.01f, "the monster hurt by a tenth of its HP", 60);
+			FightEnds();
 		}
 	}
 
@@ -104,6 +112,7 @@ public class BattleHudTests
 			Wait(() => Assets.Scripts.OperationLog.battleInfo.hero_skill_count > used, "the hero using its skill", BATTLE_FRAMES);
 			Assert.False(button.m_bReadySkill);
 			Assert.True(button.IsCoolTimeRunning());
+			FightEnds();
 		}
 	}
 
@@ -127,6 +136,7 @@ public class BattleHudTests
 			Assert.Equal("Frequence1x", sprite.spriteName);
 			Assert.Equal(1f, PlayerPrefs.GetFloat(key));
 			Assert.Equal("At level 15 the battle speed goes up to x3.", Shown<PanelPopupText>().transform.Find("Label").GetComponent<UILabel>().text);
+			FightEnds();
 		}
 	}
 
