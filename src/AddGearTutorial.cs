@@ -7,40 +7,22 @@ using System.Collections.Generic;
 /// setting the gear by itself, so the second touch does it. The server learns the three handles
 /// with the step's end.
 /// </summary>
-public class AddGearTutorial : MonoBehaviour
+public class AddGearTutorial : TouchTutorial
 {
 	const int TOUCH_COUNT = 2;
 	const int GEAR_COUNT = 3;
 
-	int m_iEventStep = 0;
 	int m_nGearCount = 0;
-	int m_iMessageIndex = 100100;
-	Transform m_BlackPanel;
-	List<GameObject> m_TouchList = new List<GameObject>();
 	List<GearMng.GearData> m_GearList = new List<GearMng.GearData>();
 
 	public void InitControl()
 	{
-		m_BlackPanel = transform.FindChild("BlackPanel");
 		m_GearList = GearMng.GetInstance().GetGearList();
 
-		for (int i = 0; i < TOUCH_COUNT; i++)
-		{
-			m_TouchList.Add(transform.FindChild("TT" + i).gameObject);
-			m_TouchList[i].SetActive(false);
-			UIButtonMessage button = m_TouchList[i].transform.FindChild("Button").GetComponent<UIButtonMessage>();
-			button.target = gameObject;
-			button.functionName = "Touch" + i;
-		}
+		InitTouches(TOUCH_COUNT, 100100);
 
 		m_nGearCount = 0;
 		MessageEvent();
-	}
-
-	void MessageEvent()
-	{
-		NewTutorialMng.GetInstance().ShowTouch(m_BlackPanel, m_TouchList[m_iEventStep], m_iMessageIndex + m_iEventStep);
-		m_iEventStep++;
 	}
 
 	void Touch0()

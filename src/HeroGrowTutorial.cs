@@ -1,41 +1,21 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Tutorial step HERO_GROW: levels up the tutorial hero on the top floor. TT0 opens its hero
 /// menu, TT1 the level panel, TT2 starts the auto level-up, whose full bar ends the step itself
 /// (PanelHeroLevel sends CS_TUTORIAL at this step); then TT3 closes the panel.
 /// </summary>
-public class HeroGrowTutorial : MonoBehaviour
+public class HeroGrowTutorial : TouchTutorial
 {
 	const int TOUCH_COUNT = 4;
 
-	int m_iEventStep = 0;
-	int m_iMessageIndex = 100700;
-	Transform m_BlackPanel;
-	List<GameObject> m_TouchList = new List<GameObject>();
-
 	public void InitControl()
 	{
-		m_BlackPanel = transform.FindChild("BlackPanel");
 
-		for (int i = 0; i < TOUCH_COUNT; i++)
-		{
-			m_TouchList.Add(transform.FindChild("TT" + i).gameObject);
-			m_TouchList[i].SetActive(false);
-			UIButtonMessage button = m_TouchList[i].transform.FindChild("Button").GetComponent<UIButtonMessage>();
-			button.target = gameObject;
-			button.functionName = "Touch" + i;
-		}
+		InitTouches(TOUCH_COUNT, 100700);
 
 		MessageEvent();
 		NewTutorialMng.GetInstance().RegistHandler(MessageEvent);
-	}
-
-	void MessageEvent()
-	{
-		NewTutorialMng.GetInstance().ShowTouch(m_BlackPanel, m_TouchList[m_iEventStep], m_iMessageIndex + m_iEventStep);
-		m_iEventStep++;
 	}
 
 	void Touch0()

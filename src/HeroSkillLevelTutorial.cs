@@ -1,39 +1,19 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Tutorial step HERO_SKILL_LEVEL: TT0 opens the hero list, TT1 opens the first hero's SKILL tab, TT2
 /// raises its skill and ends the step.
 /// </summary>
-public class HeroSkillLevelTutorial : MonoBehaviour
+public class HeroSkillLevelTutorial : TouchTutorial
 {
 	const int TOUCH_COUNT = 3;
 
-	int m_iEventStep = 0;
-	int m_iMessageIndex = 101300;
-	Transform m_BlackPanel;
-	List<GameObject> m_TouchList = new List<GameObject>();
-
 	public void InitControl()
 	{
-		m_BlackPanel = transform.FindChild("BlackPanel");
 
-		for (int i = 0; i < TOUCH_COUNT; i++)
-		{
-			m_TouchList.Add(transform.FindChild("TT" + i).gameObject);
-			m_TouchList[i].SetActive(false);
-			UIButtonMessage button = m_TouchList[i].transform.FindChild("Button").GetComponent<UIButtonMessage>();
-			button.target = gameObject;
-			button.functionName = "Touch" + i;
-		}
+		InitTouches(TOUCH_COUNT, 101300);
 
 		MessageEvent();
-	}
-
-	void MessageEvent()
-	{
-		NewTutorialMng.GetInstance().ShowTouch(m_BlackPanel, m_TouchList[m_iEventStep], m_iMessageIndex + m_iEventStep);
-		m_iEventStep++;
 	}
 
 	void Touch0()

@@ -1,40 +1,20 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Tutorial step INVADE_PVE: TT0 opens the invasion panel at its PVE tab, TT1 shows the first
 /// stage and leaves the choice and the fight to the player. The step is done once the fight is
 /// chosen; the result panel's tutorial button (PanelResultEx.OnTutorial) then shows the next step.
 /// </summary>
-public class InvadePVETutorial : MonoBehaviour
+public class InvadePVETutorial : TouchTutorial
 {
 	const int TOUCH_COUNT = 2;
 
-	int m_iEventStep = 0;
-	int m_iMessageIndex = 101100;
-	Transform m_BlackPanel;
-	List<GameObject> m_TouchList = new List<GameObject>();
-
 	public void InitControl()
 	{
-		m_BlackPanel = transform.FindChild("BlackPanel");
 
-		for (int i = 0; i < TOUCH_COUNT; i++)
-		{
-			m_TouchList.Add(transform.FindChild("TT" + i).gameObject);
-			m_TouchList[i].SetActive(false);
-			UIButtonMessage button = m_TouchList[i].transform.FindChild("Button").GetComponent<UIButtonMessage>();
-			button.target = gameObject;
-			button.functionName = "Touch" + i;
-		}
+		InitTouches(TOUCH_COUNT, 101100);
 
 		MessageEvent();
-	}
-
-	void MessageEvent()
-	{
-		NewTutorialMng.GetInstance().ShowTouch(m_BlackPanel, m_TouchList[m_iEventStep], m_iMessageIndex + m_iEventStep);
-		m_iEventStep++;
 	}
 
 	void Touch0()
