@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameStart;
 
 /// <summary>
 /// The battle HUD of a venture fight (job 60): the player's skill buttons, a hero's skill button and
@@ -11,34 +12,6 @@ using Xunit;
 /// </summary>
 public class BattleHudTests
 {
-	const int BATTLE_FRAMES = 60 * 300;
-
-	static T Shown<T>() where T : Component
-	{
-		T t = GameStart.Find<T>();
-		return (t != null && t.gameObject.activeInHierarchy) ? t : null;
-	}
-
-	static void Wait(Func<bool> cond, string what, int frames = 3000)
-	{
-		if (!GameStart.RunUntil(cond, frames))
-			throw new Exception("never: " + what);
-	}
-
-	static void Press(Component panel, string path, string prefabFunction = null)
-	{
-		Send(panel.transform.Find(path).GetComponent<UIButtonMessage>(), panel, prefabFunction);
-	}
-
-	static void Send(UIButtonMessage button, Component panel, string prefabFunction)
-	{
-		if (button.target == null)
-			button.target = panel.gameObject;
-		if (string.IsNullOrEmpty(button.functionName))
-			button.functionName = prefabFunction;
-		button.OnClick();
-	}
-
 	/// <summary>Venture 3 (its boss makes the fight last) from the chapter map, up to the fight's HUD.</summary>
 	static void StartVenture(GameStart game)
 	{

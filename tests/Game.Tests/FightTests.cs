@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static GameStart;
 
 /// <summary>
 /// The fight jobs (issue 7) from the main page through the fight to its result, as the player's
@@ -8,33 +9,6 @@ using Xunit;
 /// </summary>
 public class FightTests
 {
-	const int BATTLE_FRAMES = 60 * 300;
-
-	static T Shown<T>() where T : Component
-	{
-		T t = GameStart.Find<T>();
-		return (t != null && t.gameObject.activeInHierarchy) ? t : null;
-	}
-
-	static void Wait(Func<bool> cond, string what, int frames = 3000)
-	{
-		if (!GameStart.RunUntil(cond, frames))
-			throw new Exception("never: " + what);
-	}
-
-	/// <summary>A button on a panel: its message goes to its target, or, where the prefab wires the
-	/// target (not the code), to the panel it sits on; prefabFunction is the prefab's function name
-	/// where the code sets none.</summary>
-	static void Press(Component panel, string path, string prefabFunction = null)
-	{
-		UIButtonMessage button = panel.transform.Find(path).GetComponent<UIButtonMessage>();
-		if (button.target == null)
-			button.target = panel.gameObject;
-		if (string.IsNullOrEmpty(button.functionName))
-			button.functionName = prefabFunction;
-		button.OnClick();
-	}
-
 	static PanelMainPage Venture(GameStart game)
 	{
 		PanelMainPage page = game.Login();

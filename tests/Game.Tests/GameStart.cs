@@ -58,6 +58,39 @@ public sealed class GameStart : IDisposable
 		return UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
 	}
 
+	/// <summary>Game frames a fight may take (60 frames a game second).</summary>
+	public const int BATTLE_FRAMES = 60 * 300;
+
+	/// <summary>The live object of type T, when it is active.</summary>
+	public static T Shown<T>() where T : Component
+	{
+		T t = Find<T>();
+		return (t != null && t.gameObject.activeInHierarchy) ? t : null;
+	}
+
+	public static void Wait(Func<bool> cond, string what, int frames = 3000)
+	{
+		if (!RunUntil(cond, frames))
+			throw new Exception("never: " + what);
+	}
+
+	/// <summary>A button on a panel: its message goes to its target, or, where the prefab wires the
+	/// target (not the code), to the panel it sits on; prefabFunction is the prefab's function name
+	/// where the code sets none.</summary>
+	public static void Press(Component panel, string path, string prefabFunction = null)
+	{
+		Send(panel.transform.Find(path).GetComponent<UIButtonMessage>(), panel, prefabFunction);
+	}
+
+	public static void Send(UIButtonMessage button, Component panel, string prefabFunction)
+	{
+		if (button.target == null)
+			button.target = panel.gameObject;
+		if (string.IsNullOrEmpty(button.functionName))
+			button.functionName = prefabFunction;
+		button.OnClick();
+	}
+
 	/// <summary>What the player's tap on a button does: its UIButtonMessage sends its message.</summary>
 	public static void Click(Transform button)
 	{

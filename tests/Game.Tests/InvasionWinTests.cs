@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static GameStart;
 
 /// <summary>
 /// Invasions won: the attacking heroes go down the defender's floors, beat the defenders, and
@@ -8,31 +9,6 @@ using Xunit;
 /// </summary>
 public class InvasionWinTests
 {
-	const int BATTLE_FRAMES = 60 * 300;
-
-	static T Shown<T>() where T : Component
-	{
-		T t = GameStart.Find<T>();
-		return (t != null && t.gameObject.activeInHierarchy) ? t : null;
-	}
-
-	static void Wait(Func<bool> cond, string what, int frames = 3000)
-	{
-		if (!GameStart.RunUntil(cond, frames))
-			throw new Exception("never: " + what);
-	}
-
-	/// <summary>A button whose target and function the prefab wires: its message goes to the panel.</summary>
-	static void Press(Component panel, string path, string prefabFunction)
-	{
-		UIButtonMessage button = panel.transform.Find(path).GetComponent<UIButtonMessage>();
-		if (button.target == null)
-			button.target = panel.gameObject;
-		if (string.IsNullOrEmpty(button.functionName))
-			button.functionName = prefabFunction;
-		button.OnClick();
-	}
-
 	/// <summary>Heroes 5, 6 and 7 into the attack slots, no support hero, then the fight runs on its own
 	/// to the result screen, which shows the gold won; the fight's top bar counted it over from the
 	/// defender's side as the floors fell.</summary>

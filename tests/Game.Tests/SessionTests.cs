@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameStart;
 
 /// <summary>
 /// The session around the screens: reconnect and heartbeat, level-up, invasion alerts, the
@@ -33,17 +34,6 @@ public class SessionTests
 			game.Server.Push(server::GameServer.StandInServer.Msg("SC_HERATBEAT"));
 			Assert.True(GameStart.RunUntil(() => game.Log.Contains("[server] game -> CS_HERATBEAT")), "no heartbeat answer\n" + game.Log);
 		}
-	}
-
-	static T Shown<T>() where T : Component
-	{
-		T t = GameStart.Find<T>();
-		return (t != null && t.gameObject.activeInHierarchy) ? t : null;
-	}
-
-	static void Wait(Func<bool> cond, string what, int frames = 3000)
-	{
-		Assert.True(GameStart.RunUntil(cond, frames), "never: " + what);
 	}
 
 	[Fact]
