@@ -43,6 +43,13 @@ public class FloorProcessor : GeneralProcessor
     private void ON_SC_FLOOR_HEROINFOS(Hashtable GPakcet)
     {
         FloorMng.SELF.SetMyFloorHeros(GPakcet);
+        // The go-home heroes after a fight: the main scene comes back and the loading ends.
+        if (GameMng.GAME_TYPE == GAMETYPE.GameType.RESTORE && FloorMng.SELF.GetFloorTableData().DataLoadFinished())
+        {
+            SceneMng.GetInstance().DoEnterMainScene();
+            SceneMng.m_nCurrentLoading = SceneMng.m_nTotalLoading;
+            SceneMng.GetInstance().DestroyLoadingImage();
+        }
     }
 
     /// <summary>

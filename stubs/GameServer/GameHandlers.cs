@@ -143,7 +143,14 @@ namespace GameServer
 		void CS_LOAD_OVER(Session s, Hashtable req) { }
 		void CS_BACKGROUND(Session s, Hashtable req) { }
 		void CS_PUSH_STATE(Session s, Hashtable req) { }
-		void CS_GOHOME(Session s, Hashtable req) { }
+
+		// Back from a fight the client has dropped its hero list: the heroes come again, the floor
+		// heroes last (FINISH), and the client goes home on them.
+		void CS_GOHOME(Session s, Hashtable req)
+		{
+			CS_INVEN_HEROINFOS(s, req);
+			CS_FLOOR_HEROINFOS(s, req);
+		}
 
 		// ---- start-up lists ---------------------------------------------------------------------
 

@@ -56,7 +56,7 @@ public class InvasionWinTests
 			Wait(() => row.gameObject.activeSelf && row.Find("Label_Name").GetComponent<UILabel>().text == "Rival", "the targets");
 			int gold = game.State.Player.Gold, loot = 8000 * game.State.Catalog.InvadeGoldRate / 100;
 			Press(Shown<PanelInvade>(), "PanelInvade/VertList/Grid/0/Button", "OnAttack");
-			AttackAndWin(game, loot);
+			PanelResultEx result = AttackAndWin(game, loot);
 			Assert.Equal(0, Floor.AttackFloor);
 			Assert.Equal(1, game.State.Player.GAttackSucc);
 			Assert.Equal(8000 - loot, game.State.Other(2002).Gold);
@@ -64,6 +64,16 @@ public class InvasionWinTests
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			// The player's own gears, whose floors the defender's replaced, stay quiet.
 			Assert.DoesNotContain("at G_", game.Log);
+
+			// Closing the result goes home: the player's own floors and heroes, the gold with the
+			// loot in the top bar, and the invasion screen again.
+			Wait(() => result.m_BottomCloseButton.activeSelf, "the close button");
+			Send(result.m_BottomCloseButton.GetComponent<UIButtonMessage>(), result, "Close");
+			Wait(() => UIMng.SELF.LoadingImageObject == null && Shown<PanelInvade>() != null, "home and the invasion screen");
+			Assert.Equal(GAMETYPE.GameType.NORMAL, GameMng.GAME_TYPE);
+			Assert.Equal(3 + game.State.Floors.Count, Floor.GetTopFloor().GetFloorIndex());
+			Assert.Equal(game.State.Heroes.Count, HeroMng.GetInstance().GetHeroList().Count);
+			Assert.Equal(game.State.Player.Gold.ToString(), Shown<PanelMainPage>().transform.Find("PanelTop/Label_Gold").GetComponent<UILabel>().text);
 		}
 	}
 
