@@ -208,6 +208,7 @@ public class TutorialStepsTests
 			// The battle's start clears the screens; the tutorial builds its overlay again in it.
 			Wait(game, () => Time.timeScale == 0f && UIMng.SELF.PlayerSkillTutorialObject != null
 				&& UIMng.SELF.PlayerSkillTutorialObject.transform.Find("TT3").gameObject.activeSelf, "the pause on the player skill", 60 * 60);
+			Assert.True(GuardMng.RunningPack());
 			Tap(UIMng.SELF.PlayerSkillTutorialObject.transform, 3);
 			Assert.Equal(1f, Time.timeScale);
 			// The touch opened the first player skill's floor picker.
