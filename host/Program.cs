@@ -9,9 +9,11 @@ namespace Host
 	/// <summary>
 	/// Does Unity's part: builds scene 0 and runs the frame loop at 60 frames a second until the
 	/// game calls Application.Quit. The login server is the one GlobalConfig names.
-	/// The console stands in for the touch screen and the display: a line "tap NAME" taps the
-	/// active button whose path ends in NAME (as soon as one is there); "wait N" lets N seconds
-	/// pass; "show" prints the text of the labels on screen.
+	/// The console stands in for the touch screen, the keyboard and the display: a line "tap NAME"
+	/// taps the active button whose path ends in NAME (as soon as one is there); "type NAME TEXT"
+	/// types TEXT into the input NAME (its label); "pick NAME N" picks entry N (from 0) of the popup
+	/// list NAME; "wait N" lets N seconds pass; "show" prints the text of the labels on screen;
+	/// "buttons" lists the active buttons with their target and function.
 	/// </summary>
 	public static class Program
 	{
@@ -68,12 +70,47 @@ namespace Host
 			}
 			if (line.StartsWith("tap "))
 			{
-				UIButtonMessage button = FindButton(line.Substring(4).Trim());
+				GameObject button = FindButton(line.Substring(4).Trim());
 				if (button == null && waited < TAP_WAIT_FRAMES)
 					return false;
 				Console.WriteLine(button == null ? "[host] no button " + line.Substring(4) : "[host] tap " + Path(button.transform));
-				if (button != null)
-					button.OnClick();
+				if (button != null && !TouchScreen.Tap(button))
+					Console.WriteLine("[host] the button is disabled");
+			}
+			else if (line.StartsWith("type ") || line.StartsWith("pick "))
+			{
+				string[] parts = line.Substring(5).Trim().Split(new[] { ' ' }, 2);
+				Transform t = FindActive(parts[0]);
+				if (t == null && waited < TAP_WAIT_FRAMES)
+					return false;
+				if (t == null)
+					Console.WriteLine("[host] nothing named " + parts[0]);
+				else if (line.StartsWith("type "))
+				{
+					// NGUI's input writes what is typed into its label, where the code reads it.
+					UILabel[] own = t.GetComponents<UILabel>();
+					UILabel label = own.Length > 0 ? own[0] : t.Find("Label").GetComponent<UILabel>();
+					label.text = parts.Length > 1 ? parts[1] : "";
+					Console.WriteLine("[host] typed into " + Path(label.transform) + ": " + label.text);
+				}
+				else
+				{
+					UIPopupList list = t.GetComponentInChildren<UIPopupList>();
+					int n = int.Parse(parts.Length > 1 ? parts[1] : "0");
+					if (list == null || n < 0 || n >= list.items.Count)
+						Console.WriteLine("[host] no entry " + n + " in " + Path(t));
+					else
+					{
+						Console.WriteLine("[host] pick " + Path(list.transform) + ": " + list.items[n]);
+						list.selection = list.items[n];
+					}
+				}
+			}
+			else if (line == "buttons")
+			{
+				foreach (UIButtonMessage b in UnityEngine.Object.FindObjectsOfType<UIButtonMessage>())
+					if (b.gameObject.activeInHierarchy)
+						Console.WriteLine("[button] " + Path(b.transform) + " -> " + (b.target != null ? b.target.name : "(self)") + "." + b.functionName);
 			}
 			else if (line.StartsWith("wait "))
 			{
@@ -91,15 +128,28 @@ namespace Host
 			return true;
 		}
 
-		static UIButtonMessage FindButton(string name)
+		/// <summary>The active button whose path is NAME or ends in /NAME: one with a UIButtonMessage first, else any active object so named.</summary>
+		static GameObject FindButton(string name)
 		{
 			foreach (UIButtonMessage button in UnityEngine.Object.FindObjectsOfType<UIButtonMessage>())
-			{
-				string path = Path(button.transform);
-				if (button.gameObject.activeInHierarchy && (path == name || path.EndsWith("/" + name)))
-					return button;
-			}
+				if (button.gameObject.activeInHierarchy && Matches(button.transform, name))
+					return button.gameObject;
+			Transform t = FindActive(name);
+			return t != null ? t.gameObject : null;
+		}
+
+		static Transform FindActive(string name)
+		{
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+				if (t.gameObject.activeInHierarchy && Matches(t, name))
+					return t;
 			return null;
+		}
+
+		static bool Matches(Transform t, string name)
+		{
+			string path = Path(t);
+			return path == name || path.EndsWith("/" + name);
 		}
 
 		static string Path(Transform t)

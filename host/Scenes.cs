@@ -76,6 +76,10 @@ namespace Host
 			GameObject gridObject = Root("FloorGrid");
 			// One floor a row, stacked downwards.
 			gridObject.AddComponent<UITable>().columns = 1;
+			// What the scene held under the table: the floors' backdrop and the two arrows.
+			Child(gridObject, "Sprite-fGrid");
+			Child(gridObject, "LEFT");
+			Child(gridObject, "RIGHT");
 			FloorGrid grid = gridObject.AddComponent<FloorGrid>();
 			grid.floorFood = FloorPrefab("Floors/FloorFood", Floor.FloorType.FOOD);
 			grid.floorGold = FloorPrefab("Floors/FloorGold", Floor.FloorType.GOLD);

@@ -58,8 +58,12 @@ public class UIButton : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
+	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+
 	private GameObject mTarget;
+	private string mTargetName;	// prefabs.txt: a live object named as the target (UIMng ...), found at the click
 	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
 
 	public GameObject target
 	{
@@ -71,13 +75,50 @@ public class UIButtonMessage : MonoBehaviour
 	// sends functionName to target (or to this object when target is null) with this object as argument.
 	public void OnClick()
 	{
+		if (trigger == Trigger.OnClick)
+			Send();
+	}
+
+	void OnPress(bool isPressed)
+	{
+		if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease))
+			Send();
+	}
+
+	void OnDoubleClick()
+	{
+		if (trigger == Trigger.OnDoubleClick)
+			Send();
+	}
+
+	void Send()
+	{
 		if (!enabled || !gameObject.activeInHierarchy || string.IsNullOrEmpty(functionName))
 			return;
 		Collider c = NGUIFind.Peek<Collider>(gameObject);
 		if (c != null && !c.enabled)
 			return;
+		if (mTarget == null && !string.IsNullOrEmpty(mTargetName))
+			mTarget = GameObject.Find(mTargetName);
 		GameObject receiver = mTarget != null ? mTarget : gameObject;
 		receiver.SendMessage(functionName, gameObject);
+	}
+}
+
+// The touch screen, for the host and the tests: a tap on an object is what NGUI's camera sends to the object
+// under the finger (press, release, click), unless the button is disabled (a disabled UIButton or collider).
+public static class TouchScreen
+{
+	public static bool Tap(GameObject go)
+	{
+		Collider c = NGUIFind.Peek<Collider>(go);
+		UIButton b = NGUIFind.Peek<UIButton>(go);
+		if (!go.activeInHierarchy || (c != null && !c.enabled) || (b != null && !b.isEnabled))
+			return false;
+		go.SendMessage("OnPress", true);
+		go.SendMessage("OnPress", false);
+		go.SendMessage("OnClick");
+		return true;
 	}
 }
 

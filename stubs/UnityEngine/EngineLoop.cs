@@ -450,10 +450,10 @@ namespace UnityEngine
 				object v = null;
 				switch (wf.Kind)
 				{
-					case 0: v = tr.Find(f.Name).m_GameObject; break;
-					case 1: v = tr.Find(f.Name); break;
+					case 0: v = tr.Find(f.Name, true).m_GameObject; break;
+					case 1: v = tr.Find(f.Name, true); break;
 					case 2:
-						GameObject child = tr.Find(f.Name).m_GameObject;
+						GameObject child = tr.Find(f.Name, true).m_GameObject;
 						v = child.FindComponent(f.FieldType) ?? AddComponent(child, f.FieldType, 1);
 						break;
 					case 3: v = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)); break;
@@ -1029,6 +1029,7 @@ namespace UnityEngine
 			List<Component[]> pairs = new List<Component[]>();
 			GameObject root = CopyStructure(go, null, map, pairs);
 			root.m_Name = go.m_Name + "(Clone)";
+			root.m_Cloned = true;
 			Transform st = go.m_Transform, dt = root.m_Transform;
 			dt.m_LocalPosition = st.position;
 			dt.m_LocalRotation = st.rotation;
@@ -1045,6 +1046,7 @@ namespace UnityEngine
 			GameObject dst = new GameObject(src.m_Name, parent != null && src.m_ActiveSelf);
 			dst.tag = src.tag;
 			dst.layer = src.layer;
+			dst.m_Transform.m_Absent = src.m_Transform.m_Absent;
 			map[src] = dst;
 			map[src.m_Transform] = dst.m_Transform;
 			if (parent != null)

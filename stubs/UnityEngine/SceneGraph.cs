@@ -95,6 +95,7 @@ namespace UnityEngine
 		internal readonly List<Component> m_Components = new List<Component>();
 		internal bool m_ActiveSelf = true;
 		internal bool m_Asset;       // prefab template root: never live in the scene
+		internal bool m_Cloned;      // made by Instantiate
 		internal bool m_DontDestroy;
 		string m_Tag = "Untagged";
 		internal int m_Layer;
@@ -342,6 +343,8 @@ namespace UnityEngine
 		internal Vector3 m_LocalPosition = Vector3.zero;
 		internal Quaternion m_LocalRotation = Quaternion.identity;
 		internal Vector3 m_LocalScale = Vector3.one;
+		internal HashSet<string> m_Absent;	// children the prefab lacked (prefabs.txt "path!"; "*": all)
+		internal bool m_GotClone;			// the code put a clone under this one
 
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
@@ -435,6 +438,8 @@ namespace UnityEngine
 			m_Parent = parent;
 			if (parent != null)
 				parent.m_Children.Add(this);
+			if (parent != null && m_GameObject.m_Cloned)
+				parent.m_GotClone = true;
 			if (worldPositionStays)
 			{
 				position = pos;
@@ -464,8 +469,13 @@ namespace UnityEngine
 		}
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
-		// The view rule: scenes and prefabs are not in the source, so a missing child is made (empty, active).
-		public Transform Find(string name)
+		// The view rule: scenes and prefabs are not in the source, so a missing child is made (empty, active);
+		// not under a parent whose children the code adds (an NGUI grid, table or root that the code put a clone
+		// under: list rows, cards, panels), nor where the prefab had none: those are not found.
+		public Transform Find(string name) { return Find(name, false); }
+
+		// make: a child that the prefab or scene holds (prefabs.txt, wired fields) is made wherever it is.
+		internal Transform Find(string name, bool make)
 		{
 			if (m_Destroyed)
 				throw new MissingReferenceException("The object of type 'Transform' has been destroyed but you are still trying to access it.");
@@ -477,6 +487,8 @@ namespace UnityEngine
 				Transform next = cur.FindDirect(part);
 				if (next == null)
 				{
+					if (!make && (cur.HoldsRows() || (cur.m_Absent != null && (cur.m_Absent.Contains(part) || cur.m_Absent.Contains("*")))))
+						return null;
 					GameObject go = new GameObject(part);
 					go.m_Layer = cur.m_GameObject.m_Layer;
 					go.m_Transform.SetParent(cur, false);
@@ -487,6 +499,16 @@ namespace UnityEngine
 			return cur;
 		}
 		public Transform FindChild(string name) { return Find(name); }
+
+		bool HoldsRows()
+		{
+			if (!m_GotClone)
+				return false;
+			foreach (Component c in m_GameObject.m_Components)
+				if (c.GetType().Name == "UIGrid" || c.GetType().Name == "UITable" || c.GetType().Name == "UIRoot")
+					return true;
+			return false;
+		}
 
 		internal Transform FindDirect(string name)
 		{

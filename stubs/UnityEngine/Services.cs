@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine: Time, Debug, Application, PlayerPrefs, Resources, WWW, AsyncOperation, Input, Screen, SystemInfo, Random.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.Json;
@@ -253,7 +255,8 @@ namespace UnityEngine
 
 	// Assets. Prefabs come from Assets/Resources/prefabs.txt, one prefab a line ('#' starts a comment):
 	//   <path> <RootScript> ... <child/path>=<ScriptA>,<ScriptB> ...
-	// A plain token is a component type (simple class name) on the root; "x/y=A,B" adds A and B on the child x/y.
+	// A plain token is a component type (simple class name) on the root; "x/y=A,B" adds A and B on the child x/y;
+	// the other tokens (buttons, inactive and absent children, values) are listed at BuildPrefab.
 	// The result is an inactive template (not a scene object); Instantiate makes active copies.
 	public static class Resources
 	{
@@ -370,9 +373,12 @@ namespace UnityEngine
 							string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 							if (parts.Length == 0)
 								continue;
-							string[] rest = new string[parts.Length - 1];
-							Array.Copy(parts, 1, rest, 0, rest.Length);
-							s_PrefabList[parts[0]] = rest;
+							// a later line with the same path goes on with the same prefab
+							string[] before;
+							List<string> rest = new List<string>(s_PrefabList.TryGetValue(parts[0], out before) ? before : new string[0]);
+							for (int i = 1; i < parts.Length; i++)
+								rest.Add(parts[i]);
+							s_PrefabList[parts[0]] = rest.ToArray();
 						}
 					}
 				}
@@ -388,13 +394,55 @@ namespace UnityEngine
 			return go;
 		}
 
+		// Tokens after the path: "Script" on the root; "child/path=ScriptA,ScriptB" (or "child/path=": the child
+		// is there); "-child/path": the child is there, inactive; "child/path!": the prefab has no such child
+		// ("child/path/*!": the code adds all its children), so lookups find nothing; "child/path>Function",
+		// "child/path>Function@Target", "child/path>OnPress:Function": the button's UIButtonMessage (path "." is
+		// the root; the target is the root unless named: "." , a path in the prefab, or a live object's name);
+		// "child/path:Type.member=value": a part's value (numbers, true/false, enum names, vectors as 1,2,3,4,
+		// objects as a path in the prefab or a prefab's path).
 		static GameObject BuildPrefab(string path, string[] tokens)
 		{
 			GameObject root = NewTemplate(LastSegment(path));
+			List<GameObject> inactive = new List<GameObject>();
 			foreach (string token in tokens)
 			{
+				if (token.StartsWith("-"))
+				{
+					inactive.Add(Part(root, token.Substring(1)));
+					continue;
+				}
+				if (token.EndsWith("!"))
+				{
+					string child = token.Substring(0, token.Length - 1);
+					int slash = child.LastIndexOf('/');
+					Transform parent = slash < 0 ? root.transform : Part(root, child.Substring(0, slash)).transform;
+					if (parent.m_Absent == null)
+						parent.m_Absent = new HashSet<string>();
+					parent.m_Absent.Add(child.Substring(slash + 1));
+					continue;
+				}
+				int gt = token.IndexOf('>');
+				if (gt > 0)
+				{
+					SetButton(root, Part(root, token.Substring(0, gt)), token.Substring(gt + 1));
+					continue;
+				}
+				int colon = token.IndexOf(':');
 				int eq = token.IndexOf('=');
-				GameObject target = eq < 0 ? root : root.transform.Find(token.Substring(0, eq)).gameObject;
+				if (colon > 0 && eq > colon)
+				{
+					string member = token.Substring(colon + 1, eq - colon - 1);
+					int dot = member.LastIndexOf('.');
+					Type ct = EngineLoop.ResolveType(member.Substring(0, dot));
+					GameObject at = Part(root, token.Substring(0, colon));
+					if (ct == null || !typeof(Component).IsAssignableFrom(ct))
+						Debug.LogWarning("prefabs.txt: " + path + ": no component class in '" + token + "'");
+					else
+						SetMember(root, at.FindComponent(ct) ?? at.AddComponent(ct), member.Substring(dot + 1), token.Substring(eq + 1));
+					continue;
+				}
+				GameObject target = eq < 0 ? root : Part(root, token.Substring(0, eq));
 				string names = eq < 0 ? token : token.Substring(eq + 1);
 				foreach (string n in names.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 				{
@@ -405,8 +453,96 @@ namespace UnityEngine
 						target.AddComponent(t);
 				}
 			}
+			foreach (GameObject go in inactive)
+				go.m_ActiveSelf = false;
 			EngineLoop.WireArrays(root);
 			return root;
+		}
+
+		static GameObject Part(GameObject root, string path)
+		{
+			return path == "." ? root : root.transform.Find(path, true).gameObject;
+		}
+
+		// Function[@Target] for a click, or OnPress:Function[@Target] / OnRelease:... / OnDoubleClick:... (a
+		// message of its own on the same button).
+		static void SetButton(GameObject root, GameObject button, string spec)
+		{
+			Type mt = EngineLoop.ResolveType("UIButtonMessage");
+			string target = null;
+			int at = spec.IndexOf('@');
+			if (at >= 0)
+			{
+				target = spec.Substring(at + 1);
+				spec = spec.Substring(0, at);
+			}
+			string trigger = null;
+			int colon = spec.IndexOf(':');
+			if (colon >= 0)
+			{
+				trigger = spec.Substring(0, colon);
+				spec = spec.Substring(colon + 1);
+			}
+			Component msg = trigger == null ? button.FindComponent(mt) : null;
+			if (msg == null)
+				msg = button.AddComponent(mt);
+			if (trigger != null)
+				SetMember(root, msg, "trigger", trigger);
+			SetMember(root, msg, "functionName", spec);
+			if (target == null || target == "." || Inside(root, target) != null)
+				SetMember(root, msg, "target", target ?? ".");
+			else
+				SetMember(root, msg, "mTargetName", target);
+		}
+
+		// A part of the prefab that is there, without making it.
+		static Transform Inside(GameObject root, string path)
+		{
+			Transform t = root.transform;
+			foreach (string part in path.Split('/'))
+				if (t != null)
+					t = t.FindDirect(part);
+			return t;
+		}
+
+		static void SetMember(GameObject root, Component c, string name, string value)
+		{
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			FieldInfo f = null;
+			PropertyInfo p = null;
+			for (Type t = c.GetType(); t != null && f == null && p == null; t = t.BaseType)
+			{
+				f = t.GetField(name, flags | BindingFlags.DeclaredOnly);
+				p = f == null ? t.GetProperty(name, flags | BindingFlags.DeclaredOnly) : null;
+			}
+			if (f == null && p == null)
+			{
+				Debug.LogWarning("prefabs.txt: " + root.name + ": " + c.GetType().Name + " has no member '" + name + "'");
+				return;
+			}
+			Type type = f != null ? f.FieldType : p.PropertyType;
+			object v;
+			if (type == typeof(string))
+				v = value;
+			else if (type.IsEnum)
+				v = Enum.Parse(type, value);
+			else if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4))
+			{
+				float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, CultureInfo.InvariantCulture));
+				v = type == typeof(Vector2) ? new Vector2(n[0], n[1]) : type == typeof(Vector3) ? (object)new Vector3(n[0], n[1], n[2]) : new Vector4(n[0], n[1], n[2], n[3]);
+			}
+			else if (typeof(Object).IsAssignableFrom(type))
+			{
+				Transform inside = value == "." ? root.transform : Inside(root, value);
+				GameObject go = inside != null ? inside.gameObject : Load(value, typeof(GameObject)) as GameObject;
+				v = go == null ? null : type == typeof(GameObject) ? go : type == typeof(Transform) ? (object)go.transform : go.GetComponent(type);
+			}
+			else
+				v = Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+			if (f != null)
+				f.SetValue(c, v);
+			else
+				p.SetValue(c, v);
 		}
 
 		internal static void ClearCache()

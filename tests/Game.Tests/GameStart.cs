@@ -91,10 +91,10 @@ public sealed class GameStart : IDisposable
 		button.OnClick();
 	}
 
-	/// <summary>What the player's tap on a button does: its UIButtonMessage sends its message.</summary>
+	/// <summary>The player's tap on a button (press, release, click, as NGUI's camera sends them).</summary>
 	public static void Click(Transform button)
 	{
-		button.GetComponent<UIButtonMessage>().OnClick();
+		TouchScreen.Tap(button.gameObject);
 	}
 
 	/// <summary>The title's start button, then frames until the main page shows.</summary>
