@@ -31,6 +31,21 @@ using System.Collections;
 			m_ProtocolMap[ "SC_PLAYER_MAIN_INFO" ] = new ProtocolHandler( ON_SC_PLAYER_MAIN_INFO ) ;
 			m_ProtocolMap[ "SC_RBOX_INFO" ] = new ProtocolHandler( ON_SC_RBOX_INFO ) ;
 			m_ProtocolMap[ "SC_TAKE_RBOX" ] = new ProtocolHandler( ON_SC_TAKE_RBOX ) ;
+			m_ProtocolMap[ "SC_BARRIER_ITEM" ] = new ProtocolHandler( ON_SC_BARRIER_ITEM ) ;
+		}
+
+		/// <summary>
+		/// A shield bought in the shop or the shield window: SEC is its time from now, CRY the
+		/// crystals left; PanelShield.ShieldType names the shield the buyer chose.
+		/// </summary>
+		private void ON_SC_BARRIER_ITEM( Hashtable GPakcet )
+		{
+			PlayerData.CURRENTPLAYER.SetShieldTime( long.Parse( GPakcet[ "SEC" ].ToString() ) ) ;
+			PlayerData.CURRENTPLAYER.CP = int.Parse( GPakcet[ "CRY" ].ToString() ) ;
+			int item = PanelShield.GetShieldItem() ;
+			if( item != 0 )
+				MsgBoxMng.GetInstance().ShowMessageBox_None( StringMng.GetInstance().Get( 1231 , ShopTable.GetInstance().GetItemName( item ) , "1" ) ) ;
+			UIMng.SELF.UpdateShieldUICrystal() ;
 		}
 		
 		private void ON_SC_ASYNCGF( Hashtable GPakcet )

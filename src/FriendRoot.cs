@@ -31,6 +31,14 @@ public class FriendRoot : MonoBehaviour
 	{
 		m_bEnableBtn = true;
 		
+		// The friend's hero view of ShowInfo, shut until a hero is shown, with its hero card.
+		m_FriendInfo = transform.FindChild("PanelFriendInfo").gameObject;
+		if (m_FriendPrefab == null)
+		{
+			m_FriendInfo.SetActive(false);
+			m_FriendPrefab = NGUITools.AddChild(m_FriendInfo.transform.FindChild("HeroBaseInfo").gameObject, UIMng.SELF.HeroCardObject);
+		}
+		
 		m_Category[FRIEND_TYPE] 	= transform.FindChild("PanelFriend").gameObject;
 		m_BtnArray[FRIEND_TYPE] 	= transform.FindChild("PanelBack").FindChild("Button_Friend").gameObject;
 		m_BtnArray[FRIEND_TYPE].GetComponent<UIButtonMessage>().target  = gameObject;

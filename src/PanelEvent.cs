@@ -164,7 +164,7 @@ public class PanelEvent : GeneralBehaviour
 	}
 
 	/// <summary>
-	/// The rewards of the first crystal purchase (CrystalTable, from SC_REQ_CRINFOS).
+	/// The rewards of the first crystal purchase (CrystalTable, from the login's SC_FIRST_BONUS or SC_REQ_CRINFOS).
 	/// </summary>
 	private void ShowFirstBuy()
 	{

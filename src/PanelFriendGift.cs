@@ -54,6 +54,9 @@ public class PanelFriendGift : GeneralBehaviour
 	/// </summary>
 	public void AddGiftList()
 	{
+		// Before InitControl the gifts wait in GiftTable; InitControl draws them.
+		if (m_Grid == null)
+			return;
 		List<GiftTable.BpGiftBox> newList = GiftTable.GetInstance().GetBpGiftList();
 		foreach (GiftTable.BpGiftBox gift in newList)
 		{

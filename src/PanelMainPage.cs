@@ -46,6 +46,10 @@ public class PanelMainPage : GeneralBehaviour
 		top.FindChild("Button_Player").GetComponent<UIButtonMessage>().functionName = "ShowPlayerInfoHelp";
 		top.FindChild("Button_Crystal").GetComponent<UIButtonMessage>().functionName = "ShowShopCrystal2";
 		top.FindChild("VipButton").GetComponent<UIButtonMessage>().functionName = "ShowPanelVip";
+		// The shield time it shows opens the shield window (UIMng.ShowShieldUI).
+		UIButtonMessage shield = top.FindChild("Label_SHIELD").GetComponent<UIButtonMessage>();
+		shield.target = uiMng;
+		shield.functionName = "ShowShieldUI";
 
 		AddListener(EventDefine.UPDATE_MAIN_PAGE_BUTTON_POS, OnUpdateButtons);
 		AddListener(EventDefine.SET_FUNCTION_OPEN, OnFunctionOpen);

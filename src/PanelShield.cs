@@ -4,8 +4,9 @@ using System.Collections;
 /// <summary>
 /// Shield (peace protection) shop: the four shield items with their prices, the player's crystals
 /// and the shield time left. A purchase sends CS_BUY_ITEM; the server answers SC_BARRIER_ITEM with
-/// the new shield time and crystal total. Short of crystals, the player goes to the crystal shop,
-/// which brings this window back when it closes.
+/// the new shield time and crystal total, which CollectionProcessor applies wherever the shield was
+/// bought. Short of crystals, the player goes to the crystal shop, which brings this window back
+/// when it closes.
 /// </summary>
 public class PanelShield : GeneralBehaviour
 {
@@ -25,11 +26,13 @@ public class PanelShield : GeneralBehaviour
 		ConstValueTable.VALUE_TYPE.BARRIER_ITEM4,
 	};
 
-	private int m_BuyIndex = -1;
-
-	void Awake()
+	/// <summary>
+	/// The shield item ShieldType names, 0 when none.
+	/// </summary>
+	public static int GetShieldItem()
 	{
-		AddProtocolListener("SC_BARRIER_ITEM", OnBarrierItem);
+		int index = System.Array.IndexOf(SHIELD_TYPES, ShieldType);
+		return index < 0 ? 0 : SHIELD_ITEMS[index];
 	}
 
 	public void InitControl()
@@ -96,24 +99,8 @@ public class PanelShield : GeneralBehaviour
 			return;
 		}
 
-		m_BuyIndex = index;
 		CS_BUY_ITEM packet = new CS_BUY_ITEM(item.id, 1);
 		ConnectMng.GetInstance().SendPacket(packet, new string[] { "SC_BARRIER_ITEM" });
-	}
-
-	/// <summary>
-	/// SEC is the shield time in seconds from now and CRY the crystals left.
-	/// </summary>
-	private void OnBarrierItem(Hashtable packet)
-	{
-		PlayerData.CURRENTPLAYER.SetShieldTime(long.Parse(packet["SEC"].ToString()));
-		PlayerData.CURRENTPLAYER.CP = int.Parse(packet["CRY"].ToString());
-
-		if (m_BuyIndex != -1)
-			MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1231, ShopTable.GetInstance().GetItemName(SHIELD_ITEMS[m_BuyIndex]), "1"));
-		m_BuyIndex = -1;
-
-		SetCrystalData();
 	}
 
 	void OnClose()

@@ -12,6 +12,7 @@ public class VIPProcessor : GeneralProcessor
     {
         m_ProtocolMap["SC_VIPINFO"] = ON_SC_VIPINFO;
         m_ProtocolMap["SC_REQ_CRINFOS"] = ON_SC_REQ_CRINFOS;        
+        m_ProtocolMap["SC_FIRST_BONUS"] = delegate(Hashtable GPakcet) { CrystalTable.GetInstance().SetReward(GPakcet); };
     }
 
     void ON_SC_REQ_CRINFOS(Hashtable GPakcet)

@@ -72,6 +72,11 @@ namespace TServer
 			}
 			catch (Exception e)
 			{
+				// A socket that never connected is not handed out: the callers' error paths
+				// disconnect ClientSocket when there is one, which .NET refuses on it.
+				socket.Close();
+				if (m_Socket == socket)
+					m_Socket = null;
 				if (!m_bClosed)
 					Fail(e);
 				return;

@@ -256,6 +256,7 @@ namespace GameServer
 		public int[] RentHours = { 24, 72, 168 }, RentCr = { 10, 25, 50 };
 		public Dictionary<int, int> ChapterRewards = new Dictionary<int, int>(); // chapter*10+step -> gift box id
 		public int AchievementCr = 10;
+		public int MasteryResetCr = 10;                                          // the client's MasteryMng.INIT_COST
 		public int HelloBp = 10, DailyActiveCr = 10;
 		public int SpendPerLottery = 100;
 		public List<int> LotteryItems = new List<int>();

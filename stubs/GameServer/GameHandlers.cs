@@ -108,7 +108,7 @@ namespace GameServer
 				s.Send(Msg("SC_CH_LOGIN_FAIL", "KEY", Text(req, "KEY"), "REASON", p.Created ? "NOKEY" : "NOCHAR"));
 				return;
 			}
-			s.LoggedIn = true;
+			TakeOver(s);
 			s.Send(PlayerInfo());
 			s.Send(Msg("SC_NOTICE", "NOTICE", Settings.Notice));
 			s.Send(VipInfo());
@@ -128,8 +128,22 @@ namespace GameServer
 				s.Send(Msg("SC_FAILPACKET", "pkName", "CS_RELOGIN", "reason", "NOKEY"));
 				return;
 			}
-			s.LoggedIn = true;
+			TakeOver(s);
 			s.Send(Msg("RESUCCPACKET", "pkName", "CS_RELOGIN"));
+		}
+
+		/// <summary>The account logs in on s: a game session still logged in elsewhere is told so
+		/// (GC_DUPPLAYER, the client then logs out) and gets no more pushes.</summary>
+		void TakeOver(Session s)
+		{
+			Session[] older;
+			lock (m_Sessions) older = m_Sessions.Where(o => o != s && o.IsGame && o.LoggedIn).ToArray();
+			foreach (Session o in older)
+			{
+				o.LoggedIn = false;
+				o.Send(Msg("GC_DUPPLAYER"));
+			}
+			s.LoggedIn = true;
 		}
 
 		void CS_CLOSECLIENT(Session s, Hashtable req)
@@ -284,7 +298,7 @@ namespace GameServer
 		void CS_REQ_MASTERY(Session s, Hashtable req)
 		{
 			Hashtable msg = MasteryInfo("SC_REQ_MASTERY");
-			msg["COST"] = (10 * (State.Masteries.Sum(m => m.Count) + 1)).ToString();
+			msg["COST"] = State.Catalog.MasteryResetCr.ToString();
 			s.Send(msg);
 		}
 
@@ -302,8 +316,7 @@ namespace GameServer
 
 		void CS_RESET_MASTERY(Session s, Hashtable req)
 		{
-			int cost = 10 * State.Masteries.Sum(m => m.Count);
-			bool ok = State.Spend(0, 0, cost);
+			bool ok = State.Spend(0, 0, State.Catalog.MasteryResetCr);
 			int count = State.Masteries.Sum(m => m.Count);
 			if (ok) State.Masteries.Clear();
 			s.Send(Msg("SC_RESET_MASTERY", "COUNT", ok ? count : 0, "CRY", State.Player.Cr));
@@ -326,14 +339,14 @@ namespace GameServer
 			s.Send(Msg("SC_SDK_WEB", "TYPE", Text(req, "TYPE"), "TOKEN", State.Uid + ":" + State.Player.Key, "URL", ""));
 		}
 
-		/// <summary>Which activities run (pushed at login): the crystal-spend lottery and return, when their rules exist.</summary>
+		/// <summary>Which activities run (pushed at login): the crystal-spend lottery and return, when their rules exist, and the timed discount when set.</summary>
 		Hashtable ActivityOpen()
 		{
 			Hashtable info = new Hashtable();
 			info["CONSUMELOTTERY"] = State.Catalog.LotteryItems.Count > 0 ? "1" : "0";
 			info["CONSUMERETURN"] = State.Catalog.SpendReturn.Count > 0 ? "1" : "0";
 			info["DAILYRETURN"] = "0";
-			info["TIMERDISCOUNT"] = "0";
+			info["TIMERDISCOUNT"] = Settings.TimerDiscount ? "1" : "0";
 			return Msg("SC_ACTIVITY_OPEN", "INFO", info);
 		}
 	}

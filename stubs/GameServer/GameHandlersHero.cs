@@ -164,7 +164,7 @@ namespace GameServer
 				"GOLD", p.Gold, "FOOD", p.Food, "CR", p.Cr));
 		}
 
-		/// <summary>Sells heroes off the floors for food (HeroSellFood per level); H lists those sold, FOOD the new total.</summary>
+		/// <summary>Sells heroes off the floors for food (HeroSellFood a hero, the hero table's SellPrice); H lists those sold, FOOD the new total.</summary>
 		void CS_DELETE_HEROS(Session s, Hashtable req)
 		{
 			List<int> sold = new List<int>();
@@ -172,7 +172,7 @@ namespace GameServer
 			{
 				HeroState hero = State.Hero(handle);
 				if (hero == null || hero.Floor != -1 || hero.Handle == State.Player.HelperHandle) continue;
-				State.Player.Food += State.Catalog.HeroSellFood * hero.Lv;
+				State.Player.Food += State.Catalog.HeroSellFood;
 				State.Heroes.Remove(hero);
 				sold.Add(handle);
 			}

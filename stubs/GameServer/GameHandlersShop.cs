@@ -278,10 +278,10 @@ namespace GameServer
 			if (reason == "Succ") s.Send(AllItems());
 		}
 
-		/// <summary>No timed discount runs: no time left.</summary>
+		/// <summary>The timed discount's time left: to the week's end while it runs, else none.</summary>
 		void CS_REQUEST_TIMER_DISCOUNT(Session s, Hashtable req)
 		{
-			s.Send(Msg("SC_REQUEST_TIMER_DISCOUNT", "TIME", Span(TimeSpan.Zero)));
+			s.Send(Msg("SC_REQUEST_TIMER_DISCOUNT", "TIME", Span(Settings.TimerDiscount ? WeekLeft() : TimeSpan.Zero)));
 		}
 	}
 }

@@ -127,7 +127,7 @@ namespace GameServer
 			foreach (HelloState h in State.Hellos)
 			{
 				OtherPlayer o = State.Other(h.From) ?? new OtherPlayer();
-				list.Add(Entry("SYS", h.Sys, "KEY", h.Key, "SNAME", o.Nick, "ITEMID", h.ItemId, "COUNT", h.Count,
+				list.Add(Entry("SYS", h.Sys, "KEY", h.Key, "SNAME", o.Nick, "ITEMID", h.ItemId, "COUNT", h.ItemId != 0 ? h.Count : State.Catalog.HelloBp,
 					"Time", new DateTime(h.Tick).ToString("yyyy-MM-dd HH:mm"), "HID", o.Helper.Id, "SKID", o.Helper.Skill, "SKLV", o.Helper.SkLv,
 					"PSKID", o.USkill, "PSKLV", o.ULv, "LIMIT", o.Helper.Limit, "HLV", o.Helper.Lv, "TICK", h.Tick));
 			}
@@ -137,10 +137,10 @@ namespace GameServer
 		void CS_GIFTBOX_LIST(Session s, Hashtable req) { s.Send(GiftList()); }
 		void CS_HELLO_INFO(Session s, Hashtable req) { s.Send(HelloList()); }
 
+		/// <summary>The gift box opens on one tab: its gifts, or the friends' greetings when it holds no gift.</summary>
 		void CS_GIFTORFRIEND_BOX(Session s, Hashtable req)
 		{
-			s.Send(GiftList());
-			s.Send(HelloList());
+			s.Send(State.Gifts.Count > 0 ? GiftList() : HelloList());
 		}
 
 		/// <summary>What a gift box holds: its catalog contents, or else the box id as one item.</summary>

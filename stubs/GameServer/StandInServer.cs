@@ -23,6 +23,7 @@ namespace GameServer
 		public int ServerGroup = 1;
 		public string Notice = "", LoginNotice = "";
 		public bool Log = true;
+		public bool TimerDiscount = false;   // the timed hero-summon discount runs (to the week's end)
 	}
 
 	/// <summary>One client connection: lines ending in \r\n, each an encrypted MiniJSON object.</summary>

@@ -1,6 +1,8 @@
 extern alias server;
 using System;
 using System.Linq;
+using System.Net.Sockets;
+using System.Text;
 using UnityEngine;
 using Xunit;
 using static GameStart;
@@ -41,11 +43,12 @@ public class SessionTests
 	{
 		using (GameStart game = new GameStart())
 		{
+			// The account starts a venture short of its next level.
 			int lv;
 			lock (game.State)
 			{
 				lv = game.State.Player.Lv;
-				game.State.Player.Exp = game.State.Catalog.PlayerNextExp(lv) - 1;
+				Assert.True(game.State.Player.Exp < game.State.Catalog.PlayerNextExp(lv));
 			}
 			PanelMainPage page = game.Login();
 			GameStart.Click(page.transform.Find("PanelButtons/Button_Venture"));
@@ -224,9 +227,17 @@ public class SessionTests
 		using (GameStart game = new GameStart())
 		{
 			game.Login();
-			// Someone logs in to the account elsewhere: the server says so.
-			game.Server.Push(server::GameServer.StandInServer.Msg("GC_DUPPLAYER"));
-			Wait(() => Shown<MessageBoxOK>() != null, "the forced-logout message");
+			// Someone logs in to the account from a second client: the server tells this session.
+			using (TcpClient second = new TcpClient("127.0.0.1", game.Server.GamePort))
+			{
+				TooEncryption.Encryption cipher = new TooEncryption.Encryption();
+				foreach (string json in new[] { "{\"NAME\":\"CS_CONNECT\"}", "{\"NAME\":\"CS_CH_LOGIN\",\"KEY\":\"" + game.State.Player.Key + "\"}" })
+				{
+					byte[] line = Encoding.UTF8.GetBytes(cipher.EncryptString(json, game.Server.Settings.EncryptionKey) + "\r\n");
+					second.GetStream().Write(line, 0, line.Length);
+				}
+				Wait(() => Shown<MessageBoxOK>() != null, "the forced-logout message");
+			}
 			MessageBoxOK box = Shown<MessageBoxOK>();
 			Assert.Equal(StringMng.GetInstance().Get(27151), ScreenTests.Text(box.transform, "Panel/Label_Message"));
 
