@@ -45,6 +45,8 @@ using System.Collections;
 			int item = PanelShield.GetShieldItem() ;
 			if( item != 0 )
 				MsgBoxMng.GetInstance().ShowMessageBox_None( StringMng.GetInstance().Get( 1231 , ShopTable.GetInstance().GetItemName( item ) , "1" ) ) ;
+			// Named once: a shield bought without naming itself (the shop's 308) is not given this one's name.
+			PanelShield.ShieldType = ConstValueTable.VALUE_TYPE.NOTICE_USER_LV ;
 			UIMng.SELF.UpdateShieldUICrystal() ;
 		}
 		
