@@ -107,7 +107,7 @@ public class PanelHeroEvolution : MonoBehaviour
 			if ( !PlayerData.CURRENTPLAYER.IsEvolutionAble() )
 			{
 				//재료영웅이 있어야 합니다.
-				MsgBoxMng.GetInstance().ShowMessageBox_None( StringMng.GetInstance().Get(1993) );
+				MsgBoxMng.GetInstance().ShowMessageBox_None( StringMng.GetInstance().Get(1993, ConstValueTable.GetInstance().GetEvolutionLevel().ToString()) );
 				return;
 			}
 			SetHeroInfo(m_HeroData);

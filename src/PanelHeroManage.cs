@@ -406,7 +406,7 @@ public class PanelHeroManage : MonoBehaviour
             MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1202));
 
         if( !PlayerData.CURRENTPLAYER.IsHeroLvUpAble() ) {
-            MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1991));
+            MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1991, ConstValueTable.GetInstance().GetHeroLvUpLevel().ToString()));
             return;
         }
 
@@ -419,7 +419,7 @@ public class PanelHeroManage : MonoBehaviour
             MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1129));
 
         if( !PlayerData.CURRENTPLAYER.IsEnchantAble() ) {
-            MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1992));
+            MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1992, ConstValueTable.GetInstance().GetEnchantLevel().ToString()));
             return;
         }
         ChangePanel(MANAGE_TAB.ENCHANT);
@@ -433,7 +433,7 @@ public class PanelHeroManage : MonoBehaviour
     void OnSkill()
     {
         if( !PlayerData.CURRENTPLAYER.IsSkillUpAble() ) {
-            MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1994));
+            MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1994, ConstValueTable.GetInstance().GetHeroSkillOpenLevel().ToString()));
             return;
         }
         ChangePanel(MANAGE_TAB.SKILL);

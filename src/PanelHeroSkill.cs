@@ -281,7 +281,7 @@ public class PanelHeroSkill : MonoBehaviour
 			m_Cost = HeroMng.GetInstance().GetSkillUpCost(m_HeroData.iUserSkillLv);
 		}
 
-		m_EnchantCard.transform.FindChild("Label_CostNotice").GetComponent<UILabel>().text = StringMng.GetInstance().Get(5044, m_EnchantItemCount.ToString(), m_Cost.materialCount.ToString());
+		m_EnchantCard.transform.FindChild("Label_CostNotice").GetComponent<UILabel>().text = StringMng.GetInstance().Get(5044, (m_EnchantItemCount < m_Cost.materialCount ? UIMng.INT_RED : UIMng.INT_GREEN).ToString("X"), m_EnchantItemCount.ToString(), m_Cost.materialCount.ToString());
 		m_EnchantCard.transform.FindChild("Label_NoCard").GetComponent<UILabel>().text = StringMng.GetInstance().Get(5045);
 		m_EnchantCard.transform.FindChild("Button_Add").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(5046);
 
