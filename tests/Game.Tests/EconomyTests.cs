@@ -82,18 +82,15 @@ public class EconomyTests
 		}
 	}
 
-	/// <summary>The hero list from the menu, the hero first in the manage order, its detail, then its skill tab.</summary>
+	/// <summary>The hero list from the menu, the first row's hero, its detail, then its skill tab.</summary>
 	static PanelHeroSkill OpenSkillTab(GameStart game, PanelMainPage page)
 	{
 		Assert.True(GameStart.RunUntil(() => { lock (game.State) return HeroMng.GetInstance().GetHeroList().Count == game.State.Heroes.Count; }), "no heroes");
 		ScreenTests.Menu(page, "Button_Hero");
 		Assert.True(GameStart.RunUntil(() => ScreenTests.Row<HeroItem>() != null), "no hero list");
-		List<HeroData> order = new List<HeroData>(HeroMng.GetInstance().GetHeroList());
-		HeroMng.GetInstance().RunSort(HeroMng.SORT_UI.MANAGE, order);
-		int index = HeroMng.GetInstance().GetHeroList().IndexOf(order[0]);
-		Transform row = ScreenTests.Row<HeroItem>().transform.parent.Find(index.ToString());
-		// The row's card prefab sends OnDescription.
-		ScreenTests.Send(row.Find("Card").GetComponentInChildren<HeroCard>(), "OnDescription", () => GameStart.Find<HeroDetail>() != null, "no hero detail");
+		Transform row = ScreenTests.Row<HeroItem>().transform.parent.Find("0");
+		GameStart.Click(row.Find("Card").GetComponentInChildren<HeroCard>().transform);
+		Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDetail>() != null), "no hero detail");
 		ScreenTests.Tap(GameStart.Find<HeroDetail>().transform, "PanelButton/Button_Skill", () => GameStart.Find<PanelHeroManage>() != null, "no manage screen");
 		return GameStart.Find<PanelHeroManage>().GetComponentInChildren<PanelHeroSkill>();
 	}
@@ -108,8 +105,8 @@ public class EconomyTests
 			int crystals = PlayerData.CURRENTPLAYER.CP;
 			PanelHeroSkill skill = OpenSkillTab(game, page);
 
-			// The skill tab's buy button (its prefab points it at OnPurchase) opens the quick-buy window.
-			ScreenTests.Send(skill, "OnPurchase", () => GameStart.Find<MiniItemShopUI>() != null, "no mini shop");
+			// The enchant card's add button opens the quick-buy window.
+			ScreenTests.Tap(skill.transform, "PanelResource/PanelEnchantItem/Button_Add", () => GameStart.Find<MiniItemShopUI>() != null, "no mini shop");
 			MiniItemShopUI shop = GameStart.Find<MiniItemShopUI>();
 			Assert.Equal("0", ScreenTests.Text(shop.transform, "Label_Count"));
 			ScreenTests.Tap(shop.transform, "Button_Buy1", () => ShopTable.GetInstance().GetItemCount(CARD) == 1, "no card came\n" + game.Log);

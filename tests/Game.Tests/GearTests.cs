@@ -32,6 +32,12 @@ public class GearTests
 		return card == null ? -1 : card.GetGearTable().iHandle;
 	}
 
+	/// <summary>No exception reached the game's log.</summary>
+	static void NoFault(GameStart game)
+	{
+		Assert.False(game.Log.Contains("Exception"), game.Log);
+	}
+
 	static PanelGearInfo OpenGearList(PanelMainPage page)
 	{
 		// The bag's gears come after the main page shows (SceneMng.RequestHeroGearList).
@@ -56,12 +62,12 @@ public class GearTests
 
 			ScreenTests.Tap(panel.transform, "BackPanel/Button_Sell");
 			GearItem row = RowOf(14);
-			// The row's sell button (m_BtnSell) is pointed at the row by GearItem; its prefab names OnSell.
-			ScreenTests.Send(row, "OnSell");
+			ScreenTests.Tap(row.transform, "m_BtnSell");
 			Assert.True(row.m_SellCheck.activeSelf);
-			// The sell panel's button points at the panel; the yes/no box then sends SendSell to it.
-			ScreenTests.Send(panel, "OnSellGear", () => GameStart.Find<MessageBoxYesNo>() != null, "no yes/no box");
-			ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes", () => GearMng.GetInstance().GetGearInfoHandle(14) == null, "the gear was never sold");
+			// The yes/no box sends SendSell to the panel.
+			ScreenTests.Tap(panel.transform, "PanelSell/Button_Sell", () => GameStart.Find<MessageBoxYesNo>() != null, "no yes/no box");
+			ScreenTests.Tap(GameStart.Find<MessageBoxYesNo>().transform, "Panel/Button_YES", () => GearMng.GetInstance().GetGearInfoHandle(14) == null, "the gear was never sold");
+			NoFault(game);
 			lock (game.State)
 			{
 				Assert.Null(game.State.Gear(14));
@@ -70,16 +76,31 @@ public class GearTests
 			}
 			Assert.Null(RowOf(14));
 		}
-		}
+	}
 
-	/// <summary>The row's button (GearItem points it at the row; its prefab names the function), then the manage screen.
-	/// Its card strip builds only the first two cards here (the prefab's clip range is not known), so the
-	/// tests take gears that sort first there: the manage screen sorts by grade, then level.</summary>
-	static PanelGearManage Manage(int handle, string function)
+	[Fact]
+	public void GearCardShowsTheGearsDetail()
+	{
+		using (GameStart game = new GameStart())
+		{
+			OpenGearList(game.Login());
+			GameStart.Click(RowOf(15).GetComponentInChildren<GearCard>().transform);
+			Assert.True(GameStart.RunUntil(() => GameStart.Shown<PanelGearDetail>() != null), "no gear detail\n" + game.Log);
+			NoFault(game);
+			PanelGearDetail detail = GameStart.Find<PanelGearDetail>();
+			GearMng.GearData gear = GearMng.GetInstance().GetGearInfoHandle(15);
+			Assert.EndsWith(gear.m_GearXML.strName, ScreenTests.Text(detail.transform, "PanelInfo/Label_GearName"));
+			Assert.Equal(gear.iLvShow + "/" + gear.m_GearXML.nEndLv, ScreenTests.Text(detail.transform, "PanelInfo/Label_Value1"));
+		}
+	}
+
+	/// <summary>The row's button (m_BtnGrow, m_BtnEnchant, m_BtnEvolution), then the manage screen.</summary>
+	static PanelGearManage Manage(GameStart game, int handle, string button)
 	{
 		GearItem row = RowOf(handle);
 		Assert.NotNull(row);
-		ScreenTests.Send(row, function, () => GameStart.Find<PanelGearManage>() != null, "no manage screen");
+		ScreenTests.Tap(row.transform, button, () => GameStart.Find<PanelGearManage>() != null, "no manage screen");
+		NoFault(game);
 		return GameStart.Find<PanelGearManage>();
 	}
 
@@ -89,14 +110,16 @@ public class GearTests
 		using (GameStart game = new GameStart())
 		{
 			OpenGearList(game.Login());
-			PanelGearManage manage = Manage(12, "OnLvUp");
+			PanelGearManage manage = Manage(game, 12, "m_BtnGrow");
 			PanelGearLevel level = manage.GetComponentInChildren<PanelGearLevel>();
 			Assert.Equal("Lv.1", ScreenTests.Text(level.transform, "LevelInfo/Label_BLevel"));
 			Assert.Equal("Lv.2", ScreenTests.Text(level.transform, "LevelInfo/Label_ALevel"));
 			int gold = PlayerData.CURRENTPLAYER.Gold;
 
-			// The level tab's confirm button is pointed at PanelGearLevel; its prefab names OnConfirm.
-			ScreenTests.Send(level, "OnConfirm", () => GearMng.GetInstance().GetGearInfoHandle(12).LvLogic == 2, "no level-up");
+			ScreenTests.Tap(manage.transform, "PanelButton/ButtonLevel/Button_Confirm", () => GearMng.GetInstance().GetGearInfoHandle(12).LvLogic == 2, "no level-up");
+			// The stat gains rise over the screen.
+			Assert.True(GameStart.RunUntil(() => manage.GetComponentInChildren<LabelEffect>() != null), "no stat gain shown\n" + game.Log);
+			NoFault(game);
 			Assert.Equal("Lv.2", ScreenTests.Text(level.transform, "LevelInfo/Label_BLevel"));
 			Assert.True(PlayerData.CURRENTPLAYER.Gold < gold);
 			lock (game.State)
@@ -113,7 +136,7 @@ public class GearTests
 		using (GameStart game = new GameStart())
 		{
 			OpenGearList(game.Login());
-			PanelGearManage manage = Manage(12, "OnEnchant");
+			PanelGearManage manage = Manage(game, 12, "m_BtnEnchant");
 			// The material strip holds the bag's gears in the list's order (grade first), and its first card is chosen.
 			int material = 15;
 			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", 14));
@@ -122,6 +145,8 @@ public class GearTests
 			// A fresh crossbow of the same grade needs no warning: the enchant goes out at once.
 			ScreenTests.Tap(manage.transform, "PanelButton/Button_Confirm", () => GearMng.GetInstance().GetGearInfoHandle(12).LimitLogic == 1, "no enchant");
 			Assert.Null(GearMng.GetInstance().GetGearInfoHandle(material));
+			GameStart.RunUntil(() => false, 30);
+			NoFault(game);
 			Assert.False(HasCard(manage.transform, "PanelSlot/PanelItems", material));
 			lock (game.State)
 			{
@@ -151,12 +176,11 @@ public class GearTests
 			}
 			PanelMainPage page = game.Login();
 			OpenGearList(page);
-			PanelGearManage manage = Manage(14, "OnEvolution");
-			PanelGearEvolution evolution = manage.GetComponentInChildren<PanelGearEvolution>();
+			PanelGearManage manage = Manage(game, 14, "m_BtnEvolution");
 			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", material));
 
-			// The confirm button is pointed at PanelGearEvolution; its prefab names OnConfirm.
-			ScreenTests.Send(evolution, "OnConfirm", () => GearMng.GetInstance().GetGearInfoHandle(14) == null, "no evolution");
+			ScreenTests.Tap(manage.transform, "PanelButton/Button_Confirm", () => GearMng.GetInstance().GetGearInfoHandle(14) == null, "no evolution");
+			NoFault(game);
 			Assert.Null(GearMng.GetInstance().GetGearInfoHandle(material));
 			Assert.Contains(GearMng.GetInstance().GetGearList(), g => g.iID == 203);
 			lock (game.State)

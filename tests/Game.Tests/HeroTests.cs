@@ -81,15 +81,13 @@ public class HeroTests
 		{
 			PanelMainPage page = game.Login();
 			PanelHeroInfo list = OpenHeroList(game, page);
-			// The tab button's prefab points it at the panel.
-			ScreenTests.Send(list, "OnSellTab");
+			ScreenTests.Tap(list.transform, "BackPanel/Button_Sell");
 			int food = PlayerData.CURRENTPLAYER.Food;
 			int handle;
 			ScreenTests.Tap(FreeRow(game, out handle).transform, "Button_Sell");
 			Assert.True(PanelHeroInfo.m_SellList.ContainsKey(handle));
-			ScreenTests.Send(list, "OnSellHero", () => GameStart.Find<MessageBoxYesNo>() != null, "no sell question");
-			// The box's YES button is pointed at OnYes by its prefab.
-			ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes", () => HeroMng.GetInstance().GetHeroInfoHandle(handle) == null, "the hero was not sold\n" + game.Log);
+			ScreenTests.Tap(list.transform, "PanelSell/Button_Sell", () => GameStart.Find<MessageBoxYesNo>() != null, "no sell question");
+			ScreenTests.Tap(GameStart.Find<MessageBoxYesNo>().transform, "Panel/Button_YES", () => HeroMng.GetInstance().GetHeroInfoHandle(handle) == null, "the hero was not sold\n" + game.Log);
 
 			NoFault(game);
 			lock (game.State)
@@ -104,17 +102,6 @@ public class HeroTests
 	}
 
 	/// <summary>
-	/// The hero the manage screen's strip shows first: the strip makes only the cards its clip shows, and
-	/// the selected hero's card must be among them (a scene without the prefab's layout shows few).
-	/// </summary>
-	static int ManageFirst()
-	{
-		List<HeroData> order = new List<HeroData>(HeroMng.GetInstance().GetHeroList());
-		HeroMng.GetInstance().RunSort(HeroMng.SORT_UI.MANAGE, order);
-		return order[0].iHandle;
-	}
-
-	/// <summary>
 	/// A card strip is laid out (in its prefab, not in the source) to show a page of four cards; the
 	/// strip makes as many cards as its clip shows, plus two.
 	/// </summary>
@@ -123,20 +110,6 @@ public class HeroTests
 		Transform strip = UIMng.SELF.LoadUIAsset(prefab).transform.Find(list);
 		UIGrid grid = strip.Find("Grid").GetComponent<UIGrid>();
 		strip.GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 4 * grid.cellWidth, 4 * grid.cellHeight);
-	}
-
-	static void ManageStripShowsAPage()
-	{
-		StripShowsAPage(UIMng.PANEL_HERO_MANAGE, "PanelHeroList/List");
-	}
-
-	/// <summary>Whether the manage screen's strip made a card for the hero.</summary>
-	static bool InStrip(PanelHeroManage manage, int handle)
-	{
-		foreach (Transform card in manage.transform.Find("PanelHeroList/List/Grid"))
-			if (card.name == handle.ToString())
-				return true;
-		return false;
 	}
 
 	/// <summary>The shown row of the hero list with the hero handle (rows are named after their index).</summary>
@@ -148,12 +121,13 @@ public class HeroTests
 		return row.GetComponent<HeroItem>();
 	}
 
-	/// <summary>The hero list, a row's card (its prefab sends OnDescription), then one of the detail's buttons into the manage screen.</summary>
+	/// <summary>The hero list, a row's card, then one of the detail's buttons into the manage screen.</summary>
 	static PanelHeroManage OpenManage(GameStart game, PanelMainPage page, HeroItem row, string button)
 	{
 		HeroCard card = row.transform.Find("Card").GetComponentInChildren<HeroCard>();
 		Assert.NotNull(card);
-		ScreenTests.Send(card, "OnDescription", () => GameStart.Find<HeroDetail>() != null, "no hero detail");
+		GameStart.Click(card.transform);
+		Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDetail>() != null), "no hero detail");
 		ScreenTests.Tap(GameStart.Find<HeroDetail>().transform, "PanelButton/" + button, () => GameStart.Find<PanelHeroManage>() != null, "no manage screen\n" + game.Log);
 		NoFault(game);
 		Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDetail>() == null), "the detail stayed");
@@ -173,8 +147,7 @@ public class HeroTests
 			PanelHeroLevel level = manage.GetComponentInChildren<PanelHeroLevel>();
 			Assert.Equal("Lv." + lv, ScreenTests.Text(level.transform, "PanelInfo/Label_BLevel"));
 
-			// The confirm button's prefab points it at the level panel.
-			ScreenTests.Send(level, "OnConfirm", () => PlayerData.CURRENTPLAYER.Food < food, "no food was fed\n" + game.Log);
+			ScreenTests.Tap(level.transform, "Button_Confirm", () => PlayerData.CURRENTPLAYER.Food < food, "no food was fed\n" + game.Log);
 			NoFault(game);
 			lock (game.State)
 			{
@@ -183,6 +156,26 @@ public class HeroTests
 				Assert.Equal(game.State.Player.Food, PlayerData.CURRENTPLAYER.Food);
 				Assert.Equal("Lv." + game.State.Hero(hero.iHandle).Lv, ScreenTests.Text(level.transform, "PanelInfo/Label_BLevel"));
 			}
+		}
+	}
+
+	[Fact]
+	public void LevelTabWithTooLittleFoodOpensTheNotEnoughPrompt()
+	{
+		using (GameStart game = new GameStart())
+		{
+			const int ARCHER = 7;
+			lock (game.State)
+				game.State.Player.Food = 50;
+			PanelMainPage page = game.Login();
+			OpenHeroList(game, page);
+			PanelHeroManage manage = OpenManage(game, page, RowOf(ARCHER), "Button_LvUp");
+			ScreenTests.Tap(manage.transform, "PanelLevelUp/Button_Confirm", () => GameStart.Shown<PanelResourceNotEnough>() != null, "no not-enough prompt\n" + game.Log);
+			GameStart.RunUntil(() => false, 30);
+			NoFault(game);
+			lock (game.State)
+				Assert.Equal(10, game.State.Hero(ARCHER).Lv);
+			Assert.Equal(50, PlayerData.CURRENTPLAYER.Food);
 		}
 	}
 
@@ -201,25 +194,25 @@ public class HeroTests
 		{
 			PanelMainPage page = game.Login();
 			OpenHeroList(game, page);
-			ManageStripShowsAPage();
-			int handle = ManageFirst();
+			// An archer off the floors, not first in the manage strip.
+			const int handle = 7;
 			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Enchant");
 			PanelHeroEnchant enchant = manage.GetComponentInChildren<PanelHeroEnchant>();
 
 			// The material is picked by tapping its card in the enchant list.
-			HeroCard material = null;
-			foreach (HeroCard card in enchant.transform.Find("PanelItems/Grid").GetComponentsInChildren<HeroCard>())
-				if (material == null && InStrip(manage, int.Parse(card.name)))
-					material = card;
+			HeroCard material = enchant.transform.Find("PanelItems/Grid").GetComponentInChildren<HeroCard>();
 			Assert.NotNull(material);
 			int mat = int.Parse(material.name);
-			ScreenTests.Send(material, "OnSelectAtEnchant");
-			// The confirm button's prefab points it at the enchant panel.
-			ScreenTests.Send(enchant, "OnConfirm");
+			GameStart.Click(material.transform);
+			ScreenTests.Tap(enchant.transform, "PanelResource/Button_Confirm");
 			ConfirmIfAsked(manage);
 			Assert.True(GameStart.RunUntil(() => HeroMng.GetInstance().GetHeroInfoHandle(mat) == null), "no enchant\n" + game.Log);
+			GameStart.RunUntil(() => false, 30);
 
 			NoFault(game);
+			// The screen follows the server: the material left the strip and the material list.
+			Assert.Null(manage.transform.Find("PanelHeroList/List/Grid/" + mat));
+			Assert.Null(enchant.transform.Find("PanelItems/Grid/" + mat));
 			lock (game.State)
 			{
 				Assert.Null(game.State.Hero(mat));
@@ -247,18 +240,13 @@ public class HeroTests
 				next = game.State.Catalog.HeroOf(game.State.Hero(handle).Id).Evolution;
 			}
 			PanelMainPage page = game.Login();
-			PanelHeroInfo list = OpenHeroList(game, page);
-			// The player sorts the list by level, which brings the full heroes up after those on floors.
-			list.transform.Find("PanelHeroSort/Button_Combo").GetComponentInChildren<UIPopupList>().selection = StringMng.GetInstance().Get(1316);
-			ManageStripShowsAPage();
+			OpenHeroList(game, page);
 			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Evolution");
-			PanelHeroEvolution evolution = manage.GetComponentInChildren<PanelHeroEvolution>();
-			Assert.True(InStrip(manage, mat));
 
-			// The confirm button's prefab points it at the evolution panel; the first material is chosen.
-			ScreenTests.Send(evolution, "OnConfirm");
+			// The first material is chosen.
+			ScreenTests.Tap(manage.transform, "PanelEvolution/PanelResource/Button_Confirm");
 			if (GameStart.Find<MessageBoxYesNo>() != null)
-				ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes");
+				ScreenTests.Tap(GameStart.Find<MessageBoxYesNo>().transform, "Panel/Button_YES");
 			Assert.True(GameStart.RunUntil(() => HeroMng.GetInstance().GetHeroInfoHandle(mat) == null), "no evolution\n" + game.Log);
 
 			NoFault(game);
@@ -284,13 +272,10 @@ public class HeroTests
 				game.State.Items.Add(new server::GameServer.ItemState { Id = CARD, Count = 2 });
 			PanelMainPage page = game.Login();
 			OpenHeroList(game, page);
-			int handle = ManageFirst();
+			const int handle = 7;
 			int skLv = HeroMng.GetInstance().GetHeroInfoHandle(handle).iSkillLv;
 			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Skill");
-			PanelHeroSkill skill = manage.GetComponentInChildren<PanelHeroSkill>();
-
-			// The confirm button's prefab points it at the skill panel.
-			ScreenTests.Send(skill, "OnConfirm", () => HeroMng.GetInstance().GetHeroInfoHandle(handle).iSkillLv > skLv, "no skill up\n" + game.Log);
+			ScreenTests.Tap(manage.transform, "PanelSkill/PanelResource/Button_Confirm", () => HeroMng.GetInstance().GetHeroInfoHandle(handle).iSkillLv > skLv, "no skill up\n" + game.Log);
 			NoFault(game);
 			lock (game.State)
 			{
