@@ -50,12 +50,15 @@ namespace GameServer
 			s.Send(Msg("SC_HERO_FLOOR", "Floor", floor, "Handle", in2.Handle));
 		}
 
-		/// <summary>Feeds FOOD to a hero: one food is one exp; FOOD in the reply is what was spent.</summary>
+		/// <summary>Feeds FOOD to a hero: one food is one exp; FOOD in the reply is what was spent. FOOD -1 (the
+		/// level tab's auto button) feeds what the next level needs.</summary>
 		void CS_FOOD_EXP(Session s, Hashtable req)
 		{
 			HeroState hero = State.Hero(Int(req, "HANDLE"));
 			int food = Int(req, "FOOD");
 			Catalog c = State.Catalog;
+			if (food == -1 && hero != null)
+				food = c.HeroNextExp(hero.Lv) - hero.Exp;
 			string fail = hero == null ? "HANDLE" : hero.Lv >= c.HeroMaxLevel ? "LV" : food <= 0 || !State.Spend(0, food, 0) ? "FOOD" : null;
 			if (fail != null)
 			{
