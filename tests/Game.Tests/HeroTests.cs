@@ -55,6 +55,32 @@ public class HeroTests
 		}
 	}
 
+	[Fact]
+	public void LevelSortPutsHeroesInUseFirstThenTheHighestLevels()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelHeroInfo list = OpenHeroList(game, game.Login());
+			// The player picks the sort menu's third entry (level).
+			UIPopupList sort = list.transform.Find("PanelHeroSort/Button_Combo").GetComponentInChildren<UIPopupList>();
+			sort.selection = sort.items[2];
+			GameStart.RunUntil(() => false, 10);
+			NoFault(game);
+			Transform rows = ScreenTests.Row<HeroItem>().transform.parent;
+			List<HeroData> heroes = HeroMng.GetInstance().GetHeroList();
+			for (int i = 0; i < heroes.Count; i++)
+			{
+				Assert.Equal("Lv." + heroes[i].iLV, ScreenTests.Text(rows.Find(i.ToString()), "Label_Level"));
+				if (i == 0)
+					continue;
+				bool used = heroes[i].iFloorNum != -1, usedBefore = heroes[i - 1].iFloorNum != -1;
+				Assert.True(usedBefore || !used, "a hero in use after a free one");
+				Assert.True(used != usedBefore || heroes[i - 1].iLV >= heroes[i].iLV, "levels not falling");
+			}
+			Assert.NotEqual(-1, heroes[0].iFloorNum);
+		}
+	}
+
 	/// <summary>The first shown row whose hero is off the floors and not the helper (rows are named after their index).</summary>
 	static HeroItem FreeRow(GameStart game, out int handle)
 	{
