@@ -167,9 +167,10 @@ public class HeroTests
 		{
 			PanelMainPage page = game.Login();
 			OpenHeroList(game, page);
-			HeroData hero = HeroMng.GetInstance().GetHeroList()[0];
+			// The squire on floor 4 comes last in the manage strip, past the cards it first makes.
+			HeroData hero = HeroMng.GetInstance().GetHeroInfoHandle(1);
 			int lv = hero.iLV, food = PlayerData.CURRENTPLAYER.Food;
-			PanelHeroManage manage = OpenManage(game, page, ScreenTests.Row<HeroItem>().transform.parent.Find("0").GetComponent<HeroItem>(), "Button_LvUp");
+			PanelHeroManage manage = OpenManage(game, page, RowOf(1), "Button_LvUp");
 			PanelHeroLevel level = manage.GetComponentInChildren<PanelHeroLevel>();
 			Assert.Equal("Lv." + lv, ScreenTests.Text(level.transform, "PanelInfo/Label_BLevel"));
 
