@@ -47,8 +47,21 @@ namespace Host
 			Root<ModelMng>("ModelMng");
 			Root<SpawnPool>("ObjectPool").poolName = "Pool";
 			Root<ObjectMng>("ObjectMng");
-			Root<TouchMng>("TouchMng").m_HeroMenuPrefab = (GameObject)Resources.Load("UI/HeroMenu");
-			Root<ObjectArrangeControl>("ObjectArrangeControl").transform.Find("ButtonMove").gameObject.AddComponent<GearMoveControl>();
+			TouchMng touch = Root<TouchMng>("TouchMng");
+			touch.m_HeroMenuPrefab = (GameObject)Resources.Load("UI/HeroMenu");
+			touch.m_TouchPrefab = (GameObject)Resources.Load("UI/TouchProxy");
+			// The picked gear's buttons; the move button drags the gear while it is held.
+			GameObject arrange = Root("ObjectArrangeControl");
+			Tap(Child(arrange, "ButtonSave"), arrange, "OnSave");
+			Tap(Child(arrange, "ButtonInfo"), arrange, "OnInfo");
+			Tap(Child(arrange, "ButtonLevel"), arrange, "OnLevelUp");
+			Tap(Child(arrange, "ButtonEnchant"), arrange, "OnEnchant");
+			Tap(Child(arrange, "ButtonEvolution"), arrange, "OnEvolution");
+			GameObject move = Child(arrange, "ButtonMove");
+			move.AddComponent<GearMoveControl>();
+			arrange.AddComponent<ObjectArrangeControl>();
+			Tap(move, null, "OnMove").trigger = UIButtonMessage.Trigger.OnPress;
+			Tap(move, null, "OnMoveRelease").trigger = UIButtonMessage.Trigger.OnRelease;
 			Root<ResourceMng>("ResourceMng");
 			Root<VipMng>("VipMng");
 			Root<SocialMng>("SocialMng");
@@ -67,10 +80,17 @@ namespace Host
 			guiRoot.AddComponent<UIRoot>();
 			Child(guiRoot, "CameraGUI").AddComponent<Camera>();
 			// The floor menu puts itself under PanelFloorMenu when it opens.
-			Child(Child(guiRoot, "PanelFloorMenu"), "FloorMenu").AddComponent<FloorMenu>();
+			// Its buttons' messages (the menu points them at itself).
+			GameObject floorMenu = Child(Child(guiRoot, "PanelFloorMenu"), "FloorMenu");
+			Tap(Child(floorMenu, "Button_Buy"), null, "OnBuyBtn");
+			Tap(Child(floorMenu, "Button_Hero"), null, "OnSummonHero");
+			Tap(Child(floorMenu, "Button_Deploy"), null, "OnOneKeyDeploy");
+			floorMenu.AddComponent<FloorMenu>();
 
 			GameObject scroll = Root("CameraScroll");
 			scroll.AddComponent<Camera>();
+			// In front of the floors, whose heroes and gears stand a little toward the viewer.
+			scroll.transform.localPosition = new Vector3(0f, 0f, -10f);
 			UIDraggableCamera dragCamera = scroll.AddComponent<UIDraggableCamera>();
 
 			GameObject gridObject = Root("FloorGrid");
@@ -135,11 +155,12 @@ namespace Host
 		/// <summary>
 		/// A tap on the object sends functionName to target.
 		/// </summary>
-		static void Tap(GameObject go, GameObject target, string functionName)
+		static UIButtonMessage Tap(GameObject go, GameObject target, string functionName)
 		{
 			UIButtonMessage button = go.AddComponent<UIButtonMessage>();
 			button.target = target;
 			button.functionName = functionName;
+			return button;
 		}
 
 		/// <summary>

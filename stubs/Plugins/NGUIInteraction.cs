@@ -107,6 +107,8 @@ public class UIButtonMessage : MonoBehaviour
 
 // The touch screen, for the host and the tests: a tap on an object is what NGUI's camera sends to the object
 // under the finger (press, release, click), unless the button is disabled (a disabled UIButton or collider).
+// The finger is over the object (Input.mousePosition) as its camera shows it: the camera of its UIRoot, else
+// the first camera outside a UIRoot (the world's).
 public static class TouchScreen
 {
 	public static bool Tap(GameObject go)
@@ -115,6 +117,12 @@ public static class TouchScreen
 		UIButton b = NGUIFind.Peek<UIButton>(go);
 		if (!go.activeInHierarchy || (c != null && !c.enabled) || (b != null && !b.isEnabled))
 			return false;
+		Camera cam = null;
+		foreach (Camera k in Camera.allCameras)
+			if (k.transform.root == go.transform.root || (cam == null && NGUIFind.Peek<UIRoot>(k.transform.root.gameObject) == null))
+				cam = k;
+		if (cam != null)
+			Input.mousePosition = cam.WorldToScreenPoint(go.transform.position);
 		go.SendMessage("OnPress", true);
 		go.SendMessage("OnPress", false);
 		go.SendMessage("OnClick");
