@@ -26,8 +26,7 @@ public class EconomyTests
 			int gold = PlayerData.CURRENTPLAYER.Gold;
 			ResourceItem box = Box(Floor.FloorType.GOLD, "0");
 			Assert.True(box.Button_Get.activeSelf, "no collect button on the gold box");
-			// Button_Get's prefab message: GetResource on the box.
-			box.SendMessage("GetResource");
+			GameStart.Click(box.Button_Get.transform);
 			Assert.True(GameStart.RunUntil(() => PlayerData.CURRENTPLAYER.Gold > gold), "no gold came\n" + game.Log);
 			Assert.False(box.Button_Get.activeSelf);
 			lock (game.State)
@@ -56,6 +55,10 @@ public class EconomyTests
 			Assert.Equal(crystals, PlayerData.CURRENTPLAYER.CP);
 			lock (game.State)
 				Assert.Equal(crystals, game.State.Player.Cr);
+
+			// The box's OK, then the shop's close button.
+			ScreenTests.Tap(GameStart.Find<MessageBoxOK>().transform, "Panel/Button-OK");
+			ScreenTests.Tap(GameStart.Find<ShopCristal>().transform, "Button_Close", () => GameStart.Find<ShopCristal>() == null, "the crystal shop stayed");
 		}
 	}
 
@@ -77,8 +80,10 @@ public class EconomyTests
 			Assert.Equal(150f / need, vip.transform.Find("PanelSlider/Slider").GetComponent<UISlider>().sliderValue, 3);
 			Assert.Equal(StringMng.GetInstance().Get(1924, (need - 150).ToString(), "VIP2"), ScreenTests.Text(vip.transform, "Label"));
 
-			// The screen's button (its prefab points it at ShowCrystalShop) leads to the crystal shop.
-			ScreenTests.Send(vip, "ShowCrystalShop", () => GameStart.Find<ShopCristal>() != null && GameStart.Find<PanelVip>() == null, "no crystal shop in place of the VIP screen");
+			// The screen's button leads to the crystal shop, whose VIP button leads back; its close closes it.
+			ScreenTests.Tap(vip.transform, "Button", () => GameStart.Find<ShopCristal>() != null && GameStart.Find<PanelVip>() == null, "no crystal shop in place of the VIP screen");
+			ScreenTests.Tap(GameStart.Find<ShopCristal>().transform, "Panel_Vip/Button_Vip", () => GameStart.Find<PanelVip>() != null && GameStart.Find<ShopCristal>() == null, "no VIP screen again");
+			ScreenTests.Tap(GameStart.Find<PanelVip>().transform, "Close", () => GameStart.Find<PanelVip>() == null, "the VIP screen stayed");
 		}
 	}
 

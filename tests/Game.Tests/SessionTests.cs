@@ -69,8 +69,7 @@ public class SessionTests
 			Assert.Equal(StringMng.GetInstance().Get(2046, (lv + 1).ToString()), ScreenTests.Text(panel.transform, "Panel/Label_Title"));
 			Assert.False(PlayerData.CURRENTPLAYER.EventStatus.IsLevelUp);
 
-			// Its close button (the prefab points it at the panel's HidePanel).
-			ScreenTests.Send(panel, "HidePanel", () => GameStart.Find<PanelLevelUp>() == null, "the level-up panel stayed");
+			ScreenTests.Tap(panel.transform, "m_CloseButton", () => GameStart.Find<PanelLevelUp>() == null, "the level-up panel stayed");
 		}
 	}
 
@@ -93,7 +92,7 @@ public class SessionTests
 			Assert.Equal("", AlarmName(2));
 			lock (game.State)
 				Assert.True(game.State.Revenges[0].Seen);
-			ScreenTests.Send(Shown<PanelInvasionAlarm>(), "OnClose", () => GameStart.Find<PanelInvasionAlarm>() == null, "the alarm stayed");
+			ScreenTests.Tap(Shown<PanelInvasionAlarm>().transform, "ButtonClose", () => GameStart.Find<PanelInvasionAlarm>() == null, "the alarm stayed");
 
 			// An attack while the player is in: the server tells the attackers' names.
 			game.Server.Push(server::GameServer.StandInServer.Msg("SC_1ST_ATTACKED_NAME", "HERO",
@@ -102,8 +101,8 @@ public class SessionTests
 			Assert.Equal("Stranger", AlarmName(1));
 			Assert.Equal("", AlarmName(2));
 
-			// Its revenge button (the prefab's GoRevange): the revenge tab lists the attackers.
-			ScreenTests.Send(Shown<PanelInvasionAlarm>(), "GoRevange", () => Shown<PanelInvade>() != null, "no invasion screen");
+			// Its revenge button: the revenge tab lists the attackers.
+			ScreenTests.Tap(Shown<PanelInvasionAlarm>().transform, "PanelInGame/ButtonInvasion", () => Shown<PanelInvade>() != null, "no invasion screen");
 			Transform grid = Shown<PanelInvade>().transform.Find("PanelRevenge/VertList/Grid");
 			Wait(() => grid.childCount > 0, "the attackers to pay back");
 			Assert.Equal("Rival", grid.GetChild(0).Find("Label_Name").GetComponent<UILabel>().text);
@@ -128,8 +127,8 @@ public class SessionTests
 			Assert.Equal("gold_item", prompt.transform.Find("Sprite").GetComponent<UISprite>().spriteName);
 			Assert.Equal(StringMng.GetInstance().Get(27068), ScreenTests.Text(prompt.transform, "Guide/Label2"));
 
-			// Its second shortcut (the prefab's OnGo_2): the shop closes and the invasion screen opens.
-			ScreenTests.Send(prompt, "OnGo_2", () => Shown<PanelInvade>() != null, "no invasion screen");
+			// Its second shortcut: the shop closes and the invasion screen opens.
+			ScreenTests.Tap(prompt.transform, "Guide/Button2", () => Shown<PanelInvade>() != null, "no invasion screen");
 			Wait(() => GameStart.Find<PanelResourceNotEnough>() == null, "the prompt closed");
 			Assert.Null(Shown<PanelNewShopUI>());
 			Assert.Equal(stones, ShopTable.GetInstance().GetItemCount(309));
@@ -200,16 +199,17 @@ public class SessionTests
 			MainHelp help = ScreenTests.Open<MainHelp>(page, "Button_Help");
 			Assert.True(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
 			Assert.False(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
-			// Its close button (the prefab's OnClose): the first turns to page B, the second closes.
-			ScreenTests.Send(help, "OnClose");
+			Assert.Equal(StringMng.GetInstance().Get(2135), ScreenTests.Text(help.transform, "PanelDescription_A/1/Label"));
+			// Its close button: the first turns to page B, the second closes.
+			ScreenTests.Tap(help.transform, "Button_Close");
 			Assert.False(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
 			Assert.True(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
-			ScreenTests.Send(help, "OnClose", () => GameStart.Find<MainHelp>() == null, "the help stayed");
+			ScreenTests.Tap(help.transform, "Button_Close", () => GameStart.Find<MainHelp>() == null, "the help stayed");
 
-			// The invasion screen's help button (the prefab's ShowInvadeHelp) on the revenge tab.
+			// The invasion screen's help button on the revenge tab.
 			PanelInvade invade = ScreenTests.Open<PanelInvade>(page, "Button_Invade");
-			ScreenTests.Send(invade, "OnRevengeTab");
-			ScreenTests.Send(invade, "ShowInvadeHelp", () => Shown<InvadeHelp>() != null, "no invasion help");
+			ScreenTests.Tap(invade.transform, "BackPanel/Button_Revenge");
+			ScreenTests.Tap(invade.transform, "BackPanel/Button_Help", () => Shown<InvadeHelp>() != null, "no invasion help");
 			InvadeHelp invadeHelp = Shown<InvadeHelp>();
 			Assert.True(invadeHelp.transform.Find("PanelDescription_Revenge").gameObject.activeSelf);
 			Assert.False(invadeHelp.transform.Find("PanelDescription_Invade").gameObject.activeSelf);
@@ -256,10 +256,7 @@ public class SessionTests
 			Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
 			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
 			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
-			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
-			if (start.target == null)
-				start.target = Shown<PanelVentureInfo>().gameObject;
-			start.OnClick();
+			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
 
 			// Too little acting power: the prompt offers the held cake and the potion to buy.
 			Wait(() => Shown<PanelMobilityNotEnough>() != null, "the not-enough-acting-power prompt");
@@ -271,10 +268,8 @@ public class SessionTests
 			Assert.Equal("OnBuy", prompt.transform.Find("Guide/Grid/50073/Btn").GetComponent<UIButtonMessage>().functionName);
 			Assert.False(prompt.transform.Find("Guide/Grid/50003/Btn").GetComponent<BoxCollider>().enabled);
 
-			// The cake's use button (it sends itself): the cake is eaten and the venture starts.
-			UIButtonMessage use = cake.Find("Btn").GetComponent<UIButtonMessage>();
-			Assert.Equal("OnUse", use.functionName);
-			prompt.SendMessage(use.functionName, use.gameObject);
+			// The cake's use button: the cake is eaten and the venture starts.
+			GameStart.Click(cake.Find("Btn"));
 			Wait(() => Shown<FightMenu>() != null, "the venture never started");
 			Wait(() => GameStart.Find<PanelMobilityNotEnough>() == null, "the prompt closed");
 			Assert.Equal(0, ShopTable.GetInstance().GetItemCount(50216));
