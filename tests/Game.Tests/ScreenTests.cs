@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Main page screens (issue 6): each test opens a screen as the player's button does, does one job
-/// through the button's message and checks what the screen shows or the server holds afterwards.
+/// Main page screens (issue 6): each test opens a screen by its button, does one job by tapping
+/// and checks what the screen shows or the server holds afterwards.
 /// </summary>
 public class ScreenTests
 {
@@ -96,6 +96,20 @@ public class ScreenTests
 			lock (game.State)
 				Assert.Equal(level + 1, game.State.Boxes.Find(b => b.Handle == box.iHandle).Lv);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+		}
+	}
+
+	[Fact]
+	public void TouchOnAFloorsHeroOpensItsMenuWhosePopTakesItOff()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			Assert.True(GameStart.RunUntil(() => GameObject.Find("TouchMng").transform.Find("HeroTouch/3") != null), "no touch on hero 3");
+			GameStart.Click(GameObject.Find("TouchMng").transform.Find("HeroTouch/3"));
+			Assert.True(GameStart.RunUntil(() => GameStart.Shown<HeroMenu>() != null), "no hero menu\n" + game.Log);
+			Tap(GameStart.Shown<HeroMenu>().transform, "Button_Pop", () => HeroMng.GetInstance().GetHeroInfoHandle(3).iFloorNum != 5, "the hero stayed");
+			Assert.True(GameStart.RunUntil(() => { lock (game.State) return game.State.Hero(3).Floor != 5; }), "the server kept the hero on the floor");
 		}
 	}
 

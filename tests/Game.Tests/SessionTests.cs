@@ -37,6 +37,19 @@ public class SessionTests
 	}
 
 	[Fact]
+	public void ReconnectPanelsButtonLogsOutToTheTitle()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			game.Server.DropGameSessions();
+			Wait(() => Shown<PanelReConnect>() != null, "no reconnect panel");
+			ScreenTests.Tap(Shown<PanelReConnect>().transform, "Button", () => GameStart.Find<Title>() != null, "the title never came back");
+			Assert.False(GameMng.m_bInGame);
+		}
+	}
+
+	[Fact]
 	public void VentureWonToTheNextLevelShowsTheLevelUpPanel()
 	{
 		using (GameStart game = new GameStart())
