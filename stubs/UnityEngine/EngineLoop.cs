@@ -1087,9 +1087,18 @@ namespace UnityEngine
 			List<FieldInfo> res = new List<FieldInfo>();
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if (!f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType) && !Unserialized(f.FieldType))
 						res.Add(f);
 			return res.ToArray();
+		}
+
+		// Unity does not serialize dictionaries, sets, queues and stacks: a copy keeps its own (from its initializer).
+		static bool Unserialized(Type t)
+		{
+			if (typeof(IDictionary).IsAssignableFrom(t))
+				return true;
+			Type g = t.IsGenericType ? t.GetGenericTypeDefinition() : null;
+			return g == typeof(HashSet<>) || g == typeof(Queue<>) || g == typeof(Stack<>);
 		}
 
 		static object Remap(object v, Dictionary<object, object> map)

@@ -59,6 +59,11 @@ public class EconomyTests
 			// The box's OK, then the shop's close button.
 			ScreenTests.Tap(GameStart.Find<MessageBoxOK>().transform, "Panel/Button-OK");
 			ScreenTests.Tap(GameStart.Find<ShopCristal>().transform, "Button_Close", () => GameStart.Find<ShopCristal>() == null, "the crystal shop stayed");
+
+			// Opened again, it lists its packs afresh.
+			ScreenTests.Tap(page.transform, "PanelTop/Button_Crystal", () => GameStart.Find<ShopCristal>() != null, "no crystal shop again");
+			Assert.True(GameStart.RunUntil(() => ScreenTests.Row<CrystalItemLabel>() != null), "no crystal packs again\n" + game.Log);
+			Assert.DoesNotContain("Exception", game.Log);
 		}
 	}
 
