@@ -82,7 +82,7 @@ public class SessionTests
 			Assert.Equal(StringMng.GetInstance().Get(2046, (lv + 1).ToString()), ScreenTests.Text(panel.transform, "Panel/Label_Title"));
 			Assert.False(PlayerData.CURRENTPLAYER.EventStatus.IsLevelUp);
 
-			ScreenTests.Tap(panel.transform, "m_CloseButton", () => GameStart.Find<PanelLevelUp>() == null, "the level-up panel stayed");
+			ScreenTests.Tap(panel.transform, "Panel/Button-CLOSE", () => GameStart.Find<PanelLevelUp>() == null, "the level-up panel stayed");
 		}
 	}
 
@@ -105,7 +105,7 @@ public class SessionTests
 			Assert.Equal("", AlarmName(2));
 			lock (game.State)
 				Assert.True(game.State.Revenges[0].Seen);
-			ScreenTests.Tap(Shown<PanelInvasionAlarm>().transform, "ButtonClose", () => GameStart.Find<PanelInvasionAlarm>() == null, "the alarm stayed");
+			ScreenTests.Send(Shown<PanelInvasionAlarm>(), "OnClose", () => GameStart.Find<PanelInvasionAlarm>() == null, "the alarm stayed");
 
 			// An attack while the player is in: the server tells the attackers' names.
 			game.Server.Push(server::GameServer.StandInServer.Msg("SC_1ST_ATTACKED_NAME", "HERO",
@@ -114,8 +114,8 @@ public class SessionTests
 			Assert.Equal("Stranger", AlarmName(1));
 			Assert.Equal("", AlarmName(2));
 
-			// Its revenge button: the revenge tab lists the attackers.
-			ScreenTests.Tap(Shown<PanelInvasionAlarm>().transform, "PanelInGame/ButtonInvasion", () => Shown<PanelInvade>() != null, "no invasion screen");
+			// Its revenge button (the prefab's GoRevange): the revenge tab lists the attackers.
+			ScreenTests.Send(Shown<PanelInvasionAlarm>(), "GoRevange", () => Shown<PanelInvade>() != null, "no invasion screen");
 			Transform grid = Shown<PanelInvade>().transform.Find("PanelRevenge/VertList/Grid");
 			Wait(() => grid.childCount > 0, "the attackers to pay back");
 			Assert.Equal("Rival", grid.GetChild(0).Find("Label_Name").GetComponent<UILabel>().text);
