@@ -400,7 +400,7 @@ namespace UnityEngine
 		// "child/path>Function@Target", "child/path>OnPress:Function": the button's UIButtonMessage (path "." is
 		// the root; the target is the root unless named: "." , a path in the prefab, or a live object's name);
 		// "child/path:Type.member=value": a part's value (numbers, true/false, enum names, vectors as 1,2,3,4,
-		// objects as a path in the prefab or a prefab's path); "child/path:GameObject.layer=NAME": its layer.
+		// objects as a path in the prefab or a prefab's path).
 		static GameObject BuildPrefab(string path, string[] tokens)
 		{
 			GameObject root = NewTemplate(LastSegment(path));
@@ -436,8 +436,9 @@ namespace UnityEngine
 					int dot = member.LastIndexOf('.');
 					Type ct = EngineLoop.ResolveType(member.Substring(0, dot));
 					GameObject at = Part(root, token.Substring(0, colon));
-					if (ct == typeof(GameObject))
-						SetMember(root, at, member.Substring(dot + 1), token.Substring(eq + 1));
+					// "child/path:GameObject.layer=NAME": the object's layer, by its name
+					if (ct == typeof(GameObject) && member == "GameObject.layer")
+						at.layer = LayerMask.NameToLayer(token.Substring(eq + 1));
 					else if (ct == null || !typeof(Component).IsAssignableFrom(ct))
 						Debug.LogWarning("prefabs.txt: " + path + ": no component class in '" + token + "'");
 					else
@@ -507,7 +508,7 @@ namespace UnityEngine
 			return t;
 		}
 
-		static void SetMember(GameObject root, Object c, string name, string value)
+		static void SetMember(GameObject root, Component c, string name, string value)
 		{
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			FieldInfo f = null;
@@ -526,8 +527,6 @@ namespace UnityEngine
 			object v;
 			if (type == typeof(string))
 				v = value;
-			else if (name == "layer" && !char.IsDigit(value[0]))
-				v = LayerMask.NameToLayer(value);
 			else if (type.IsEnum)
 				v = Enum.Parse(type, value);
 			else if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4))
