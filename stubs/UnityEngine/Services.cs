@@ -436,7 +436,10 @@ namespace UnityEngine
 					int dot = member.LastIndexOf('.');
 					Type ct = EngineLoop.ResolveType(member.Substring(0, dot));
 					GameObject at = Part(root, token.Substring(0, colon));
-					if (ct == null || !typeof(Component).IsAssignableFrom(ct))
+					// "child/path:GameObject.layer=NAME": the object's layer, by its name
+					if (ct == typeof(GameObject) && member == "GameObject.layer")
+						at.layer = LayerMask.NameToLayer(token.Substring(eq + 1));
+					else if (ct == null || !typeof(Component).IsAssignableFrom(ct))
 						Debug.LogWarning("prefabs.txt: " + path + ": no component class in '" + token + "'");
 					else
 						SetMember(root, at.FindComponent(ct) ?? at.AddComponent(ct), member.Substring(dot + 1), token.Substring(eq + 1));

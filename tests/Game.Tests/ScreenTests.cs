@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Main page screens (issue 6): each test opens a screen as the player's button does, does one job
-/// through the button's message and checks what the screen shows or the server holds afterwards.
+/// Main page screens (issue 6): each test opens a screen by its button, does one job by tapping
+/// and checks what the screen shows or the server holds afterwards.
 /// </summary>
 public class ScreenTests
 {
@@ -85,7 +85,7 @@ public class ScreenTests
 			// The tap on the box: the first box of the gold floor.
 			foreach (ResourceItem item in UnityEngine.Object.FindObjectsOfType(typeof(ResourceItem)))
 				if (item.name == "0" && item.transform.parent.parent.GetComponent<Floor>().m_FloorType == Floor.FloorType.GOLD)
-					item.SendMessage("OnBox");
+					GameStart.Click(item.Sprite_Box.transform);
 			PanelBoxUI panel = GameStart.Find<PanelBoxUI>();
 			Assert.NotNull(panel);
 			Assert.Equal("Lv." + level + " > Lv." + (level + 1), Text(panel.transform, "Label_Level"));
@@ -96,6 +96,20 @@ public class ScreenTests
 			lock (game.State)
 				Assert.Equal(level + 1, game.State.Boxes.Find(b => b.Handle == box.iHandle).Lv);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+		}
+	}
+
+	[Fact]
+	public void TouchOnAFloorsHeroOpensItsMenuWhosePopTakesItOff()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			Assert.True(GameStart.RunUntil(() => GameObject.Find("TouchMng").transform.Find("HeroTouch/3") != null), "no touch on hero 3");
+			GameStart.Click(GameObject.Find("TouchMng").transform.Find("HeroTouch/3"));
+			Assert.True(GameStart.RunUntil(() => GameStart.Shown<HeroMenu>() != null), "no hero menu\n" + game.Log);
+			Tap(GameStart.Shown<HeroMenu>().transform, "Button_Pop", () => HeroMng.GetInstance().GetHeroInfoHandle(3).iFloorNum != 5, "the hero stayed");
+			Assert.True(GameStart.RunUntil(() => { lock (game.State) return game.State.Hero(3).Floor != 5; }), "the server kept the hero on the floor");
 		}
 	}
 
@@ -177,9 +191,7 @@ public class ScreenTests
 			PanelGiftCode panel = GameStart.Find<PanelGiftCode>();
 			panel.transform.Find("PanelInput/Input/Label").GetComponent<UILabel>().text = "WELCOME";
 
-			// The prefab points its OK button at the panel's OnOK.
-			panel.SendMessage("OnOK");
-			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the code's item never came");
+			Tap(panel.transform, "PanelBack/Button_OK", () => ShopTable.GetInstance().GetItemCount(302) == bags + 1, "the code's item never came");
 			Assert.False(panel.transform.Find("PanelInput").gameObject.activeSelf);
 			lock (game.State)
 				Assert.Contains("WELCOME", game.State.UsedGiftCodes);
@@ -195,12 +207,11 @@ public class ScreenTests
 			int crystals = PlayerData.CURRENTPLAYER.CP;
 			PanelAchievement panel = Open<PanelAchievement>(page, "Button_DailyActive");
 			AchievementItem row = null;
-			Send(panel, "OnAchievement");
+			Tap(panel.transform, "BackPanel/Button_Achievement");
 			// The account's reached achievement is a venture one: the PVE tab.
-			Send(panel, "OnPVE", () => (row = Row<AchievementItem>()) != null, "no achievement rows");
+			Tap(panel.transform, "PanelAchieve/TabBtns/Button_PVE", () => (row = Row<AchievementItem>()) != null, "no achievement rows");
 
-			// The row's get button sends OnAchieveGet to its row.
-			Send(row, "OnAchieveGet", () => PlayerData.CURRENTPLAYER.CP > crystals, "no crystals came");
+			Tap(row.transform, "Button_Get", () => PlayerData.CURRENTPLAYER.CP > crystals, "no crystals came");
 			lock (game.State)
 			{
 				Assert.Equal(1, game.State.Achievements[0].P);

@@ -39,6 +39,19 @@ public class SessionTests
 	}
 
 	[Fact]
+	public void ReconnectPanelsButtonLogsOutToTheTitle()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			game.Server.DropGameSessions();
+			Wait(() => Shown<PanelReConnect>() != null, "no reconnect panel");
+			ScreenTests.Tap(Shown<PanelReConnect>().transform, "Button", () => GameStart.Find<Title>() != null, "the title never came back");
+			Assert.False(GameMng.m_bInGame);
+		}
+	}
+
+	[Fact]
 	public void VentureWonToTheNextLevelShowsTheLevelUpPanel()
 	{
 		using (GameStart game = new GameStart())
@@ -72,8 +85,7 @@ public class SessionTests
 			Assert.Equal(StringMng.GetInstance().Get(2046, (lv + 1).ToString()), ScreenTests.Text(panel.transform, "Panel/Label_Title"));
 			Assert.False(PlayerData.CURRENTPLAYER.EventStatus.IsLevelUp);
 
-			// Its close button (the prefab points it at the panel's HidePanel).
-			ScreenTests.Send(panel, "HidePanel", () => GameStart.Find<PanelLevelUp>() == null, "the level-up panel stayed");
+			ScreenTests.Tap(panel.transform, "Panel/Button-CLOSE", () => GameStart.Find<PanelLevelUp>() == null, "the level-up panel stayed");
 		}
 	}
 
@@ -131,8 +143,8 @@ public class SessionTests
 			Assert.Equal("gold_item", prompt.transform.Find("Sprite").GetComponent<UISprite>().spriteName);
 			Assert.Equal(StringMng.GetInstance().Get(27068), ScreenTests.Text(prompt.transform, "Guide/Label2"));
 
-			// Its second shortcut (the prefab's OnGo_2): the shop closes and the invasion screen opens.
-			ScreenTests.Send(prompt, "OnGo_2", () => Shown<PanelInvade>() != null, "no invasion screen");
+			// Its second shortcut: the shop closes and the invasion screen opens.
+			ScreenTests.Tap(prompt.transform, "Guide/Button2", () => Shown<PanelInvade>() != null, "no invasion screen");
 			Wait(() => GameStart.Find<PanelResourceNotEnough>() == null, "the prompt closed");
 			Assert.Null(Shown<PanelNewShopUI>());
 			Assert.Equal(stones, ShopTable.GetInstance().GetItemCount(309));
@@ -203,16 +215,17 @@ public class SessionTests
 			MainHelp help = ScreenTests.Open<MainHelp>(page, "Button_Help");
 			Assert.True(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
 			Assert.False(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
-			// Its close button (the prefab's OnClose): the first turns to page B, the second closes.
-			ScreenTests.Send(help, "OnClose");
+			Assert.Equal(StringMng.GetInstance().Get(2135), ScreenTests.Text(help.transform, "PanelDescription_A/1/Label"));
+			// Its close button: the first turns to page B, the second closes.
+			ScreenTests.Tap(help.transform, "Button_Close");
 			Assert.False(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
 			Assert.True(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
-			ScreenTests.Send(help, "OnClose", () => GameStart.Find<MainHelp>() == null, "the help stayed");
+			ScreenTests.Tap(help.transform, "Button_Close", () => GameStart.Find<MainHelp>() == null, "the help stayed");
 
-			// The invasion screen's help button (the prefab's ShowInvadeHelp) on the revenge tab.
+			// The invasion screen's help button on the revenge tab.
 			PanelInvade invade = ScreenTests.Open<PanelInvade>(page, "Button_Invade");
-			ScreenTests.Send(invade, "OnRevengeTab");
-			ScreenTests.Send(invade, "ShowInvadeHelp", () => Shown<InvadeHelp>() != null, "no invasion help");
+			ScreenTests.Tap(invade.transform, "BackPanel/Button_Revenge");
+			ScreenTests.Tap(invade.transform, "BackPanel/Button_Help", () => Shown<InvadeHelp>() != null, "no invasion help");
 			InvadeHelp invadeHelp = Shown<InvadeHelp>();
 			Assert.True(invadeHelp.transform.Find("PanelDescription_Revenge").gameObject.activeSelf);
 			Assert.False(invadeHelp.transform.Find("PanelDescription_Invade").gameObject.activeSelf);
@@ -267,10 +280,7 @@ public class SessionTests
 			Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
 			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
 			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
-			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
-			if (start.target == null)
-				start.target = Shown<PanelVentureInfo>().gameObject;
-			start.OnClick();
+			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
 
 			// Too little acting power: the prompt offers the held cake and the potion to buy.
 			Wait(() => Shown<PanelMobilityNotEnough>() != null, "the not-enough-acting-power prompt");
@@ -282,10 +292,8 @@ public class SessionTests
 			Assert.Equal("OnBuy", prompt.transform.Find("Guide/Grid/50073/Btn").GetComponent<UIButtonMessage>().functionName);
 			Assert.False(prompt.transform.Find("Guide/Grid/50003/Btn").GetComponent<BoxCollider>().enabled);
 
-			// The cake's use button (it sends itself): the cake is eaten and the venture starts.
-			UIButtonMessage use = cake.Find("Btn").GetComponent<UIButtonMessage>();
-			Assert.Equal("OnUse", use.functionName);
-			prompt.SendMessage(use.functionName, use.gameObject);
+			// The cake's use button: the cake is eaten and the venture starts.
+			GameStart.Click(cake.Find("Btn"));
 			Wait(() => Shown<FightMenu>() != null, "the venture never started");
 			Wait(() => GameStart.Find<PanelMobilityNotEnough>() == null, "the prompt closed");
 			Assert.Equal(0, ShopTable.GetInstance().GetItemCount(50216));
