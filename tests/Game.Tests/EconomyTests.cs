@@ -51,7 +51,7 @@ public class EconomyTests
 
 			// The pack's buy button: the store path answers unpaid, so no crystals come.
 			ScreenTests.Tap(row.transform, "Button_Buy", () => GameStart.Find<MessageBoxOK>() != null && GameStart.Find<MessageBoxOK>().gameObject.activeSelf, "no failure shown\n" + game.Log);
-			Assert.Equal(StringMng.GetInstance().Get(1305), ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
+			Assert.Equal("The purchase was not completed.", ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
 			Assert.Equal(crystals, PlayerData.CURRENTPLAYER.CP);
 			lock (game.State)
 				Assert.Equal(crystals, game.State.Player.Cr);
@@ -83,7 +83,7 @@ public class EconomyTests
 			PanelVip vip = GameStart.Find<PanelVip>();
 			Assert.Equal("150/" + need, ScreenTests.Text(vip.transform, "PanelSlider/Label"));
 			Assert.Equal(150f / need, vip.transform.Find("PanelSlider/Slider").GetComponent<UISlider>().sliderValue, 3);
-			Assert.Equal(StringMng.GetInstance().Get(1924, (need - 150).ToString(), "VIP2"), ScreenTests.Text(vip.transform, "Label"));
+			Assert.Equal("Top up " + (need - 150) + " crystals more to reach VIP2.", ScreenTests.Text(vip.transform, "Label"));
 
 			// The screen's button leads to the crystal shop, whose VIP button leads back; its close closes it.
 			ScreenTests.Tap(vip.transform, "Button", () => GameStart.Find<ShopCristal>() != null && GameStart.Find<PanelVip>() == null, "no crystal shop in place of the VIP screen");

@@ -27,6 +27,15 @@ public class ScreenTests
 	}
 
 	/// <summary>The first shown row of a list (a child of a Grid) with script T.</summary>
+	/// <summary>A passing message box (MessageBox_None) shows text.</summary>
+	internal static bool Said(string text)
+	{
+		foreach (MessageBox_None box in UnityEngine.Object.FindObjectsOfType(typeof(MessageBox_None)))
+			if (Text(box.transform, "PanelMessage/Label") == text)
+				return true;
+		return false;
+	}
+
 	internal static T Row<T>() where T : Component
 	{
 		foreach (T row in UnityEngine.Object.FindObjectsOfType(typeof(T)))
@@ -127,6 +136,7 @@ public class ScreenTests
 			Assert.NotNull(row);
 
 			Tap(row, "Button_Buy", () => ShopTable.GetInstance().GetItemCount(302) == bags + 1, "the bag never came");
+			Assert.True(GameStart.RunUntil(() => Said("You bought Gold Bag x1.")), "no purchase message\n" + game.Log);
 			Assert.Equal(crystals - ShopTable.GetInstance().GetShopItem(302).price[0], PlayerData.CURRENTPLAYER.CP);
 			lock (game.State)
 			{
