@@ -32,6 +32,15 @@ public class GearTests
 		return card == null ? -1 : card.GetGearTable().iHandle;
 	}
 
+	/// <summary>The finger's press on a button, a move to the screen point over a few frames, and its release, as NGUI's camera sends them.</summary>
+	static void Drag(GameObject button, Vector3 to)
+	{
+		button.SendMessage("OnPress", true);
+		Input.mousePosition = to;
+		GameStart.RunUntil(() => false, 5);
+		button.SendMessage("OnPress", false);
+	}
+
 	/// <summary>No exception reached the game's log.</summary>
 	static void NoFault(GameStart game)
 	{
@@ -201,20 +210,17 @@ public class GearTests
 			Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(15) != null), "the bag's gears never came");
 			Floor floor = Floor.GetFloorByStair(5);
 			int gears = floor.GetGearCount();
-			// The floor's tap (TouchMng picks the floor) puts the floor menu on it.
-			ScreenTests.Send(floor, "OnFloorMenu");
-			FloorMenu menu = FloorMenu.GetInstance();
-			Assert.True(menu.transform.Find("Button_Buy").GetComponent<UIButtonMessage>().enabled);
-			// The gear button is pointed at the menu; its prefab names OnBuyBtn.
-			ScreenTests.Send(menu, "OnBuyBtn", () => GameStart.Find<GearDeploy>() != null, "no gear deploy list");
+			// The floor's tap puts the floor menu on it; its gear button opens the deploy list.
+			GameStart.Click(floor.transform);
+			ScreenTests.Tap(FloorMenu.GetInstance().transform, "Button_Buy", () => GameStart.Find<GearDeploy>() != null, "no gear deploy list");
 			GearDeploy deploy = GameStart.Find<GearDeploy>();
 
 			// The bag's crossbow (second card in grade order): its card selects it, then the select
-			// marker's button, which its prefab points at the panel, places it.
+			// marker's button places it.
 			Transform card = deploy.transform.Find("List/Grid/15");
 			Assert.NotNull(card.GetComponent<GearCard>());
 			GameStart.Click(card);
-			ScreenTests.Send(deploy, "OnDeploy", () => GearMng.GetInstance().GetGearInfoHandle(15).iFloorIndex == 5, "the gear was never placed");
+			ScreenTests.Tap(card, "SelectObject/Deploy", () => GearMng.GetInstance().GetGearInfoHandle(15).iFloorIndex == 5, "the gear was never placed");
 			Assert.Equal(gears + 1, floor.GetGearCount());
 			Assert.NotNull(floor.GetGear(15));
 			lock (game.State)
@@ -234,19 +240,14 @@ public class GearTests
 			Floor floor = Floor.GetFloorByStair(5);
 			GameObject gear = floor.GetGear(13);
 			float before = gear.transform.position.x;
-			// The press on the gear (TouchMng's pick) hands it to the arrange control.
-			TouchMng.GetInstance().SetGearPickObject(gear);
-			Assert.True(ObjectArrangeControl.GetInstance().gameObject.activeSelf);
-			GearMoveControl mover = ObjectArrangeControl.GetInstance().transform.Find("ButtonMove").GetComponent<GearMoveControl>();
+			// The floor tool bar's button of its gear picks it: the arrange buttons come over it.
+			GameStart.Click(floor.GetFloorToolBar().m_gear1Btn.transform);
 
 			// Press the move button, drag the pointer 0.3 along the floor, release.
-			ScreenTests.Send(mover, "OnMove");
 			Vector3 target = gear.transform.position;
 			target.x -= 0.3f;
-			Input.mousePosition = SceneMng.ScrollCamera.WorldToScreenPoint(target);
-			// A few frames of the held press: the gear follows the pointer.
-			GameStart.RunUntil(() => false, 5);
-			ScreenTests.Send(mover, "OnMoveRelease", () => Math.Abs(GearMng.GetInstance().GetGearInfoHandle(13).fGearPos - before) > 0.2f, "the gear never moved");
+			Drag(ObjectArrangeControl.GetInstance().transform.Find("ButtonMove").gameObject, SceneMng.ScrollCamera.WorldToScreenPoint(target));
+			Assert.True(GameStart.RunUntil(() => Math.Abs(GearMng.GetInstance().GetGearInfoHandle(13).fGearPos - before) > 0.2f), "the gear never moved");
 			lock (game.State)
 			{
 				Assert.Equal(5, game.State.Gear(13).Floor);
@@ -265,16 +266,16 @@ public class GearTests
 			Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(15) != null), "the bag's gears never came");
 			Floor floor = Floor.GetFloorByStair(4);
 			FloorToolBar toolBar = floor.GetComponentInChildren<FloorToolBar>();
-			// The tool bar's first gear button (it sends itself along) opens the list to swap that gear.
-			toolBar.SendMessage("OnGearButtonClick", toolBar.m_gear1Btn);
+			// The tool bar's first gear button opens the list to swap that gear.
+			GameStart.Click(toolBar.m_gear1Btn.transform);
 			GearDeploy deploy = GameStart.Find<GearDeploy>();
 			Assert.NotNull(deploy);
 			int placed = deploy.transform.Find("NowDeploy").GetComponentInChildren<GearCard>().GetGearTable().iHandle;
 			Assert.Equal(4, GearMng.GetInstance().GetGearInfoHandle(placed).iFloorIndex);
 
-			// The bag's crossbow, first in grade order; the select marker's button is pointed at the panel.
+			// The bag's crossbow, first in grade order, then the select marker's button.
 			GameStart.Click(deploy.transform.Find("List/Grid/15"));
-			ScreenTests.Send(deploy, "OnReplace", () => GearMng.GetInstance().GetGearInfoHandle(15).iFloorIndex == 4, "no swap");
+			ScreenTests.Tap(deploy.transform, "List/Grid/15/SelectObject/Deploy", () => GearMng.GetInstance().GetGearInfoHandle(15).iFloorIndex == 4, "no swap");
 			Assert.Equal(255, GearMng.GetInstance().GetGearInfoHandle(placed).iFloorIndex);
 			Assert.NotNull(floor.GetGear(15));
 			lock (game.State)

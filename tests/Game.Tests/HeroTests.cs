@@ -127,17 +127,6 @@ public class HeroTests
 		}
 	}
 
-	/// <summary>
-	/// A card strip is laid out (in its prefab, not in the source) to show a page of four cards; the
-	/// strip makes as many cards as its clip shows, plus two.
-	/// </summary>
-	static void StripShowsAPage(string prefab, string list)
-	{
-		Transform strip = UIMng.SELF.LoadUIAsset(prefab).transform.Find(list);
-		UIGrid grid = strip.Find("Grid").GetComponent<UIGrid>();
-		strip.GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 4 * grid.cellWidth, 4 * grid.cellHeight);
-	}
-
 	/// <summary>The shown row of the hero list with the hero handle (rows are named after their index).</summary>
 	static HeroItem RowOf(int handle)
 	{
@@ -322,13 +311,11 @@ public class HeroTests
 			const int FLOOR = 5;
 			game.Login();
 			AllHeroesCame(game);
-			StripShowsAPage(UIMng.PANEL_DEPLOY, "List");
 			Floor floor = Floor.GetFloorByStair(FLOOR);
 			int count = floor.GetSummonHero().FindAll(h => h != null).Count;
 			Assert.Equal(1, count);
-			// The toolbar's empty hero slot: its prefab sends OnHeroButtonClick with the button.
-			FloorToolBar bar = floor.GetFloorToolBar();
-			bar.SendMessage("OnHeroButtonClick", bar.m_hero2Btn);
+			// The toolbar's empty hero slot.
+			GameStart.Click(floor.GetFloorToolBar().m_hero2Btn.transform);
 			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() != null), "no deploy panel\n" + game.Log);
 			NoFault(game);
 			HeroDeploy deploy = GameStart.Find<HeroDeploy>();
@@ -340,7 +327,7 @@ public class HeroTests
 					card = c;
 			Assert.NotNull(card);
 			int handle = int.Parse(card.name);
-			ScreenTests.Send(card, "OnSelectAtDeploy");
+			GameStart.Click(card.transform);
 			ScreenTests.Tap(card.transform, "SelectObject/Deploy", () => HeroMng.GetInstance().GetHeroInfoHandle(handle).iFloorNum == FLOOR, "not placed\n" + game.Log);
 
 			NoFault(game);
