@@ -1,6 +1,5 @@
 extern alias server;
 using System;
-using System.Collections;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -34,7 +33,7 @@ public class FaultTests
 
 			Wait(() => Shown<MessageBoxOK>() != null, "no retry box\n" + game.Log);
 			MessageBoxOK box = Shown<MessageBoxOK>();
-			Assert.Equal(StringMng.GetInstance().Get(StringID.NET_ERROR_NOTICE), ScreenTests.Text(box.transform, "Panel/Label_Message"));
+			Assert.Equal("A network error occurred.", ScreenTests.Text(box.transform, "Panel/Label_Message"));
 
 			LoginMng.LOGIN_SERVER_PORT = port;
 			ScreenTests.Tap(box.transform, "Panel/Button-OK");
@@ -86,7 +85,7 @@ public class FaultTests
 		{
 			PanelMainPage page = game.Login();
 			UILabel topShield = page.transform.Find("PanelTop/Label_SHIELD").GetComponent<UILabel>();
-			string noShield = StringMng.GetInstance().Get(1850);
+			string noShield = "No shield";
 			Assert.Equal(noShield, topShield.text);
 			int crystals = PlayerData.CURRENTPLAYER.CP;
 
@@ -107,7 +106,7 @@ public class FaultTests
 			Assert.True(PlayerData.CURRENTPLAYER.ShieldTime > DateTime.Now.AddHours(17.9));
 
 			// A third is refused while more than its time is left; nothing is charged.
-			ScreenTests.Tap(row, "Button_Buy", () => Said(StringMng.GetInstance().Get(2134)), "no refusal");
+			ScreenTests.Tap(row, "Button_Buy", () => Said("You cannot buy this shield now."), "no refusal");
 			RunUntil(() => false, 30);
 			lock (game.State)
 			{
@@ -127,22 +126,28 @@ public class FaultTests
 				game.State.Masteries.Add(new server::GameServer.CountState { Id = 1, Count = 2 });
 			PanelMainPage page = game.Login();
 
-			// The sell screen's sale (its tab and sell buttons are the prefab's): two unplaced heroes.
+			// The hero list's sell tab sells two unplaced heroes.
 			int food = PlayerData.CURRENTPLAYER.Food;
 			int preview = HeroMng.GetInstance().GetHeroXML(game.State.Hero(5).Id).iSellPrice + HeroMng.GetInstance().GetHeroXML(game.State.Hero(7).Id).iSellPrice;
-			ConnectMng.GetInstance().SendPacket(new CS_DELETE_HEROS(new ArrayList { "5", "7" }), new string[] { "SC_DELETE_HEROS" });
+			PanelHeroInfo list = HeroTests.OpenHeroList(game, page);
+			ScreenTests.Tap(list.transform, "BackPanel/Button_Sell");
+			ScreenTests.Tap(HeroTests.RowOf(5).transform, "Button_Sell");
+			ScreenTests.Tap(HeroTests.RowOf(7).transform, "Button_Sell");
+			ScreenTests.Tap(list.transform, "PanelSell/Button_Sell", () => Shown<MessageBoxYesNo>() != null, "no sell question");
+			ScreenTests.Tap(Shown<MessageBoxYesNo>().transform, "Panel/Button_YES");
 			Wait(() => PlayerData.CURRENTPLAYER.Food != food, "the sale\n" + game.Log);
 			Assert.Equal(food + preview, PlayerData.CURRENTPLAYER.Food);
+			ScreenTests.Tap(list.transform, "BackPanel/Button_Back", () => GameStart.Find<PanelHeroInfo>() == null, "the hero list stayed");
 
-			// The mastery screen's reset cost, its question, and (the prefab's YES) the reset.
+			// The mastery screen's reset cost, its question, and its YES: the reset.
 			int crystals = PlayerData.CURRENTPLAYER.CP;
 			ScreenTests.Menu(page, "Button_Mastery");
 			MasteryUI mastery = GameStart.Find<MasteryUI>();
 			Wait(() => ScreenTests.Text(mastery.transform, "Label_Remain") == "3", "the mastery points\n" + game.Log);
 			string cost = ScreenTests.Text(mastery.transform, "Label_ResetCost");
 			ScreenTests.Tap(mastery.transform, "Button_Reset", () => Shown<MessageBoxYesNo>() != null, "no reset question");
-			Assert.Equal(StringMng.GetInstance().Get(1747, cost), ScreenTests.Text(Shown<MessageBoxYesNo>().transform, "Panel/Label_Message"));
-			ConnectMng.GetInstance().SendPacket(new CS_RESET_MASTERY(), new string[] { "SC_RESET_MASTERY" });
+			Assert.Equal("Reset all mastery points for " + cost + " crystals?", ScreenTests.Text(Shown<MessageBoxYesNo>().transform, "Panel/Label_Message"));
+			ScreenTests.Tap(Shown<MessageBoxYesNo>().transform, "Panel/Button_YES");
 			Wait(() => PlayerData.CURRENTPLAYER.CP != crystals, "the reset\n" + game.Log);
 			Assert.Equal(crystals - int.Parse(cost), PlayerData.CURRENTPLAYER.CP);
 			lock (game.State)
@@ -181,7 +186,7 @@ public class FaultTests
 			Assert.True(events.transform.Find("PanelBack/Tab5").gameObject.activeSelf);
 			ScreenTests.Tap(events.transform, "PanelBack/Tab5");
 			UILabel time = events.transform.Find("PanelTimerDiscount/ActivityTime/Label").GetComponent<UILabel>();
-			Wait(() => time.text != "" && time.text != StringMng.GetInstance().Get(28012), "the time left\n" + game.Log, 300);
+			Wait(() => time.text != "" && time.text != "The event has ended.", "the time left\n" + game.Log, 300);
 		}
 	}
 }

@@ -24,7 +24,7 @@ public class HeroTests
 		}), "the heroes off the floors never came");
 	}
 
-	static PanelHeroInfo OpenHeroList(GameStart game, PanelMainPage page)
+	internal static PanelHeroInfo OpenHeroList(GameStart game, PanelMainPage page)
 	{
 		AllHeroesCame(game);
 		ScreenTests.Menu(page, "Button_Hero");
@@ -128,7 +128,7 @@ public class HeroTests
 	}
 
 	/// <summary>The shown row of the hero list with the hero handle (rows are named after their index).</summary>
-	static HeroItem RowOf(int handle)
+	internal static HeroItem RowOf(int handle)
 	{
 		int index = HeroMng.GetInstance().GetHeroList().FindIndex(h => h.iHandle == handle);
 		Transform row = ScreenTests.Row<HeroItem>().transform.parent.Find(index.ToString());
