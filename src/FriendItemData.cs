@@ -103,4 +103,15 @@ public class FriendItemData : MonoBehaviour
     {
         UIMng.SELF.ShowHeroDetail(m_HeroData,true);
     }
+
+    // The row's greeting and settings buttons: the friend list answers for the row's friend (the row is named after its key).
+    void OnHello()
+    {
+        UIMng.SELF.GetFriendScript().GetFriendObj().GetComponent<FriendList>().OnHello(int.Parse(name));
+    }
+
+    void OnSetting()
+    {
+        UIMng.SELF.GetFriendScript().GetFriendObj().GetComponent<FriendList>().OnSetting(int.Parse(name));
+    }
 }

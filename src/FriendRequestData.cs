@@ -71,4 +71,15 @@ public class FriendRequestData : MonoBehaviour
         // The login label is always shown in the disabled color, online or not.
         Label_LoginTime.color = UIMng.DISABLE_COLOR;
     }
+
+    // The row's accept and decline buttons answer the request of the row's key (its name).
+    void OnAgree()
+    {
+        UIMng.SELF.GetFriendScript().GetRequestObj().GetComponent<FriendRequest>().AgreeFriend(int.Parse(name), true);
+    }
+
+    void OnReject()
+    {
+        UIMng.SELF.GetFriendScript().GetRequestObj().GetComponent<FriendRequest>().AgreeFriend(int.Parse(name), false);
+    }
 }

@@ -35,4 +35,10 @@ public class FriendRequestedData : MonoBehaviour
         // table is passed straight to the card with no null check.
         m_HeroCard.SetCardData(table,CARD_TYPE.FRIEND);
     }
+
+    // The row's cancel button takes back the request to the row's player (the row is named after its key).
+    void OnCancle()
+    {
+        UIMng.SELF.GetFriendScript().GetSearchObj().GetComponent<FriendSearch>().CancleReqFriend(int.Parse(name));
+    }
 }

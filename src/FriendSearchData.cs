@@ -81,4 +81,10 @@ public class FriendSearchData : MonoBehaviour
             Button_Request.localScale = new Vector3(1f, 1f, 1f);
         
     }
+
+    // The row's request button asks the row's player (the row is named after its key).
+    void OnRequestFriend()
+    {
+        UIMng.SELF.GetFriendScript().GetSearchObj().GetComponent<FriendSearch>().RequestFriend(int.Parse(name));
+    }
 }

@@ -232,9 +232,10 @@ namespace GameServer
 			return t.ToString(@"d\.hh\:mm\:ss");
 		}
 
+		/// <summary>The week's spending not yet drawn on: the client shows it against the price of a draw (SpendPerLottery).</summary>
 		int Lotteries()
 		{
-			return State.Catalog.SpendPerLottery <= 0 ? 0 : State.Player.WeekSpend / State.Catalog.SpendPerLottery - State.Player.LotteryUsed;
+			return State.Player.WeekSpend - State.Player.LotteryUsed * State.Catalog.SpendPerLottery;
 		}
 
 		void CS_REQUEST_SPEND_GACHA(Session s, Hashtable req)
@@ -245,7 +246,7 @@ namespace GameServer
 		void CS_SPEND_GACHA(Session s, Hashtable req)
 		{
 			List<int> items = State.Catalog.LotteryItems;
-			string reason = items.Count == 0 ? "Close" : Lotteries() <= 0 ? "NotEnough" : "Succ";
+			string reason = items.Count == 0 ? "Close" : Lotteries() < State.Catalog.SpendPerLottery ? "NotEnough" : "Succ";
 			int item = 0;
 			if (reason == "Succ")
 			{

@@ -211,7 +211,7 @@ public class BattleHudTests
 			PanelMainPage page = game.Login();
 			int bp = game.State.Player.Bp, each = game.State.Catalog.HelloBp;
 			GiftUI box = ScreenTests.Open<GiftUI>(page, "Button_Gift");
-			Press(box, "PanelBack/Button_Friend", "OnFriendTab");
+			GameStart.Click(box.transform.Find("PanelBack/Button_Friend"));
 			PanelFriendGift tab = Shown<PanelFriendGift>();
 			Transform grid = tab.transform.Find("PanelItems/Grid");
 			Wait(() => grid.childCount == 2, "the friends' gifts");

@@ -9,7 +9,7 @@ using Xunit;
 public class RewardTests
 {
 	[Fact]
-	public void GiftBoxGivesOneGiftsItem()
+	public void GiftBoxGivesOneGiftThenTheRestAndCloses()
 	{
 		using (GameStart game = new GameStart())
 		{
@@ -34,6 +34,14 @@ public class RewardTests
 				Assert.Equal(1, game.State.Gifts.Count);
 				Assert.Equal(bags + 1, game.State.ItemCount(302));
 			}
+
+			// Take all: the Ally's two food bags (box 402).
+			int food = ShopTable.GetInstance().GetItemCount(303);
+			ScreenTests.Tap(gift.transform, "PanelGiftData/Button_All", () => grid.childCount == 0, "the box never emptied\n" + game.Log);
+			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(303) == food + 2), "the food bags never came");
+			lock (game.State)
+				Assert.Empty(game.State.Gifts);
+			ScreenTests.Tap(gift.transform, "PanelBack/Button_Close", () => GameStart.Find<GiftUI>() == null, "the gift box stayed");
 		}
 	}
 
@@ -77,12 +85,11 @@ public class RewardTests
 			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(status, "Total") == "10/60"), "the activity never showed\n" + game.Log);
 			Assert.Equal("achievement_box_01_light", status.Find("Button1/Background").GetComponent<UISprite>().spriteName);
 
-			// The prefab points the first chest and the reward window's OK button at the panel.
-			ScreenTests.Send(panel, "OnActiveReward1");
+			ScreenTests.Tap(status, "Button1");
 			Transform reward = panel.transform.Find("PanelActive/RewardPanel");
 			Assert.True(reward.gameObject.activeSelf);
 			Assert.True(reward.Find("ButtonPanel/ButtonOK").gameObject.activeSelf);
-			ScreenTests.Send(panel, "OnGetReward", () => PlayerData.CURRENTPLAYER.CP == crystals + 10, "the chest's crystals never came");
+			ScreenTests.Tap(reward, "ButtonPanel/ButtonOK", () => PlayerData.CURRENTPLAYER.CP == crystals + 10, "the chest's crystals never came");
 			Assert.True(reward.Find("ButtonPanel/EndSprite").gameObject.activeSelf);
 			Assert.Equal("achievement_box_01_open", status.Find("Button1/Background").GetComponent<UISprite>().spriteName);
 			lock (game.State)
@@ -94,7 +101,7 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void MasteryPutsAPointIntoTheFirstHeroEntry()
+	public void MasteryPutsAPointIntoTheFirstHeroEntryAndTheResetTakesItBack()
 	{
 		using (GameStart game = new GameStart())
 		{
@@ -119,6 +126,18 @@ public class RewardTests
 				Assert.Single(game.State.Masteries);
 				Assert.Equal(1, game.State.Masteries[0].Id);
 				Assert.Equal(1, game.State.Masteries[0].Count);
+			}
+
+			// The reset asks first; its yes pays the crystals and gives the point back.
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			ScreenTests.Tap(mastery.transform, "Button_Reset", () => GameStart.Find<MessageBoxYesNo>() != null, "no question before the reset");
+			ScreenTests.Tap(GameStart.Find<MessageBoxYesNo>().transform, "Panel/Button_YES", () => PlayerData.CURRENTPLAYER.CP < crystals, "the reset was never paid\n" + game.Log);
+			Assert.Equal("0/5", ScreenTests.Text(might, "Label_Point"));
+			Assert.Equal("5", ScreenTests.Text(mastery.transform, "Label_Remain"));
+			lock (game.State)
+			{
+				Assert.Empty(game.State.Masteries);
+				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
 			}
 		}
 	}
@@ -169,9 +188,10 @@ public class RewardTests
 			Transform tier = spend.transform.Find("PanelGifts/Gifts/100");
 			Assert.False(tier.Find("Already").gameObject.activeSelf);
 
-			// The prefab's tier and get buttons send themselves and OnGetGift to the panel.
-			spend.SendMessage("OnShowGiftInfo", tier.gameObject);
-			ScreenTests.Send(spend, "OnGetGift", () => tier.Find("Already").gameObject.activeSelf, "the tier was never taken\n" + game.Log);
+			// The tier's gift: one gold bag.
+			GameStart.Click(tier);
+			Assert.Equal("Gold Bag", ScreenTests.Text(spend.transform, "PanelGiftInfo/Items/Grid/302/Label"));
+			ScreenTests.Tap(spend.transform, "PanelGiftInfo/Get", () => tier.Find("Already").gameObject.activeSelf, "the tier was never taken\n" + game.Log);
 			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the tier's bag never came");
 			lock (game.State)
 			{
@@ -179,6 +199,75 @@ public class RewardTests
 				Assert.Equal(bags + 1, game.State.ItemCount(302));
 			}
 		}
+	}
+
+	[Fact]
+	public void EventLotteryDrawsAnItemForTheWeeksSpending()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// 100 crystals spent this week pay for one draw.
+			lock (game.State)
+				game.State.Player.WeekSpend = 100;
+			PanelMainPage page = game.Login();
+			int bags;
+			lock (game.State)
+				bags = game.State.ItemCount(302);
+			PanelEvent events = ScreenTests.Open<PanelEvent>(page, "Button_Event");
+			ScreenTests.Tap(events.transform, "PanelBack/Tab4");
+			Transform start = events.transform.Find("PanelSpendGacha/PanelGifts/Gifts/Start");
+			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(start, "Label1") == "100/100"), "the week's spending never showed\n" + game.Log);
+
+			// The wheel spins (its button turns to stop), then lands on the server's item, the first lottery item.
+			UIButtonMessage button = start.Find("Button").GetComponent<UIButtonMessage>();
+			ScreenTests.Tap(start, "Button", () => button.functionName == "OnStopGacha", "the wheel never spun\n" + game.Log);
+			Assert.True(GameStart.RunUntil(() => button.functionName == "OnGacha", 60 * 60), "the wheel never stopped");
+			Assert.NotNull(start.parent.Find("302/Select"));
+			Assert.Equal("0/100", ScreenTests.Text(start, "Label1"));
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.Player.LotteryUsed);
+				Assert.Equal(bags + 1, game.State.ItemCount(302));
+			}
+		}
+	}
+
+	/// <summary>The player types into the input: its label holds the text (as the host's "type" does).</summary>
+	static void Type(Transform input, string text)
+	{
+		input.Find("Label").GetComponent<UILabel>().text = text;
+	}
+
+	[Fact]
+	public void GiftCodeLeftEmptyOrUsedBringsNothing()
+	{
+		using (GameStart game = new GameStart())
+		{
+			lock (game.State)
+				game.State.UsedGiftCodes.Add("WELCOME");
+			PanelMainPage page = game.Login();
+			int bags = ShopTable.GetInstance().GetItemCount(302);
+			ScreenTests.Menu(page, "Button_Option");
+			ScreenTests.Tap(GameStart.Find<PanelOption>().transform, "Button_GiftCode", () => GameStart.Find<PanelGiftCode>() != null);
+			PanelGiftCode panel = GameStart.Find<PanelGiftCode>();
+			Transform input = panel.transform.Find("PanelInput/Input");
+
+			// The server's answer picks the message: 6111 no such code, 6112 used.
+			ScreenTests.Tap(panel.transform, "PanelBack/Button_OK", () => Shows(6111), "no answer to the empty code\n" + game.Log);
+			Type(input, "WELCOME");
+			ScreenTests.Tap(panel.transform, "PanelBack/Button_OK", () => Shows(6112), "no answer to the used code");
+			Assert.True(panel.transform.Find("PanelInput").gameObject.activeSelf);
+			Assert.Equal(bags, ShopTable.GetInstance().GetItemCount(302));
+		}
+	}
+
+	/// <summary>Whether a message box shows the text with this id.</summary>
+	static bool Shows(int id)
+	{
+		foreach (MessageBox_None box in UnityEngine.Object.FindObjectsOfType(typeof(MessageBox_None)))
+			if (ScreenTests.Text(box.transform, "PanelMessage/Label") == StringMng.GetInstance().Get(id))
+				return true;
+		return false;
 	}
 
 	[Fact]

@@ -177,9 +177,7 @@ public class ScreenTests
 			PanelGiftCode panel = GameStart.Find<PanelGiftCode>();
 			panel.transform.Find("PanelInput/Input/Label").GetComponent<UILabel>().text = "WELCOME";
 
-			// The prefab points its OK button at the panel's OnOK.
-			panel.SendMessage("OnOK");
-			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the code's item never came");
+			Tap(panel.transform, "PanelBack/Button_OK", () => ShopTable.GetInstance().GetItemCount(302) == bags + 1, "the code's item never came");
 			Assert.False(panel.transform.Find("PanelInput").gameObject.activeSelf);
 			lock (game.State)
 				Assert.Contains("WELCOME", game.State.UsedGiftCodes);
@@ -195,12 +193,11 @@ public class ScreenTests
 			int crystals = PlayerData.CURRENTPLAYER.CP;
 			PanelAchievement panel = Open<PanelAchievement>(page, "Button_DailyActive");
 			AchievementItem row = null;
-			Send(panel, "OnAchievement");
+			Tap(panel.transform, "BackPanel/Button_Achievement");
 			// The account's reached achievement is a venture one: the PVE tab.
-			Send(panel, "OnPVE", () => (row = Row<AchievementItem>()) != null, "no achievement rows");
+			Tap(panel.transform, "PanelAchieve/TabBtns/Button_PVE", () => (row = Row<AchievementItem>()) != null, "no achievement rows");
 
-			// The row's get button sends OnAchieveGet to its row.
-			Send(row, "OnAchieveGet", () => PlayerData.CURRENTPLAYER.CP > crystals, "no crystals came");
+			Tap(row.transform, "Button_Get", () => PlayerData.CURRENTPLAYER.CP > crystals, "no crystals came");
 			lock (game.State)
 			{
 				Assert.Equal(1, game.State.Achievements[0].P);

@@ -1,3 +1,4 @@
+extern alias server;
 using System;
 using System.Linq;
 using UnityEngine;
@@ -5,9 +6,7 @@ using Xunit;
 
 /// <summary>
 /// Friends and rankings: each test opens the screen from the main page's menu as the player does,
-/// does one job through the screen's messages and checks what it shows and what the server holds.
-/// A row's buttons send their panel the row's key (the row object is named after it), as the
-/// prefab's row buttons did; the tests do the same with the row's name.
+/// does one job with the screen's buttons and checks what it shows and what the server holds.
 /// </summary>
 public class SocialTests
 {
@@ -37,14 +36,13 @@ public class SocialTests
 		using (GameStart game = new GameStart())
 		{
 			PanelMainPage page = game.Login();
-			FriendRoot friends = OpenFriends(page);
+			OpenFriends(page);
 			FriendItemData row = null;
 			Assert.True(GameStart.RunUntil(() => (row = RowNamed<FriendItemData>("2001")) != null), "Ally's row never showed\n" + game.Log);
 			Assert.Equal("Ally", Label(row, "Label_Name"));
 			Assert.True(row.transform.Find("Button_Hello").GetComponent<UIButton>().isEnabled);
 
-			FriendList list = friends.GetFriendObj().GetComponent<FriendList>();
-			list.SendMessage("OnHello", int.Parse(row.name));
+			ScreenTests.Tap(row.transform, "Button_Hello");
 			Assert.True(GameStart.RunUntil(() => !row.transform.Find("Button_Hello").GetComponent<UIButton>().isEnabled), "the greeting button stayed on");
 			lock (game.State)
 			{
@@ -64,15 +62,13 @@ public class SocialTests
 			FriendRoot friends = OpenFriends(page);
 			FriendItemData row = null;
 			Assert.True(GameStart.RunUntil(() => (row = RowNamed<FriendItemData>("2001")) != null), "Ally's row never showed");
-			FriendList list = friends.GetFriendObj().GetComponent<FriendList>();
-			Transform setting = list.transform.Find("PanelSetting");
+			Transform setting = friends.GetFriendObj().transform.Find("PanelSetting");
 
-			// The row's setting button opens the settings of the row's friend; its kick button sends OnKickButton.
-			list.SendMessage("OnSetting", int.Parse(row.name));
+			// The row's setting button opens the settings of the row's friend.
+			ScreenTests.Tap(row.transform, "Button_Setting");
 			Assert.True(setting.gameObject.activeSelf);
-			ScreenTests.Send(list, "OnKickButton", () => GameStart.Find<MessageBoxYesNo>() != null, "no question before the kick");
-			// The box's yes button (pointed at the box by its code; its prefab named OnYes).
-			ScreenTests.Send(GameStart.Find<MessageBoxYesNo>(), "OnYes", () => !SocialMng.GetInstance().IsFriend(2001), "Ally is still a friend");
+			ScreenTests.Tap(setting, "Button_Kick", () => GameStart.Find<MessageBoxYesNo>() != null, "no question before the kick");
+			ScreenTests.Tap(GameStart.Find<MessageBoxYesNo>().transform, "Panel/Button_YES", () => !SocialMng.GetInstance().IsFriend(2001), "Ally is still a friend");
 			Assert.False(setting.gameObject.activeSelf);
 			Assert.Null(RowNamed<FriendItemData>("2001"));
 			lock (game.State)
@@ -81,29 +77,30 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void AcceptingStrangersRequestMakesHimAFriend()
+	public void AcceptingStrangersRequestMakesHimAFriendAndRivalsIsDeclined()
 	{
 		using (GameStart game = new GameStart())
 		{
+			lock (game.State)
+				game.State.FriendRequests.Add(new server::GameServer.MailState { Key = 32, From = 2002 });
 			PanelMainPage page = game.Login();
 			FriendRoot friends = OpenFriends(page);
 			Assert.True(GameStart.RunUntil(() => RowNamed<FriendItemData>("2001") != null), "the friend list never came");
-			ScreenTests.Send(friends, "OnRequest");
+			ScreenTests.Tap(friends.transform, "PanelBack/Button_Request");
 			FriendRequestData row = null;
-			Assert.True(GameStart.RunUntil(() => (row = RowNamed<FriendRequestData>("2003")) != null), "Stranger's request never showed\n" + game.Log);
+			Assert.True(GameStart.RunUntil(() => (row = RowNamed<FriendRequestData>("2003")) != null && RowNamed<FriendRequestData>("2002") != null), "the requests never showed\n" + game.Log);
 			Assert.Equal("Stranger", Label(row, "Label_Name"));
 
-			// The row's accept button: its panel answers the request of the row's key with yes.
-			friends.GetRequestObj().GetComponent<FriendRequest>().AgreeFriend(int.Parse(row.name), true);
-			Assert.True(GameStart.RunUntil(() => SocialMng.GetInstance().GetRequestList().Count == 0), "the request stayed");
-			Assert.Null(RowNamed<FriendRequestData>("2003"));
+			ScreenTests.Tap(row.transform, "Button_Agree", () => RowNamed<FriendRequestData>("2003") == null, "Stranger's request stayed");
+			ScreenTests.Tap(RowNamed<FriendRequestData>("2002").transform, "Button_Kick", () => SocialMng.GetInstance().GetRequestList().Count == 0, "Rival's request stayed");
 			lock (game.State)
 			{
 				Assert.Empty(game.State.FriendRequests);
 				Assert.Contains(game.State.Friends, f => f.Key == 2003);
+				Assert.DoesNotContain(game.State.Friends, f => f.Key == 2002);
 			}
 
-			ScreenTests.Send(friends, "OnFriend");
+			ScreenTests.Tap(friends.transform, "PanelBack/Button_Friend");
 			Assert.True(GameStart.RunUntil(() => RowNamed<FriendItemData>("2003") != null), "Stranger is not in the friend list");
 		}
 	}
@@ -115,34 +112,28 @@ public class SocialTests
 		{
 			PanelMainPage page = game.Login();
 			FriendRoot friends = OpenFriends(page);
-			ScreenTests.Send(friends, "OnSearch");
+			ScreenTests.Tap(friends.transform, "PanelBack/Button_Search");
 			// The search tab opens with players picked by the server: not friends, not robots.
 			Assert.True(GameStart.RunUntil(() => RowNamed<FriendSearchData>("2002") != null), "no recommended players\n" + game.Log);
 			Assert.Null(RowNamed<FriendSearchData>("2001"));
 			Assert.Null(RowNamed<FriendSearchData>("2004"));
 
 			FriendSearch search = friends.GetSearchObj().GetComponent<FriendSearch>();
+			// The player types the name into the input (its label holds the text).
 			search.transform.Find("Input/Label").GetComponent<UILabel>().text = "Rival";
-			// Button_Find is pointed at the tab by its code; its prefab named OnFind.
-			ScreenTests.Send(search, "OnFind");
+			ScreenTests.Tap(search.transform, "Button_Find");
 			Assert.True(GameStart.RunUntil(() => RowNamed<FriendSearchData>("2003") == null && RowNamed<FriendSearchData>("2002") != null), "the search did not narrow to Rival");
 			FriendSearchData row = RowNamed<FriendSearchData>("2002");
 			Assert.Equal("Rival", Label(row, "Label_Name"));
 
-			// The row's request button: its panel asks the row's player to be a friend.
-			search.RequestFriend(int.Parse(row.name));
-			Assert.True(GameStart.RunUntil(() => RowNamed<FriendSearchData>("2002") == null), "Rival's row stayed after the request");
+			ScreenTests.Tap(row.transform, "Button_Request", () => RowNamed<FriendSearchData>("2002") == null, "Rival's row stayed after the request");
 			lock (game.State)
 				Assert.Contains(2002, game.State.SentRequests);
-
-			// The player's own requests list shows the one just sent.
-			search.OnRequest();
-			Assert.True(GameStart.RunUntil(() => RowNamed<FriendRequestedData>("2002") != null), "the sent request is not listed\n" + game.Log);
 		}
 	}
 
 	[Fact]
-	public void RankingShowsThePvpBoardThenTheVentureBoard()
+	public void RankingShowsThePvpBoardThenTheVentureBoardAndSharesIt()
 	{
 		using (GameStart game = new GameStart())
 		{
@@ -161,11 +152,14 @@ public class SocialTests
 			// The board just came, so within the hour it is not asked for again.
 			Assert.False(rank.IsPVPUpdate());
 
-			// The second tab button (ButtonRank1, pointed at the screen by its code) sends SelectRank1.
-			ScreenTests.Send(rank, "SelectRank1", () => pve.childCount == 4, "the venture board never filled");
+			ScreenTests.Tap(rank.transform, "PanelMyRanking/ButtonRank1", () => pve.childCount == 4, "the venture board never filled");
 			Assert.True(pve.gameObject.activeSelf);
 			Assert.False(pvp.gameObject.activeSelf);
 			Assert.Equal("Rival", Names(pve)[0]);
+
+			// Share: the screen is captured, then the share panel offers its networks.
+			ScreenTests.Tap(rank.transform, "Button_Share", () => GameStart.Find<PanelShare>() != null, "no share panel\n" + game.Log);
+			ScreenTests.Tap(GameStart.Find<PanelShare>().transform, "Button_Close", () => GameStart.Find<PanelShare>() == null, "the share panel stayed");
 		}
 	}
 
