@@ -121,13 +121,14 @@ namespace GameServer
 			return Msg("SC_GIFTBOX_LIST", "GIFT", State.Gifts.Select(g => Entry("GIFT", g.Key, "FROM", g.From, "BOX", g.Box, "MAIL", g.Mail, "TIME", g.Time)));
 		}
 
+		/// <summary>The greetings waiting; COUNT is the item's count, or for a plain greeting the friendship points it gives.</summary>
 		Hashtable HelloList()
 		{
 			ArrayList list = new ArrayList();
 			foreach (HelloState h in State.Hellos)
 			{
 				OtherPlayer o = State.Other(h.From) ?? new OtherPlayer();
-				list.Add(Entry("SYS", h.Sys, "KEY", h.Key, "SNAME", o.Nick, "ITEMID", h.ItemId, "COUNT", h.Count,
+				list.Add(Entry("SYS", h.Sys, "KEY", h.Key, "SNAME", o.Nick, "ITEMID", h.ItemId, "COUNT", h.ItemId != 0 ? h.Count : State.Catalog.HelloBp,
 					"Time", new DateTime(h.Tick).ToString("yyyy-MM-dd HH:mm"), "HID", o.Helper.Id, "SKID", o.Helper.Skill, "SKLV", o.Helper.SkLv,
 					"PSKID", o.USkill, "PSKLV", o.ULv, "LIMIT", o.Helper.Limit, "HLV", o.Helper.Lv, "TICK", h.Tick));
 			}
