@@ -121,6 +121,7 @@ namespace GameServer
 			return Msg("SC_GIFTBOX_LIST", "GIFT", State.Gifts.Select(g => Entry("GIFT", g.Key, "FROM", g.From, "BOX", g.Box, "MAIL", g.Mail, "TIME", g.Time)));
 		}
 
+		/// <summary>The greetings waiting; COUNT is the item's count, or for a plain greeting the friendship points it gives.</summary>
 		Hashtable HelloList()
 		{
 			ArrayList list = new ArrayList();
