@@ -147,10 +147,10 @@ public class RewardTests
 	{
 		using (GameStart game = new GameStart())
 		{
-			game.Login();
+			PanelMainPage page = game.Login();
 			int crystals = PlayerData.CURRENTPLAYER.CP;
-			// The top bar's shield points at UIMng's ShowShieldUI in its prefab.
-			UIMng.SELF.SendMessage("ShowShieldUI");
+			// The top bar's shield opens the shield window.
+			ScreenTests.Tap(page.transform, "PanelTop/Label_SHIELD", () => GameStart.Find<PanelShield>() != null, "no shield window");
 			PanelShield shield = GameStart.Find<PanelShield>();
 			Assert.NotNull(shield);
 			Transform row = shield.transform.Find("PanelItems/0");
