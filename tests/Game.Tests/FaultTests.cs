@@ -12,14 +12,6 @@ using static GameStart;
 /// </summary>
 public class FaultTests
 {
-	static bool Said(string text)
-	{
-		foreach (MessageBox_None box in UnityEngine.Object.FindObjectsOfType(typeof(MessageBox_None)))
-			if (ScreenTests.Text(box.transform, "PanelMessage/Label") == text)
-				return true;
-		return false;
-	}
-
 	[Fact]
 	public void LoginServerDownShowsTheRetryBoxWhoseOkConnectsOnceItIsUp()
 	{
@@ -106,7 +98,7 @@ public class FaultTests
 			Assert.True(PlayerData.CURRENTPLAYER.ShieldTime > DateTime.Now.AddHours(17.9));
 
 			// A third is refused while more than its time is left; nothing is charged.
-			ScreenTests.Tap(row, "Button_Buy", () => Said("You cannot buy this shield now."), "no refusal");
+			ScreenTests.Tap(row, "Button_Buy", () => ScreenTests.Said("You cannot buy this shield now."), "no refusal");
 			RunUntil(() => false, 30);
 			lock (game.State)
 			{
