@@ -456,6 +456,8 @@ namespace GameServer
 			State.AttackTarget = 0;
 			s.Send(Msg("SC_INVADE_PVE_RESULT", "ID", Int(req, "ID"), "FLOORS", floors, "SCORE", p.PveScore, "WIN", win,
 				"EGOLD", gold, "EFOOD", food, "GOLD", p.Gold, "FOOD", p.Food, "RP", p.Rp, "LVUP", false));
+			// The stamina the start took, as after an attack on a player.
+			s.Send(Resources());
 		}
 	}
 }

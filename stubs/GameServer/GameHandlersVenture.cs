@@ -151,7 +151,7 @@ namespace GameServer
 		}
 
 		/// <summary>The end of a venture: on a win its gold, food, exp and BP, the clear, and the dropped cards (CARD {ID}) the venture offers.
-		/// Drops come first, then the result, the totals and a level-up.</summary>
+		/// Drops come first, then the result, the totals, the BP won and a level-up.</summary>
 		void FinishBattle(Session s, Hashtable req, string kind, string reply)
 		{
 			BattleState b = State.Battle;
@@ -197,6 +197,8 @@ namespace GameServer
 			s.Send(Msg(reply, "Gold", gold, "Food", food, "EXP", exp, "bSucc", win, "ID", b.Id, "LVUP", up, "BP", bp, "ITEM1", 0, "ITEM2", 0,
 				"MODE", b.Mode, "TEXP", p.Exp, "MGOLD", 0, "MFOOD", 0));
 			s.Send(Resources());
+			// The client learns BP only as an amount added.
+			if (bp > 0) s.Send(Msg("SC_ADD_BP", "BP", bp));
 			if (up) s.Send(Msg("SC_LEVELUP", "LV", p.Lv, "NExp", p.Exp, "ActingPower", p.ActingPower, "Stamina", p.Stamina, "MAtt", p.MasteryPoint));
 		}
 

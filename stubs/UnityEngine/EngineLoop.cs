@@ -933,9 +933,25 @@ namespace UnityEngine
 					listeners.Add(b.m_GameObject);
 			if (listeners.Count == 0 && s_TriggerPairs.Count == 0)
 				return;
+			// As in Unity, whose physics step comes before the frame's destroys are done: an object
+			// destroyed this frame meets nothing and leaves no trigger (no OnTriggerExit).
+			HashSet<Object> dying = new HashSet<Object>(ReferenceEqualityComparer.Instance);
+			lock (s_Lock)
+				foreach (KeyValuePair<Object, double> kv in s_PendingDestroy)
+					if (kv.Value <= Time.s_Time + 1e-6)
+						dying.Add(kv.Key);
+			Func<BoxCollider, bool> gone = c =>
+			{
+				if (Object.IsDead(c) || dying.Contains(c))
+					return true;
+				for (Transform t = c.m_GameObject.m_Transform; t != null; t = t.m_Parent)
+					if (dying.Contains(t.m_GameObject))
+						return true;
+				return false;
+			};
 			List<BoxCollider> live = new List<BoxCollider>();
 			foreach (BoxCollider c in BoxCollider.Live())
-				if (c.m_Enabled && !c.m_Destroyed && c.m_GameObject.activeInHierarchy)
+				if (c.m_Enabled && !c.m_Destroyed && c.m_GameObject.activeInHierarchy && !gone(c))
 					live.Add(c);
 			Dictionary<long, BoxCollider[]> now = new Dictionary<long, BoxCollider[]>();
 			bool[] listens = new bool[live.Count];
@@ -990,7 +1006,7 @@ namespace UnityEngine
 				if (now.ContainsKey(kv.Key))
 					continue;
 				BoxCollider a = kv.Value[0], b = kv.Value[1];
-				if (!Object.IsDead(a) && !Object.IsDead(b))
+				if (!gone(a) && !gone(b))
 					SendTrigger(a, b, "OnTriggerExit");
 			}
 		}

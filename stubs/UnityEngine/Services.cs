@@ -400,7 +400,7 @@ namespace UnityEngine
 		// "child/path>Function@Target", "child/path>OnPress:Function": the button's UIButtonMessage (path "." is
 		// the root; the target is the root unless named: "." , a path in the prefab, or a live object's name);
 		// "child/path:Type.member=value": a part's value (numbers, true/false, enum names, vectors as 1,2,3,4,
-		// objects as a path in the prefab or a prefab's path).
+		// objects as a path in the prefab or a prefab's path, other assets such as sprites by their path, arrays as a,b,c).
 		static GameObject BuildPrefab(string path, string[] tokens)
 		{
 			GameObject root = NewTemplate(LastSegment(path));
@@ -520,29 +520,43 @@ namespace UnityEngine
 				Debug.LogWarning("prefabs.txt: " + root.name + ": " + c.GetType().Name + " has no member '" + name + "'");
 				return;
 			}
-			Type type = f != null ? f.FieldType : p.PropertyType;
-			object v;
-			if (type == typeof(string))
-				v = value;
-			else if (type.IsEnum)
-				v = Enum.Parse(type, value);
-			else if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4))
-			{
-				float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, CultureInfo.InvariantCulture));
-				v = type == typeof(Vector2) ? new Vector2(n[0], n[1]) : type == typeof(Vector3) ? (object)new Vector3(n[0], n[1], n[2]) : new Vector4(n[0], n[1], n[2], n[3]);
-			}
-			else if (typeof(Object).IsAssignableFrom(type))
-			{
-				Transform inside = value == "." ? root.transform : Inside(root, value);
-				GameObject go = inside != null ? inside.gameObject : Load(value, typeof(GameObject)) as GameObject;
-				v = go == null ? null : type == typeof(GameObject) ? go : type == typeof(Transform) ? (object)go.transform : go.GetComponent(type);
-			}
-			else
-				v = Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+			object v = Value(root, f != null ? f.FieldType : p.PropertyType, value);
 			if (f != null)
 				f.SetValue(c, v);
 			else
 				p.SetValue(c, v);
+		}
+
+		// An array takes its elements separated by commas; an asset other than a prefab (a sprite) is
+		// loaded by its path.
+		static object Value(GameObject root, Type type, string value)
+		{
+			if (type == typeof(string))
+				return value;
+			if (type.IsEnum)
+				return Enum.Parse(type, value);
+			if (type.IsArray)
+			{
+				string[] items = value.Split(',');
+				Array a = Array.CreateInstance(type.GetElementType(), items.Length);
+				for (int i = 0; i < items.Length; i++)
+					a.SetValue(Value(root, type.GetElementType(), items[i]), i);
+				return a;
+			}
+			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4))
+			{
+				float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, CultureInfo.InvariantCulture));
+				return type == typeof(Vector2) ? new Vector2(n[0], n[1]) : type == typeof(Vector3) ? (object)new Vector3(n[0], n[1], n[2]) : new Vector4(n[0], n[1], n[2], n[3]);
+			}
+			if (typeof(Object).IsAssignableFrom(type) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+				return Load(value, type);
+			if (typeof(Object).IsAssignableFrom(type))
+			{
+				Transform inside = value == "." ? root.transform : Inside(root, value);
+				GameObject go = inside != null ? inside.gameObject : Load(value, typeof(GameObject)) as GameObject;
+				return go == null ? null : type == typeof(GameObject) ? go : type == typeof(Transform) ? (object)go.transform : go.GetComponent(type);
+			}
+			return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		}
 
 		internal static void ClearCache()
