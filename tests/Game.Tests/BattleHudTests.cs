@@ -21,7 +21,7 @@ public class BattleHudTests
 		Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
 		GameStart.Click(Shown<VentureImageItem>().transform.Find("3"));
 		Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
-		Press(Shown<PanelVentureInfo>(), "Button_OK");
+		GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
 		Wait(() => Shown<FightMenu>() != null && Shown<FightMenu>().transform.Find("GiveUpButton").gameObject.activeSelf, "the fight");
 	}
 
@@ -30,13 +30,6 @@ public class BattleHudTests
 	static void FightEnds()
 	{
 		Wait(() => Shown<PanelResultEx>() != null && !GuardMng.RunningPack(), "the result screen", BATTLE_FRAMES);
-	}
-
-	/// <summary>A button's own tap; where the prefab wires its message (not the code), it goes to the
-	/// button itself with the prefab's function name.</summary>
-	static void Tap(Component button, string prefabFunction)
-	{
-		Send(button.GetComponent<UIButtonMessage>(), button, prefabFunction);
 	}
 
 	[Fact]
@@ -56,10 +49,10 @@ public class BattleHudTests
 			IMover monster = floor.GetEnemyList().First(m => !m.IsDeath());
 			float hp = monster.GetHP();
 
-			Tap(button, "ShowRange");
+			GameStart.Click(button.transform);
 			Transform mark = floor.transform.Find("Range");
 			Assert.True(mark.gameObject.activeSelf);
-			Press(floor, "Range/Background", "OnSelectFloor");
+			GameStart.Click(mark.Find("Background"));
 			Assert.False(mark.gameObject.activeSelf);
 			Assert.False(button.m_bReadySkill);
 			Assert.True(button.IsCoolTimeRunning());
@@ -100,11 +93,11 @@ public class BattleHudTests
 			UISlicedSprite sprite = speed.transform.Find("Background").GetComponent<UISlicedSprite>();
 			string key = ServerMng.SELF.ServerName + "_" + PlayerData.CURRENTPLAYER.UserID + "Frequence";
 			Assert.Equal(1f, Time.timeScale);
-			Tap(speed, "NextFrequenceTime");
+			GameStart.Click(speed.transform);
 			Assert.Equal(1.3f, Time.timeScale);
 			Assert.Equal("Frequence2x", sprite.spriteName);
 			Assert.Equal(2f, PlayerPrefs.GetFloat(key));
-			Tap(speed, "NextFrequenceTime");
+			GameStart.Click(speed.transform);
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Equal("Frequence1x", sprite.spriteName);
 			Assert.Equal(1f, PlayerPrefs.GetFloat(key));
@@ -138,7 +131,7 @@ public class BattleHudTests
 		PanelMainPage page = game.Login();
 		GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
 		Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
-		Press(Shown<PanelInvade>(), "BackPanel/Button_PVE", "OnPveTab");
+		GameStart.Click(Shown<PanelInvade>().transform.Find("BackPanel/Button_PVE"));
 		Transform grid = Shown<InvadePvePanel>().transform.Find("VertList/Grid");
 		Wait(() => grid.childCount > 0, "the dungeons");
 		GameStart.Click(grid.GetChild(0).Find("Button"));
@@ -211,7 +204,7 @@ public class BattleHudTests
 			PanelMainPage page = game.Login();
 			int bp = game.State.Player.Bp, each = game.State.Catalog.HelloBp;
 			GiftUI box = ScreenTests.Open<GiftUI>(page, "Button_Gift");
-			Press(box, "PanelBack/Button_Friend", "OnFriendTab");
+			GameStart.Click(box.transform.Find("PanelBack/Button_Friend"));
 			PanelFriendGift tab = Shown<PanelFriendGift>();
 			Transform grid = tab.transform.Find("PanelItems/Grid");
 			Wait(() => grid.childCount == 2, "the friends' gifts");

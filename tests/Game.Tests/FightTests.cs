@@ -37,11 +37,18 @@ public class FightTests
 			// Venture 1 is cleared, so 2 is the newest open stage.
 			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
 			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
-			Press(Shown<PanelVentureInfo>(), "Button_OK");
-			Result(150);
+			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
+			PanelResultEx result = Result(150);
 			Assert.Contains(game.State.Clears, c => c.Id == 2 && c.Mode == 0);
 			Assert.Equal(gold + 150, game.State.Player.Gold);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+
+			// Closing the result goes home; the top bar shows the BP won, and the floors' teardown
+			// and the result's animations went without a fault.
+			Close(result);
+			Wait(() => Shown<PanelMainPage>() != null && Shown<PanelResultEx>() == null, "the main page");
+			Assert.Equal(game.State.Player.Bp.ToString(), Shown<PanelMainPage>().transform.Find("PanelTop/Label_BP").GetComponent<UILabel>().text);
+			Assert.DoesNotContain("Exception", game.Log);
 		}
 	}
 
@@ -52,12 +59,12 @@ public class FightTests
 		{
 			int gold = game.State.Player.Gold;
 			Venture(game);
-			Press(Shown<PanelVentureEx>(), "BackPanel/Button_SuperVenture", "OnSuperVentureTab");
+			GameStart.Click(Shown<PanelVentureEx>().transform.Find("BackPanel/Button_SuperVenture"));
 			Transform grid = Shown<PanelVentureEx>().transform.Find("PanelSuperVenture/PanelItems/Grid");
 			Wait(() => grid.childCount > 0, "the elite ventures of today");
-			Press(grid.Find("1").GetComponent<SuperVentureItem>(), "Challenge", "OnChallenge");
+			GameStart.Click(grid.Find("1/Challenge"));
 			Wait(() => Shown<PanelVentureInfo>() != null, "the elite venture info");
-			Press(Shown<PanelVentureInfo>(), "Button_OK");
+			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
 			Result(500);
 			Assert.Equal(1, game.State.Player.SuperPlays);
 			Assert.Equal(gold + 500, game.State.Player.Gold);
@@ -65,11 +72,25 @@ public class FightTests
 		}
 	}
 
+	/// <summary>The result's close button, once it shows.</summary>
+	public static void Close(PanelResultEx result)
+	{
+		Wait(() => result.m_BottomCloseButton.activeSelf, "the close button");
+		GameStart.Click(result.m_BottomCloseButton.transform);
+	}
+
+	/// <summary>The fight menu's give-up button and the question's yes.</summary>
+	static void GiveUp()
+	{
+		GameStart.Click(Shown<FightMenu>().transform.Find("GiveUpButton"));
+		Yes();
+	}
+
 	/// <summary>The yes of the message box asking the player.</summary>
 	static void Yes()
 	{
 		Wait(() => Shown<MessageBoxYesNo>() != null, "the question");
-		Press(Shown<MessageBoxYesNo>(), "Panel/Button_YES", "OnYes");
+		GameStart.Click(Shown<MessageBoxYesNo>().transform.Find("Panel/Button_YES"));
 	}
 
 	[Fact]
@@ -79,12 +100,11 @@ public class FightTests
 		{
 			int gold = game.State.Player.Gold;
 			Venture(game);
-			Press(Shown<PanelVentureEx>(), "BackPanel/Button_EndlessVenture", "OnBatchTab");
-			Press(Shown<PanelVentureEx>(), "PanelEndlessVenture/Button_Venture", "OnEndlessVenture");
+			GameStart.Click(Shown<PanelVentureEx>().transform.Find("BackPanel/Button_EndlessVenture"));
+			GameStart.Click(Shown<PanelVentureEx>().transform.Find("PanelEndlessVenture/Button_Venture"));
 			Yes();
 			Wait(() => EndlessVenture.GetInstance().GetClearWave() >= 1, "a wave cleared", BATTLE_FRAMES);
-			Press(Shown<FightMenu>(), "GiveUpButton", "GiveUpMessageBox");
-			Yes();
+			GiveUp();
 			int won = game.State.Catalog.InfiniteGoldPerWave * EndlessVenture.GetInstance().GetClearWave();
 			Result(won);
 			Assert.Equal(1, game.State.Player.InfiniteCount);
@@ -106,8 +126,7 @@ public class FightTests
 		GameStart.Click(Shown<AttackSupportUI>().transform.Find("Button_Start"));
 		Wait(() => Shown<FightMenu>() != null && Shown<FightMenu>().transform.Find("GiveUpButton").gameObject.activeSelf, "the fight");
 		Assert.Null(Shown<PanelInvade>());
-		Press(Shown<FightMenu>(), "GiveUpButton", "GiveUpMessageBox");
-		Yes();
+		GiveUp();
 		Result(0);
 	}
 
@@ -120,10 +139,10 @@ public class FightTests
 			int gold = game.State.Player.Gold, stamina = game.State.Player.Stamina;
 			GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
 			Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
-			Press(Shown<PanelInvade>(), "PanelFirst/Button_Refresh", "OnInvasionRefresh");
+			GameStart.Click(Shown<PanelInvade>().transform.Find("PanelFirst/Button_Refresh"));
 			Transform row = Shown<PanelInvade>().transform.Find("PanelInvade/VertList/Grid/0");
 			Wait(() => row.gameObject.activeSelf && row.Find("Label_Name").GetComponent<UILabel>().text == "Rival", "the targets");
-			Press(Shown<PanelInvade>(), "PanelInvade/VertList/Grid/0/Button", "OnAttack");
+			GameStart.Click(row.Find("Button"));
 			AttackAndGiveUp(game);
 			Assert.Equal(gold - game.State.Catalog.InvadeRefreshGold, game.State.Player.Gold);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
@@ -143,13 +162,13 @@ public class FightTests
 			int stamina = game.State.Player.Stamina;
 			GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
 			Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
-			Press(Shown<PanelInvade>(), "BackPanel/Button_Revenge", "OnRevengeTab");
+			GameStart.Click(Shown<PanelInvade>().transform.Find("BackPanel/Button_Revenge"));
 			Transform grid = Shown<PanelInvade>().transform.Find("PanelRevenge/VertList/Grid");
 			Wait(() => grid.childCount > 0, "the attackers to pay back");
 			Transform row = grid.GetChild(0);
 			Assert.Equal("Rival", row.Find("Label_Name").GetComponent<UILabel>().text);
-			// The row's revenge button sends its row (named by its index) to the screen.
-			Shown<PanelInvade>().SendMessage("RunRevange", row.gameObject);
+			// The row (named by its index) is the revenge button.
+			GameStart.Click(row);
 			AttackAndGiveUp(game);
 			Assert.True(game.State.Revenges[0].Revenged);
 			Assert.Equal(stamina - game.State.Catalog.AttackStamina, game.State.Player.Stamina);
@@ -166,7 +185,7 @@ public class FightTests
 			int gold = game.State.Player.Gold, stamina = game.State.Player.Stamina;
 			GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
 			Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
-			Press(Shown<PanelInvade>(), "BackPanel/Button_PVE", "OnPveTab");
+			GameStart.Click(Shown<PanelInvade>().transform.Find("BackPanel/Button_PVE"));
 			Transform grid = Shown<InvadePvePanel>().transform.Find("VertList/Grid");
 			Wait(() => grid.childCount > 0, "the dungeons");
 			Assert.Equal("Goblin Den", grid.GetChild(0).Find("Label_Name").GetComponent<UILabel>().text);

@@ -51,11 +51,11 @@ public class InvasionWinTests
 			PanelMainPage page = game.Login();
 			GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
 			Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
-			Press(Shown<PanelInvade>(), "PanelFirst/Button_Refresh", "OnInvasionRefresh");
+			GameStart.Click(Shown<PanelInvade>().transform.Find("PanelFirst/Button_Refresh"));
 			Transform row = Shown<PanelInvade>().transform.Find("PanelInvade/VertList/Grid/0");
 			Wait(() => row.gameObject.activeSelf && row.Find("Label_Name").GetComponent<UILabel>().text == "Rival", "the targets");
 			int gold = game.State.Player.Gold, loot = 8000 * game.State.Catalog.InvadeGoldRate / 100;
-			Press(Shown<PanelInvade>(), "PanelInvade/VertList/Grid/0/Button", "OnAttack");
+			GameStart.Click(row.Find("Button"));
 			PanelResultEx result = AttackAndWin(game, loot);
 			Assert.Equal(0, Floor.AttackFloor);
 			Assert.Equal(1, game.State.Player.GAttackSucc);
@@ -67,8 +67,7 @@ public class InvasionWinTests
 
 			// Closing the result goes home: the player's own floors and heroes, the gold with the
 			// loot in the top bar, and the invasion screen again.
-			Wait(() => result.m_BottomCloseButton.activeSelf, "the close button");
-			Send(result.m_BottomCloseButton.GetComponent<UIButtonMessage>(), result, "Close");
+			FightTests.Close(result);
 			Wait(() => UIMng.SELF.LoadingImageObject == null && Shown<PanelInvade>() != null, "home and the invasion screen");
 			Assert.Equal(GAMETYPE.GameType.NORMAL, GameMng.GAME_TYPE);
 			Assert.Equal(3 + game.State.Floors.Count, Floor.GetTopFloor().GetFloorIndex());
@@ -86,14 +85,18 @@ public class InvasionWinTests
 			int gold = game.State.Player.Gold, score = game.State.Player.PveScore;
 			GameStart.Click(page.transform.Find("PanelButtons/Button_Invade"));
 			Wait(() => Shown<PanelInvade>() != null, "the invasion screen");
-			Press(Shown<PanelInvade>(), "BackPanel/Button_PVE", "OnPveTab");
+			GameStart.Click(Shown<PanelInvade>().transform.Find("BackPanel/Button_PVE"));
 			Transform grid = Shown<InvadePvePanel>().transform.Find("VertList/Grid");
 			Wait(() => grid.childCount > 0 && grid.GetChild(0).Find("Label_Name").GetComponent<UILabel>().text == "Goblin Den", "the dungeons");
 			GameStart.Click(grid.GetChild(0).Find("Button"));
-			AttackAndWin(game, 400);
+			PanelResultEx result = AttackAndWin(game, 400);
 			Assert.Equal(score + 1, game.State.Player.PveScore);
 			Assert.Equal(gold + 400, game.State.Player.Gold);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+			// Home again, the top bar shows the stamina the fight took.
+			FightTests.Close(result);
+			Wait(() => UIMng.SELF.LoadingImageObject == null && Shown<PanelInvade>() != null, "home and the invasion screen");
+			Assert.Equal(game.State.Player.Stamina + "/" + game.State.Player.MaxStamina, Shown<PanelMainPage>().transform.Find("PanelTop/Label_Stamina").GetComponent<UILabel>().text);
 		}
 	}
 }

@@ -52,18 +52,14 @@ public class SessionTests
 			Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
 			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
 			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
-			// Its start button (the code sets the function, the prefab the target: the panel).
-			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
-			if (start.target == null)
-				start.target = Shown<PanelVentureInfo>().gameObject;
-			start.OnClick();
+			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
 			Wait(() => Shown<PanelResultEx>() != null, "the result screen", 60 * 300);
 			Wait(() => PlayerData.CURRENTPLAYER.Level == lv + 1, "the new level");
 			lock (game.State)
 				Assert.Equal(lv + 1, game.State.Player.Lv);
 
 			// The result's close button: the level-up panel shows the new level.
-			ScreenTests.Send(Shown<PanelResultEx>(), "OnClose");
+			FightTests.Close(Shown<PanelResultEx>());
 			Wait(() => Shown<PanelLevelUp>() != null, "the level-up panel");
 			PanelLevelUp panel = Shown<PanelLevelUp>();
 			Assert.Equal(StringMng.GetInstance().Get(2046, (lv + 1).ToString()), ScreenTests.Text(panel.transform, "Panel/Label_Title"));
@@ -93,7 +89,8 @@ public class SessionTests
 			Assert.Equal("", AlarmName(2));
 			lock (game.State)
 				Assert.True(game.State.Revenges[0].Seen);
-			ScreenTests.Send(Shown<PanelInvasionAlarm>(), "OnClose", () => GameStart.Find<PanelInvasionAlarm>() == null, "the alarm stayed");
+			GameStart.Click(Shown<PanelInvasionAlarm>().transform.Find("ButtonClose"));
+			Wait(() => GameStart.Find<PanelInvasionAlarm>() == null, "the alarm stayed");
 
 			// An attack while the player is in: the server tells the attackers' names.
 			game.Server.Push(server::GameServer.StandInServer.Msg("SC_1ST_ATTACKED_NAME", "HERO",
@@ -102,8 +99,9 @@ public class SessionTests
 			Assert.Equal("Stranger", AlarmName(1));
 			Assert.Equal("", AlarmName(2));
 
-			// Its revenge button (the prefab's GoRevange): the revenge tab lists the attackers.
-			ScreenTests.Send(Shown<PanelInvasionAlarm>(), "GoRevange", () => Shown<PanelInvade>() != null, "no invasion screen");
+			// Its defend button: the revenge tab lists the attackers.
+			GameStart.Click(Shown<PanelInvasionAlarm>().transform.Find("PanelInGame/ButtonInvasion"));
+			Wait(() => Shown<PanelInvade>() != null, "no invasion screen");
 			Transform grid = Shown<PanelInvade>().transform.Find("PanelRevenge/VertList/Grid");
 			Wait(() => grid.childCount > 0, "the attackers to pay back");
 			Assert.Equal("Rival", grid.GetChild(0).Find("Label_Name").GetComponent<UILabel>().text);
@@ -161,13 +159,11 @@ public class SessionTests
 			// A venture given up: the battle-fail advice; its hero row opens the hero list.
 			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
 			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
-			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
-			if (start.target == null)
-				start.target = Shown<PanelVentureInfo>().gameObject;
-			start.OnClick();
+			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
 			Wait(() => Shown<FightMenu>() != null && Shown<FightMenu>().transform.Find("GiveUpButton").gameObject.activeSelf, "the fight");
-			ScreenTests.Send(Shown<FightMenu>(), "GiveUpMessageBox", () => Shown<MessageBoxYesNo>() != null, "the give-up question");
-			ScreenTests.Send(Shown<MessageBoxYesNo>(), "OnYes");
+			GameStart.Click(Shown<FightMenu>().transform.Find("GiveUpButton"));
+			Wait(() => Shown<MessageBoxYesNo>() != null, "the give-up question");
+			GameStart.Click(Shown<MessageBoxYesNo>().transform.Find("Panel/Button_YES"));
 			Wait(() => Shown<PanelBattleFail>() != null, "the battle-fail advice", 60 * 300);
 			PanelBattleFail fail = Shown<PanelBattleFail>();
 			Assert.Equal(StringMng.GetInstance().Get(14142), ScreenTests.Text(fail.transform, "Label_Message"));
@@ -256,10 +252,7 @@ public class SessionTests
 			Wait(() => Shown<VentureImageItem>() != null, "the chapter map");
 			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
 			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
-			UIButtonMessage start = Shown<PanelVentureInfo>().transform.Find("Button_OK").GetComponent<UIButtonMessage>();
-			if (start.target == null)
-				start.target = Shown<PanelVentureInfo>().gameObject;
-			start.OnClick();
+			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
 
 			// Too little acting power: the prompt offers the held cake and the potion to buy.
 			Wait(() => Shown<PanelMobilityNotEnough>() != null, "the not-enough-acting-power prompt");

@@ -41,8 +41,7 @@ public class TutorialStepsTests
 		Assert.True(GameStart.RunUntil(() => UIMng.SELF.PanelTutorialStartObject != null));
 		Assert.True(NewTutorialMng.bRunning);
 		Assert.Equal((int)step, NewTutorialMng.m_nTutorialStep);
-		// Its OK button (the prefab names the handler; TutorialStart does not set it).
-		UIMng.SELF.PanelTutorialStartObject.SendMessage("OnOk");
+		GameStart.Click(UIMng.SELF.PanelTutorialStartObject.transform.Find("Button_OK"));
 		GameStart.RunUntil(() => false, 2);
 	}
 
@@ -56,24 +55,11 @@ public class TutorialStepsTests
 		}
 	}
 
-	/// <summary>
-	/// The manage screens' card strips show a page of four cards (they snap to pages of four); the
-	/// stand-in prefab has no clip range, which the prefab gives its list.
-	/// </summary>
-	static void PageOfFour(Transform list)
-	{
-		list.GetComponent<UIPanel>().clipRange = new Vector4(0, 0, 4 * list.Find("Grid").GetComponent<UIGrid>().cellWidth, 200);
-	}
-
 	/// <summary>A tap on the overlay's touch TTn (shown): its button.</summary>
 	static void Tap(Transform overlay, int touch)
 	{
 		Wait(s_Game, () => overlay.Find("TT" + touch).gameObject.activeSelf, "touch TT" + touch + " showing", 0);
-		UIButtonMessage button = overlay.Find("TT" + touch + "/Button").GetComponent<UIButtonMessage>();
-		// The first-commit overlays set only the target; their prefabs name TouchN.
-		if (string.IsNullOrEmpty(button.functionName))
-			button.functionName = "Touch" + touch;
-		button.OnClick();
+		GameStart.Click(overlay.Find("TT" + touch + "/Button"));
 		GameStart.RunUntil(() => false, 2);
 	}
 
@@ -132,7 +118,7 @@ public class TutorialStepsTests
 			Wait(game, () => GameStart.Find<PanelResultEx>() != null && GameStart.Find<PanelResultEx>().m_TutorialBtn.activeSelf, "the result with its tutorial button", 60 * 300);
 			Assert.Contains(game.State.Clears, c => c.Id == 1 && c.Mode == 0);
 			Assert.True(game.State.Player.Gold > gold);
-			GameStart.Find<PanelResultEx>().SendMessage("OnTutorial");
+			GameStart.Click(GameStart.Find<PanelResultEx>().m_TutorialBtn.transform);
 			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(3)));
 			Assert.Equal(4, game.State.Player.Tutorial);
 			Assert.True(UIMng.SELF.VentureTutorialObject == null);
@@ -168,7 +154,6 @@ public class TutorialStepsTests
 			for (int i = 0; i < 3; i++)
 			{
 				Tap(overlay, 0);
-				PageOfFour(UIMng.SELF.PanelGearManageUI.transform.Find("PanelGearList/List"));
 				Tap(overlay, 1);
 				Tap(overlay, 2);
 				Assert.Equal(2, GearMng.GetInstance().GetGearInfoHandle(gears[i].iHandle).LvLogic);
@@ -215,7 +200,7 @@ public class TutorialStepsTests
 			Assert.True(UIMng.SELF.UserSkillPanelObject.transform.Find("TopUserSkillButton1/Select").gameObject.activeSelf);
 
 			Wait(game, () => GameStart.Find<PanelResultEx>() != null && GameStart.Find<PanelResultEx>().m_TutorialBtn.activeSelf, "the result with its tutorial button", 60 * 300);
-			GameStart.Find<PanelResultEx>().SendMessage("OnTutorial");
+			GameStart.Click(GameStart.Find<PanelResultEx>().m_TutorialBtn.transform);
 			Wait(game, () => game.State.TutorialSteps.Contains(5), "step 5 told");
 			Assert.Equal(6, game.State.Player.Tutorial);
 			Assert.True(UIMng.SELF.PlayerSkillTutorialObject == null);
@@ -237,7 +222,6 @@ public class TutorialStepsTests
 
 			Transform overlay = UIMng.SELF.HeroGrowTutorialObject.transform;
 			Tap(overlay, 0);
-			PageOfFour(UIMng.SELF.PanelHeroManageUI.transform.Find("PanelHeroList/List"));
 			Tap(overlay, 1);
 			Wait(game, () => UIMng.SELF.GetUI(UIMng.PANEL_HERO_MANAGE) != null, "the hero's level panel", 0);
 			Tap(overlay, 2);

@@ -51,8 +51,7 @@ public class TutorialTests
 			Assert.Equal(1, game.State.Player.Tutorial);
 			Assert.True(NewTutorialMng.bRunning);
 			Assert.Equal((int)NewTutorialMng.TUTORIAL_STEP.ADD_GEAR, NewTutorialMng.m_nTutorialStep);
-			// Its OK button (the prefab names the handler; TutorialStart does not set it).
-			UIMng.SELF.PanelTutorialStartObject.SendMessage("OnOk");
+			GameStart.Click(UIMng.SELF.PanelTutorialStartObject.transform.Find("Button_OK"));
 			GameStart.RunUntil(() => false, 2);
 			Assert.True(UIMng.SELF.PanelTutorialStartObject == null);
 
