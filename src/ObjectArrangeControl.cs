@@ -799,8 +799,8 @@ public class ObjectArrangeControl : MonoBehaviour
 		m_floor.GearColliderEnable(true);
 		SetOccupy(true);
 		float fPos;
-		// The floor list and the server position take x in hundredths. For example, 0.25 becomes
-		// 25.
+		// The floor list takes x in hundredths (0.25 becomes 25); the gear's position, as elsewhere,
+		// in units.
 		fPos = m_controlObject.transform.position.x * 100.0f;
 		m_floor.AddGearList(m_controlObject
 			, GearMng.GetInstance().GetGearList()[nGearCount].iHandle
@@ -813,7 +813,7 @@ public class ObjectArrangeControl : MonoBehaviour
 		GearRepositionSet();
 		LastFloor.GearMakeStart(GearMng.GetInstance().GetGearList()[nGearCount].iHandle);
 		
-		GearMng.GetInstance().UpdateGearPosition(GearMng.GetInstance().GetGearList()[nGearCount].iHandle, (int)4, (int)fPos);
+		GearMng.GetInstance().UpdateGearPosition(GearMng.GetInstance().GetGearList()[nGearCount].iHandle, (int)4, fPos / 100f);
 	}
 	/// <summary>
 	/// Fills the floor with up to 2 heroes and, on non-base floors, up to 3 gears. Heroes are
@@ -945,15 +945,15 @@ public class ObjectArrangeControl : MonoBehaviour
 		m_floor.GearColliderEnable(true);
 		SetOccupy(true);
 		float fPos2;
-		// The floor list and the server position take x in hundredths. For example, 0.25 becomes
-		// 25.
+		// The floor list takes x in hundredths (0.25 becomes 25); the gear's position, as elsewhere,
+		// in units.
 		fPos2 = m_controlObject.transform.position.x * 100.0f;
 		m_floor.AddGearList(m_controlObject
 			, bestGear.iHandle
 			, fPos2
 			, (int)bestGear.m_GearXML.GearGrade ); 
 		
-		GearMng.GetInstance().UpdateGearPosition(bestGear.iHandle, (int)4, (int)fPos2);
+		GearMng.GetInstance().UpdateGearPosition(bestGear.iHandle, (int)4, fPos2 / 100f);
 		
 	}
 	public void SetFloor(Floor floor)

@@ -220,6 +220,15 @@ namespace GameServer
 			int step = Int(req, "STEP");
 			if (step > 0 && !State.TutorialSteps.Contains(step - 1)) State.TutorialSteps.Add(step - 1);
 			State.Player.Tutorial = Math.Max(State.Player.Tutorial, step);
+			// The add-gear step (1) ends with its three gears set side by side on the top floor.
+			if (step == 2)
+				for (int i = 0; i < 3; i++)
+				{
+					GearState gear = State.Gear(Int(req, "N" + (i + 1)));
+					if (gear == null || State.Floors.Count == 0) continue;
+					gear.Floor = State.Floors.Max(f => f.Floor);
+					gear.Pos = -0.45f + 0.3f * i;
+				}
 			// The gear level step (4) ends with the three gears it raised to level 2.
 			if (step == 5)
 				foreach (string key in new[] { "N1", "N2", "N3" })

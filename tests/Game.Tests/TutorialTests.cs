@@ -68,11 +68,15 @@ public class TutorialTests
 				GameStart.Click(overlay.Find("TT1/Button"));
 				GameStart.RunUntil(() => false, 2);
 				Assert.Equal(top.GetFloorIndex(), GearMng.GetInstance().GetGearInfoHandle(gears[i].iHandle).iFloorIndex);
+				// Where it stands, as every gear's position, in units (a floor built again puts it there).
+				Assert.Equal(top.GetGear(gears[i].iHandle).transform.position.x, GearMng.GetInstance().GetGearInfoHandle(gears[i].iHandle).fGearPos, 3);
 			}
 
 			// Its end tells the server step 1 with the three gears, and the next step shows.
 			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(1)));
 			Assert.Equal(2, game.State.Player.Tutorial);
+			for (int i = 0; i < 3; i++)
+				Assert.Equal(top.GetFloorIndex(), game.State.Gear(gears[i].iHandle).Floor);
 			Assert.Equal((int)NewTutorialMng.TUTORIAL_STEP.HERO_SUMMON, NewTutorialMng.m_nTutorialStep);
 			Assert.True(UIMng.SELF.AddGearTutorialObject == null);
 			Assert.True(UIMng.SELF.HeroSummonTutorialObject != null);
