@@ -73,6 +73,17 @@ public class CBaseTree : IMover
 		SyncFloorDirection(m_currentFloor);
 	}
 
+	/// <summary>
+	/// The tree that stood through a fight stands whole in the next one.
+	/// </summary>
+	public void Recover()
+	{
+		if (IsDeath())
+			return;
+		m_HP = m_MaxHP;
+		UpdateHPBar();
+	}
+
 	protected override void Die()
 	{
 		base.Die();

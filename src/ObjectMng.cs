@@ -388,10 +388,13 @@ public class ObjectMng : MonoBehaviour
 	/// </summary>
 	public void CreateBaseTree()
 	{
-		// Only one base tree at a time: it is created only while CBaseTree.bLive is false.
+		// Only one base tree at a time: it is created only while CBaseTree.bLive is false; one
+		// still standing is made whole.
 		if(!CBaseTree.bLive)
 			// 일꾼나무 생성
 			AddBaseTree(Floor.GetFloorByStair(Floor.BASE_FLOOR_COUNT).GetComponent<Floor>(), 60003);
+		else if(CBaseTree.g_BaseTree != null)
+			CBaseTree.g_BaseTree.GetComponent<CBaseTree>().Recover();
 	}
 	
 	/// <summary>

@@ -122,6 +122,9 @@ public class TutorialStepsTests
 			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(3)));
 			Assert.Equal(4, game.State.Player.Tutorial);
 			Assert.True(UIMng.SELF.VentureTutorialObject == null);
+			// The ruler, hurt in the fight, stands whole for the next step's fight.
+			IMover ruler = CBaseTree.g_BaseTree.GetComponent<IMover>();
+			Assert.Equal(ruler.GetMaxHP(), ruler.GetHP());
 		}
 	}
 
