@@ -1,3 +1,4 @@
+extern alias server;
 using System;
 using UnityEngine;
 using Xunit;
@@ -49,6 +50,29 @@ public class FightTests
 			Wait(() => Shown<PanelMainPage>() != null && Shown<PanelResultEx>() == null, "the main page");
 			Assert.Equal(game.State.Player.Bp.ToString(), Shown<PanelMainPage>().transform.Find("PanelTop/Label_BP").GetComponent<UILabel>().text);
 			Assert.DoesNotContain("Exception", game.Log);
+		}
+	}
+
+	/// <summary>The chapter's first reward box: its package's contents, then its button takes it.</summary>
+	[Fact]
+	public void ChapterRewardBoxShowsItsPackageAndIsTaken()
+	{
+		using (GameStart game = new GameStart())
+		{
+			// Venture 1 cleared in all three modes: three stars, the first box's need.
+			game.State.Clears.Add(new server::GameServer.ClearState { Id = 1, Mode = 1 });
+			game.State.Clears.Add(new server::GameServer.ClearState { Id = 1, Mode = 2 });
+			Venture(game);
+			PanelVentureEx map = Shown<PanelVentureEx>();
+			GameStart.Click(map.m_BtnGift0.transform);
+			Transform panel = map.transform.Find("RewardPanel");
+			Wait(() => panel.gameObject.activeSelf, "the reward box's contents");
+			Assert.Equal("Gold Bag", panel.Find("PanelItem/ItemLabel1").GetComponent<UILabel>().text);
+			Assert.Equal("Food Bag", panel.Find("PanelItem/ItemLabel2").GetComponent<UILabel>().text);
+			GameStart.Click(panel.Find("ButtonPanel/ButtonOK"));
+			Wait(() => !panel.gameObject.activeSelf, "the reward taken");
+			Assert.Contains(10, game.State.ChapterRewardsTaken);
+			Assert.Equal(1, game.State.ItemCount(311));
 		}
 	}
 
