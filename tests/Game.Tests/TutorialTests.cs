@@ -51,8 +51,7 @@ public class TutorialTests
 			Assert.Equal(1, game.State.Player.Tutorial);
 			Assert.True(NewTutorialMng.bRunning);
 			Assert.Equal((int)NewTutorialMng.TUTORIAL_STEP.ADD_GEAR, NewTutorialMng.m_nTutorialStep);
-			// Its OK button (the prefab names the handler; TutorialStart does not set it).
-			UIMng.SELF.PanelTutorialStartObject.SendMessage("OnOk");
+			GameStart.Click(UIMng.SELF.PanelTutorialStartObject.transform.Find("Button_OK"));
 			GameStart.RunUntil(() => false, 2);
 			Assert.True(UIMng.SELF.PanelTutorialStartObject == null);
 
@@ -69,11 +68,15 @@ public class TutorialTests
 				GameStart.Click(overlay.Find("TT1/Button"));
 				GameStart.RunUntil(() => false, 2);
 				Assert.Equal(top.GetFloorIndex(), GearMng.GetInstance().GetGearInfoHandle(gears[i].iHandle).iFloorIndex);
+				// Where it stands, as every gear's position, in units (a floor built again puts it there).
+				Assert.Equal(top.GetGear(gears[i].iHandle).transform.position.x, GearMng.GetInstance().GetGearInfoHandle(gears[i].iHandle).fGearPos, 3);
 			}
 
 			// Its end tells the server step 1 with the three gears, and the next step shows.
 			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(1)));
 			Assert.Equal(2, game.State.Player.Tutorial);
+			for (int i = 0; i < 3; i++)
+				Assert.Equal(top.GetFloorIndex(), game.State.Gear(gears[i].iHandle).Floor);
 			Assert.Equal((int)NewTutorialMng.TUTORIAL_STEP.HERO_SUMMON, NewTutorialMng.m_nTutorialStep);
 			Assert.True(UIMng.SELF.AddGearTutorialObject == null);
 			Assert.True(UIMng.SELF.HeroSummonTutorialObject != null);
