@@ -10,7 +10,8 @@ namespace Host
 	/// Does Unity's part: builds scene 0 and runs the frame loop at 60 frames a second until the
 	/// game calls Application.Quit. The login server is the one GlobalConfig names.
 	/// The console stands in for the touch screen, the keyboard and the display: a line "tap NAME"
-	/// taps the active button whose path ends in NAME (as soon as one is there); "type NAME TEXT"
+	/// taps the active button whose path ends in NAME (as soon as one is there); "hold NAME S" keeps
+	/// the finger on it for S seconds; "type NAME TEXT"
 	/// types TEXT into the input NAME (its label); "pick NAME N" picks entry N (from 0) of the popup
 	/// list NAME; "wait N" lets N seconds pass; "show" prints the text of the labels on screen;
 	/// "buttons" lists the active buttons with their target and function.
@@ -21,6 +22,7 @@ namespace Host
 		const int TAP_WAIT_FRAMES = 20 * 60;
 
 		static readonly Queue<string> s_Lines = new Queue<string>();
+		static GameObject s_Held;
 
 		public static void Main(string[] args)
 		{
@@ -76,6 +78,25 @@ namespace Host
 				Console.WriteLine(button == null ? "[host] no button " + line.Substring(4) : "[host] tap " + Path(button.transform));
 				if (button != null && !TouchScreen.Tap(button))
 					Console.WriteLine("[host] the button is disabled");
+			}
+			else if (line.StartsWith("hold "))
+			{
+				// hold NAME SECONDS: the finger stays down on the button, then lifts.
+				string[] parts = line.Substring(5).Trim().Split(' ');
+				if (s_Held == null)
+				{
+					s_Held = FindButton(parts[0]);
+					if (s_Held == null && waited < TAP_WAIT_FRAMES)
+						return false;
+					Console.WriteLine(s_Held == null ? "[host] no button " + parts[0] : "[host] hold " + Path(s_Held.transform));
+					if (s_Held != null && TouchScreen.Press(s_Held, true))
+						return false;
+				}
+				else if (waited < float.Parse(parts.Length > 1 ? parts[1] : "1", System.Globalization.CultureInfo.InvariantCulture) * 60)
+					return false;
+				else
+					TouchScreen.Press(s_Held, false);
+				s_Held = null;
 			}
 			else if (line.StartsWith("type ") || line.StartsWith("pick "))
 			{

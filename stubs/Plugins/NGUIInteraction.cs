@@ -113,19 +113,30 @@ public static class TouchScreen
 {
 	public static bool Tap(GameObject go)
 	{
+		if (!Press(go, true))
+			return false;
+		Press(go, false);
+		go.SendMessage("OnClick");
+		return true;
+	}
+
+	// The finger put down on the object (true), or lifted (false): a hold or a drag is a press, frames, a release.
+	public static bool Press(GameObject go, bool pressed)
+	{
 		Collider c = NGUIFind.Peek<Collider>(go);
 		UIButton b = NGUIFind.Peek<UIButton>(go);
-		if (!go.activeInHierarchy || (c != null && !c.enabled) || (b != null && !b.isEnabled))
+		if (pressed && (!go.activeInHierarchy || (c != null && !c.enabled) || (b != null && !b.isEnabled)))
 			return false;
-		Camera cam = null;
-		foreach (Camera k in Camera.allCameras)
-			if (k.transform.root == go.transform.root || (cam == null && NGUIFind.Peek<UIRoot>(k.transform.root.gameObject) == null))
-				cam = k;
-		if (cam != null)
-			Input.mousePosition = cam.WorldToScreenPoint(go.transform.position);
-		go.SendMessage("OnPress", true);
-		go.SendMessage("OnPress", false);
-		go.SendMessage("OnClick");
+		if (pressed)
+		{
+			Camera cam = null;
+			foreach (Camera k in Camera.allCameras)
+				if (k.transform.root == go.transform.root || (cam == null && NGUIFind.Peek<UIRoot>(k.transform.root.gameObject) == null))
+					cam = k;
+			if (cam != null)
+				Input.mousePosition = cam.WorldToScreenPoint(go.transform.position);
+		}
+		go.SendMessage("OnPress", pressed);
 		return true;
 	}
 }

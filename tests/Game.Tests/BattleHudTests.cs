@@ -115,10 +115,10 @@ public class BattleHudTests
 		{
 			game.Login();
 			FloorUserSkill slot = Floor.GetFloorByStair(Floor.BASE_FLOOR_COUNT).transform.Find("UserSkillButton1").GetComponent<FloorUserSkill>();
-			// The prefab's press and release messages of the slot.
-			slot.SendMessage("OnPressSkillInfo");
+			// The finger held on the slot for more than half a second.
+			TouchScreen.Press(slot.gameObject, true);
 			Wait(() => Shown<PanelUserSkillInfo>() != null, "the skill info", 120);
-			slot.SendMessage("OnReleaseSkillInfo");
+			TouchScreen.Press(slot.gameObject, false);
 			Transform info = Shown<PanelUserSkillInfo>().transform;
 			Assert.Equal("Meteor", info.Find("Panel_Info/Label_SkillName").GetComponent<UILabel>().text);
 			Assert.StartsWith("Lv1/", info.Find("Panel_Info/Label_Lv").GetComponent<UILabel>().text);

@@ -74,23 +74,6 @@ public sealed class GameStart : IDisposable
 			throw new Exception("never: " + what);
 	}
 
-	/// <summary>A button on a panel: its message goes to its target, or, where the prefab wires the
-	/// target (not the code), to the panel it sits on; prefabFunction is the prefab's function name
-	/// where the code sets none.</summary>
-	public static void Press(Component panel, string path, string prefabFunction = null)
-	{
-		Send(panel.transform.Find(path).GetComponent<UIButtonMessage>(), panel, prefabFunction);
-	}
-
-	public static void Send(UIButtonMessage button, Component panel, string prefabFunction)
-	{
-		if (button.target == null)
-			button.target = panel.gameObject;
-		if (string.IsNullOrEmpty(button.functionName))
-			button.functionName = prefabFunction;
-		button.OnClick();
-	}
-
 	/// <summary>The player's tap on a button (press, release, click, as NGUI's camera sends them).</summary>
 	public static void Click(Transform button)
 	{

@@ -35,10 +35,10 @@ public class GearTests
 	/// <summary>The finger's press on a button, a move to the screen point over a few frames, and its release, as NGUI's camera sends them.</summary>
 	static void Drag(GameObject button, Vector3 to)
 	{
-		button.SendMessage("OnPress", true);
+		TouchScreen.Press(button, true);
 		Input.mousePosition = to;
 		GameStart.RunUntil(() => false, 5);
-		button.SendMessage("OnPress", false);
+		TouchScreen.Press(button, false);
 	}
 
 	/// <summary>No exception reached the game's log.</summary>

@@ -18,15 +18,6 @@ public class ScreenTests
 			Assert.True(GameStart.RunUntil(cond), what ?? ("after " + path));
 	}
 
-	/// <summary>What a button that its prefab points at the screen does: the screen gets the button's message.</summary>
-	internal static void Send(Component screen, string functionName, Func<bool> cond = null, string what = null)
-	{
-		screen.SendMessage(functionName);
-		if (cond != null)
-			Assert.True(GameStart.RunUntil(cond), what ?? ("after " + functionName));
-	}
-
-	/// <summary>The first shown row of a list (a child of a Grid) with script T.</summary>
 	/// <summary>A passing message box (MessageBox_None) shows text.</summary>
 	internal static bool Said(string text)
 	{
@@ -36,6 +27,7 @@ public class ScreenTests
 		return false;
 	}
 
+	/// <summary>The first shown row of a list (a child of a Grid) with script T.</summary>
 	internal static T Row<T>() where T : Component
 	{
 		foreach (T row in UnityEngine.Object.FindObjectsOfType(typeof(T)))
