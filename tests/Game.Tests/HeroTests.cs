@@ -113,6 +113,7 @@ public class HeroTests
 			ScreenTests.Tap(FreeRow(game, out handle).transform, "Button_Sell");
 			Assert.True(PanelHeroInfo.m_SellList.ContainsKey(handle));
 			ScreenTests.Tap(list.transform, "PanelSell/Button_Sell", () => GameStart.Find<MessageBoxYesNo>() != null, "no sell question");
+			Assert.Equal("Sell 1 heroes?", ScreenTests.Text(GameStart.Find<MessageBoxYesNo>().transform, "Panel/Label_Message"));
 			ScreenTests.Tap(GameStart.Find<MessageBoxYesNo>().transform, "Panel/Button_YES", () => HeroMng.GetInstance().GetHeroInfoHandle(handle) == null, "the hero was not sold\n" + game.Log);
 
 			NoFault(game);
@@ -123,7 +124,7 @@ public class HeroTests
 				Assert.Equal(game.State.Player.Food, PlayerData.CURRENTPLAYER.Food);
 			}
 			Assert.Empty(PanelHeroInfo.m_SellList);
-			Assert.NotNull(GameStart.Find<MessageBoxOK>());
+			Assert.Equal("Sold 1 heroes for " + (PlayerData.CURRENTPLAYER.Food - food) + " food.", ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
 		}
 	}
 

@@ -252,22 +252,13 @@ public class RewardTests
 			PanelGiftCode panel = GameStart.Find<PanelGiftCode>();
 			Transform input = panel.transform.Find("PanelInput/Input");
 
-			// The server's answer picks the message: 6111 no such code, 6112 used.
-			ScreenTests.Tap(panel.transform, "PanelBack/Button_OK", () => Shows(6111), "no answer to the empty code\n" + game.Log);
+			// The server's answer picks the message: no such code, or used.
+			ScreenTests.Tap(panel.transform, "PanelBack/Button_OK", () => ScreenTests.Said("That gift code does not exist."), "no answer to the empty code\n" + game.Log);
 			Type(input, "WELCOME");
-			ScreenTests.Tap(panel.transform, "PanelBack/Button_OK", () => Shows(6112), "no answer to the used code");
+			ScreenTests.Tap(panel.transform, "PanelBack/Button_OK", () => ScreenTests.Said("That gift code was already used."), "no answer to the used code");
 			Assert.True(panel.transform.Find("PanelInput").gameObject.activeSelf);
 			Assert.Equal(bags, ShopTable.GetInstance().GetItemCount(302));
 		}
-	}
-
-	/// <summary>Whether a message box shows the text with this id.</summary>
-	static bool Shows(int id)
-	{
-		foreach (MessageBox_None box in UnityEngine.Object.FindObjectsOfType(typeof(MessageBox_None)))
-			if (ScreenTests.Text(box.transform, "PanelMessage/Label") == StringMng.GetInstance().Get(id))
-				return true;
-		return false;
 	}
 
 	[Fact]

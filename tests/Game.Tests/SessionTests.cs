@@ -78,7 +78,7 @@ public class SessionTests
 			FightTests.Close(Shown<PanelResultEx>());
 			Wait(() => Shown<PanelLevelUp>() != null, "the level-up panel");
 			PanelLevelUp panel = Shown<PanelLevelUp>();
-			Assert.Equal(StringMng.GetInstance().Get(2046, (lv + 1).ToString()), ScreenTests.Text(panel.transform, "Panel/Label_Title"));
+			Assert.Equal("Level " + (lv + 1) + " reached!", ScreenTests.Text(panel.transform, "Panel/Label_Title"));
 			Assert.False(PlayerData.CURRENTPLAYER.EventStatus.IsLevelUp);
 
 			ScreenTests.Tap(panel.transform, "Panel/Button-CLOSE", () => GameStart.Find<PanelLevelUp>() == null, "the level-up panel stayed");
@@ -139,7 +139,7 @@ public class SessionTests
 			Wait(() => Shown<PanelResourceNotEnough>() != null, "the not-enough-gold prompt");
 			PanelResourceNotEnough prompt = Shown<PanelResourceNotEnough>();
 			Assert.Equal("gold_item", prompt.transform.Find("Sprite").GetComponent<UISprite>().spriteName);
-			Assert.Equal(StringMng.GetInstance().Get(27068), ScreenTests.Text(prompt.transform, "Guide/Label2"));
+			Assert.Equal("Higher arena ranks give more gold.", ScreenTests.Text(prompt.transform, "Guide/Label2"));
 
 			// Its second shortcut: the shop closes and the invasion screen opens.
 			ScreenTests.Tap(prompt.transform, "Guide/Button2", () => Shown<PanelInvade>() != null, "no invasion screen");
@@ -181,7 +181,7 @@ public class SessionTests
 			GameStart.Click(Shown<MessageBoxYesNo>().transform.Find("Panel/Button_YES"));
 			Wait(() => Shown<PanelBattleFail>() != null, "the battle-fail advice", 60 * 300);
 			PanelBattleFail fail = Shown<PanelBattleFail>();
-			Assert.Equal(StringMng.GetInstance().Get(14142), ScreenTests.Text(fail.transform, "Label_Message"));
+			Assert.Equal("Your heroes were beaten. Make them stronger and try again.", ScreenTests.Text(fail.transform, "Label_Message"));
 			ScreenTests.Tap(fail.transform.Find("PanelItems/Grid/" + (int)UIMng.WhatCanDo.HeroList), "Button_Go", () => Shown<PanelHeroInfo>() != null, "no hero list");
 			Wait(() => GameStart.Find<PanelBattleFail>() == null, "the advice closed");
 		}
@@ -211,7 +211,7 @@ public class SessionTests
 			MainHelp help = ScreenTests.Open<MainHelp>(page, "Button_Help");
 			Assert.True(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
 			Assert.False(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
-			Assert.Equal(StringMng.GetInstance().Get(2135), ScreenTests.Text(help.transform, "PanelDescription_A/1/Label"));
+			Assert.Equal("Build floors to grow your castle.", ScreenTests.Text(help.transform, "PanelDescription_A/1/Label"));
 			// Its close button: the first turns to page B, the second closes.
 			ScreenTests.Tap(help.transform, "Button_Close");
 			Assert.False(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
@@ -248,7 +248,7 @@ public class SessionTests
 				Wait(() => Shown<MessageBoxOK>() != null, "the forced-logout message");
 			}
 			MessageBoxOK box = Shown<MessageBoxOK>();
-			Assert.Equal(StringMng.GetInstance().Get(27151), ScreenTests.Text(box.transform, "Panel/Label_Message"));
+			Assert.Equal("You have been logged out. Please log in again.", ScreenTests.Text(box.transform, "Panel/Label_Message"));
 
 			ScreenTests.Tap(box.transform, "Panel/Button-OK", () => GameStart.Find<Title>() != null, "the title never came back");
 			Assert.False(GameMng.m_bInGame);
