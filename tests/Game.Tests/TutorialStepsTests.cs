@@ -125,6 +125,11 @@ public class TutorialStepsTests
 			// The ruler, hurt in the fight, stands whole for the next step's fight.
 			IMover ruler = CBaseTree.g_BaseTree.GetComponent<IMover>();
 			Assert.Equal(ruler.GetMaxHP(), ruler.GetHP());
+			// The floors built again put the base floor's hero at the floor's second spot (z -1.5); it
+			// still meets the monsters, whose colliders reach from their line-up z -0.1 to -0.6.
+			CHero hero = Floor.GetFloorByStair(3).GetCHeroByHandle(game.State.Heroes.Find(h => h.Floor == 3).Handle);
+			Assert.Equal(-1.5f, hero.transform.position.z, 3);
+			Assert.True(hero.GetBoxCollider().bounds.max.z > -0.6f);
 		}
 	}
 
