@@ -11,10 +11,10 @@ namespace Host
 	/// game calls Application.Quit. The login server is the one GlobalConfig names.
 	/// The console stands in for the touch screen, the keyboard and the display: a line "tap NAME"
 	/// taps the active button whose path ends in NAME (as soon as one is there); "hold NAME S" keeps
-	/// the finger on it for S seconds; "type NAME TEXT"
-	/// types TEXT into the input NAME (its label); "pick NAME N" picks entry N (from 0) of the popup
-	/// list NAME; "wait N" lets N seconds pass; "show" prints the text of the labels on screen;
-	/// "buttons" lists the active buttons with their target and function.
+	/// the finger on it for S seconds; "type NAME TEXT" types TEXT into the input NAME (its label);
+	/// "pick NAME N" picks entry N (from 0) of the popup list NAME; "wait N" lets N seconds pass;
+	/// "show" prints the text of the labels on screen; "buttons" lists the active buttons with their
+	/// target and function.
 	/// </summary>
 	public static class Program
 	{
