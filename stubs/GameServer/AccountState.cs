@@ -296,7 +296,7 @@ namespace GameServer
 
 	public class HeroKind { public int Skill, USkill, Grade = 1, Evolution; }
 	public class GearKind { public int Sell = 100, EndLv = 10, Evolution; }
-	public class ItemKind { public int Cr, Gold, Food, Value, Shield; public string Type = ""; }
+	public class ItemKind { public int Cr, Gold, Food, Value, Shield, Vip; public string Type = ""; }
 	public class ItemCount { public int ItemId, Count = 1; }
 	public class GiftCode { public string Name = ""; public int ItemId, Count = 1; }
 	public class CrInfo { public string PaymentId = ""; public int Count, Cost, Rate, Bcp; }

@@ -76,6 +76,8 @@ namespace GameServer
 			}
 			ItemState item = State.AddItem(id, count);
 			s.Send(Msg("SC_BUY_ITEM", "ITEMID", id, "COUNT", count, "TCOUNT", item.Count, "CR", p.Cr, "GOLD", p.Gold, "FOOD", p.Food, "TIME", item.GetTime));
+			// A VIP box is sold once: its level leaves the levels still on sale, which the shop's VIP tab reads.
+			if (p.VipItems.Remove(kind.Vip)) s.Send(VipInfo());
 		}
 
 		/// <summary>Uses COUNT of a held item: its effect message first, then SC_USE_ITEM with the count left.</summary>

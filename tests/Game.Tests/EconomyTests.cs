@@ -76,6 +76,7 @@ public class EconomyTests
 			{
 				game.State.Player.VipTotal = 150;
 				game.State.Player.VipLevel = 1;
+				game.State.Player.VipItems.Add(1);
 			}
 			PanelMainPage page = game.Login();
 			int need = VipTable.GetInstance().GetButCrystal(2);
@@ -84,11 +85,22 @@ public class EconomyTests
 			Assert.Equal("150/" + need, ScreenTests.Text(vip.transform, "PanelSlider/Label"));
 			Assert.Equal(150f / need, vip.transform.Find("PanelSlider/Slider").GetComponent<UISlider>().sliderValue, 3);
 			Assert.Equal("Top up " + (need - 150) + " crystals more to reach VIP2.", ScreenTests.Text(vip.transform, "Label"));
+			// Each higher level's row tells the top-up still needed for it.
+			Transform vip3 = vip.transform.Find("Quest Log/SubPanel/Table").GetChild(3);
+			Assert.StartsWith("Top up 850 crystals for VIP 3:", ScreenTests.Text(vip3, "Label - Description"));
 
 			// The screen's button leads to the crystal shop, whose VIP button leads back; its close closes it.
 			ScreenTests.Tap(vip.transform, "Button", () => GameStart.Find<ShopCristal>() != null && GameStart.Find<PanelVip>() == null, "no crystal shop in place of the VIP screen");
 			ScreenTests.Tap(GameStart.Find<ShopCristal>().transform, "Panel_Vip/Button_Vip", () => GameStart.Find<PanelVip>() != null && GameStart.Find<ShopCristal>() == null, "no VIP screen again");
 			ScreenTests.Tap(GameStart.Find<PanelVip>().transform, "Close", () => GameStart.Find<PanelVip>() == null, "the VIP screen stayed");
+
+			// The shop's VIP 1 box sells once: bought, it shows as bought.
+			PanelNewShopUI shop = ScreenTests.Open<PanelNewShopUI>(page, "Button_Shop");
+			ScreenTests.Tap(shop.transform, "PanelBack/Button_Vip");
+			ScreenTests.Tap(shop.transform, "PanelVip/List/Grid/50301/Button_Buy", () => !shop.transform.Find("PanelVip/List/Grid/50301/Button_Buy").gameObject.activeSelf, "the box is still for sale\n" + game.Log);
+			Assert.Equal("Bought", ScreenTests.Text(shop.transform, "PanelVip/List/Grid/50301/Label_Already"));
+			lock (game.State)
+				Assert.Equal(1, game.State.ItemCount(50301));
 		}
 	}
 
