@@ -36,17 +36,14 @@ using System.Collections;
 
 		/// <summary>
 		/// A shield bought in the shop or the shield window: SEC is its time from now, CRY the
-		/// crystals left; PanelShield.ShieldType names the shield the buyer chose.
+		/// crystals left; the CS_BUY_ITEM it answers names the shield and its count.
 		/// </summary>
 		private void ON_SC_BARRIER_ITEM( Hashtable GPakcet )
 		{
 			PlayerData.CURRENTPLAYER.SetShieldTime( long.Parse( GPakcet[ "SEC" ].ToString() ) ) ;
 			PlayerData.CURRENTPLAYER.CP = int.Parse( GPakcet[ "CRY" ].ToString() ) ;
-			int item = PanelShield.GetShieldItem() ;
-			if( item != 0 )
-				MsgBoxMng.GetInstance().ShowMessageBox_None( StringMng.GetInstance().Get( 1231 , ShopTable.GetInstance().GetItemName( item ) , "1" ) ) ;
-			// Named once: a shield bought without naming itself (the shop's 308) is not given this one's name.
-			PanelShield.ShieldType = ConstValueTable.VALUE_TYPE.NOTICE_USER_LV ;
+			Hashtable request = (Hashtable)MiniJSON.MiniJSON.JsonDecode( ConnectMng.GetInstance().LastRequest ) ;
+			MsgBoxMng.GetInstance().ShowMessageBox_None( StringMng.GetInstance().Get( 1231 , ShopTable.GetInstance().GetItemName( int.Parse( request[ "ITEMID" ].ToString() ) ) , request[ "COUNT" ].ToString() ) ) ;
 			UIMng.SELF.UpdateShieldUICrystal() ;
 		}
 		

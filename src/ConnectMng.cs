@@ -27,6 +27,8 @@ public class ConnectMng : MonoBehaviour
 	bool m_bInConnectGS = false;		// a reconnect to the game server is under way
 	bool m_bLost = false;				// the lost connection has been handled
 
+	public string LastRequest { get { return m_LastRequest; } }
+
 	public static ConnectMng GetInstance()
 	{
 		if (instance == null)

@@ -26,15 +26,6 @@ public class PanelShield : GeneralBehaviour
 		ConstValueTable.VALUE_TYPE.BARRIER_ITEM4,
 	};
 
-	/// <summary>
-	/// The shield item ShieldType names, 0 when none.
-	/// </summary>
-	public static int GetShieldItem()
-	{
-		int index = System.Array.IndexOf(SHIELD_TYPES, ShieldType);
-		return index < 0 ? 0 : SHIELD_ITEMS[index];
-	}
-
 	public void InitControl()
 	{
 		Transform grid = transform.FindChild("PanelItems");

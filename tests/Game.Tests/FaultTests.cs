@@ -106,6 +106,9 @@ public class FaultTests
 				Assert.True(new DateTime(game.State.Player.ShieldUntil) < DateTime.Now.AddHours(18.1));
 			}
 			Assert.Equal(crystals - 55, PlayerData.CURRENTPLAYER.CP);
+
+			// The shop's plain Shield, bought after the refusal, is the one named.
+			ScreenTests.Tap(shop.transform, "PanelItem/List/Grid/308/Button_Buy", () => ScreenTests.Said("You bought Shield x1."), "the Shield was not named\n" + game.Log);
 		}
 	}
 

@@ -158,6 +158,7 @@ public class RewardTests
 			string noShield = ScreenTests.Text(shield.transform, "Label_Shield");
 
 			ScreenTests.Tap(row, "Button_Buy", () => PlayerData.CURRENTPLAYER.CP == crystals - 20, "the shield was never bought\n" + game.Log);
+			Assert.True(ScreenTests.Said("You bought Shield (6h) x1."));
 			Assert.NotEqual(noShield, ScreenTests.Text(shield.transform, "Label_Shield"));
 			Assert.False(PlayerData.CURRENTPLAYER.isShieldBuy(5 * 3600));
 			lock (game.State)
