@@ -24,6 +24,8 @@ public class ShopProcessor : GeneralProcessor
         m_ProtocolMap["SC_ALL_ITEMS"] = ON_SC_ALL_ITEMS;
         m_ProtocolMap["SC_BUYRENTHERO"] = ON_SC_BUYRENTHERO;
         m_ProtocolMap["SC_USE_ITEM"] = ON_SC_USE_ITEM;
+        m_ProtocolMap["SC_USE_ITEM_FAILGOLD"] = delegate(Hashtable GPakcet) { MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(27096)); };
+        m_ProtocolMap["SC_USE_ITEM_FAILFOOD"] = delegate(Hashtable GPakcet) { MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(27097)); };
 
     }
 

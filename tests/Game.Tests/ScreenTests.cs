@@ -143,6 +143,8 @@ public class ScreenTests
 	{
 		using (GameStart game = new GameStart())
 		{
+			lock (game.State)
+				game.State.Player.Food = game.State.Player.MaxFood;
 			PanelMainPage page = game.Login();
 			int gold = PlayerData.CURRENTPLAYER.Gold;
 			Menu(page, "Button_Inventory");
@@ -154,6 +156,9 @@ public class ScreenTests
 
 			Tap(row, "Button_Use", () => Text(row, "Label_Count") == "x1", "the count never went down");
 			Assert.True(GameStart.RunUntil(() => PlayerData.CURRENTPLAYER.Gold > gold));
+			// A Food Bag at full food is refused, and the player is told.
+			Tap(inventory.transform, "PanelItems/Grid/303/Button_Use", () => Said("Your food is full."), "nothing said\n" + game.Log);
+			Assert.Equal("x2", Text(inventory.transform, "PanelItems/Grid/303/Label_Count"));
 			lock (game.State)
 			{
 				Assert.Equal(1, game.State.ItemCount(302));
