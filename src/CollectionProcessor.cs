@@ -192,9 +192,18 @@ using System.Collections;
 		}
 		
 		// The box was emptied down to REMAIN; the collected amount comes as SC_ADD_GOLD/SC_ADD_FOOD.
+		// The box on its floor (gold on stair 2, food on stair 1) shows what is left at once; its own
+		// timer counts on from there after its rest.
 		private void ON_SC_TAKE_RBOX( Hashtable GPakcet )
 		{
-			ResourceMng.GetInstance().UpdateAmount( int.Parse( GPakcet[ "HANDLE" ].ToString() ) , int.Parse( GPakcet[ "REMAIN" ].ToString() ) ) ;
+			int handle = int.Parse( GPakcet[ "HANDLE" ].ToString() ) ;
+			ResourceMng.GetInstance().UpdateAmount( handle , int.Parse( GPakcet[ "REMAIN" ].ToString() ) ) ;
+			for( int i = 0 ; i < 10 ; i++ )
+			{
+				ResourceMng.ResourceData box = ResourceMng.GetInstance().GetResourceTable( i < 5 ? ResourceMng.RESOURCE_TYPE.GOLD : ResourceMng.RESOURCE_TYPE.FOOD , i % 5 ) ;
+				if( box.iHandle == handle )
+					Floor.GetFloorByStair( i < 5 ? 2 : 1 ).transform.FindChild( "PanelInventory/" + box.iBoxNumber ).GetComponent<ResourceItem>().Label_Amount.text = Util.GetInstance().GetNumberFormat( box.iAmount ) ;
+			}
 		}
 		
 		private void ON_SC_UPDATEEXP( Hashtable GPakcet )

@@ -29,6 +29,8 @@ public class EconomyTests
 			GameStart.Click(box.Button_Get.transform);
 			Assert.True(GameStart.RunUntil(() => PlayerData.CURRENTPLAYER.Gold > gold), "no gold came\n" + game.Log);
 			Assert.False(box.Button_Get.activeSelf);
+			// The box shows what is left at once, not after its rest.
+			Assert.Equal("0", box.Label_Amount.text);
 			lock (game.State)
 			{
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
