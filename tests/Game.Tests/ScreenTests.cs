@@ -197,6 +197,8 @@ public class ScreenTests
 			Assert.False(panel.transform.Find("PanelInput").gameObject.activeSelf);
 			lock (game.State)
 				Assert.Contains("WELCOME", game.State.UsedGiftCodes);
+			// The OK is gone once redeemed; the panel's close closes it.
+			Tap(panel.transform, "PanelBack/Button_Close", () => GameStart.Find<PanelGiftCode>() == null, "the gift code panel stayed");
 		}
 	}
 
