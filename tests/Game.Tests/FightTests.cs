@@ -44,6 +44,13 @@ public class FightTests
 			Assert.Equal(gold + 150, game.State.Player.Gold);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 
+			// Share: the share panel offers its networks, and one shares the win.
+			Wait(() => result.m_BottomShare.activeSelf, "the share button");
+			GameStart.Click(result.m_BottomShare.transform);
+			Wait(() => Shown<PanelShare>() != null, "the share panel");
+			GameStart.Click(Shown<PanelShare>().transform.Find("PanelOther/Button_WXSession"));
+			Assert.Contains("text=I won a venture!", game.Log);
+
 			// Closing the result goes home; the top bar shows the BP won, and the floors' teardown
 			// and the result's animations went without a fault.
 			Close(result);
