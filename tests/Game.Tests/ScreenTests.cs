@@ -214,6 +214,9 @@ public class ScreenTests
 			Tap(panel.transform, "BackPanel/Button_Achievement");
 			// The account's reached achievement is a venture one: the PVE tab.
 			Tap(panel.transform, "PanelAchieve/TabBtns/Button_PVE", () => (row = Row<AchievementItem>()) != null, "no achievement rows");
+			// Only the list's rows show: no row template stands in the panel.
+			foreach (AchievementItem item in UnityEngine.Object.FindObjectsOfType(typeof(AchievementItem)))
+				Assert.Equal("Grid", item.transform.parent.name);
 
 			Tap(row.transform, "Button_Get", () => PlayerData.CURRENTPLAYER.CP > crystals, "no crystals came");
 			lock (game.State)
