@@ -41,9 +41,11 @@ public class SocialTests
 			Assert.True(GameStart.RunUntil(() => (row = RowNamed<FriendItemData>("2001")) != null), "Ally's row never showed\n" + game.Log);
 			Assert.Equal("Ally", Label(row, "Label_Name"));
 			Assert.True(row.transform.Find("Button_Hello").GetComponent<UIButton>().isEnabled);
+			Assert.Equal("Greet", Label(row, "Button_Hello/Label"));
 
 			ScreenTests.Tap(row.transform, "Button_Hello");
 			Assert.True(GameStart.RunUntil(() => !row.transform.Find("Button_Hello").GetComponent<UIButton>().isEnabled), "the greeting button stayed on");
+			Assert.Equal("Greeted", Label(row, "Button_Hello/Label"));
 			lock (game.State)
 			{
 				var ally = game.State.Friends.Single(f => f.Key == 2001);
