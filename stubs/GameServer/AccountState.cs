@@ -241,7 +241,7 @@ namespace GameServer
 		public Dictionary<int, ItemKind> ItemKinds = new Dictionary<int, ItemKind>();
 		public List<VentureKind> Ventures = new List<VentureKind>();
 		public List<int> HeroPool = new List<int>();
-		public int HeroPickBp = 100, HeroPickCr = 30;
+		public int HeroPickBp = 100, HeroPickCr = 30, HeroPickDiscountCr = 20;   // the crystal price while the timed discount runs
 		public int HeroExpBase = 100, HeroMaxLevel = 30, EnchantGold = 500, MaxEnchant = 5;
 		public int SkillUpGold = 300, MaxSkillLevel = 10, EvolutionGold = 1000, MixGold = 500, HeroSellFood = 50;
 		public int GearExpBase = 100, GearLvGold = 100, GearMixGold = 500, GearEnchantGold = 300;

@@ -213,7 +213,7 @@ namespace GameServer
 			int bp = 0, cr = 0;
 			if (ticket != 0 && State.ItemCount(ticket) >= 1) method = "ITEM";
 			else if (method == "BP") bp = c.HeroPickBp * count;
-			else cr = c.HeroPickCr * count;
+			else cr = (Settings.TimerDiscount ? c.HeroPickDiscountCr : c.HeroPickCr) * count;
 			string fail = c.HeroPool.Count == 0 ? "POOL" : State.Heroes.Count + count > State.Player.HeroBag ? "FULL"
 				: State.Player.Bp < bp ? "BP" : State.Player.Cr < cr ? "CR" : null;
 			if (fail != null)

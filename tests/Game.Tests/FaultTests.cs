@@ -169,7 +169,7 @@ public class FaultTests
 	}
 
 	[Fact]
-	public void TimedDiscountTabShowsItsTimeLeft()
+	public void TimedDiscountTabShowsItsTimeLeftAndLeadsToTheDiscountedSummon()
 	{
 		using (GameStart game = new GameStart())
 		{
@@ -179,6 +179,15 @@ public class FaultTests
 			ScreenTests.Tap(events.transform, "PanelBack/Tab5");
 			UILabel time = events.transform.Find("PanelTimerDiscount/ActivityTime/Label").GetComponent<UILabel>();
 			Wait(() => time.text != "" && time.text != "The event has ended.", "the time left\n" + game.Log, 300);
+
+			// Its button leads to the hero shop, where a crystal summon costs the discount price (20, not 30).
+			int crystals = PlayerData.CURRENTPLAYER.CP;
+			ScreenTests.Tap(events.transform, "PanelTimerDiscount/Button_Go", () => Shown<PanelNewShopUI>() != null && Shown<PanelEvent>() == null, "no hero shop");
+			Transform hero = Shown<PanelNewShopUI>().transform.Find("PanelHero");
+			Assert.Equal("20", ScreenTests.Text(hero, "Button_CR1/Label"));
+			ScreenTests.Tap(hero, "Button_CR1", () => PlayerData.CURRENTPLAYER.CP == crystals - 20, "the summon was not paid at the discount\n" + game.Log);
+			lock (game.State)
+				Assert.Equal(crystals - 20, game.State.Player.Cr);
 		}
 	}
 }
