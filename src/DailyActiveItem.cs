@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One row of the daily activity list (PanelAchievement): the task's progress against the target
+/// One row of the daily activity list (PanelAchievement): what the task asks, its progress against the target
 /// from DailyActiveMng, the crystals that finish it at once, and a finished mark once its reward
 /// state is reached. The row is named after the task id.
 /// </summary>
@@ -12,6 +12,7 @@ public class DailyActiveItem : MonoBehaviour
 		DailyActiveMng.ActiveData data = DailyActiveMng.GetInstance().GetAcitiveData(dt.ID);
 		name = dt.ID.ToString();
 
+		transform.FindChild("Label_Name").GetComponent<UILabel>().text = data.Name;
 		transform.FindChild("Label_CR").GetComponent<UILabel>().text = data.CR.ToString();
 
 		bool bDone = dt.State >= DailyActiveMng.DailyTask.STATE_TYPE.Reward;

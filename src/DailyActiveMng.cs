@@ -5,8 +5,8 @@ using System.Xml;
 /// <summary>
 /// Daily activity: the day's tasks and their progress, the activity points earned and the reward
 /// chests those points open. Task targets come from DailyActive.xml (ID, Count, CR: crystals to
-/// finish it at once), chests from DailyActiveReward.xml (ID 22001.., Active, Gold, Food, Crystal,
-/// Item1/Item1Count...). Progress comes from the server's daily activity replies.
+/// finish it at once, Name: what it asks), chests from DailyActiveReward.xml (ID 22001.., Active,
+/// Gold, Food, Crystal, Item1/Item1Count...). Progress comes from the server's daily activity replies.
 /// </summary>
 public class DailyActiveMng
 {
@@ -14,6 +14,7 @@ public class DailyActiveMng
 	{
 		public float Count;
 		public int CR;
+		public string Name;
 	}
 
 	public class DailyTask
@@ -102,6 +103,8 @@ public class DailyActiveMng
 				ActiveData data = new ActiveData();
 				data.Count = Int(row, "Count");
 				data.CR = Int(row, "CR");
+				XmlElement name = row[StringMng.GetInstance().GetLanguage("Name")];
+				data.Name = name == null ? string.Empty : name.InnerText;
 				m_ActiveXML[Int(row, "ID")] = data;
 			}
 		}

@@ -257,7 +257,8 @@ namespace GameServer
 		public Dictionary<int, int> ChapterRewards = new Dictionary<int, int>(); // chapter*10+step -> gift box id
 		public int AchievementCr = 10;
 		public int MasteryResetCr = 10;                                          // the client's MasteryMng.INIT_COST
-		public int HelloBp = 10, DailyActiveCr = 10;
+		public int HelloBp = 10, DailyActiveCr = 10, DailyActiveWin = 10;        // activity a won fight gives
+		public int[] DailyWinTask = { 1, 6 };                                    // the daily task of won fights: its id and target
 		public int SpendPerLottery = 100;
 		public List<int> LotteryItems = new List<int>();
 		public Dictionary<int, int> SpendReturn = new Dictionary<int, int>();     // spend threshold -> item id

@@ -174,7 +174,7 @@ namespace GameServer
 				p.Gold += gold;
 				p.Food += food;
 				p.Bp += bp;
-				p.DailyActivePoint += 10;
+				p.DailyActivePoint += State.Catalog.DailyActiveWin;
 				if (kind == "VENTURE")
 				{
 					p.GOnceSucc++;
@@ -283,10 +283,14 @@ namespace GameServer
 			if (ok) s.Send(Msg("SC_ADD_CR", "CR", State.Catalog.AchievementCr));
 		}
 
+		/// <summary>The day's activity; its one task is the fights won (all the activity comes from them), done at its target.</summary>
 		Hashtable DailyActiveInfo(string name)
 		{
+			int[] task = State.Catalog.DailyWinTask;
+			int wins = State.Player.DailyActivePoint / State.Catalog.DailyActiveWin;
 			return Msg(name, "POINT", State.Player.DailyActivePoint, "TAKEN", State.DailyActiveTaken,
-				"REWARDS", State.Catalog.DailyActiveRewards.Select(r => Entry("ID", r.Key, "POINT", r.Value)));
+				"REWARDS", State.Catalog.DailyActiveRewards.Select(r => Entry("ID", r.Key, "POINT", r.Value)),
+				"TASKS", new[] { Entry("ID", task[0], "COUNT", Math.Min(wins, task[1]), "STATE", wins >= task[1] ? 1 : 0) });
 		}
 
 		void CS_DAILY_ACTIVE_INFO(Session s, Hashtable req) { s.Send(DailyActiveInfo("SC_DAILY_ACTIVE_INFO")); }

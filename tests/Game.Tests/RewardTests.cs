@@ -83,6 +83,10 @@ public class RewardTests
 			PanelAchievement panel = ScreenTests.Open<PanelAchievement>(page, "Button_DailyActive");
 			Transform status = panel.transform.Find("PanelActive/ActiveStatus");
 			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(status, "Total") == "10/60"), "the activity never showed\n" + game.Log);
+			// The day's task says how the points come.
+			DailyActiveItem task = ScreenTests.Row<DailyActiveItem>();
+			Assert.Equal("Win ventures: 10 activity each", ScreenTests.Text(task.transform, "Label_Name"));
+			Assert.Equal("1/6", ScreenTests.Text(task.transform, "InProgress/Slider/Label"));
 			Assert.Equal("achievement_box_01_light", status.Find("Button1/Background").GetComponent<UISprite>().spriteName);
 
 			ScreenTests.Tap(status, "Button1");
