@@ -197,6 +197,7 @@ public class RewardTests
 			Assert.Equal("Gold Bag", ScreenTests.Text(spend.transform, "PanelGiftInfo/Items/Grid/302/Label"));
 			ScreenTests.Tap(spend.transform, "PanelGiftInfo/Get", () => tier.Find("Already").gameObject.activeSelf, "the tier was never taken\n" + game.Log);
 			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the tier's bag never came");
+			ScreenTests.Tap(spend.transform, "PanelGiftInfo/Button_Close", () => !spend.transform.Find("PanelGiftInfo").gameObject.activeSelf, "the gift's info stayed");
 			lock (game.State)
 			{
 				Assert.Contains(100, game.State.SpendReturnTaken);
