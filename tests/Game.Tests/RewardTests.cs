@@ -114,6 +114,8 @@ public class RewardTests
 			MasteryUI mastery = GameStart.Find<MasteryUI>();
 			Assert.NotNull(mastery);
 			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(mastery.transform, "Label_Remain") == "5"), "the points never showed\n" + game.Log);
+			// Below level 100 a box tells where the points come from.
+			Assert.Equal("Until level 100, each level-up gives a mastery point.", ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
 			Transform might = mastery.transform.Find("Hero/0");
 			Assert.Equal("0/5", ScreenTests.Text(might, "Label_Point"));
 			Assert.Equal("Might", ScreenTests.Text(might, "Label_Name"));

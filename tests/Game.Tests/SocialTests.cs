@@ -151,6 +151,7 @@ public class SocialTests
 			Assert.True(pvp.gameObject.activeSelf);
 			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(rank.transform, "PanelMyRanking/Label_Ranking").EndsWith(" 2")), "the player's own rank never showed");
 			Assert.EndsWith(" 100", ScreenTests.Text(rank.transform, "PanelMyRanking/Label_Point"));
+			Assert.Matches("^Ranking updates in [0-9]+ min\\.$", ScreenTests.Text(rank.transform, "Label_Ranking"));
 			// The board just came, so within the hour it is not asked for again.
 			Assert.False(rank.IsPVPUpdate());
 
