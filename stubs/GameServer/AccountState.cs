@@ -241,7 +241,7 @@ namespace GameServer
 		public Dictionary<int, ItemKind> ItemKinds = new Dictionary<int, ItemKind>();
 		public List<VentureKind> Ventures = new List<VentureKind>();
 		public List<int> HeroPool = new List<int>();
-		public int HeroPickBp = 100, HeroPickCr = 30;
+		public int HeroPickBp = 100, HeroPickCr = 30, HeroPickDiscountCr = 20;   // the crystal price while the timed discount runs
 		public int HeroExpBase = 100, HeroMaxLevel = 30, EnchantGold = 500, MaxEnchant = 5;
 		public int SkillUpGold = 300, MaxSkillLevel = 10, EvolutionGold = 1000, MixGold = 500, HeroSellFood = 50;
 		public int GearExpBase = 100, GearLvGold = 100, GearMixGold = 500, GearEnchantGold = 300;
@@ -257,7 +257,8 @@ namespace GameServer
 		public Dictionary<int, int> ChapterRewards = new Dictionary<int, int>(); // chapter*10+step -> gift box id
 		public int AchievementCr = 10;
 		public int MasteryResetCr = 10;                                          // the client's MasteryMng.INIT_COST
-		public int HelloBp = 10, DailyActiveCr = 10;
+		public int HelloBp = 10, DailyActiveCr = 10, DailyActiveWin = 10;        // activity a won fight gives
+		public int[] DailyWinTask = { 1, 6 };                                    // the daily task of won fights: its id and target
 		public int SpendPerLottery = 100;
 		public List<int> LotteryItems = new List<int>();
 		public Dictionary<int, int> SpendReturn = new Dictionary<int, int>();     // spend threshold -> item id

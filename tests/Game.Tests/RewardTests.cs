@@ -83,6 +83,10 @@ public class RewardTests
 			PanelAchievement panel = ScreenTests.Open<PanelAchievement>(page, "Button_DailyActive");
 			Transform status = panel.transform.Find("PanelActive/ActiveStatus");
 			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(status, "Total") == "10/60"), "the activity never showed\n" + game.Log);
+			// The day's task says how the points come.
+			DailyActiveItem task = ScreenTests.Row<DailyActiveItem>();
+			Assert.Equal("Win ventures: 10 activity each", ScreenTests.Text(task.transform, "Label_Name"));
+			Assert.Equal("1/6", ScreenTests.Text(task.transform, "InProgress/Slider/Label"));
 			Assert.Equal("achievement_box_01_light", status.Find("Button1/Background").GetComponent<UISprite>().spriteName);
 
 			ScreenTests.Tap(status, "Button1");
@@ -110,6 +114,8 @@ public class RewardTests
 			MasteryUI mastery = GameStart.Find<MasteryUI>();
 			Assert.NotNull(mastery);
 			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(mastery.transform, "Label_Remain") == "5"), "the points never showed\n" + game.Log);
+			// Below level 100 a box tells where the points come from.
+			Assert.Equal("Until level 100, each level-up gives a mastery point.", ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
 			Transform might = mastery.transform.Find("Hero/0");
 			Assert.Equal("0/5", ScreenTests.Text(might, "Label_Point"));
 			Assert.Equal("Might", ScreenTests.Text(might, "Label_Name"));
@@ -194,6 +200,7 @@ public class RewardTests
 			Assert.Equal("Gold Bag", ScreenTests.Text(spend.transform, "PanelGiftInfo/Items/Grid/302/Label"));
 			ScreenTests.Tap(spend.transform, "PanelGiftInfo/Get", () => tier.Find("Already").gameObject.activeSelf, "the tier was never taken\n" + game.Log);
 			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the tier's bag never came");
+			ScreenTests.Tap(spend.transform, "PanelGiftInfo/Button_Close", () => !spend.transform.Find("PanelGiftInfo").gameObject.activeSelf, "the gift's info stayed");
 			lock (game.State)
 			{
 				Assert.Contains(100, game.State.SpendReturnTaken);

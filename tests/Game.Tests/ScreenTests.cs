@@ -202,6 +202,8 @@ public class ScreenTests
 			Assert.False(panel.transform.Find("PanelInput").gameObject.activeSelf);
 			lock (game.State)
 				Assert.Contains("WELCOME", game.State.UsedGiftCodes);
+			// The OK is gone once redeemed; the panel's close closes it.
+			Tap(panel.transform, "PanelBack/Button_Close", () => GameStart.Find<PanelGiftCode>() == null, "the gift code panel stayed");
 		}
 	}
 
@@ -217,6 +219,9 @@ public class ScreenTests
 			Tap(panel.transform, "BackPanel/Button_Achievement");
 			// The account's reached achievement is a venture one: the PVE tab.
 			Tap(panel.transform, "PanelAchieve/TabBtns/Button_PVE", () => (row = Row<AchievementItem>()) != null, "no achievement rows");
+			// Only the list's rows show: no row template stands in the panel.
+			foreach (AchievementItem item in UnityEngine.Object.FindObjectsOfType(typeof(AchievementItem)))
+				Assert.Equal("Grid", item.transform.parent.name);
 
 			Tap(row.transform, "Button_Get", () => PlayerData.CURRENTPLAYER.CP > crystals, "no crystals came");
 			lock (game.State)

@@ -41,9 +41,11 @@ public class SocialTests
 			Assert.True(GameStart.RunUntil(() => (row = RowNamed<FriendItemData>("2001")) != null), "Ally's row never showed\n" + game.Log);
 			Assert.Equal("Ally", Label(row, "Label_Name"));
 			Assert.True(row.transform.Find("Button_Hello").GetComponent<UIButton>().isEnabled);
+			Assert.Equal("Greet", Label(row, "Button_Hello/Label"));
 
 			ScreenTests.Tap(row.transform, "Button_Hello");
 			Assert.True(GameStart.RunUntil(() => !row.transform.Find("Button_Hello").GetComponent<UIButton>().isEnabled), "the greeting button stayed on");
+			Assert.Equal("Greeted", Label(row, "Button_Hello/Label"));
 			lock (game.State)
 			{
 				var ally = game.State.Friends.Single(f => f.Key == 2001);
@@ -149,6 +151,7 @@ public class SocialTests
 			Assert.True(pvp.gameObject.activeSelf);
 			Assert.True(GameStart.RunUntil(() => ScreenTests.Text(rank.transform, "PanelMyRanking/Label_Ranking").EndsWith(" 2")), "the player's own rank never showed");
 			Assert.EndsWith(" 100", ScreenTests.Text(rank.transform, "PanelMyRanking/Label_Point"));
+			Assert.Matches("^Ranking updates in [0-9]+ min\\.$", ScreenTests.Text(rank.transform, "Label_Ranking"));
 			// The board just came, so within the hour it is not asked for again.
 			Assert.False(rank.IsPVPUpdate());
 
