@@ -72,8 +72,8 @@ public class TutorialTests
 				Assert.Equal(top.GetGear(gears[i].iHandle).transform.position.x, GearMng.GetInstance().GetGearInfoHandle(gears[i].iHandle).fGearPos, 3);
 			}
 
-			// Its end tells the server step 1 with the three gears, and the next step shows.
-			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(1)));
+			// Its end tells the server step 1 with the three gears (the server sets them after the step), and the next step shows.
+			Assert.True(GameStart.RunUntil(() => game.State.TutorialSteps.Contains(1) && game.State.Gear(gears[2].iHandle).Floor == top.GetFloorIndex()));
 			Assert.Equal(2, game.State.Player.Tutorial);
 			for (int i = 0; i < 3; i++)
 				Assert.Equal(top.GetFloorIndex(), game.State.Gear(gears[i].iHandle).Floor);
