@@ -127,9 +127,7 @@ public class CHero : IMover
 		if (m_SkillButton != null || m_HeroData == null || m_HeroData.iSkillID <= 0 || ObjectMng.GetInstance() == null)
 			return;
 		m_SkillButton = ObjectMng.GetInstance().CreateHeroSkillButton();
-		ISkillButton button = m_SkillButton.GetComponentInChildren<ISkillButton>();
-		if (button == null)
-			button = m_SkillButton.AddComponent<DockSkillButton>();
+		ISkillButton button = m_SkillButton.transform.Find("Button").gameObject.AddComponent<DockSkillButton>();
 		button.SetSkill(gameObject, m_HeroData.iSkillID);
 	}
 

@@ -358,9 +358,7 @@ public class IGear : IAttacker
 		if (m_skillButton != null || m_LevelTable.m_nSkillID <= 0 || ObjectMng.GetInstance() == null)
 			return;
 		m_skillButton = ObjectMng.GetInstance().CreateHeroSkillButton();
-		ISkillButton button = m_skillButton.GetComponentInChildren<ISkillButton>();
-		if (button == null)
-			button = m_skillButton.AddComponent<GearSkillButton>();
+		ISkillButton button = m_skillButton.transform.Find("Button").gameObject.AddComponent<GearSkillButton>();
 		button.SetSkill(gameObject, m_LevelTable.m_nSkillID);
 	}
 
