@@ -707,6 +707,7 @@ public class PanelGearInfo : MonoBehaviour
 			RefreshItemList();
 		}
 		m_Grid.GetComponent<UIGrid>().repositionNow = true;
+		m_PanelSoul.FindChild("Button_Count").FindChild("Label").GetComponent<UILabel>().text = GetGearCountText();
 	}
 
 	/// <summary>

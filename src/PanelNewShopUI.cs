@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// VipInit / EtcInit) replaces the table's. Rows are ShopItemData and GiftBagShopItemData, which
 /// find this panel four parents up (row, Grid, List, tab panel) and buy through CS_BUY_ITEM.
 /// </summary>
-public class PanelNewShopUI : MonoBehaviour
+public class PanelNewShopUI : GeneralBehaviour
 {
 	/// <summary>
 	/// UIMng.ShowShop() opens raw values 0 and 4, so the order matters.
@@ -55,6 +55,12 @@ public class PanelNewShopUI : MonoBehaviour
 	private ArrayList m_VipItems = new ArrayList();
 
 	private bool m_bInit = false;
+
+	// A summon or a purchase (SHOP_BUY_ITEM_BACK) changes the hero count of the hero tab.
+	void Awake()
+	{
+		AddListener(EventDefine.SHOP_BUY_ITEM_BACK, delegate(EventData data) { SetHeroPanel(); });
+	}
 
 	/// <summary>
 	/// Opened from the main page or a shortcut. NONE falls back to the hero tab.

@@ -101,10 +101,10 @@ namespace GameServer
 			if (user) hero.USkLv++;
 			else hero.SkLv++;
 			PlayerState p = State.Player;
+			// The reply carries no item count: the card's new total comes as an item list, before the reply that redraws the panel.
+			if (useItem) s.Send(Msg("SC_ALL_ITEMS", "ITEMS", new ArrayList { ItemInfo(State.Item(material)) }, "COUNT", 1));
 			s.Send(Msg("SC_HERO_SK_UP", "BASE", hero.Handle, "MATERIAL", material, "Sk", sk, "SkLV", user ? hero.USkLv : hero.SkLv,
 				"GOLD", p.Gold, "FOOD", p.Food, "CR", p.Cr, "SUCC", true));
-			// The reply carries no item count: the card's new total comes as an item list.
-			if (useItem) s.Send(Msg("SC_ALL_ITEMS", "ITEMS", new ArrayList { ItemInfo(State.Item(material)) }, "COUNT", 1));
 		}
 
 		/// <summary>Enchant (limit break): target's Limit +1, the material hero (or one MITEMID item) is used up.</summary>
@@ -125,8 +125,8 @@ namespace GameServer
 			if (itemId != 0) State.TakeItem(itemId, 1);
 			else State.Heroes.Remove(mat);
 			target.Limit++;
-			s.Send(Msg("SC_ENCHANT", "THANDLE", th, "MHANDLE", mh, "LIMIT", target.Limit, "GOLD", p.Gold, "FOOD", p.Food));
 			if (itemId != 0) s.Send(Msg("SC_ALL_ITEMS", "ITEMS", new ArrayList { ItemInfo(State.Item(itemId)) }, "COUNT", 1));
+			s.Send(Msg("SC_ENCHANT", "THANDLE", th, "MHANDLE", mh, "LIMIT", target.Limit, "GOLD", p.Gold, "FOOD", p.Food));
 		}
 
 		void CS_ENCHANT(Session s, Hashtable req)
