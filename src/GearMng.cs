@@ -282,10 +282,16 @@ public class GearMng
 	}
 
 	/// <summary>
-	/// A sold gear leaves the bag; the server's reply sets the gold.
+	/// A sold gear leaves its floor and the bag; the server's reply sets the gold.
 	/// </summary>
 	public void SellGear(int iHandle)
 	{
+		GearData gear = GetGearInfoHandle(iHandle);
+		if (gear != null && gear.iFloorIndex != BAG)
+		{
+			Floor.GetFloorByStair(gear.iFloorIndex).ForceDestroyGear(iHandle);
+			PlayerData.CURRENTPLAYER.DeleteGearPower(iHandle);
+		}
 		RemoveGear(iHandle);
 	}
 

@@ -340,7 +340,10 @@ public class HeroMng
 		if (hero == null)
 			return;
 		if (hero.iFloorNum != -1)
+		{
 			FloorMng.SELF.RemoveFloorHero(hero);
+			Floor.GetFloorByStair(hero.iFloorNum).ClearSummonHero(handle);
+		}
 		m_HeroDict.Remove(handle);
 		m_HeroList.Remove(hero);
 		m_NewHeroList.Remove(hero);

@@ -94,14 +94,14 @@ namespace GameServer
 			s.Send(Msg("SC_GEAR_FLOOR_REPLACE", "GearHandle1", out1.Handle, "GearHandle2", in2.Handle, "Floor", floor, "GEARPOS", pos));
 		}
 
-		/// <summary>Sells the listed gears that are in the bag for their catalog price; GLIST lists those sold, GOLD the new total.</summary>
+		/// <summary>Sells the listed gears, placed or in the bag, for their catalog price; GLIST lists those sold, GOLD the new total.</summary>
 		void CS_SELLGEAR(Session s, Hashtable req)
 		{
 			List<int> sold = new List<int>();
 			foreach (int handle in Ints(req, "GLIST"))
 			{
 				GearState gear = State.Gear(handle);
-				if (gear == null || gear.Floor != Bag) continue;
+				if (gear == null) continue;
 				State.Player.Gold += State.Catalog.GearOf(gear.Id).Sell;
 				State.Gears.Remove(gear);
 				sold.Add(handle);

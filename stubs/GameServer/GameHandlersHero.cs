@@ -167,14 +167,14 @@ namespace GameServer
 				"GOLD", p.Gold, "FOOD", p.Food, "CR", p.Cr));
 		}
 
-		/// <summary>Sells heroes off the floors for food (HeroSellFood a hero, the hero table's SellPrice); H lists those sold, FOOD the new total.</summary>
+		/// <summary>Sells the listed heroes, placed or not, for food (HeroSellFood a hero, the hero table's SellPrice); H lists those sold, FOOD the new total.</summary>
 		void CS_DELETE_HEROS(Session s, Hashtable req)
 		{
 			List<int> sold = new List<int>();
 			foreach (int handle in Ints(req, "H"))
 			{
 				HeroState hero = State.Hero(handle);
-				if (hero == null || hero.Floor != -1 || hero.Handle == State.Player.HelperHandle) continue;
+				if (hero == null) continue;
 				State.Player.Food += State.Catalog.HeroSellFood;
 				State.Heroes.Remove(hero);
 				sold.Add(handle);
