@@ -244,7 +244,7 @@ namespace GameServer
 		public int HeroPickBp = 100, HeroPickCr = 30;
 		public int HeroExpBase = 100, HeroMaxLevel = 30, EnchantGold = 500, MaxEnchant = 5;
 		public int SkillUpGold = 300, MaxSkillLevel = 10, EvolutionGold = 1000, MixGold = 500, HeroSellFood = 50;
-		public int GearExpBase = 100, GearLvGold = 100, GearMixGold = 500, GearEnchantGold = 300;
+		public int GearExpBase = 100, GearLvGold = 100, GearMixGold = 1000, GearEnchantGold = 500;
 		public List<int> PlayerExp = new List<int>();   // exp needed to leave level i+1
 		public int PlayerMaxLevel = 60, LevelUpStamina = 1, LevelUpActingPower = 2;
 		public int FloorGold = 1000, FloorCr = 50;
