@@ -58,7 +58,7 @@ public class GearTests
 	}
 
 	[Fact]
-	public void GearListSellsABagGearForItsPrice()
+	public void GearListSellsABagGearAndAPlacedOneForTheirPrice()
 	{
 		using (GameStart game = new GameStart())
 		{
@@ -84,6 +84,34 @@ public class GearTests
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
 			Assert.Null(RowOf(14));
+
+			// A gear on a floor: the sale warns first, then the gear leaves its floor.
+			ScreenTests.Tap(GameStart.Find<MessageBoxOK>().transform, "Panel/Button-OK");
+			ScreenTests.Tap(RowOf(11).transform, "m_BtnSell");
+			ScreenTests.Tap(panel.transform, "PanelSell/Button_Sell");
+			ScreenTests.Tap(panel.transform, "PanelSell/PanelConfirm/Button_OK", () => GearMng.GetInstance().GetGearInfoHandle(11) == null, "the placed gear was never sold");
+			Assert.Null(Floor.GetFloorByStair(4).GetGear(11));
+			Assert.Equal("Sold 1 gears for 100 gold.", ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
+			lock (game.State)
+				Assert.Equal(gold + 200, game.State.Player.Gold);
+		}
+	}
+
+	[Fact]
+	public void PartsTabCraftsAGearAndCountsIt()
+	{
+		using (GameStart game = new GameStart())
+		{
+			const int PART = 50204;
+			lock (game.State)
+				game.State.AddItem(PART, 1);
+			PanelGearInfo panel = OpenGearList(game.Login());
+			int gears = GearMng.GetInstance().GetGearCount();
+			ScreenTests.Tap(panel.transform, "BackPanel/Button_Soul");
+			ScreenTests.Tap(panel.transform, "PanelSoul/SoulList/Grid/" + PART + "/Button_Use", () => ScreenTests.Text(panel.transform, "PanelSoul/SoulList/Grid/" + PART + "/Label_Desc2") == "(0/1)", "the part was never used\n" + game.Log);
+			NoFault(game);
+			Assert.Equal(gears + 1, GearMng.GetInstance().GetGearCount());
+			Assert.Equal((gears + 1) + "/" + PlayerData.CURRENTPLAYER.GetGearAmount(), ScreenTests.Text(panel.transform, "PanelSoul/Button_Count/Label"));
 		}
 	}
 
@@ -111,6 +139,13 @@ public class GearTests
 		ScreenTests.Tap(row.transform, button, () => GameStart.Find<PanelGearManage>() != null, "no manage screen");
 		NoFault(game);
 		return GameStart.Find<PanelGearManage>();
+	}
+
+	/// <summary>The gold cost the manage screen shows (held/cost).</summary>
+	static int CostShown(PanelGearManage manage)
+	{
+		string shown = ScreenTests.Text(manage.transform, "PanelResource/GoldAndFood/Gold/Label_Gold");
+		return int.Parse(shown.Substring(shown.IndexOf('/') + 1).Replace(",", ""));
 	}
 
 	[Fact]
@@ -150,6 +185,7 @@ public class GearTests
 			int material = 15;
 			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", 14));
 			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", material));
+			int gold = PlayerData.CURRENTPLAYER.Gold - CostShown(manage);
 
 			// A fresh crossbow of the same grade needs no warning: the enchant goes out at once.
 			ScreenTests.Tap(manage.transform, "PanelButton/Button_Confirm", () => GearMng.GetInstance().GetGearInfoHandle(12).LimitLogic == 1, "no enchant");
@@ -161,21 +197,22 @@ public class GearTests
 			{
 				Assert.Equal(1, game.State.Gear(12).Enchant);
 				Assert.Null(game.State.Gear(material));
+				Assert.Equal(gold, game.State.Player.Gold);
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
 		}
 	}
 
 	[Fact]
-	public void EvolutionTabTurnsAFullGearIntoItsEvolution()
+	public void EvolutionTabTurnsAPlacedFullGearIntoItsEvolutionWithItsSkillButton()
 	{
 		using (GameStart game = new GameStart())
 		{
-			int material = 15;
+			int target = 13, material = 15;
 			lock (game.State)
 			{
-				// Two spike traps at full level and enchant in the bag: one to evolve, one as material.
-				foreach (int handle in new[] { 14, material })
+				// Two spike traps at full level and enchant: the one on floor 5 to evolve, one in the bag as material.
+				foreach (int handle in new[] { target, material })
 				{
 					var gear = game.State.Gear(handle);
 					gear.Id = 201;
@@ -185,17 +222,29 @@ public class GearTests
 			}
 			PanelMainPage page = game.Login();
 			OpenGearList(page);
-			PanelGearManage manage = Manage(game, 14, "m_BtnEvolution");
+			PanelGearManage manage = Manage(game, target, "m_BtnEvolution");
+			// The strip's trap not yet at full level finds no material; then back to the full one.
+			GameStart.Click(manage.transform.Find("PanelGearList/List/Grid/11"));
+			Assert.Equal("No material card.", ScreenTests.Text(manage.transform, "PanelSlot/Label_Notice"));
+			GameStart.Click(manage.transform.Find("PanelGearList/List/Grid/" + target));
 			Assert.True(HasCard(manage.transform, "PanelSlot/PanelItems", material));
+			int gold = PlayerData.CURRENTPLAYER.Gold - CostShown(manage);
 
-			ScreenTests.Tap(manage.transform, "PanelButton/Button_Confirm", () => GearMng.GetInstance().GetGearInfoHandle(14) == null, "no evolution");
+			ScreenTests.Tap(manage.transform, "PanelButton/Button_Confirm", () => GearMng.GetInstance().GetGearInfoHandle(target) == null, "no evolution");
 			NoFault(game);
 			Assert.Null(GearMng.GetInstance().GetGearInfoHandle(material));
-			Assert.Contains(GearMng.GetInstance().GetGearList(), g => g.iID == 203);
+			// The flame spikes are built in the trap's place and get a gear skill button counting down.
+			GearMng.GearData evolved = GearMng.GetInstance().GetGearList().Find(g => g.iID == 203);
+			Assert.Equal(5, evolved.iFloorIndex);
+			GameObject placed = Floor.GetFloorByStair(5).GetGear(evolved.iHandle);
+			Assert.True(GameStart.RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<GearSkillButton>(), b => b.m_MasterGO == placed && b.IsCoolTimeRunning())), "no gear skill button");
+			GameStart.RunUntil(() => false, 300);
+			NoFault(game);
 			lock (game.State)
 			{
-				Assert.Null(game.State.Gear(14));
-				Assert.Contains(game.State.Gears, g => g.Id == 203);
+				Assert.Null(game.State.Gear(target));
+				Assert.Contains(game.State.Gears, g => g.Id == 203 && g.Floor == 5);
+				Assert.Equal(gold, game.State.Player.Gold);
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
 		}
@@ -210,7 +259,11 @@ public class GearTests
 			Assert.True(GameStart.RunUntil(() => GearMng.GetInstance().GetGearInfoHandle(15) != null), "the bag's gears never came");
 			Floor floor = Floor.GetFloorByStair(5);
 			int gears = floor.GetGearCount();
-			// The floor's tap puts the floor menu on it; its gear button opens the deploy list.
+			// The floor's tap puts the floor menu on it; its gear button opens the deploy list, whose
+			// close button puts it away.
+			GameStart.Click(floor.transform);
+			ScreenTests.Tap(FloorMenu.GetInstance().transform, "Button_Buy", () => GameStart.Find<GearDeploy>() != null, "no gear deploy list");
+			ScreenTests.Tap(GameStart.Find<GearDeploy>().transform, "Button_Close", () => GameStart.Find<GearDeploy>() == null, "the deploy list stayed");
 			GameStart.Click(floor.transform);
 			ScreenTests.Tap(FloorMenu.GetInstance().transform, "Button_Buy", () => GameStart.Find<GearDeploy>() != null, "no gear deploy list");
 			GearDeploy deploy = GameStart.Find<GearDeploy>();
@@ -228,6 +281,11 @@ public class GearTests
 				Assert.Equal(5, game.State.Gear(15).Floor);
 				Assert.Equal(game.State.Gear(15).Pos, GearMng.GetInstance().GetGearInfoHandle(15).fGearPos, 3);
 			}
+
+			// The floor tool bar opens the list again; its craft button opens the shop's gear tab.
+			GameStart.Click(floor.GetFloorToolBar().m_gear1Btn.transform);
+			ScreenTests.Tap(GameStart.Find<GearDeploy>().transform, "Make", () => GameStart.Shown<PanelNewShopUI>() != null, "no shop");
+			Assert.True(GameStart.Shown<PanelNewShopUI>().transform.Find("PanelGear").gameObject.activeSelf);
 		}
 	}
 

@@ -61,8 +61,9 @@ public class HeroTests
 		using (GameStart game = new GameStart())
 		{
 			PanelHeroInfo list = OpenHeroList(game, game.Login());
-			// The player picks the sort menu's third entry (level).
+			// The player picks the sort menu's third entry (level); each entry names its sort.
 			UIPopupList sort = list.transform.Find("PanelHeroSort/Button_Combo").GetComponentInChildren<UIPopupList>();
+			Assert.Equal(new[] { "By grade", "Newest", "By level", "By enchant" }, sort.items);
 			sort.selection = sort.items[2];
 			GameStart.RunUntil(() => false, 10);
 			NoFault(game);
@@ -101,7 +102,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void SellTabSellsACheckedHeroForFood()
+	public void SellTabSellsACheckedHeroForFoodAndAPlacedOneAfterAWarning()
 	{
 		using (GameStart game = new GameStart())
 		{
@@ -125,6 +126,17 @@ public class HeroTests
 			}
 			Assert.Empty(PanelHeroInfo.m_SellList);
 			Assert.Equal("Sold 1 heroes for " + (PlayerData.CURRENTPLAYER.Food - food) + " food.", ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
+
+			// A hero on floor 4: the sale warns first, then the hero leaves its floor.
+			const int PLACED = 2;
+			ScreenTests.Tap(GameStart.Find<MessageBoxOK>().transform, "Panel/Button-OK");
+			ScreenTests.Tap(RowOf(PLACED).transform, "Button_Sell");
+			ScreenTests.Tap(list.transform, "PanelSell/Button_Sell");
+			ScreenTests.Tap(list.transform, "PanelSell/PanelConfirm/Button_OK", () => HeroMng.GetInstance().GetHeroInfoHandle(PLACED) == null, "the placed hero was not sold\n" + game.Log);
+			NoFault(game);
+			Assert.Null(Floor.GetFloorByStair(4).GetCHeroByHandle(PLACED));
+			lock (game.State)
+				Assert.Null(game.State.Hero(PLACED));
 		}
 	}
 
@@ -162,6 +174,8 @@ public class HeroTests
 			int lv = hero.iLV, food = PlayerData.CURRENTPLAYER.Food;
 			PanelHeroManage manage = OpenManage(game, page, RowOf(1), "Button_LvUp");
 			PanelHeroLevel level = manage.GetComponentInChildren<PanelHeroLevel>();
+			// The strip marks the base floor's hero.
+			Assert.Equal("Base floor", ScreenTests.Text(manage.transform, "PanelHeroList/List/Grid/4/Deploy/Label"));
 			Assert.Equal("Lv." + lv, ScreenTests.Text(level.transform, "PanelInfo/Label_BLevel"));
 
 			ScreenTests.Tap(level.transform, "Button_Confirm", () => PlayerData.CURRENTPLAYER.Food < food, "no food was fed\n" + game.Log);
@@ -209,10 +223,12 @@ public class HeroTests
 	{
 		using (GameStart game = new GameStart())
 		{
+			// An archer off the floors, not first in the manage strip; an enchant crystal for a second enchant.
+			const int handle = 7, CRYSTAL = 50033;
+			lock (game.State)
+				game.State.AddItem(CRYSTAL, 1);
 			PanelMainPage page = game.Login();
 			OpenHeroList(game, page);
-			// An archer off the floors, not first in the manage strip.
-			const int handle = 7;
 			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Enchant");
 			PanelHeroEnchant enchant = manage.GetComponentInChildren<PanelHeroEnchant>();
 
@@ -237,6 +253,11 @@ public class HeroTests
 				Assert.Equal(1, HeroMng.GetInstance().GetHeroInfoHandle(handle).iLimit);
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
+
+			// The crystal in place of a hero: its count follows the use.
+			ScreenTests.Tap(enchant.transform, "PanelResource/UseEnchantItem");
+			ScreenTests.Tap(enchant.transform, "PanelResource/Button_Confirm", () => HeroMng.GetInstance().GetHeroInfoHandle(handle).iLimit == 2, "no crystal enchant\n" + game.Log);
+			Assert.Equal("0/1", ScreenTests.Text(enchant.transform, "PanelResource/UseEnchantItem/Label_ItemCount"));
 		}
 	}
 
@@ -301,6 +322,7 @@ public class HeroTests
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
 			Assert.Equal(1, ShopTable.GetInstance().GetItemCount(CARD));
+			Assert.Equal("[2DC869]Skill cards 1/1[-]", ScreenTests.Text(manage.transform, "PanelSkill/PanelResource/PanelEnchantItem/Label_CostNotice"));
 		}
 	}
 
@@ -361,6 +383,7 @@ public class HeroTests
 				Assert.Equal(game.State.Player.Bp, PlayerData.CURRENTPLAYER.BP);
 				Assert.NotNull(HeroMng.GetInstance().GetHeroInfoHandle(game.State.Heroes[game.State.Heroes.Count - 1].Handle));
 			}
+			Assert.Equal((count + 1) + "/" + PlayerData.CURRENTPLAYER.GetHeroAmount(), ScreenTests.Text(shop.transform, "PanelHero/Label_Count"));
 		}
 	}
 }
