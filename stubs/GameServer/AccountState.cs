@@ -249,12 +249,14 @@ namespace GameServer
 		public int PlayerMaxLevel = 60, LevelUpStamina = 1, LevelUpActingPower = 2;
 		public int FloorGold = 1000, FloorCr = 50;
 		public int BoxOutputPerMinute = 5, BoxKeepPerLevel = 500, BoxAddGold = 500, BoxLvGold = 300, MaxBoxes = 5;
-		public int AttackStamina = 1, InvadeLevel = 1, InvadeRefreshGold = 100, InvadeGoldRate = 10, InvadeWinRp = 10;
+		public int InvadeLevel = 1, InvadeRefreshGold = 100, InvadeGoldRate = 10, InvadeWinRp = 10;
 		public int InfiniteLimit = 3, InfiniteCost = 5, InfiniteGoldPerWave = 50, InfiniteFoodPerWave = 50, SuperLimit = 3, SuperCoolMinutes = 30;
 		public int RentHero = 104;                                               // the hero offered for rent
 		public int TutorialHero = 101, TutorialHeroHandle = 17179998;           // a new character's hero (the tutorial looks it up by handle)
+		public int TutorialSkillHero = 105;                                      // a new character's base-floor hero, whose user skill the player-skill step taps
 		public int[] RentHours = { 24, 72, 168 }, RentCr = { 10, 25, 50 };
 		public Dictionary<int, int> ChapterRewards = new Dictionary<int, int>(); // chapter*10+step -> gift box id
+		public int ChapterStars = 48;                                            // a chapter's stars (the client's chapter map: 16 stages of 3)
 		public int AchievementCr = 10;
 		public int MasteryResetCr = 10;                                          // the client's MasteryMng.INIT_COST
 		public int HelloBp = 10, DailyActiveCr = 10;
@@ -294,7 +296,7 @@ namespace GameServer
 		public int GearNextExp(int lv) { return GearExpBase * lv; }
 	}
 
-	public class HeroKind { public int Skill, USkill, Grade = 1, Evolution; }
+	public class HeroKind { public int Skill, USkill, Grade = 1, Evolution, Cost = 1; }   // Cost: the Hero table's, stamina an attack takes for it
 	public class GearKind { public int Sell = 100, EndLv = 10, Evolution; }
 	public class ItemKind { public int Cr, Gold, Food, Value, Shield; public string Type = ""; }
 	public class ItemCount { public int ItemId, Count = 1; }

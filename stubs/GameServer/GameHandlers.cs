@@ -80,7 +80,7 @@ namespace GameServer
 		void CS_RANDOM_ID(Session s, Hashtable req)
 		{
 			List<string> nicks = State.Catalog.RandomNicks.Where(n => State.Others.All(o => o.Nick != n)).ToList();
-			string nick = nicks.Count > 0 ? nicks[State.NextHandle % nicks.Count] : "Player" + State.NextHandle;
+			string nick = nicks.Count > 0 ? nicks[State.NewHandle() % nicks.Count] : "Player" + State.NextHandle;
 			s.Send(Msg("SC_RANDOM_ID", "ID", nick));
 		}
 
@@ -96,6 +96,7 @@ namespace GameServer
 				p.Created = true;
 				HeroState hero = State.AddHero(State.Catalog.TutorialHero);
 				hero.Handle = State.Catalog.TutorialHeroHandle;
+				State.AddHero(State.Catalog.TutorialSkillHero).Floor = 3;
 			}
 			s.Send(Msg("SC_MAKE_ID", "NICK", nick, "UID", State.Uid, "KEY", ok ? p.Key : 0));
 		}

@@ -41,7 +41,7 @@ namespace GameServer
 		void CS_INVADE_PVE_START(Session s, Hashtable req)
 		{
 			OtherPlayer d = Dungeon(Int(req, "ID"));
-			int code = d == null || d.Floors.Count == 0 ? 1 : !TakeStamina(State.Catalog.AttackStamina) ? 2 : 0;
+			int code = d == null || d.Floors.Count == 0 ? 1 : !TakeStamina(AttackStamina()) ? 2 : 0;
 			s.Send(Msg("SC_INVADE_PVE_START", "CODE", code));
 			if (code != 0) return;
 			State.AttackTarget = d.Key;

@@ -307,9 +307,9 @@ namespace GameServer
 			PlayerState p = State.Player;
 			bool revengeDone = mode != "ATTACK" && !State.Revenges.Any(r => r.Key == key && !r.Revenged);
 			string reason = p.Lv < c.InvadeLevel ? "LV" : o == null || o.Floors.Count == 0 || revengeDone ? "Already"
-				: o.Shield ? "SHIELD" : p.Stamina < c.AttackStamina ? "Stamina" : "";
+				: o.Shield ? "SHIELD" : p.Stamina < AttackStamina() ? "Stamina" : "";
 			if (reason == "") State.AttackTarget = key;
-			s.Send(Msg("SC_ABLE_ATTACK", "Stamina", reason == "Stamina" ? c.AttackStamina : p.Stamina, "SUCC", reason == "", "REASON", reason, "MODE", mode));
+			s.Send(Msg("SC_ABLE_ATTACK", "Stamina", reason == "Stamina" ? AttackStamina() : p.Stamina, "SUCC", reason == "", "REASON", reason, "MODE", mode));
 		}
 
 		/// <summary>The defender's floors, heroes, gears (one message per floor) and mastery.</summary>
@@ -329,7 +329,7 @@ namespace GameServer
 		void StartAttack(Session s, Hashtable req, string request)
 		{
 			OtherPlayer o = State.Other(Int(req, "KEY"));
-			if (o == null || o.Floors.Count == 0 || !TakeStamina(State.Catalog.AttackStamina))
+			if (o == null || o.Floors.Count == 0 || !TakeStamina(AttackStamina()))
 			{
 				s.Send(Fail(request, o == null ? "KEY" : "Stamina"));
 				return;
@@ -338,6 +338,9 @@ namespace GameServer
 			State.Player.GAttack++;
 			SendDefence(s, o);
 		}
+
+		/// <summary>An attack's stamina, as the client counts it: the Cost of each hero in an attack slot.</summary>
+		int AttackStamina() { return State.Heroes.Where(h => h.ASlot >= 0).Sum(h => State.Catalog.HeroOf(h.Id).Cost); }
 
 		bool TakeStamina(int n)
 		{

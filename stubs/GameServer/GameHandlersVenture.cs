@@ -22,9 +22,10 @@ namespace GameServer
 			return State.Clears.Count(c => ids.Contains(c.Id));
 		}
 
+		/// <summary>A third, two thirds and all of a chapter's stars, as the chapter map's bar marks them.</summary>
 		int StarsNeeded(int chapter, int step)
 		{
-			int max = ChapterVentures(chapter).Select(v => v.Id).Distinct().Count() * 3;
+			int max = State.Catalog.ChapterStars;
 			return step >= 2 ? max : max / 3 * (step + 1);
 		}
 

@@ -53,13 +53,14 @@ public class FightTests
 		}
 	}
 
-	/// <summary>The chapter's first reward box: its package's contents, then its button takes it.</summary>
+	/// <summary>The chapter's first reward box: its package's contents and the stars it needs, a third
+	/// of the chapter's as the star bar marks it; short of them its button only closes it.</summary>
 	[Fact]
-	public void ChapterRewardBoxShowsItsPackageAndIsTaken()
+	public void ChapterRewardBoxShowsItsPackageAndTheStarsItNeeds()
 	{
 		using (GameStart game = new GameStart())
 		{
-			// Venture 1 cleared in all three modes: three stars, the first box's need.
+			// Venture 1 cleared in all three modes: three stars.
 			game.State.Clears.Add(new server::GameServer.ClearState { Id = 1, Mode = 1 });
 			game.State.Clears.Add(new server::GameServer.ClearState { Id = 1, Mode = 2 });
 			Venture(game);
@@ -69,10 +70,13 @@ public class FightTests
 			Wait(() => panel.gameObject.activeSelf, "the reward box's contents");
 			Assert.Equal("Gold Bag", panel.Find("PanelItem/ItemLabel1").GetComponent<UILabel>().text);
 			Assert.Equal("Food Bag", panel.Find("PanelItem/ItemLabel2").GetComponent<UILabel>().text);
+			string need = map.transform.Find("PanelVenture/StarsBar/Label_Gift_0").GetComponent<UILabel>().text;
+			Assert.Equal("16", need);
+			Assert.Contains(need, panel.Find("LabelTitle").GetComponent<UILabel>().text);
 			GameStart.Click(panel.Find("ButtonPanel/ButtonOK"));
-			Wait(() => !panel.gameObject.activeSelf, "the reward taken");
-			Assert.Contains(10, game.State.ChapterRewardsTaken);
-			Assert.Equal(1, game.State.ItemCount(311));
+			Wait(() => !panel.gameObject.activeSelf, "the box closed");
+			Assert.DoesNotContain(10, game.State.ChapterRewardsTaken);
+			Assert.Equal(0, game.State.ItemCount(311));
 		}
 	}
 
@@ -170,7 +174,7 @@ public class FightTests
 			AttackAndGiveUp(game);
 			Assert.Equal(gold - game.State.Catalog.InvadeRefreshGold, game.State.Player.Gold);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
-			Assert.Equal(stamina - game.State.Catalog.AttackStamina, game.State.Player.Stamina);
+			Assert.Equal(stamina - 1, game.State.Player.Stamina);
 			Assert.Equal(1, game.State.Player.GAttack);
 			Assert.Equal(0, game.State.Player.GAttackSucc);
 			Assert.Equal(8000, game.State.Other(2002).Gold);
@@ -195,7 +199,7 @@ public class FightTests
 			GameStart.Click(row);
 			AttackAndGiveUp(game);
 			Assert.True(game.State.Revenges[0].Revenged);
-			Assert.Equal(stamina - game.State.Catalog.AttackStamina, game.State.Player.Stamina);
+			Assert.Equal(stamina - 1, game.State.Player.Stamina);
 			Assert.Equal(0, game.State.Player.GAttackSucc);
 		}
 	}
@@ -215,7 +219,7 @@ public class FightTests
 			Assert.Equal("Goblin Den", grid.GetChild(0).Find("Label_Name").GetComponent<UILabel>().text);
 			GameStart.Click(grid.GetChild(0).Find("Button"));
 			AttackAndGiveUp(game);
-			Assert.Equal(stamina - game.State.Catalog.AttackStamina, game.State.Player.Stamina);
+			Assert.Equal(stamina - 1, game.State.Player.Stamina);
 			Assert.Equal(gold, game.State.Player.Gold);
 			Assert.Equal(0, game.State.AttackTarget);
 		}

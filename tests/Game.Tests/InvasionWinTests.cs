@@ -15,11 +15,14 @@ public class InvasionWinTests
 	static PanelResultEx AttackAndWin(GameStart game, int gold)
 	{
 		Wait(() => Shown<PanelAttackBatch>() != null, "the attack slots");
+		int stamina = game.State.Player.Stamina;
 		foreach (int handle in new int[] { 5, 6, 7 })
 		{
 			GameStart.Click(Shown<PanelAttackBatch>().transform.Find("PanelList/Grid/" + handle));
 			Wait(() => game.State.Hero(handle).ASlot != -1 && HeroMng.GetInstance().GetHeroInfoHandle(handle).iAtkslot != -1, "hero " + handle + " in an attack slot");
 		}
+		// The screen asks the heroes' Cost (1 each), which the start takes.
+		Assert.Equal(stamina + "/3", Shown<PanelAttackBatch>().transform.Find("Label_Stamina").GetComponent<UILabel>().text);
 		GameStart.Click(Shown<PanelAttackBatch>().transform.Find("Button_Next"));
 		Wait(() => Shown<AttackSupportUI>() != null, "the support heroes");
 		GameStart.Click(Shown<AttackSupportUI>().transform.Find("Button_Start"));
@@ -37,6 +40,7 @@ public class InvasionWinTests
 		PanelResultEx result = Shown<PanelResultEx>();
 		Wait(() => result.m_GoldLabel.gameObject.activeSelf && result.m_GoldLabel.text == "+" + gold, "the gold won on the result screen");
 		Assert.True(result.IsSuccessReport());
+		Assert.Equal(stamina - 3, game.State.Player.Stamina);
 		// The result came before the count-up ended: what it showed taken and left make up the loot.
 		Assert.True(int.Parse(takenShown) > 0);
 		Assert.Equal(gold, int.Parse(takenShown) + int.Parse(leftShown));

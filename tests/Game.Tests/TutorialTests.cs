@@ -31,6 +31,12 @@ public class TutorialTests
 			Title title = GameStart.Find<Title>();
 			GameStart.Click(title.transform.Find("PanelServer/Button_Start"));
 			Assert.True(GameStart.RunUntil(() => title.transform.Find("PanelNick").gameObject.activeInHierarchy));
+			// The server proposes a nickname, and another at a tap on Random.
+			UILabel nick = title.transform.Find("PanelNick/Label_Nick").GetComponent<UILabel>();
+			Assert.True(GameStart.RunUntil(() => nick.text != ""));
+			string proposed = nick.text;
+			GameStart.Click(title.transform.Find("PanelNick/Button_Random"));
+			Assert.True(GameStart.RunUntil(() => nick.text != proposed));
 			title.SetNickName("Newcomer");
 			GameStart.Click(title.transform.Find("PanelNick/Button_OK"));
 
@@ -59,6 +65,8 @@ public class TutorialTests
 			Transform overlay = UIMng.SELF.AddGearTutorialObject.transform;
 			List<GearMng.GearData> gears = new List<GearMng.GearData>(GearMng.GetInstance().GetGearList());
 			Floor top = Floor.GetTopFloor();
+			// The new character's base-floor hero, whose player skill step 5 taps, fills the floor's first skill slot.
+			Assert.Equal("1f", Floor.GetFloorByStair(Floor.BASE_FLOOR_COUNT).transform.Find("UserSkillButton1/Range").GetComponent<UILabel>().text);
 			for (int i = 0; i < 3; i++)
 			{
 				Assert.True(overlay.Find("TT0").gameObject.activeSelf);
