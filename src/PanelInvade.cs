@@ -703,6 +703,7 @@ public class PanelInvade : GeneralBehaviour
 			}
 			break;
 		case PanelInvade.INVADE_TAB.REVENGE:
+			this.m_PanelFirst.gameObject.SetActive(false);
 			this.m_PanelCommon.gameObject.SetActive(true);
 			this.m_PanelRevenge.gameObject.SetActive(true);
 			this.m_background.SetActive(true);

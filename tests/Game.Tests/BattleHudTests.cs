@@ -88,6 +88,8 @@ public class BattleHudTests
 		using (GameStart game = new GameStart())
 		{
 			StartVenture(game);
+			// The warning of a monster at the first guard floor belongs to normal games only.
+			Assert.False(Shown<FightMenu>().transform.Find("Button_Warning").gameObject.activeSelf);
 			// A level 10 player without VIP may go up to step 2 (x1.3).
 			FrequenceButton speed = Shown<FightMenu>().transform.Find("FrequenceButton").GetComponent<FrequenceButton>();
 			UISlicedSprite sprite = speed.transform.Find("Background").GetComponent<UISlicedSprite>();
@@ -122,6 +124,8 @@ public class BattleHudTests
 			Transform info = Shown<PanelUserSkillInfo>().transform;
 			Assert.Equal("Meteor", info.Find("Panel_Info/Label_SkillName").GetComponent<UILabel>().text);
 			Assert.StartsWith("Lv1/", info.Find("Panel_Info/Label_Lv").GetComponent<UILabel>().text);
+			GameStart.Click(info.Find("Button_Close"));
+			Wait(() => Shown<PanelUserSkillInfo>() == null, "the skill info closed", 2);
 		}
 	}
 

@@ -90,6 +90,8 @@ public class FightTests
 			GameStart.Click(Shown<PanelVentureEx>().transform.Find("BackPanel/Button_SuperVenture"));
 			Transform grid = Shown<PanelVentureEx>().transform.Find("PanelSuperVenture/PanelItems/Grid");
 			Wait(() => grid.childCount > 0, "the elite ventures of today");
+			// The rows are the list's copies of the row prefab, which is not on screen.
+			Assert.All(UnityEngine.Object.FindObjectsOfType<SuperVentureItem>(), item => Assert.Equal(grid, item.transform.parent));
 			GameStart.Click(grid.Find("1/Challenge"));
 			Wait(() => Shown<PanelVentureInfo>() != null, "the elite venture info");
 			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
@@ -170,6 +172,8 @@ public class FightTests
 			GameStart.Click(Shown<PanelInvade>().transform.Find("PanelFirst/Button_Refresh"));
 			Transform row = Shown<PanelInvade>().transform.Find("PanelInvade/VertList/Grid/0");
 			Wait(() => row.gameObject.activeSelf && row.Find("Label_Name").GetComponent<UILabel>().text == "Rival", "the targets");
+			// Only the rows the list adds show, not their template.
+			Assert.False(Shown<PanelInvade>().m_InvadeItemTemplate.activeSelf);
 			GameStart.Click(row.Find("Button"));
 			AttackAndGiveUp(game);
 			Assert.Equal(gold - game.State.Catalog.InvadeRefreshGold, game.State.Player.Gold);
@@ -195,12 +199,18 @@ public class FightTests
 			Wait(() => grid.childCount > 0, "the attackers to pay back");
 			Transform row = grid.GetChild(0);
 			Assert.Equal("Rival", row.Find("Label_Name").GetComponent<UILabel>().text);
+			Assert.False(Shown<PanelInvade>().transform.Find("PanelRevenge/VertList/TemplatePrefab").gameObject.activeSelf);
 			// The row (named by its index) is the revenge button.
 			GameStart.Click(row);
 			AttackAndGiveUp(game);
 			Assert.True(game.State.Revenges[0].Revenged);
 			Assert.Equal(stamina - 1, game.State.Player.Stamina);
 			Assert.Equal(0, game.State.Player.GAttackSucc);
+			// Closing the result goes home, to the revenge list alone.
+			Close(Shown<PanelResultEx>());
+			Wait(() => UIMng.SELF.LoadingImageObject == null && Shown<PanelInvade>() != null, "home and the invasion screen");
+			Assert.True(Shown<PanelInvade>().transform.Find("PanelRevenge").gameObject.activeSelf);
+			Assert.False(Shown<PanelInvade>().transform.Find("PanelFirst").gameObject.activeSelf);
 		}
 	}
 
