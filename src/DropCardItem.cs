@@ -28,6 +28,7 @@ public class DropCardItem : MonoBehaviour
 		if (m_bClicked)
 			return;
 		m_bClicked = true;
+		DropMng.GetInstance().AddGetCard(m_CardData);
 
 		PanelBattleTop top = PanelBattleTop.GetInstance();
 		GameObject effect = (top != null) ? ObjectMng.GetInstance().CreateDropResourceEffect() : null;

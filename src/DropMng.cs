@@ -4,8 +4,8 @@ using Assets.Scripts;
 
 /// <summary>
 /// The cards a venture run may drop. The server draws them at the start (hero, gear and item card
-/// lists of SC_STARTVENTURE); the pack hands them to monsters, and the cards picked up go back in
-/// the finish packet.
+/// lists of SC_STARTVENTURE); the pack hands them to monsters, and the cards and the monsters' gold
+/// and food picked up go back in the finish packet.
 /// </summary>
 public class DropMng
 {
@@ -23,6 +23,7 @@ public class DropMng
 	private int m_VentureUID;
 	private Queue<Generate.CardData> m_DropQueue = new Queue<Generate.CardData>();
 	private List<Generate.CardData> m_GetList = new List<Generate.CardData>();
+	private ArrayList m_GetResources = new ArrayList();
 
 	public static DropMng GetInstance()
 	{
@@ -40,6 +41,7 @@ public class DropMng
 	{
 		m_DropQueue.Clear();
 		m_GetList.Clear();
+		m_GetResources.Clear();
 	}
 
 	/// <summary>
@@ -87,6 +89,14 @@ public class DropMng
 		m_GetList.Add(data);
 	}
 
+	/// <summary>
+	/// Gold (0) or food (1) a monster dropped that the player picked up.
+	/// </summary>
+	public void AddGetResource(int monsterID, int monsterLv, int gorf)
+	{
+		m_GetResources.Add(new MONSTER(monsterID, monsterLv, gorf)._ht2);
+	}
+
 	private ArrayList GetCardList()
 	{
 		ArrayList list = new ArrayList();
@@ -100,7 +110,7 @@ public class DropMng
 	/// </summary>
 	public void SendFinishVenture(int iPackID, bool bSucc, int mode, int killCount, int bossKillCount)
 	{
-		CS_FINISHVENTURE packet = new CS_FINISHVENTURE(iPackID, bSucc, mode, new ArrayList(), GetCardList(), killCount, bossKillCount,
+		CS_FINISHVENTURE packet = new CS_FINISHVENTURE(iPackID, bSucc, mode, new ArrayList(m_GetResources), GetCardList(), killCount, bossKillCount,
 			m_VentureUID, OperationLog.battleInfo.GetHashtable());
 		PacketLossMng.GetInstance().pk_finish_venture = packet;
 		ConnectMng.GetInstance().SendPacket(packet, "SC_FINISHVENTURE");
@@ -108,7 +118,7 @@ public class DropMng
 
 	public void SendFinishSuperVenture(int iPackID, int iRace, bool bSucc, int mode, int killCount, int bossKillCount)
 	{
-		CS_FINISHSUPERVENTURE packet = new CS_FINISHSUPERVENTURE(iPackID, iRace, bSucc, mode, new ArrayList(), GetCardList(), killCount,
+		CS_FINISHSUPERVENTURE packet = new CS_FINISHSUPERVENTURE(iPackID, iRace, bSucc, mode, new ArrayList(m_GetResources), GetCardList(), killCount,
 			bossKillCount, m_VentureUID, OperationLog.battleInfo.GetHashtable());
 		PacketLossMng.GetInstance().pk_finish_super_venture = packet;
 		ConnectMng.GetInstance().SendPacket(packet, "SC_FINISHSUPERVENTURE");

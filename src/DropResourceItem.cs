@@ -12,6 +12,9 @@ public class DropResourceItem : MonoBehaviour
 	int		m_nType		= 0;
 	int		m_nValue	= 0;
 	bool	m_bClicked	= false;
+	// The monster that dropped it; a picked drop goes back in the finish packet.
+	int		m_nMonsterID	= 0;
+	int		m_nMonsterLv	= 0;
 
 	public void Init(GameObject targetObj, int nType)
 	{
@@ -19,6 +22,8 @@ public class DropResourceItem : MonoBehaviour
 		m_bClicked = false;
 		IMover mover = targetObj.GetComponent<IMover>();
 		m_nValue = (mover != null) ? mover.GetDropResource(nType) : 0;
+		m_nMonsterID = (mover != null) ? mover.GetMoverID() : 0;
+		m_nMonsterLv = (mover != null) ? mover.GetLevel() : 0;
 
 		Vector3 pos = targetObj.transform.position;
 		pos.y += DROP_HEIGHT;
@@ -31,6 +36,7 @@ public class DropResourceItem : MonoBehaviour
 		if (m_bClicked)
 			return;
 		m_bClicked = true;
+		DropMng.GetInstance().AddGetResource(m_nMonsterID, m_nMonsterLv, m_nType);
 
 		PanelBattleTop top = PanelBattleTop.GetInstance();
 		GameObject effect = (top != null) ? ObjectMng.GetInstance().CreateDropResourceEffect() : null;

@@ -150,6 +150,11 @@ public class IMover : IAttacker
 		return m_nMoverID;
 	}
 
+	public int GetLevel()
+	{
+		return m_nLevel;
+	}
+
 	public HeroMng.HERO_TYPE GetMoverType()
 	{
 		if (m_HeroData != null)

@@ -273,11 +273,18 @@ namespace GameServer
 		public List<CrInfo> CrInfos = new List<CrInfo>();
 		public List<RankReward> RankRewards = new List<RankReward>();
 		public List<string> RandomNicks = new List<string>();
+		public Dictionary<int, MonsterKind> MonsterKinds = new Dictionary<int, MonsterKind>(); // the Monster table's drops
 
 		public HeroKind HeroOf(int id)
 		{
 			HeroKind kind;
 			return HeroKinds.TryGetValue(id, out kind) ? kind : new HeroKind();
+		}
+
+		public MonsterKind MonsterOf(int id)
+		{
+			MonsterKind kind;
+			return MonsterKinds.TryGetValue(id, out kind) ? kind : new MonsterKind();
 		}
 
 		public GearKind GearOf(int id)
@@ -298,6 +305,7 @@ namespace GameServer
 
 	public class HeroKind { public int Skill, USkill, Grade = 1, Evolution, Cost = 1; }   // Cost: the Hero table's, stamina an attack takes for it
 	public class GearKind { public int Sell = 100, EndLv = 10, Evolution; }
+	public class MonsterKind { public int DropGold, DropFood; }
 	public class ItemKind { public int Cr, Gold, Food, Value, Shield; public string Type = ""; }
 	public class ItemCount { public int ItemId, Count = 1; }
 	public class GiftCode { public string Name = ""; public int ItemId, Count = 1; }

@@ -151,7 +151,8 @@ namespace GameServer
 				"IC", Cards(b == null ? new List<int>() : v.Items), "REASON", reason));
 		}
 
-		/// <summary>The end of a venture: on a win its gold, food, exp and BP, the clear, and the dropped cards (CARD {ID}) the venture offers.
+		/// <summary>The end of a venture: on a win its gold, food, exp and BP, the clear, the dropped cards (CARD {ID}) the venture offers,
+		/// and the picked monster drops (MONSTERS {ID, LV, GORF}: 0 gold, 1 food) at their DropGold/DropFood (MGOLD/MFOOD).
 		/// Drops come first, then the result, the totals, the BP won and a level-up.</summary>
 		void FinishBattle(Session s, Hashtable req, string kind, string reply)
 		{
@@ -165,15 +166,23 @@ namespace GameServer
 			VentureKind v = b.Venture;
 			PlayerState p = State.Player;
 			bool win = Flag(req, "bSucc");
-			int lv = p.Lv, gold = 0, food = 0, exp = 0, bp = 0;
+			int lv = p.Lv, gold = 0, food = 0, exp = 0, bp = 0, mgold = 0, mfood = 0;
 			if (win)
 			{
+				foreach (Hashtable m in (req["MONSTERS"] as ArrayList ?? new ArrayList()).OfType<Hashtable>())
+				{
+					MonsterKind monster = State.Catalog.MonsterOf(Int(m, "ID"));
+					if (Int(m, "GORF") == 0) mgold += monster.DropGold;
+					else mfood += monster.DropFood;
+				}
 				gold = Math.Min(v.Gold, Math.Max(0, p.MaxGold - p.Gold));
 				food = Math.Min(v.Food, Math.Max(0, p.MaxFood - p.Food));
+				mgold = Math.Min(mgold, Math.Max(0, p.MaxGold - p.Gold - gold));
+				mfood = Math.Min(mfood, Math.Max(0, p.MaxFood - p.Food - food));
 				exp = v.Exp;
 				bp = v.Bp;
-				p.Gold += gold;
-				p.Food += food;
+				p.Gold += gold + mgold;
+				p.Food += food + mfood;
 				p.Bp += bp;
 				p.DailyActivePoint += 10;
 				if (kind == "VENTURE")
@@ -196,7 +205,7 @@ namespace GameServer
 			}
 			bool up = State.AddPlayerExp(exp);
 			s.Send(Msg(reply, "Gold", gold, "Food", food, "EXP", exp, "bSucc", win, "ID", b.Id, "LVUP", up, "BP", bp, "ITEM1", 0, "ITEM2", 0,
-				"MODE", b.Mode, "TEXP", p.Exp, "MGOLD", 0, "MFOOD", 0));
+				"MODE", b.Mode, "TEXP", p.Exp, "MGOLD", mgold, "MFOOD", mfood));
 			s.Send(Resources());
 			// The client learns BP only as an amount added.
 			if (bp > 0) s.Send(Msg("SC_ADD_BP", "BP", bp));

@@ -108,6 +108,28 @@ public class BattleHudTests
 		}
 	}
 
+	/// <summary>The monsters' gold and food the player picks up in a venture won are paid with its reward.</summary>
+	[Fact]
+	public void PickedDropsArePaidWithTheVentureWon()
+	{
+		using (GameStart game = new GameStart())
+		{
+			int gold = game.State.Player.Gold, food = game.State.Player.Food;
+			StartVenture(game);
+			// Each drop tapped as it falls (the boss drops both).
+			Wait(() =>
+			{
+				foreach (DropResourceItem drop in UnityEngine.Object.FindObjectsOfType<DropResourceItem>())
+					GameStart.Click(drop.transform);
+				return Shown<PanelResultEx>() != null && !GuardMng.RunningPack();
+			}, "the result screen", BATTLE_FRAMES);
+			// Venture 3 pays 200 of each; the drops come on top, and the result counts them in.
+			Assert.True(game.State.Player.Gold - gold > 200 && game.State.Player.Food - food > 200);
+			PanelResultEx result = Shown<PanelResultEx>();
+			Wait(() => result.m_GoldLabel.text == "+" + (game.State.Player.Gold - gold) && result.m_FoodLabel.text == "+" + (game.State.Player.Food - food), "the drops on the result screen");
+		}
+	}
+
 	/// <summary>Holding the base floor's user skill slot shows what the skill of the hero placed
 	/// there does.</summary>
 	[Fact]
