@@ -88,6 +88,8 @@ public class BattleHudTests
 		using (GameStart game = new GameStart())
 		{
 			StartVenture(game);
+			// The warning of a monster at the first guard floor belongs to normal games only.
+			Assert.False(Shown<FightMenu>().transform.Find("Button_Warning").gameObject.activeSelf);
 			// A level 10 player without VIP may go up to step 2 (x1.3).
 			FrequenceButton speed = Shown<FightMenu>().transform.Find("FrequenceButton").GetComponent<FrequenceButton>();
 			UISlicedSprite sprite = speed.transform.Find("Background").GetComponent<UISlicedSprite>();
@@ -103,6 +105,28 @@ public class BattleHudTests
 			Assert.Equal(1f, PlayerPrefs.GetFloat(key));
 			Assert.Equal("At level 15 the battle speed goes up to x3.", Shown<PanelPopupText>().transform.Find("Label").GetComponent<UILabel>().text);
 			FightEnds();
+		}
+	}
+
+	/// <summary>The monsters' gold and food the player picks up in a venture won are paid with its reward.</summary>
+	[Fact]
+	public void PickedDropsArePaidWithTheVentureWon()
+	{
+		using (GameStart game = new GameStart())
+		{
+			int gold = game.State.Player.Gold, food = game.State.Player.Food;
+			StartVenture(game);
+			// Each drop tapped as it falls (the boss drops both).
+			Wait(() =>
+			{
+				foreach (DropResourceItem drop in UnityEngine.Object.FindObjectsOfType<DropResourceItem>())
+					GameStart.Click(drop.transform);
+				return Shown<PanelResultEx>() != null && !GuardMng.RunningPack();
+			}, "the result screen", BATTLE_FRAMES);
+			// Venture 3 pays 200 of each; the drops come on top, and the result counts them in.
+			Assert.True(game.State.Player.Gold - gold > 200 && game.State.Player.Food - food > 200);
+			PanelResultEx result = Shown<PanelResultEx>();
+			Wait(() => result.m_GoldLabel.text == "+" + (game.State.Player.Gold - gold) && result.m_FoodLabel.text == "+" + (game.State.Player.Food - food), "the drops on the result screen");
 		}
 	}
 
@@ -122,6 +146,8 @@ public class BattleHudTests
 			Transform info = Shown<PanelUserSkillInfo>().transform;
 			Assert.Equal("Meteor", info.Find("Panel_Info/Label_SkillName").GetComponent<UILabel>().text);
 			Assert.StartsWith("Lv1/", info.Find("Panel_Info/Label_Lv").GetComponent<UILabel>().text);
+			GameStart.Click(info.Find("Button_Close"));
+			Wait(() => Shown<PanelUserSkillInfo>() == null, "the skill info closed", 2);
 		}
 	}
 
