@@ -61,15 +61,16 @@ public class FightTests
 	}
 
 	/// <summary>The chapter's first reward box: its package's contents and the stars it needs, a third
-	/// of the chapter's as the star bar marks it; short of them its button only closes it.</summary>
+	/// of the chapter's as the star bar marks it; then its button takes it.</summary>
 	[Fact]
 	public void ChapterRewardBoxShowsItsPackageAndTheStarsItNeeds()
 	{
 		using (GameStart game = new GameStart())
 		{
-			// Venture 1 cleared in all three modes: three stars.
-			game.State.Clears.Add(new server::GameServer.ClearState { Id = 1, Mode = 1 });
-			game.State.Clears.Add(new server::GameServer.ClearState { Id = 1, Mode = 2 });
+			// Ventures 1-5 cleared in all three modes and 6 in normal: sixteen stars, the first box's need.
+			game.State.Clears.Clear();
+			for (int i = 0; i < 16; i++)
+				game.State.Clears.Add(new server::GameServer.ClearState { Id = i / 3 + 1, Mode = i % 3 });
 			Venture(game);
 			PanelVentureEx map = Shown<PanelVentureEx>();
 			GameStart.Click(map.m_BtnGift0.transform);
@@ -81,9 +82,9 @@ public class FightTests
 			Assert.Equal("16", need);
 			Assert.Contains(need, panel.Find("LabelTitle").GetComponent<UILabel>().text);
 			GameStart.Click(panel.Find("ButtonPanel/ButtonOK"));
-			Wait(() => !panel.gameObject.activeSelf, "the box closed");
-			Assert.DoesNotContain(10, game.State.ChapterRewardsTaken);
-			Assert.Equal(0, game.State.ItemCount(311));
+			Wait(() => !panel.gameObject.activeSelf, "the reward taken");
+			Assert.Contains(10, game.State.ChapterRewardsTaken);
+			Assert.Equal(1, game.State.ItemCount(311));
 		}
 	}
 
