@@ -42,7 +42,8 @@ namespace Host
 
 			Root<TOOSocket>("TOOSocket");
 			Root<ConnectMng>("ConnectMng");
-			UIMng ui = Root<UIMng>("UIMng");
+			// UIMng keeps its root past scene loads; a logout's ReStart destroys that root by name.
+			UIMng ui = Child(Root("StringMngToo"), "UIMng").AddComponent<UIMng>();
 			Root<MsgBoxMng>("MsgBoxMng");
 			Root<ModelMng>("ModelMng");
 			Root<SpawnPool>("ObjectPool").poolName = "Pool";

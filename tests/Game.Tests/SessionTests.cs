@@ -48,6 +48,12 @@ public class SessionTests
 			Wait(() => Shown<PanelReConnect>() != null, "no reconnect panel");
 			ScreenTests.Tap(Shown<PanelReConnect>().transform, "Button", () => GameStart.Find<Title>() != null, "the title never came back");
 			Assert.False(GameMng.m_bInGame);
+
+			// Its start button logs in again to one main page, as the first login does.
+			Wait(() => GameStart.Find<Title>().transform.Find("PanelServer").gameObject.activeSelf, "the title's server panel");
+			game.Login();
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<PanelMainPage>());
+			Assert.DoesNotContain("ArgumentException", game.Log);
 		}
 	}
 
@@ -258,6 +264,8 @@ public class SessionTests
 			Wait(() => GameStart.Find<Title>().transform.Find("PanelServer").gameObject.activeSelf, "the title's server panel");
 			game.Login();
 			Assert.True(GameStart.RunUntil(() => GameMng.m_bInGame), "not in the game again");
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<PanelMainPage>());
+			Assert.DoesNotContain("ArgumentException", game.Log);
 		}
 	}
 
