@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Shown when a fight is lost (a venture: CALL_TYPE.Guard): what makes the player stronger, each
-/// with a button that jumps there (UIMng.Jump). Closing it, or jumping, first tells the caller: the
-/// message set by SetMessage goes to its object, then the close delegate runs, once.
+/// with a button that jumps there (UIMng.Jump). Closing it, or jumping, first leaves a venture's fight,
+/// then tells the caller: the message set by SetMessage goes to its object, then the close delegate
+/// runs, once.
 /// </summary>
 public class PanelBattleFail : MonoBehaviour
 {
@@ -88,6 +89,13 @@ public class PanelBattleFail : MonoBehaviour
 	private void Close()
 	{
 		UIMng.SELF.DestroyBattleFail();
+		// A lost venture leaves the fight as a won one does, by the result panel's close; the run
+		// ends first, as the result panel's fade-in ends it, so the venture map can open again.
+		if (m_CallType == CALL_TYPE.Guard)
+		{
+			GuardMng.SetRunningPack(false);
+			UIMng.SELF.PanelResultUI.Close();
+		}
 
 		if (m_Target != null && !string.IsNullOrEmpty(m_FunctionName))
 			m_Target.SendMessage(m_FunctionName, SendMessageOptions.DontRequireReceiver);

@@ -190,6 +190,9 @@ public class SessionTests
 			Assert.Equal("Your heroes were beaten. Make them stronger and try again.", ScreenTests.Text(fail.transform, "Label_Message"));
 			ScreenTests.Tap(fail.transform.Find("PanelItems/Grid/" + (int)UIMng.WhatCanDo.HeroList), "Button_Go", () => Shown<PanelHeroInfo>() != null, "no hero list");
 			Wait(() => GameStart.Find<PanelBattleFail>() == null, "the advice closed");
+			// The fight is left as after a win: its top bar is gone and the main page is back.
+			Assert.Null(Shown<PanelBattleTop>());
+			Assert.NotNull(Shown<PanelMainPage>());
 		}
 	}
 
