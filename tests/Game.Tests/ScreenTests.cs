@@ -129,6 +129,8 @@ public class ScreenTests
 
 			Tap(row, "Button_Buy", () => ShopTable.GetInstance().GetItemCount(302) == bags + 1, "the bag never came");
 			Assert.True(GameStart.RunUntil(() => Said("You bought Gold Bag x1.")), "no purchase message\n" + game.Log);
+			// The note leaves the screen after its time.
+			Assert.True(GameStart.RunUntil(() => GameStart.Find<MessageBox_None>() == null, 60 * 5), "the note stayed");
 			Assert.Equal(crystals - ShopTable.GetInstance().GetShopItem(302).price[0], PlayerData.CURRENTPLAYER.CP);
 			lock (game.State)
 			{
