@@ -257,6 +257,7 @@ namespace GameServer
 		public Dictionary<int, int> ChapterRewards = new Dictionary<int, int>(); // chapter*10+step -> gift box id
 		public int AchievementCr = 10;
 		public int MasteryResetCr = 10;                                          // the client's MasteryMng.INIT_COST
+		public int SkillLuckItem = 50030;                                        // the client's PanelHeroSkill.RATE_ITEM_ID
 		public int HelloBp = 10, DailyActiveCr = 10;
 		public int SpendPerLottery = 100;
 		public List<int> LotteryItems = new List<int>();

@@ -28,6 +28,13 @@ namespace GameServer
 			return Entry("ID", i.Id, "COUNT", i.Count, "GETTIME", i.GetTime);
 		}
 
+		/// <summary>The new totals of the items a request used (ids 0 left out), as an item list.</summary>
+		void SendItems(Session s, params int[] ids)
+		{
+			ArrayList items = new ArrayList(ids.Where(id => id != 0).Select(id => ItemInfo(State.Item(id))).ToArray());
+			if (items.Count > 0) s.Send(Msg("SC_ALL_ITEMS", "ITEMS", items, "COUNT", items.Count));
+		}
+
 		/// <summary>SEC is the time since the last take, at most what fills the box (the client adds output a minute).</summary>
 		Hashtable BoxInfo(BoxState b)
 		{

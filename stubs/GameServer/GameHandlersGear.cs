@@ -109,15 +109,17 @@ namespace GameServer
 			s.Send(Msg("SC_SELLGEAR", "GLIST", sold, "GOLD", State.Player.Gold));
 		}
 
-		/// <summary>Gear enchant +1, using the material gear (from the bag) or one MITEMID item.</summary>
+		/// <summary>Gear enchant +1, using the material gear (from the bag) or one MITEMID item, and RITEMCOUNT lucky charms
+		/// RITEMID when sent (the cost rows that ask for them).</summary>
 		void CS_GEAR_ENCHANT(Session s, Hashtable req)
 		{
 			GearState target = State.Gear(Int(req, "TGEAR")), mat = State.Gear(Int(req, "MGEAR"));
-			int itemId = Int(req, "MITEMID");
+			int itemId = Int(req, "MITEMID"), luck = Int(req, "RITEMID"), luckCount = Int(req, "RITEMCOUNT");
 			bool useItem = itemId != 0;
 			Catalog c = State.Catalog;
 			string fail = target == null ? "HANDLE" : useItem ? (State.ItemCount(itemId) < 1 ? "ITEM" : null)
 				: (mat == null || mat == target || mat.Floor != Bag ? "HANDLE" : null);
+			if (fail == null && luck != 0 && State.ItemCount(luck) < luckCount) fail = "ITEM";
 			if (fail == null && target.Enchant >= c.MaxEnchant) fail = "MAX";
 			if (fail == null && !State.Spend(c.GearEnchantGold, 0, 0)) fail = "GOLD";
 			if (fail != null)
@@ -127,9 +129,11 @@ namespace GameServer
 			}
 			if (useItem) State.TakeItem(itemId, 1);
 			else State.Gears.Remove(mat);
+			State.TakeItem(luck, luckCount);
 			target.Enchant++;
 			s.Send(Msg("SC_GEAR_ENCHANT", "TGEAR", target.Handle, "MGEAR", mat == null ? 0 : mat.Handle, "ENCHANT", target.Enchant,
 				"GOLD", State.Player.Gold, "FOOD", State.Player.Food, "USEITEM", useItem));
+			SendItems(s, itemId, luck);
 		}
 
 		/// <summary>An item raises a placed gear to its end level; failures answer -1.</summary>

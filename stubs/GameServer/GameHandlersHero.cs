@@ -77,7 +77,8 @@ namespace GameServer
 				"HLV", hero.Lv, "BUP", hero.Lv > lv));
 		}
 
-		/// <summary>Raises the hero skill or user skill Sk by one level, paid in gold and a material hero (or the enchant item, MITEM).</summary>
+		/// <summary>Raises the hero skill or user skill Sk by one level, paid in gold and a material hero (or the enchant item, MITEM),
+		/// and a lucky charm when RITEM (the cost rows that ask for one).</summary>
 		void CS_HERO_SK_UP(Session s, Hashtable req)
 		{
 			HeroState hero = State.Hero(Int(req, "BASE"));
@@ -90,6 +91,8 @@ namespace GameServer
 				: (user ? hero.USkLv : hero.SkLv) >= c.MaxSkillLevel ? "MAX"
 				: useItem ? (State.ItemCount(material) < 1 ? "ITEM" : null)
 				: (mat == null || mat == hero || mat.Floor != -1 ? "MATERIAL" : null);
+			int luck = Flag(req, "RITEM") ? c.SkillLuckItem : 0;
+			if (fail == null && luck != 0 && State.ItemCount(luck) < 1) fail = "ITEM";
 			if (fail == null && !State.Spend(c.SkillUpGold, 0, 0)) fail = "GOLD";
 			if (fail != null)
 			{
@@ -98,22 +101,24 @@ namespace GameServer
 			}
 			if (useItem) State.TakeItem(material, 1);
 			else State.Heroes.Remove(mat);
+			State.TakeItem(luck, 1);
 			if (user) hero.USkLv++;
 			else hero.SkLv++;
 			PlayerState p = State.Player;
 			s.Send(Msg("SC_HERO_SK_UP", "BASE", hero.Handle, "MATERIAL", material, "Sk", sk, "SkLV", user ? hero.USkLv : hero.SkLv,
 				"GOLD", p.Gold, "FOOD", p.Food, "CR", p.Cr, "SUCC", true));
-			// The reply carries no item count: the card's new total comes as an item list.
-			if (useItem) s.Send(Msg("SC_ALL_ITEMS", "ITEMS", new ArrayList { ItemInfo(State.Item(material)) }, "COUNT", 1));
+			// The reply carries no item count: the card's and the charm's new totals come as an item list.
+			SendItems(s, useItem ? material : 0, luck);
 		}
 
-		/// <summary>Enchant (limit break): target's Limit +1, the material hero (or one MITEMID item) is used up.</summary>
-		void Enchant(Session s, HeroState target, HeroState mat, int itemId)
+		/// <summary>Enchant (limit break): target's Limit +1, the material hero (or one MITEMID item) is used up, and one
+		/// lucky charm ITEM when sent (the cost rows that ask for one).</summary>
+		void Enchant(Session s, HeroState target, HeroState mat, int itemId, int luck)
 		{
 			Catalog c = State.Catalog;
 			PlayerState p = State.Player;
 			int reason = target == null ? 0 : itemId == 0 && (mat == null || mat == target || mat.Floor != -1) ? 1
-				: itemId != 0 && State.ItemCount(itemId) < 1 ? 3 : target.Limit >= c.MaxEnchant ? 5
+				: itemId != 0 && State.ItemCount(itemId) < 1 || luck != 0 && State.ItemCount(luck) < 1 ? 3 : target.Limit >= c.MaxEnchant ? 5
 				: !State.Spend(c.EnchantGold, 0, 0) ? 2 : -1;
 			int th = target == null ? 0 : target.Handle, mh = mat == null ? 0 : mat.Handle;
 			if (reason >= 0)
@@ -124,14 +129,15 @@ namespace GameServer
 			}
 			if (itemId != 0) State.TakeItem(itemId, 1);
 			else State.Heroes.Remove(mat);
+			State.TakeItem(luck, 1);
 			target.Limit++;
 			s.Send(Msg("SC_ENCHANT", "THANDLE", th, "MHANDLE", mh, "LIMIT", target.Limit, "GOLD", p.Gold, "FOOD", p.Food));
-			if (itemId != 0) s.Send(Msg("SC_ALL_ITEMS", "ITEMS", new ArrayList { ItemInfo(State.Item(itemId)) }, "COUNT", 1));
+			SendItems(s, itemId, luck);
 		}
 
 		void CS_ENCHANT(Session s, Hashtable req)
 		{
-			Enchant(s, State.Hero(Int(req, "THANDLE")), State.Hero(Int(req, "MHANDLE")), 0);
+			Enchant(s, State.Hero(Int(req, "THANDLE")), State.Hero(Int(req, "MHANDLE")), 0, Int(req, "ITEM"));
 		}
 
 		void CS_ENCHANT_ITEM(Session s, Hashtable req)
@@ -139,7 +145,7 @@ namespace GameServer
 			int itemId = Int(req, "MITEMID");
 			HeroState target = State.Hero(Int(req, "THANDLE"));
 			if (itemId == 0) target = null;
-			Enchant(s, target, null, itemId);
+			Enchant(s, target, null, itemId, Int(req, "ITEM"));
 		}
 
 		/// <summary>Evolution: the base hero becomes its catalog evolution (same handle), the material hero is used up.</summary>

@@ -209,12 +209,19 @@ public class HeroTests
 	{
 		using (GameStart game = new GameStart())
 		{
+			// An archer off the floors, not first in the manage strip, at +2: its next row asks for a lucky charm.
+			const int handle = 7;
+			lock (game.State)
+				game.State.Hero(handle).Limit = 2;
 			PanelMainPage page = game.Login();
 			OpenHeroList(game, page);
-			// An archer off the floors, not first in the manage strip.
-			const int handle = 7;
 			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Enchant");
 			PanelHeroEnchant enchant = manage.GetComponentInChildren<PanelHeroEnchant>();
+
+			// Without charms the luck button opens the luck prompt; its close button closes it.
+			ScreenTests.Tap(enchant.transform, "PanelResource/UseItem", () => GameStart.Shown<PanelLuckNotEnough>() != null, "no luck prompt");
+			Assert.Equal("Dice raise the enchant success rate.", ScreenTests.Text(GameStart.Shown<PanelLuckNotEnough>().transform, "Guide/Label1"));
+			ScreenTests.Tap(GameStart.Shown<PanelLuckNotEnough>().transform, "Button_Close", () => GameStart.Find<PanelLuckNotEnough>() == null, "the prompt stayed");
 
 			// The material is picked by tapping its card in the enchant list.
 			HeroCard material = enchant.transform.Find("PanelItems/Grid").GetComponentInChildren<HeroCard>();
@@ -233,8 +240,8 @@ public class HeroTests
 			lock (game.State)
 			{
 				Assert.Null(game.State.Hero(mat));
-				Assert.Equal(1, game.State.Hero(handle).Limit);
-				Assert.Equal(1, HeroMng.GetInstance().GetHeroInfoHandle(handle).iLimit);
+				Assert.Equal(3, game.State.Hero(handle).Limit);
+				Assert.Equal(3, HeroMng.GetInstance().GetHeroInfoHandle(handle).iLimit);
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
 		}
@@ -283,23 +290,32 @@ public class HeroTests
 	{
 		using (GameStart game = new GameStart())
 		{
-			// The skill tab pays in its fixed enchant card item (PanelHeroSkill.ENCHANT_ITEM_ID).
-			const int CARD = 50041;
+			// The skill tab pays in its fixed enchant card item (PanelHeroSkill.ENCHANT_ITEM_ID); at level 5 the row also
+			// asks for a lucky charm (PanelHeroSkill.RATE_ITEM_ID), which the player has.
+			const int CARD = 50041, CHARM = 50030;
 			lock (game.State)
+			{
 				game.State.Items.Add(new server::GameServer.ItemState { Id = CARD, Count = 2 });
+				game.State.Items.Add(new server::GameServer.ItemState { Id = CHARM, Count = 1 });
+				game.State.Hero(7).SkLv = 5;
+			}
 			PanelMainPage page = game.Login();
 			OpenHeroList(game, page);
 			const int handle = 7;
 			int skLv = HeroMng.GetInstance().GetHeroInfoHandle(handle).iSkillLv;
 			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Skill");
+			ScreenTests.Tap(manage.transform, "PanelSkill/PanelResource/UseItem");
 			ScreenTests.Tap(manage.transform, "PanelSkill/PanelResource/Button_Confirm", () => HeroMng.GetInstance().GetHeroInfoHandle(handle).iSkillLv > skLv, "no skill up\n" + game.Log);
 			NoFault(game);
 			lock (game.State)
 			{
 				Assert.Equal(skLv + 1, game.State.Hero(handle).SkLv);
 				Assert.Equal(1, game.State.ItemCount(CARD));
+				Assert.Equal(0, game.State.ItemCount(CHARM));
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
+			// Both totals come in the item list after the reply.
+			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(CHARM) == 0), "the charm stayed");
 			Assert.Equal(1, ShopTable.GetInstance().GetItemCount(CARD));
 		}
 	}
