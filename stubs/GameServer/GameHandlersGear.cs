@@ -131,9 +131,9 @@ namespace GameServer
 			else State.Gears.Remove(mat);
 			State.TakeItem(luck, luckCount);
 			target.Enchant++;
+			SendItems(s, itemId, luck);
 			s.Send(Msg("SC_GEAR_ENCHANT", "TGEAR", target.Handle, "MGEAR", mat == null ? 0 : mat.Handle, "ENCHANT", target.Enchant,
 				"GOLD", State.Player.Gold, "FOOD", State.Player.Food, "USEITEM", useItem));
-			SendItems(s, itemId, luck);
 		}
 
 		/// <summary>An item raises a placed gear to its end level; failures answer -1.</summary>

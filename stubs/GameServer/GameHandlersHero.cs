@@ -105,10 +105,11 @@ namespace GameServer
 			if (user) hero.USkLv++;
 			else hero.SkLv++;
 			PlayerState p = State.Player;
+			// The reply carries no item count: the card's and the charm's new totals come first as an item list, so the
+			// screen the reply refreshes shows them.
+			SendItems(s, useItem ? material : 0, luck);
 			s.Send(Msg("SC_HERO_SK_UP", "BASE", hero.Handle, "MATERIAL", material, "Sk", sk, "SkLV", user ? hero.USkLv : hero.SkLv,
 				"GOLD", p.Gold, "FOOD", p.Food, "CR", p.Cr, "SUCC", true));
-			// The reply carries no item count: the card's and the charm's new totals come as an item list.
-			SendItems(s, useItem ? material : 0, luck);
 		}
 
 		/// <summary>Enchant (limit break): target's Limit +1, the material hero (or one MITEMID item) is used up, and one
@@ -131,8 +132,8 @@ namespace GameServer
 			else State.Heroes.Remove(mat);
 			State.TakeItem(luck, 1);
 			target.Limit++;
-			s.Send(Msg("SC_ENCHANT", "THANDLE", th, "MHANDLE", mh, "LIMIT", target.Limit, "GOLD", p.Gold, "FOOD", p.Food));
 			SendItems(s, itemId, luck);
+			s.Send(Msg("SC_ENCHANT", "THANDLE", th, "MHANDLE", mh, "LIMIT", target.Limit, "GOLD", p.Gold, "FOOD", p.Food));
 		}
 
 		void CS_ENCHANT(Session s, Hashtable req)

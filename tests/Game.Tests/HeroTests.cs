@@ -314,9 +314,8 @@ public class HeroTests
 				Assert.Equal(0, game.State.ItemCount(CHARM));
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 			}
-			// Both totals come in the item list after the reply.
-			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(CHARM) == 0), "the charm stayed");
 			Assert.Equal(1, ShopTable.GetInstance().GetItemCount(CARD));
+			Assert.Equal(0, ShopTable.GetInstance().GetItemCount(CHARM));
 		}
 	}
 
