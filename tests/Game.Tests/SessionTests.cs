@@ -212,7 +212,7 @@ public class SessionTests
 	}
 
 	[Fact]
-	public void MainHelpTurnsItsPageThenClosesAndTheInvasionHelpShowsTheTabsPage()
+	public void MainHeroGearAndFriendHelpsOpenAndCloseAndTheInvasionHelpShowsTheTabsPage()
 	{
 		using (GameStart game = new GameStart())
 		{
@@ -226,6 +226,28 @@ public class SessionTests
 			Assert.False(help.transform.Find("PanelDescription_A").gameObject.activeSelf);
 			Assert.True(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
 			ScreenTests.Tap(help.transform, "Button_Close", () => GameStart.Find<MainHelp>() == null, "the help stayed");
+
+			// The hero, gear and friend screens' help buttons: each help shows its first line and closes (the gear help
+			// turns to its second page first).
+			ScreenTests.Menu(page, "Button_Hero");
+			Wait(() => Shown<PanelHeroInfo>() != null, "the hero list");
+			ScreenTests.Tap(Shown<PanelHeroInfo>().transform, "BackPanel/Button_Help", () => Shown<HeroHelp>() != null, "no hero help");
+			Assert.Equal("Heroes fight on the floors and in ventures.", ScreenTests.Text(Shown<HeroHelp>().transform, "PanelDescription/1/Label"));
+			ScreenTests.Tap(Shown<HeroHelp>().transform, "Button_Close", () => GameStart.Find<HeroHelp>() == null, "the hero help stayed");
+			ScreenTests.Tap(Shown<PanelHeroInfo>().transform, "BackPanel/Button_Back", () => GameStart.Find<PanelHeroInfo>() == null);
+			ScreenTests.Menu(page, "Button_Gear");
+			Wait(() => Shown<PanelGearInfo>() != null, "the gear list");
+			ScreenTests.Tap(Shown<PanelGearInfo>().transform, "BackPanel/Button_Help", () => Shown<GearHelp>() != null, "no gear help");
+			Assert.Equal("Gears guard the floors against invaders.", ScreenTests.Text(Shown<GearHelp>().transform, "PanelDescription_A/1/Label"));
+			ScreenTests.Tap(Shown<GearHelp>().transform, "Button_Close");
+			ScreenTests.Tap(Shown<GearHelp>().transform, "Button_Close", () => GameStart.Find<GearHelp>() == null, "the gear help stayed");
+			ScreenTests.Tap(Shown<PanelGearInfo>().transform, "BackPanel/Button_Back", () => GameStart.Find<PanelGearInfo>() == null);
+			ScreenTests.Menu(page, "Button_Friend");
+			Wait(() => Shown<FriendRoot>() != null, "the friend screen");
+			ScreenTests.Tap(Shown<FriendRoot>().transform, "PanelBack/Button_Help", () => Shown<FriendHelp>() != null, "no friend help");
+			Assert.Equal("Add friends to help each other.", ScreenTests.Text(Shown<FriendHelp>().transform, "PanelDescription/1/Label"));
+			ScreenTests.Tap(Shown<FriendHelp>().transform, "Button_Close", () => GameStart.Find<FriendHelp>() == null, "the friend help stayed");
+			ScreenTests.Tap(Shown<FriendRoot>().transform, "PanelBack/Button_Close", () => GameStart.Find<FriendRoot>() == null);
 
 			// The invasion screen's help button on the revenge tab.
 			PanelInvade invade = ScreenTests.Open<PanelInvade>(page, "Button_Invade");
