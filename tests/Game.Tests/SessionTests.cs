@@ -249,8 +249,15 @@ public class SessionTests
 			ScreenTests.Tap(Shown<FriendHelp>().transform, "Button_Close", () => GameStart.Find<FriendHelp>() == null, "the friend help stayed");
 			ScreenTests.Tap(Shown<FriendRoot>().transform, "PanelBack/Button_Close", () => GameStart.Find<FriendRoot>() == null);
 
-			// The invasion screen's help button on the revenge tab.
+			// The invasion screen's help button on the PVE, invade and revenge tabs: each page reads its own text.
 			PanelInvade invade = ScreenTests.Open<PanelInvade>(page, "Button_Invade");
+			foreach (string[] tab in new[] { new[] { "PVE", "Attack castles run by the game." }, new[] { "Invade", "Invade other castles for resources." } })
+			{
+				ScreenTests.Tap(invade.transform, "BackPanel/Button_" + tab[0]);
+				ScreenTests.Tap(invade.transform, "BackPanel/Button_Help", () => Shown<InvadeHelp>() != null, "no invasion help");
+				Assert.Equal(tab[1], ScreenTests.Text(Shown<InvadeHelp>().transform, "PanelDescription_" + tab[0] + "/1/Label"));
+				ScreenTests.Tap(Shown<InvadeHelp>().transform, "Button_Close", () => GameStart.Find<InvadeHelp>() == null, "the invasion help stayed");
+			}
 			ScreenTests.Tap(invade.transform, "BackPanel/Button_Revenge");
 			ScreenTests.Tap(invade.transform, "BackPanel/Button_Help", () => Shown<InvadeHelp>() != null, "no invasion help");
 			InvadeHelp invadeHelp = Shown<InvadeHelp>();
