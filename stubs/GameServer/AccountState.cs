@@ -259,6 +259,7 @@ namespace GameServer
 		public int ChapterStars = 48;                                            // a chapter's stars (the client's chapter map: 16 stages of 3)
 		public int AchievementCr = 10;
 		public int MasteryResetCr = 10;                                          // the client's MasteryMng.INIT_COST
+		public int SkillLuckItem = 50030;                                        // the client's PanelHeroSkill.RATE_ITEM_ID
 		public int HelloBp = 10, DailyActiveCr = 10, DailyActiveWin = 10;        // activity a won fight gives
 		public int[] DailyWinTask = { 1, 6 };                                    // the daily task of won fights: its id and target
 		public int SpendPerLottery = 100;

@@ -48,6 +48,12 @@ public class SessionTests
 			Wait(() => Shown<PanelReConnect>() != null, "no reconnect panel");
 			ScreenTests.Tap(Shown<PanelReConnect>().transform, "Button", () => GameStart.Find<Title>() != null, "the title never came back");
 			Assert.False(GameMng.m_bInGame);
+
+			// Its start button logs in again to one main page, as the first login does.
+			Wait(() => GameStart.Find<Title>().transform.Find("PanelServer").gameObject.activeSelf, "the title's server panel");
+			game.Login();
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<PanelMainPage>());
+			Assert.DoesNotContain("ArgumentException", game.Log);
 		}
 	}
 
@@ -184,6 +190,9 @@ public class SessionTests
 			Assert.Equal("Your heroes were beaten. Make them stronger and try again.", ScreenTests.Text(fail.transform, "Label_Message"));
 			ScreenTests.Tap(fail.transform.Find("PanelItems/Grid/" + (int)UIMng.WhatCanDo.HeroList), "Button_Go", () => Shown<PanelHeroInfo>() != null, "no hero list");
 			Wait(() => GameStart.Find<PanelBattleFail>() == null, "the advice closed");
+			// The fight is left as after a win: its top bar is gone and the main page is back.
+			Assert.Null(Shown<PanelBattleTop>());
+			Assert.NotNull(Shown<PanelMainPage>());
 		}
 	}
 
@@ -203,7 +212,7 @@ public class SessionTests
 	}
 
 	[Fact]
-	public void MainHelpTurnsItsPageThenClosesAndTheInvasionHelpShowsTheTabsPage()
+	public void MainHeroGearAndFriendHelpsOpenAndCloseAndTheInvasionHelpShowsTheTabsPage()
 	{
 		using (GameStart game = new GameStart())
 		{
@@ -218,8 +227,37 @@ public class SessionTests
 			Assert.True(help.transform.Find("PanelDescription_B").gameObject.activeSelf);
 			ScreenTests.Tap(help.transform, "Button_Close", () => GameStart.Find<MainHelp>() == null, "the help stayed");
 
-			// The invasion screen's help button on the revenge tab.
+			// The hero, gear and friend screens' help buttons: each help shows its first line and closes (the gear help
+			// turns to its second page first).
+			ScreenTests.Menu(page, "Button_Hero");
+			Wait(() => Shown<PanelHeroInfo>() != null, "the hero list");
+			ScreenTests.Tap(Shown<PanelHeroInfo>().transform, "BackPanel/Button_Help", () => Shown<HeroHelp>() != null, "no hero help");
+			Assert.Equal("Heroes fight on the floors and in ventures.", ScreenTests.Text(Shown<HeroHelp>().transform, "PanelDescription/1/Label"));
+			ScreenTests.Tap(Shown<HeroHelp>().transform, "Button_Close", () => GameStart.Find<HeroHelp>() == null, "the hero help stayed");
+			ScreenTests.Tap(Shown<PanelHeroInfo>().transform, "BackPanel/Button_Back", () => GameStart.Find<PanelHeroInfo>() == null);
+			ScreenTests.Menu(page, "Button_Gear");
+			Wait(() => Shown<PanelGearInfo>() != null, "the gear list");
+			ScreenTests.Tap(Shown<PanelGearInfo>().transform, "BackPanel/Button_Help", () => Shown<GearHelp>() != null, "no gear help");
+			Assert.Equal("Gears guard the floors against invaders.", ScreenTests.Text(Shown<GearHelp>().transform, "PanelDescription_A/1/Label"));
+			ScreenTests.Tap(Shown<GearHelp>().transform, "Button_Close");
+			ScreenTests.Tap(Shown<GearHelp>().transform, "Button_Close", () => GameStart.Find<GearHelp>() == null, "the gear help stayed");
+			ScreenTests.Tap(Shown<PanelGearInfo>().transform, "BackPanel/Button_Back", () => GameStart.Find<PanelGearInfo>() == null);
+			ScreenTests.Menu(page, "Button_Friend");
+			Wait(() => Shown<FriendRoot>() != null, "the friend screen");
+			ScreenTests.Tap(Shown<FriendRoot>().transform, "PanelBack/Button_Help", () => Shown<FriendHelp>() != null, "no friend help");
+			Assert.Equal("Add friends to help each other.", ScreenTests.Text(Shown<FriendHelp>().transform, "PanelDescription/1/Label"));
+			ScreenTests.Tap(Shown<FriendHelp>().transform, "Button_Close", () => GameStart.Find<FriendHelp>() == null, "the friend help stayed");
+			ScreenTests.Tap(Shown<FriendRoot>().transform, "PanelBack/Button_Close", () => GameStart.Find<FriendRoot>() == null);
+
+			// The invasion screen's help button on the PVE, invade and revenge tabs: each page reads its own text.
 			PanelInvade invade = ScreenTests.Open<PanelInvade>(page, "Button_Invade");
+			foreach (string[] tab in new[] { new[] { "PVE", "Attack castles run by the game." }, new[] { "Invade", "Invade other castles for resources." } })
+			{
+				ScreenTests.Tap(invade.transform, "BackPanel/Button_" + tab[0]);
+				ScreenTests.Tap(invade.transform, "BackPanel/Button_Help", () => Shown<InvadeHelp>() != null, "no invasion help");
+				Assert.Equal(tab[1], ScreenTests.Text(Shown<InvadeHelp>().transform, "PanelDescription_" + tab[0] + "/1/Label"));
+				ScreenTests.Tap(Shown<InvadeHelp>().transform, "Button_Close", () => GameStart.Find<InvadeHelp>() == null, "the invasion help stayed");
+			}
 			ScreenTests.Tap(invade.transform, "BackPanel/Button_Revenge");
 			ScreenTests.Tap(invade.transform, "BackPanel/Button_Help", () => Shown<InvadeHelp>() != null, "no invasion help");
 			InvadeHelp invadeHelp = Shown<InvadeHelp>();
@@ -258,6 +296,8 @@ public class SessionTests
 			Wait(() => GameStart.Find<Title>().transform.Find("PanelServer").gameObject.activeSelf, "the title's server panel");
 			game.Login();
 			Assert.True(GameStart.RunUntil(() => GameMng.m_bInGame), "not in the game again");
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<PanelMainPage>());
+			Assert.DoesNotContain("ArgumentException", game.Log);
 		}
 	}
 
