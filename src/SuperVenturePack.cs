@@ -467,6 +467,14 @@ public class SuperVenturePack : MonoBehaviour
     /// </summary>
     private void CalcMonsterLiveCount()
     {
+        // A base tree given up or killed ends the run as a loss.
+        if (!CBaseTree.bLive)
+        {
+            CancelInvoke("CalcMonsterLiveCount");
+            ShowQuestFail();
+            return;
+        }
+
         // Counts inactive monsters from the front and stops at the first active one. The result
         // reaches the total only when every preloaded monster is inactive.
         int count = 0;

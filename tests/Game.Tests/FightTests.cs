@@ -88,23 +88,38 @@ public class FightTests
 		}
 	}
 
+	/// <summary>The first elite venture's challenge and start, from the elite list.</summary>
+	static void EliteChallenge()
+	{
+		Transform grid = Shown<PanelVentureEx>().transform.Find("PanelSuperVenture/PanelItems/Grid");
+		Wait(() => grid.childCount > 0 && grid.GetChild(0).Find("Challenge").gameObject.activeSelf, "the elite ventures of today");
+		// The rows are the list's copies of the row prefab, which is not on screen.
+		Assert.All(UnityEngine.Object.FindObjectsOfType<SuperVentureItem>(), item => Assert.Equal(grid, item.transform.parent));
+		GameStart.Click(grid.Find("1/Challenge"));
+		Wait(() => Shown<PanelVentureInfo>() != null, "the elite venture info");
+		GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
+	}
+
 	[Fact]
-	public void EliteVentureWonShowsTheResultAndCountsThePlay()
+	public void EliteVentureGivenUpIsLostAndWonShowsTheResultAndCountsThePlays()
 	{
 		using (GameStart game = new GameStart())
 		{
 			int gold = game.State.Player.Gold;
+			game.State.Catalog.SuperCoolMinutes = 0;
 			Venture(game);
 			GameStart.Click(Shown<PanelVentureEx>().transform.Find("BackPanel/Button_SuperVenture"));
-			Transform grid = Shown<PanelVentureEx>().transform.Find("PanelSuperVenture/PanelItems/Grid");
-			Wait(() => grid.childCount > 0, "the elite ventures of today");
-			// The rows are the list's copies of the row prefab, which is not on screen.
-			Assert.All(UnityEngine.Object.FindObjectsOfType<SuperVentureItem>(), item => Assert.Equal(grid, item.transform.parent));
-			GameStart.Click(grid.Find("1/Challenge"));
-			Wait(() => Shown<PanelVentureInfo>() != null, "the elite venture info");
-			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
+			// Given up: a loss, with the defeat advice and no win's pay; its close leaves the fight.
+			EliteChallenge();
+			Wait(() => Shown<FightMenu>() != null && Shown<FightMenu>().transform.Find("GiveUpButton").gameObject.activeSelf, "the fight");
+			GiveUp();
+			Wait(() => Shown<PanelBattleFail>() != null, "the defeat", BATTLE_FRAMES);
+			Assert.Equal(gold, game.State.Player.Gold);
+			GameStart.Click(Shown<PanelBattleFail>().transform.Find("Button_Close"));
+			Wait(() => Shown<PanelBattleTop>() == null && Shown<PanelVentureEx>() != null, "the elite list");
+			EliteChallenge();
 			Result(500);
-			Assert.Equal(1, game.State.Player.SuperPlays);
+			Assert.Equal(2, game.State.Player.SuperPlays);
 			Assert.Equal(gold + 500, game.State.Player.Gold);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 		}
