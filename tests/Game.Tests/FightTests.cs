@@ -40,6 +40,8 @@ public class FightTests
 			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
 			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
 			PanelResultEx result = Result(150);
+			// No card was won, and no card template stands on the result.
+			Assert.DoesNotContain(result.GetComponentsInChildren<MonoBehaviour>(true), c => c is HeroCard || c is GearCard || c is ShopItemCardData);
 			Assert.Contains(game.State.Clears, c => c.Id == 2 && c.Mode == 0);
 			Assert.Equal(gold + 150, game.State.Player.Gold);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
@@ -118,7 +120,11 @@ public class FightTests
 			GameStart.Click(Shown<PanelBattleFail>().transform.Find("Button_Close"));
 			Wait(() => Shown<PanelBattleTop>() == null && Shown<PanelVentureEx>() != null, "the elite list");
 			EliteChallenge();
-			Result(500);
+			// The card picked up in the fight shows on the result.
+			Wait(() => Shown<DropCardItem>() != null, "a dropped card", BATTLE_FRAMES);
+			GameStart.Click(Shown<DropCardItem>().transform);
+			Transform cards = Result(500).m_RewardCardPanel.transform.Find("CardPanel1");
+			Wait(() => cards.childCount == 1 && cards.GetChild(0).gameObject.activeInHierarchy, "the won card");
 			Assert.Equal(2, game.State.Player.SuperPlays);
 			Assert.Equal(gold + 500, game.State.Player.Gold);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
