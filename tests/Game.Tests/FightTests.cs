@@ -60,31 +60,45 @@ public class FightTests
 		}
 	}
 
-	/// <summary>The chapter's first reward box: its package's contents and the stars it needs, a third
-	/// of the chapter's as the star bar marks it; then its button takes it.</summary>
+	/// <summary>The chapter's reward boxes: the first one's package contents, the stars each needs (a third,
+	/// two thirds and all of the chapter's, as the star bar marks them), then its button takes it; a taken
+	/// box shows its mark, and a tap on its panel closes it.</summary>
 	[Fact]
 	public void ChapterRewardBoxShowsItsPackageAndTheStarsItNeeds()
 	{
 		using (GameStart game = new GameStart())
 		{
-			// Ventures 1-5 cleared in all three modes and 6 in normal: sixteen stars, the first box's need.
+			// Ventures 1-16 cleared in all three modes: the chapter's forty-eight stars.
 			game.State.Clears.Clear();
-			for (int i = 0; i < 16; i++)
+			for (int i = 0; i < 48; i++)
 				game.State.Clears.Add(new server::GameServer.ClearState { Id = i / 3 + 1, Mode = i % 3 });
 			Venture(game);
 			PanelVentureEx map = Shown<PanelVentureEx>();
-			GameStart.Click(map.m_BtnGift0.transform);
 			Transform panel = map.transform.Find("RewardPanel");
-			Wait(() => panel.gameObject.activeSelf, "the reward box's contents");
-			Assert.Equal("Gold Bag", panel.Find("PanelItem/ItemLabel1").GetComponent<UILabel>().text);
-			Assert.Equal("Food Bag", panel.Find("PanelItem/ItemLabel2").GetComponent<UILabel>().text);
-			string need = map.transform.Find("PanelVenture/StarsBar/Label_Gift_0").GetComponent<UILabel>().text;
-			Assert.Equal("16", need);
-			Assert.Contains(need, panel.Find("LabelTitle").GetComponent<UILabel>().text);
-			GameStart.Click(panel.Find("ButtonPanel/ButtonOK"));
-			Wait(() => !panel.gameObject.activeSelf, "the reward taken");
-			Assert.Contains(10, game.State.ChapterRewardsTaken);
-			Assert.Equal(1, game.State.ItemCount(311));
+			string[] needs = { "16", "32", "48" };
+			GameObject[] boxes = { map.m_BtnGift0, map.m_BtnGift1, map.m_BtnGift2 };
+			for (int step = 0; step < 3; step++)
+			{
+				GameStart.Click(boxes[step].transform);
+				Wait(() => panel.gameObject.activeSelf, "the reward box's contents");
+				if (step == 0)
+				{
+					Assert.Equal("Gold Bag", panel.Find("PanelItem/ItemLabel1").GetComponent<UILabel>().text);
+					Assert.Equal("Food Bag", panel.Find("PanelItem/ItemLabel2").GetComponent<UILabel>().text);
+				}
+				Assert.Equal(needs[step], map.transform.Find("PanelVenture/StarsBar/Label_Gift_" + step).GetComponent<UILabel>().text);
+				Assert.Contains(needs[step], panel.Find("LabelTitle").GetComponent<UILabel>().text);
+				GameStart.Click(panel.Find("ButtonPanel/ButtonOK"));
+				Wait(() => !panel.gameObject.activeSelf, "the reward taken");
+				Assert.Contains(10 + step, game.State.ChapterRewardsTaken);
+				Assert.Equal(1, game.State.ItemCount(311 + step));
+			}
+
+			GameStart.Click(map.m_BtnGift0.transform);
+			Wait(() => panel.gameObject.activeSelf, "the taken box");
+			Assert.True(panel.Find("ButtonPanel/EndSprite").gameObject.activeSelf);
+			GameStart.Click(panel);
+			Wait(() => !panel.gameObject.activeSelf, "the taken box closed");
 		}
 	}
 
