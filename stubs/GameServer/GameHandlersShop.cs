@@ -257,6 +257,7 @@ namespace GameServer
 				State.AddItem(item, 1);
 			}
 			s.Send(Msg("SC_SPEND_GACHA", "REASON", reason, "ITEM", item, "LOTTERY", Lotteries()));
+			if (reason == "Succ") s.Send(AllItems());
 		}
 
 		void CS_REQUEST_SPEND_RETURN(Session s, Hashtable req)

@@ -232,6 +232,8 @@ public class RewardTests
 			Assert.True(GameStart.RunUntil(() => button.functionName == "OnGacha", 60 * 60), "the wheel never stopped");
 			Assert.NotNull(start.parent.Find("302/Select"));
 			Assert.Equal("0/100", ScreenTests.Text(start, "Label1"));
+			// The prize reaches the player's items.
+			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the prize never came\n" + game.Log);
 			lock (game.State)
 			{
 				Assert.Equal(1, game.State.Player.LotteryUsed);
