@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Inventory: the items the player holds that can be used from here (ShopTable's inventory
-/// type). Each row shows the item and its count and uses one through ShopMng (CS_USE_ITEM); the
-/// reply handler refreshes the row through UIMng.UpdateInventory.
+/// type). Each row shows the item and its count and uses one through ShopMng (CS_USE_ITEM), unless
+/// another screen takes it; the reply handler refreshes the row through UIMng.UpdateInventory.
 /// </summary>
 public class InventoryUI : MonoBehaviour
 {
@@ -51,6 +51,10 @@ public class InventoryUI : MonoBehaviour
 			m_ItemList.Add(item.id, row);
 
 			Transform use = row.transform.FindChild("Button_Use");
+			// Enchant, skill and evolution items and the fight charms are taken by their own screens: no Use here.
+			ShopTable.ITEM_TYPE type = ShopTable.GetInstance().GetItemType(item.id);
+			use.gameObject.SetActive(type != ShopTable.ITEM_TYPE.USE_ENCHANT && type != ShopTable.ITEM_TYPE.USE_SKILLENCHANT
+				&& type != ShopTable.ITEM_TYPE.USE_EVOLUTION && type != ShopTable.ITEM_TYPE.AUTO);
 			use.GetComponent<UIButtonMessage>().target = gameObject;
 			use.GetComponent<UIButtonMessage>().functionName = "OnUseItem";
 			Transform sprite = row.transform.FindChild("Sprite_Item");

@@ -126,8 +126,9 @@ namespace GameServer
 					if (((ArrayList)gears["GEARLIST"]).Count == 0) return;
 					break;
 				case "HERO":
+					// A hero item without a hero (a summon ticket) summons from the pool, as CS_HERO_PICK does.
 					ArrayList heroes = new ArrayList();
-					for (int i = 0; i < count; i++) heroes.Add(HeroInfo(State.AddHero(kind.Value)));
+					for (int i = 0; i < count; i++) heroes.Add(HeroInfo(State.AddHero(kind.Value != 0 ? kind.Value : NextFromPool(State.Catalog.HeroPool))));
 					s.Send(Msg("SC_HERO_ITEM", "HINFO", heroes));
 					break;
 				default:

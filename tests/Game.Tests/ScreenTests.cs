@@ -141,7 +141,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void InventoryUsesAGoldBag()
+	public void InventoryUsesAGoldBagAndASummonTicket()
 	{
 		using (GameStart game = new GameStart())
 		{
@@ -161,10 +161,20 @@ public class ScreenTests
 			// A Food Bag at full food is refused, and the player is told.
 			Tap(inventory.transform, "PanelItems/Grid/303/Button_Use", () => Said("Your food is full."), "nothing said\n" + game.Log);
 			Assert.Equal("x2", Text(inventory.transform, "PanelItems/Grid/303/Label_Count"));
+			// The Enchant Stone is the enchant screens' to take: its row offers no Use.
+			Assert.False(inventory.transform.Find("PanelItems/Grid/309/Button_Use").gameObject.activeSelf);
+			// The Summon Ticket summons a hero: the ticket is gone, the hero joins the list and the summon shows.
+			int heroes;
+			lock (game.State)
+				heroes = game.State.Heroes.Count;
+			Tap(inventory.transform, "PanelItems/Grid/310/Button_Use", () => GameStart.Find<HeroGacha>() != null
+				&& ShopTable.GetInstance().GetItemCount(310) == 0, "no summon\n" + game.Log);
+			Assert.Equal(heroes + 1, HeroMng.GetInstance().GetHeroList().Count);
 			lock (game.State)
 			{
 				Assert.Equal(1, game.State.ItemCount(302));
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
+				Assert.Equal(heroes + 1, game.State.Heroes.Count);
 			}
 		}
 	}
