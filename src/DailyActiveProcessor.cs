@@ -27,11 +27,14 @@ public class DailyActiveProcessor : GeneralProcessor
 	}
 
 	/// <summary>
-	/// Everything finished at once with crystals; the reply carries the new state.
+	/// Everything finished at once with crystals; the reply carries the new state. SUCC is False
+	/// when the crystals are short.
 	/// </summary>
 	private void ON_SC_DAILY_ACTIVE(Hashtable GPakcet)
 	{
 		ON_SC_DAILY_ACTIVE_INFO(GPakcet);
+		if (!GPakcet["SUCC"].ToString().Contains("True"))
+			UIMng.SELF.ShowNotEnoughCrystal();
 	}
 
 	/// <summary>

@@ -261,7 +261,7 @@ namespace GameServer
 		public int MasteryResetCr = 10;                                          // the client's MasteryMng.INIT_COST
 		public int SkillLuckItem = 50030;                                        // the client's PanelHeroSkill.RATE_ITEM_ID
 		public int HelloBp = 10, DailyActiveCr = 10, DailyActiveWin = 10;        // activity a won fight gives
-		public int[] DailyWinTask = { 1, 6 };                                    // the daily task of won fights: its id and target
+		public int[] DailyWinTask = { 1, 6, 10 };                                // the daily task of won fights: its id, target and crystals to finish it at once
 		public int SpendPerLottery = 100;
 		public List<int> LotteryItems = new List<int>();
 		public Dictionary<int, int> SpendReturn = new Dictionary<int, int>();     // spend threshold -> item id

@@ -325,15 +325,17 @@ namespace GameServer
 			if (ok) s.Send(Msg("SC_ADD_CR", "CR", State.Catalog.DailyActiveCr));
 		}
 
-		/// <summary>Every daily-activity reward reached and not yet taken.</summary>
+		/// <summary>Finishes the day's task, while it is unfinished, for its crystals (DailyWinTask[2]); refused when crystals are short.</summary>
 		void CS_DA_CR_ALL(Session s, Hashtable req)
 		{
-			int n = State.Catalog.DailyActiveRewards.Keys.ToList().Count(TakeDailyActive);
+			int[] task = State.Catalog.DailyWinTask;
+			int target = task[1] * State.Catalog.DailyActiveWin;
+			bool ok = State.Player.DailyActivePoint < target && State.Spend(0, 0, task[2]);
+			if (ok) State.Player.DailyActivePoint = target;
 			Hashtable msg = DailyActiveInfo("SC_DAILY_ACTIVE");
-			msg["CR"] = (n * State.Catalog.DailyActiveCr).ToString();
-			msg["SUCC"] = n > 0 ? "True" : "False";
+			msg["SUCC"] = ok ? "True" : "False";
 			s.Send(msg);
-			if (n > 0) s.Send(Msg("SC_ADD_CR", "CR", n * State.Catalog.DailyActiveCr));
+			if (ok) s.Send(Msg("SC_ADD_CR", "CR", -task[2]));
 		}
 	}
 }

@@ -75,9 +75,12 @@ public class RewardTests
 	{
 		using (GameStart game = new GameStart())
 		{
-			// Ten activity points, as one venture won today gives.
+			// Ten activity points, as one venture won today gives; VIP 1 may finish the tasks for crystals.
 			lock (game.State)
+			{
 				game.State.Player.DailyActivePoint = 10;
+				game.State.Player.VipLevel = 1;
+			}
 			PanelMainPage page = game.Login();
 			int crystals = PlayerData.CURRENTPLAYER.CP;
 			PanelAchievement panel = ScreenTests.Open<PanelAchievement>(page, "Button_DailyActive");
@@ -100,6 +103,21 @@ public class RewardTests
 			{
 				Assert.Contains(1, game.State.DailyActiveTaken);
 				Assert.Equal(game.State.Player.Cr, PlayerData.CURRENTPLAYER.CP);
+				game.State.Player.Cr = 5;
+			}
+
+			// Finishing the task for its 10 crystals is refused with 5, then done with enough.
+			ScreenTests.Tap(panel.transform, "PanelActive/Button_All");
+			ScreenTests.Tap(GameStart.Find<MessageBoxYesNo>().transform, "Panel/Button_YES", () => ScreenTests.Said("Not enough crystals."), "no refusal\n" + game.Log);
+			lock (game.State)
+				game.State.Player.Cr = crystals + 10;
+			ScreenTests.Tap(panel.transform, "PanelActive/Button_All");
+			ScreenTests.Tap(GameStart.Find<MessageBoxYesNo>().transform, "Panel/Button_YES", () => ScreenTests.Text(status, "Total") == "60/60" && PlayerData.CURRENTPLAYER.CP == crystals, "the task was never finished\n" + game.Log);
+			Assert.False(panel.transform.Find("PanelActive/Button_All").GetComponent<UIButton>().isEnabled);
+			lock (game.State)
+			{
+				Assert.Equal(crystals, game.State.Player.Cr);
+				Assert.Equal(60, game.State.Player.DailyActivePoint);
 			}
 		}
 	}
