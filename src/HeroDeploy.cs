@@ -89,6 +89,8 @@ public class HeroDeploy : MonoBehaviour
 		nowDeploy.FindChild("NoHero").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(24003);
 		SetButton(transform.FindChild("Button_Close"), "OnClose");
 		SetButton(transform.FindChild("Button_Buy"), "OnBuy");
+		// The shared panel's craft button is the gear list's; heroes are not crafted.
+		transform.FindChild("Make").gameObject.SetActive(false);
 
 		m_SortMenu = transform.FindChild("Sort");
 		m_SortMenu.FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1148);

@@ -359,6 +359,8 @@ public class HeroTests
 			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() != null), "no deploy panel\n" + game.Log);
 			NoFault(game);
 			HeroDeploy deploy = GameStart.Find<HeroDeploy>();
+			// The shared panel's craft button is the gear list's.
+			Assert.False(deploy.transform.Find("Make").gameObject.activeSelf);
 
 			// A free hero's card is tapped, then the deploy button under it.
 			HeroCard card = null;
@@ -375,6 +377,12 @@ public class HeroTests
 			lock (game.State)
 				Assert.Equal(FLOOR, game.State.Hero(handle).Floor);
 			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() == null || !GameStart.Find<HeroDeploy>().gameObject.activeInHierarchy), "the deploy panel stayed");
+			// The gear list, opened over the hero list on the same panel, shows it again.
+			GameStart.Click(floor.GetFloorToolBar().m_hero1Btn.transform);
+			Assert.True(GameStart.RunUntil(() => GameStart.Shown<HeroDeploy>() != null), "no deploy panel");
+			GameStart.Click(floor.GetFloorToolBar().m_gear3Btn.transform);
+			Assert.True(GameStart.RunUntil(() => GameStart.Shown<GearDeploy>() != null), "no gear deploy list");
+			Assert.True(GameStart.Shown<GearDeploy>().transform.Find("Make").gameObject.activeSelf);
 		}
 	}
 
