@@ -554,7 +554,7 @@ public class HeroCombineResult : MonoBehaviour {
 		if(m_Call == CALL_TYPE.HERO){
 			int iEvolutionID = m_HeroData.m_HeroXML.iEvolutionID;
 			// The evolved hero is looked up by the table evolution id at level 1 and limit 0, only
-			// to get its name for the after label.
+			// to get its name and grade for the after label.
 			HeroData resultHero = HeroMng.GetInstance().GetGuessHero(iEvolutionID, 1, 0);
 
 			HeroMng.HERO_GRADE grade = m_HeroData.m_HeroXML.Hero_Grade;
@@ -562,10 +562,9 @@ public class HeroCombineResult : MonoBehaviour {
 			string strBeforeName = m_HeroData.m_HeroXML.strHeroName;
 			string strAfterName = resultHero.m_HeroXML.strHeroName;
 
-			// Grade is used as a 1-based index into the color tags, so grade 1 reads entry 0; a
-			// grade of 0 would index out of range.
-			m_PanelLevel.FindChild("Label_LvBefore").GetComponentInChildren<UILabel>().text = StringMng.GetInstance().SumString(HeroData.Grade_ColorTag[(int)grade - 1], strBeforeName);
-			m_PanelLevel.FindChild("Label_LvCur").GetComponentInChildren<UILabel>().text = StringMng.GetInstance().SumString(HeroMng.GetInstance().GetGradeColor(grade), strAfterName);
+			// Each name in its own grade's colour (an evolution may rise more than one grade, from N up).
+			m_PanelLevel.FindChild("Label_LvBefore").GetComponentInChildren<UILabel>().text = StringMng.GetInstance().SumString(HeroMng.GetInstance().GetGradeColor(grade), strBeforeName);
+			m_PanelLevel.FindChild("Label_LvCur").GetComponentInChildren<UILabel>().text = StringMng.GetInstance().SumString(HeroMng.GetInstance().GetGradeColor(resultHero.m_HeroXML.Hero_Grade), strAfterName);
 		}
 		else if(m_Call == CALL_TYPE.GEAR){
 			GearMng.GearData resultGear = GearMng.GetInstance().GetGuessGear(m_GearData.m_GearXML.iEvolutionID, 1, 0);

@@ -269,7 +269,6 @@ public class HeroProcessor : GeneralProcessor
     private void ON_SC_EVOLUTION(Hashtable GPakcet)
     {
         PlayerData.CURRENTPLAYER.SetProperties(GPakcet, new string[] {StringTable.GOLD, StringTable.FOOD, StringTable.CR});
-        HeroMng.GetInstance().UpdateHero((System.Collections.ArrayList)GPakcet[StringTable.HINFO]);
         int handle = -1;
         // If HINFO has several entries, the last handle wins. If it is empty, handle stays -1.
         foreach (Hashtable hinfo in (System.Collections.ArrayList)GPakcet[StringTable.HINFO])
@@ -277,6 +276,9 @@ public class HeroProcessor : GeneralProcessor
             handle = int.Parse(hinfo[StringTable.HANDLE].ToString());
         }
         UIMng.SELF.ShowHeroEvolutionResult(HeroCombineResult.CALL_TYPE.HERO, handle);
+        // The result names the hero before the update; its card then shows the evolved hero.
+        HeroMng.GetInstance().UpdateHero((System.Collections.ArrayList)GPakcet[StringTable.HINFO]);
+        UIMng.SELF.PanelHeroCombineResultUI.transform.FindChild("HeroCardRoot").GetComponentInChildren<HeroCard>().SetCardData(HeroMng.GetInstance().GetHeroInfoHandle(handle));
         
         PanelHeroInfo.m_NowHandle = handle;
         // OLD HERODATA

@@ -288,6 +288,7 @@ public class HeroTests
 			}
 			PanelMainPage page = game.Login();
 			OpenHeroList(game, page);
+			string before = HeroMng.GetInstance().GetHeroInfoHandle(handle).m_HeroXML.strHeroName;
 			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Evolution");
 
 			// The first material is chosen.
@@ -298,7 +299,12 @@ public class HeroTests
 
 			NoFault(game);
 			Assert.Equal(next, HeroMng.GetInstance().GetHeroInfoHandle(handle).m_HeroXML.moverID);
-			Assert.NotNull(GameStart.Find<HeroCombineResult>());
+			// The result names the hero before and after, over the evolved hero's card.
+			Transform result = GameStart.Find<HeroCombineResult>().transform;
+			HeroXML after = HeroMng.GetInstance().GetHeroXML(next);
+			Assert.EndsWith("]" + before, ScreenTests.Text(result, "Panel_Level/Label_LvBefore"));
+			Assert.EndsWith("]" + after.strHeroName, ScreenTests.Text(result, "Panel_Level/Label_LvCur"));
+			Assert.Equal(after.strImageName, result.Find("HeroCardRoot").GetComponentInChildren<HeroCard>().heroImage.spriteName);
 			lock (game.State)
 			{
 				Assert.Null(game.State.Hero(mat));
