@@ -94,6 +94,11 @@ public class GearTests
 			Assert.Equal("Sold 1 gears for 100 gold.", ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
 			lock (game.State)
 				Assert.Equal(gold + 200, game.State.Player.Gold);
+
+			// The count button's note holds at any count.
+			ScreenTests.Tap(GameStart.Find<MessageBoxOK>().transform, "Panel/Button-OK");
+			ScreenTests.Tap(panel.transform, "PanelSell/Button_Count", () => GameStart.Shown<MessageBoxOK>() != null, "no note");
+			Assert.Equal("Gear slots: sell gear or raise the limit to hold more.", ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
 		}
 	}
 

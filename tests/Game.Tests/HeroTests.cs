@@ -52,6 +52,9 @@ public class HeroTests
 				Assert.Equal(game.State.Heroes.Count, HeroMng.GetInstance().GetHeroList().Count);
 			HeroData first = HeroMng.GetInstance().GetHeroList()[0];
 			Assert.Equal(first.m_HeroXML.strHeroName, ScreenTests.Text(row.transform.parent.Find("0"), "Label_Name"));
+			// The count button's note holds at any count.
+			ScreenTests.Tap(list.transform, "HeroPanel/Button_Count", () => GameStart.Shown<MessageBoxOK>() != null, "no note");
+			Assert.Equal("Hero slots: sell heroes or raise the limit to hold more.", ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
 		}
 	}
 

@@ -219,6 +219,9 @@ public class RewardTests
 			ScreenTests.Tap(spend.transform, "PanelGiftInfo/Get", () => tier.Find("Already").gameObject.activeSelf, "the tier was never taken\n" + game.Log);
 			Assert.True(GameStart.RunUntil(() => ShopTable.GetInstance().GetItemCount(302) == bags + 1), "the tier's bag never came");
 			ScreenTests.Tap(spend.transform, "PanelGiftInfo/Button_Close", () => !spend.transform.Find("PanelGiftInfo").gameObject.activeSelf, "the gift's info stayed");
+			// A tier not yet reached leads to the shop.
+			GameStart.Click(spend.transform.Find("PanelGifts/Gifts/300"));
+			Assert.Equal("Go to shop", ScreenTests.Text(spend.transform, "PanelGiftInfo/Get/Label"));
 			lock (game.State)
 			{
 				Assert.Contains(100, game.State.SpendReturnTaken);
