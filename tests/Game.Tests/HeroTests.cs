@@ -52,6 +52,9 @@ public class HeroTests
 				Assert.Equal(game.State.Heroes.Count, HeroMng.GetInstance().GetHeroList().Count);
 			HeroData first = HeroMng.GetInstance().GetHeroList()[0];
 			Assert.Equal(first.m_HeroXML.strHeroName, ScreenTests.Text(row.transform.parent.Find("0"), "Label_Name"));
+			// The count button's note holds at any count.
+			ScreenTests.Tap(list.transform, "HeroPanel/Button_Count", () => GameStart.Shown<MessageBoxOK>() != null, "no note");
+			Assert.Equal("Hero slots: sell heroes or raise the limit to hold more.", ScreenTests.Text(GameStart.Find<MessageBoxOK>().transform, "Panel/Label_Message"));
 		}
 	}
 
@@ -288,6 +291,7 @@ public class HeroTests
 			}
 			PanelMainPage page = game.Login();
 			OpenHeroList(game, page);
+			string before = HeroMng.GetInstance().GetHeroInfoHandle(handle).m_HeroXML.strHeroName;
 			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Evolution");
 
 			// The first material is chosen.
@@ -298,7 +302,12 @@ public class HeroTests
 
 			NoFault(game);
 			Assert.Equal(next, HeroMng.GetInstance().GetHeroInfoHandle(handle).m_HeroXML.moverID);
-			Assert.NotNull(GameStart.Find<HeroCombineResult>());
+			// The result names the hero before and after, over the evolved hero's card.
+			Transform result = GameStart.Find<HeroCombineResult>().transform;
+			HeroXML after = HeroMng.GetInstance().GetHeroXML(next);
+			Assert.EndsWith("]" + before, ScreenTests.Text(result, "Panel_Level/Label_LvBefore"));
+			Assert.EndsWith("]" + after.strHeroName, ScreenTests.Text(result, "Panel_Level/Label_LvCur"));
+			Assert.Equal(after.strImageName, result.Find("HeroCardRoot").GetComponentInChildren<HeroCard>().heroImage.spriteName);
 			lock (game.State)
 			{
 				Assert.Null(game.State.Hero(mat));
@@ -359,6 +368,8 @@ public class HeroTests
 			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() != null), "no deploy panel\n" + game.Log);
 			NoFault(game);
 			HeroDeploy deploy = GameStart.Find<HeroDeploy>();
+			// The shared panel's craft button is the gear list's.
+			Assert.False(deploy.transform.Find("Make").gameObject.activeSelf);
 
 			// A free hero's card is tapped, then the deploy button under it.
 			HeroCard card = null;
@@ -375,6 +386,12 @@ public class HeroTests
 			lock (game.State)
 				Assert.Equal(FLOOR, game.State.Hero(handle).Floor);
 			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() == null || !GameStart.Find<HeroDeploy>().gameObject.activeInHierarchy), "the deploy panel stayed");
+			// The gear list, opened over the hero list on the same panel, shows it again.
+			GameStart.Click(floor.GetFloorToolBar().m_hero1Btn.transform);
+			Assert.True(GameStart.RunUntil(() => GameStart.Shown<HeroDeploy>() != null), "no deploy panel");
+			GameStart.Click(floor.GetFloorToolBar().m_gear3Btn.transform);
+			Assert.True(GameStart.RunUntil(() => GameStart.Shown<GearDeploy>() != null), "no gear deploy list");
+			Assert.True(GameStart.Shown<GearDeploy>().transform.Find("Make").gameObject.activeSelf);
 		}
 	}
 
