@@ -108,6 +108,7 @@ public class GearDeploy : MonoBehaviour {
 		transform.FindChild("NowDeploy").FindChild("NoHero").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(24003);
 		transform.FindChild("Make").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1905);
 		transform.FindChild("Make").gameObject.SetActive(true);
+		transform.FindChild("Button_Buy").gameObject.SetActive(true);
 		
 		// Works on a copy, so sorting in OnSelectionChange never reorders the manager's own list.
 		m_DeployList = new List<GearMng.GearData>(GearMng.GetInstance().GetGearList());

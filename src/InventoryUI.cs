@@ -102,7 +102,15 @@ public class InventoryUI : MonoBehaviour
 	/// </summary>
 	void OnUseItem(GameObject button)
 	{
-		ShopMng.SELF.UseItem(int.Parse(button.transform.parent.name), 1);
+		int id = int.Parse(button.transform.parent.name);
+		// A summon needs room in the hero list, as the shop's summon does.
+		if (ShopTable.GetInstance().IsHeroGachaType(id) && HeroMng.GetInstance().GetHeroCount() + 1 > PlayerData.CURRENTPLAYER.GetHeroAmount())
+		{
+			PanelHeroFullTips.SetOnJump(delegate() { UIMng.SELF.HideInventory(); });
+			NotEnoughUIMng.SELF.ShowHeroFullTips(PanelHeroFullTips.CALL_TYPE.Hero);
+			return;
+		}
+		ShopMng.SELF.UseItem(id, 1);
 	}
 
 	void OnItemInfo(GameObject button)

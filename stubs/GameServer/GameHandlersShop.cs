@@ -126,7 +126,12 @@ namespace GameServer
 					if (((ArrayList)gears["GEARLIST"]).Count == 0) return;
 					break;
 				case "HERO":
-					// A hero item without a hero (a summon ticket) summons from the pool, as CS_HERO_PICK does.
+					// A hero item without a hero (a summon ticket) summons from the pool, as CS_HERO_PICK does, with room in the list.
+					if (State.Heroes.Count + count > State.Player.HeroBag)
+					{
+						s.Send(Fail(request, "FULL"));
+						return;
+					}
 					ArrayList heroes = new ArrayList();
 					for (int i = 0; i < count; i++) heroes.Add(HeroInfo(State.AddHero(kind.Value != 0 ? kind.Value : NextFromPool(State.Catalog.HeroPool))));
 					s.Send(Msg("SC_HERO_ITEM", "HINFO", heroes));

@@ -1,5 +1,6 @@
 extern alias server;
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static GameStart;
@@ -38,7 +39,11 @@ public class FightTests
 			// Venture 1 is cleared, so 2 is the newest open stage.
 			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
 			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
-			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
+			// The stage's hero, gear and item show as cards in their places, and no card template stands beside them.
+			Transform info = Shown<PanelVentureInfo>().transform;
+			Assert.Equal(3, info.Find("PanelCardPos").GetComponentsInChildren<MonoBehaviour>().Count(c => c is HeroCard || c is GearCard || c is ShopItemCardData));
+			Assert.DoesNotContain(info.GetComponentsInChildren<MonoBehaviour>(true), c => (c is HeroCard || c is GearCard || c is ShopItemCardData) && c.transform.parent.name != "PanelCardPos");
+			GameStart.Click(info.Find("Button_OK"));
 			PanelResultEx result = Result(150);
 			// No card was won, and no card template stands on the result.
 			Assert.DoesNotContain(result.GetComponentsInChildren<MonoBehaviour>(true), c => c is HeroCard || c is GearCard || c is ShopItemCardData);

@@ -227,13 +227,10 @@ public class HeroTests
 		using (GameStart game = new GameStart())
 		{
 			// An archer off the floors, not first in the manage strip, at +2: its next row asks for a lucky charm;
-			// an enchant crystal for a second enchant.
-			const int handle = 7, CRYSTAL = 50033;
+			// one of the start state's five enchant crystals for a second enchant.
+			const int handle = 7;
 			lock (game.State)
-			{
 				game.State.Hero(handle).Limit = 2;
-				game.State.AddItem(CRYSTAL, 1);
-			}
 			PanelMainPage page = game.Login();
 			OpenHeroList(game, page);
 			PanelHeroManage manage = OpenManage(game, page, RowOf(handle), "Button_Enchant");
@@ -267,9 +264,10 @@ public class HeroTests
 			}
 
 			// The crystal in place of a hero: its count follows the use.
+			Assert.Equal("5/1", ScreenTests.Text(enchant.transform, "PanelResource/UseEnchantItem/Label_ItemCount"));
 			ScreenTests.Tap(enchant.transform, "PanelResource/UseEnchantItem");
 			ScreenTests.Tap(enchant.transform, "PanelResource/Button_Confirm", () => HeroMng.GetInstance().GetHeroInfoHandle(handle).iLimit == 4, "no crystal enchant\n" + game.Log);
-			Assert.Equal("0/1", ScreenTests.Text(enchant.transform, "PanelResource/UseEnchantItem/Label_ItemCount"));
+			Assert.Equal("4/1", ScreenTests.Text(enchant.transform, "PanelResource/UseEnchantItem/Label_ItemCount"));
 		}
 	}
 
@@ -386,12 +384,14 @@ public class HeroTests
 			lock (game.State)
 				Assert.Equal(FLOOR, game.State.Hero(handle).Floor);
 			Assert.True(GameStart.RunUntil(() => GameStart.Find<HeroDeploy>() == null || !GameStart.Find<HeroDeploy>().gameObject.activeInHierarchy), "the deploy panel stayed");
-			// The gear list, opened over the hero list on the same panel, shows it again.
+			// The gear list, opened over the hero list with rows (no Buy) on the same panel, shows craft and Buy again.
 			GameStart.Click(floor.GetFloorToolBar().m_hero1Btn.transform);
 			Assert.True(GameStart.RunUntil(() => GameStart.Shown<HeroDeploy>() != null), "no deploy panel");
+			Assert.False(GameStart.Shown<HeroDeploy>().transform.Find("Button_Buy").gameObject.activeSelf);
 			GameStart.Click(floor.GetFloorToolBar().m_gear3Btn.transform);
 			Assert.True(GameStart.RunUntil(() => GameStart.Shown<GearDeploy>() != null), "no gear deploy list");
 			Assert.True(GameStart.Shown<GearDeploy>().transform.Find("Make").gameObject.activeSelf);
+			Assert.True(GameStart.Shown<GearDeploy>().transform.Find("Button_Buy").gameObject.activeSelf);
 		}
 	}
 

@@ -99,6 +99,8 @@ public class RewardTests
 			ScreenTests.Tap(reward, "ButtonPanel/ButtonOK", () => PlayerData.CURRENTPLAYER.CP == crystals + 10, "the chest's crystals never came");
 			Assert.True(reward.Find("ButtonPanel/EndSprite").gameObject.activeSelf);
 			Assert.Equal("achievement_box_01_open", status.Find("Button1/Background").GetComponent<UISprite>().spriteName);
+			// A tap on the panel closes it.
+			ScreenTests.Tap(panel.transform, "PanelActive/RewardPanel", () => !reward.gameObject.activeSelf, "the reward panel stayed");
 			lock (game.State)
 			{
 				Assert.Contains(1, game.State.DailyActiveTaken);

@@ -161,8 +161,8 @@ public class ScreenTests
 			// A Food Bag at full food is refused, and the player is told.
 			Tap(inventory.transform, "PanelItems/Grid/303/Button_Use", () => Said("Your food is full."), "nothing said\n" + game.Log);
 			Assert.Equal("x2", Text(inventory.transform, "PanelItems/Grid/303/Label_Count"));
-			// The Enchant Stone is the enchant screens' to take: its row offers no Use.
-			Assert.False(inventory.transform.Find("PanelItems/Grid/309/Button_Use").gameObject.activeSelf);
+			// The Enchant Crystal is the enchant screens' to take: its row offers no Use.
+			Assert.False(inventory.transform.Find("PanelItems/Grid/50033/Button_Use").gameObject.activeSelf);
 			// The Summon Ticket summons a hero: the ticket is gone, the hero joins the list and the summon shows.
 			int heroes;
 			lock (game.State)
@@ -176,6 +176,36 @@ public class ScreenTests
 				Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
 				Assert.Equal(heroes + 1, game.State.Heroes.Count);
 			}
+		}
+	}
+
+	[Fact]
+	public void SummonTicketAtAFullHeroListShowsTheFullTipsAndSummonsNothing()
+	{
+		using (GameStart game = new GameStart())
+		{
+			int heroes;
+			lock (game.State)
+			{
+				while (game.State.Heroes.Count < game.State.Player.HeroBag)
+					game.State.AddHero(101);
+				heroes = game.State.Heroes.Count;
+			}
+			PanelMainPage page = game.Login();
+			Assert.True(GameStart.RunUntil(() => HeroMng.GetInstance().GetHeroCount() == heroes), "the heroes never came");
+			Menu(page, "Button_Inventory");
+			InventoryUI inventory = GameStart.Find<InventoryUI>();
+			Tap(inventory.transform, "PanelItems/Grid/310/Button_Use", () => GameStart.Shown<PanelHeroFullTips>() != null, "no full-list tips\n" + game.Log);
+			GameStart.RunUntil(() => false, 30);
+			Assert.Equal(1, ShopTable.GetInstance().GetItemCount(310));
+			Assert.Equal(heroes, HeroMng.GetInstance().GetHeroCount());
+			lock (game.State)
+			{
+				Assert.Equal(1, game.State.ItemCount(310));
+				Assert.Equal(heroes, game.State.Heroes.Count);
+			}
+			// Its first way out, the hero list, closes the inventory.
+			Tap(GameStart.Shown<PanelHeroFullTips>().transform, "Guide/Button1", () => GameStart.Find<InventoryUI>() == null, "the inventory stayed");
 		}
 	}
 

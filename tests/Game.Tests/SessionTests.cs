@@ -135,13 +135,14 @@ public class SessionTests
 	{
 		using (GameStart game = new GameStart())
 		{
+			const int GEAR_OIL = 50028;	// 300 gold
 			lock (game.State)
 				game.State.Player.Gold = 100;
 			PanelMainPage page = game.Login();
-			int stones = ShopTable.GetInstance().GetItemCount(309);
+			int oil = ShopTable.GetInstance().GetItemCount(GEAR_OIL);
 			PanelNewShopUI shop = ScreenTests.Open<PanelNewShopUI>(page, "Button_Shop");
 			ScreenTests.Tap(shop.transform, "PanelBack/Button_Item");
-			ScreenTests.Tap(shop.transform.Find("PanelItem/List/Grid/309"), "Button_Buy");
+			ScreenTests.Tap(shop.transform.Find("PanelItem/List/Grid/" + GEAR_OIL), "Button_Buy");
 			Wait(() => Shown<PanelResourceNotEnough>() != null, "the not-enough-gold prompt");
 			PanelResourceNotEnough prompt = Shown<PanelResourceNotEnough>();
 			Assert.Equal("gold_item", prompt.transform.Find("Sprite").GetComponent<UISprite>().spriteName);
@@ -151,11 +152,11 @@ public class SessionTests
 			ScreenTests.Tap(prompt.transform, "Guide/Button2", () => Shown<PanelInvade>() != null, "no invasion screen");
 			Wait(() => GameStart.Find<PanelResourceNotEnough>() == null, "the prompt closed");
 			Assert.Null(Shown<PanelNewShopUI>());
-			Assert.Equal(stones, ShopTable.GetInstance().GetItemCount(309));
+			Assert.Equal(oil, ShopTable.GetInstance().GetItemCount(GEAR_OIL));
 			lock (game.State)
 			{
 				Assert.Equal(100, game.State.Player.Gold);
-				Assert.Equal(stones, game.State.ItemCount(309));
+				Assert.Equal(oil, game.State.ItemCount(GEAR_OIL));
 			}
 		}
 	}
