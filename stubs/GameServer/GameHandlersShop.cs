@@ -126,7 +126,7 @@ namespace GameServer
 					if (((ArrayList)gears["GEARLIST"]).Count == 0) return;
 					break;
 				case "HERO":
-					// A hero item without a hero (a summon ticket) summons from the pool, as CS_HERO_PICK does, with room in the list.
+					// A hero item without a hero (a summon ticket) summons from the pool, as CS_HERO_PICK does; no hero past the limit.
 					if (State.Heroes.Count + count > State.Player.HeroBag)
 					{
 						s.Send(Fail(request, "FULL"));

@@ -197,7 +197,8 @@ namespace GameServer
 					int id = Int(card, "ID");
 					if (v.Heroes.Contains(id)) heroes.Add(HeroInfo(State.AddHero(id)));
 					else if (v.Gears.Contains(id)) gears.Add(GearInfo(State.AddGear(id)));
-					else if (v.Items.Contains(id)) items.Add(ItemInfo(State.AddItem(id, 1)));
+					// SC_ITEM_VENTURE carries the count won, which the client adds to its own.
+					else if (v.Items.Contains(id)) items.Add(Entry("ID", id, "COUNT", 1, "GETTIME", State.AddItem(id, 1).GetTime));
 				}
 				if (heroes.Count > 0) s.Send(Msg("SC_HERO_VENTURE", "HINFO", heroes));
 				if (gears.Count > 0) s.Send(Msg("SC_GEAR_VENTURE", "GINFO", gears));

@@ -67,6 +67,34 @@ public class FightTests
 		}
 	}
 
+	[Fact]
+	public void VentureCardsPickedUpJoinTheListsOnce()
+	{
+		using (GameStart game = new GameStart())
+		{
+			const int CRYSTAL = 50033;
+			int crystals = game.State.ItemCount(CRYSTAL), heroes = game.State.Heroes.Count, gears = game.State.Gears.Count;
+			Venture(game);
+			GameStart.Click(Shown<VentureImageItem>().transform.Find("2"));
+			Wait(() => Shown<PanelVentureInfo>() != null, "the venture info");
+			GameStart.Click(Shown<PanelVentureInfo>().transform.Find("Button_OK"));
+			// Each card the fight drops is picked up: the stage's hero, gear and enchant crystal.
+			while (GameStart.RunUntil(() => Shown<DropCardItem>() != null || Shown<PanelResultEx>() != null, BATTLE_FRAMES) && Shown<PanelResultEx>() == null)
+			{
+				// A card still falling takes no tap: tap until it is taken.
+				DropCardItem card = Shown<DropCardItem>();
+				Wait(() => { if (card != null && card.gameObject.activeInHierarchy) GameStart.Click(card.transform); return card == null || !card.gameObject.activeInHierarchy; }, "the card picked up");
+			}
+			PanelResultEx result = Result(150);
+			Assert.Equal(crystals + 1, game.State.ItemCount(CRYSTAL));
+			Assert.Equal(crystals + 1, ShopTable.GetInstance().GetItemCount(CRYSTAL));
+			Assert.Equal(heroes + 1, HeroMng.GetInstance().GetHeroCount());
+			Assert.Equal(gears + 1, GearMng.GetInstance().GetGearList().Count);
+			Close(result);
+			Wait(() => Shown<PanelResultEx>() == null, "the result closed");
+		}
+	}
+
 	/// <summary>The chapter's reward boxes: the first one's package contents, the stars each needs (a third,
 	/// two thirds and all of the chapter's, as the star bar marks them), then its button takes it; a taken
 	/// box shows its mark, and a tap on its panel closes it.</summary>
