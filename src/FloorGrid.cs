@@ -138,6 +138,9 @@ public class FloorGrid : MonoBehaviour
 		Floor.Reset();
 		Reset();
 
+		if (table == null)
+			return;
+
 		List<Floor> floors = new List<Floor>();
 		
 		// Heroes are placed on stair 3 before the guardian floors are loaded from the table.
