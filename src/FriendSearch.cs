@@ -45,8 +45,8 @@ public class FriendSearch : MonoBehaviour
 	{
 		if( m_SearchList.Count > 0 )
 		{
-			// OnSearch does not clear first, so existing keys are added again from MakeShowList
-			// when the find list is not empty.
+			// OnSearch clears first and reloads from MakeShowList when the find list is not
+			// empty.
 			OnSearch();	
 		}
 		//find한 리스트가 있으면
@@ -175,6 +175,7 @@ public class FriendSearch : MonoBehaviour
 		if (SocialMng.GetInstance().GetFindListCount() != 0)
 		{
 			Dictionary<int, SocialMng.FriendData> dic = SocialMng.GetInstance().MakeShowList();		
+			ClearList();
 			foreach(KeyValuePair<int, SocialMng.FriendData> val in dic)
 	        {
 				AddFindList(val.Key, val.Value);
@@ -311,8 +312,7 @@ public class FriendSearch : MonoBehaviour
 	public void OnMyRequest(Dictionary<int, SocialMng.FriendData> list)
 	{
 		ClearList();
-		// An empty list clears the data but leaves old rows on the panel, since Init is not
-		// called.
+		// An empty list clears the data and empties the panel.
 		if (list.Count == 0)
 			return;
 		

@@ -135,6 +135,26 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void SearchTabOpenedAgainShowsTheNextPlayersInPlaceOfTheFirst()
+	{
+		using (GameStart game = new GameStart())
+		{
+			lock (game.State)
+				for (int key = 3001; key <= 3006; key++)
+					game.State.Others.Add(new server::GameServer.OtherPlayer { Key = key, Nick = "Player" + key, Helper = game.State.Other(2003).Helper });
+			PanelMainPage page = game.Login();
+			FriendRoot friends = OpenFriends(page);
+			// Eight players are offered; the tab shows five, Rival first, and keeps the others for later.
+			ScreenTests.Tap(friends.transform, "PanelBack/Button_Search");
+			Assert.True(GameStart.RunUntil(() => RowNamed<FriendSearchData>("2002") != null), "no recommended players\n" + game.Log);
+			ScreenTests.Tap(friends.transform, "PanelBack/Button_Search");
+			Assert.True(GameStart.RunUntil(() => RowNamed<FriendSearchData>("3004") != null), "the next players never showed\n" + game.Log);
+			Assert.Null(RowNamed<FriendSearchData>("2002"));
+			Assert.Equal(3, friends.GetSearchObj().GetComponent<FriendSearch>().SearchFriendCount());
+		}
+	}
+
+	[Fact]
 	public void RankingShowsThePvpBoardThenTheVentureBoardAndSharesIt()
 	{
 		using (GameStart game = new GameStart())
