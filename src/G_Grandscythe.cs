@@ -44,6 +44,8 @@ public class G_Grandscythe : IGear {
         for (int i=0; i < enemyList.Count; ++i)
         {
             IMover enemyObject = enemyList[i];
+            if (enemyObject == null)
+                continue;
             IMover enemyMover = enemyObject.GetComponent<IMover>();
             if (enemyMover.IsDeath())
                 continue;
