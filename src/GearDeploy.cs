@@ -88,6 +88,8 @@ public class GearDeploy : MonoBehaviour {
 		{
 			m_Way = HeroDeploy.DEPLOY_WAY.REPLACE;
 			
+			transform.FindChild("Power").gameObject.SetActive (true);
+			
 			m_Select.FindChild("Deploy").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(24001);
 			transform.FindChild("NowDeploy").GetComponent<PrefabMaker>().AddGearCard(m_GearTable, GearCard.CALL_TYPE.NONE); //AddGearCard
 			
