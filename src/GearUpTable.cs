@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -79,12 +80,12 @@ public class GearUpTable {
 			int id = int.Parse(tableData["ID"].InnerText);
 			
 			LevelTable table = new LevelTable();
-			table.m_fInterval = float.Parse(tableData["Interval"].InnerText);
+			table.m_fInterval = float.Parse(tableData["Interval"].InnerText, CultureInfo.InvariantCulture);
 			if(tableData["MinDist"] != null)
-				table.m_fMinDistance = float.Parse(tableData["MinDist"].InnerText);
+				table.m_fMinDistance = float.Parse(tableData["MinDist"].InnerText, CultureInfo.InvariantCulture);
 			
 			if(tableData["Damage"] != null)
-				table.m_fDamage = float.Parse(tableData["Damage"].InnerText);
+				table.m_fDamage = float.Parse(tableData["Damage"].InnerText, CultureInfo.InvariantCulture);
 			
 			if(tableData["Enchantstone"] != null)
 				table.m_EnchantStone = int.Parse(tableData["Enchantstone"].InnerText);
@@ -98,11 +99,11 @@ public class GearUpTable {
 			if(tableData["SkillLv"] != null)
 				table.m_nSkillLV = int.Parse(tableData["SkillLv"].InnerText);
 			
-			table.m_fDamageLvUP = float.Parse(tableData["Damagelvup"].InnerText);
-			table.m_fDamageEnchantUP = float.Parse(tableData["Damageenchantup"].InnerText);
+			table.m_fDamageLvUP = float.Parse(tableData["Damagelvup"].InnerText, CultureInfo.InvariantCulture);
+			table.m_fDamageEnchantUP = float.Parse(tableData["Damageenchantup"].InnerText, CultureInfo.InvariantCulture);
 
 			table.m_attribute = (GearAttribute)System.Enum.Parse(typeof(GearAttribute), tableData["Type"].InnerText );
-			table.m_fCriticalrate = float.Parse(tableData["Criticalrating"].InnerText);
+			table.m_fCriticalrate = float.Parse(tableData["Criticalrating"].InnerText, CultureInfo.InvariantCulture);
             // A duplicate ID is logged and skipped, so the first row with that ID wins and loading
             // continues.
             try
