@@ -60,6 +60,8 @@ public class GuardUIMng: MonoBehaviour
 		// The panel opens before the chapter request goes out, so the reply handled by
 		// GuardMng.ShowVentureTab finds a panel to fill.
 		ShowVentureUI(PanelVentureEx.VENTURE_TAB.VENTURE);
+		if (mGuard == null)
+			return;
 		CS_CLEAR_CHAPTER j = new CS_CLEAR_CHAPTER();
 		ConnectMng.GetInstance().SendPacket(j, "SC_CLEAR_CHAPTER");
 	}
