@@ -167,9 +167,7 @@ public class HPBar : MonoBehaviour
             {
                 if (mBuffs[i].num == 0)
                 {
-                    mBuffs[i].num = MAX_BUFF - 1;
-                    mBuffs[i].name = name;
-                    mBuffs[i].type = type;
+                    mBuffs[i] = new Buff(MAX_BUFF - 1, name, type);
 
                     spriteOrder = MAX_BUFF - 1;
                     buff = mBuffs[i];
@@ -183,8 +181,8 @@ public class HPBar : MonoBehaviour
 
         RefreshBuff();
 
-        // Each buff gets its own timer; an overwritten entry keeps its earlier timer too, so it
-        // may be removed early.
+        // Each buff gets its own timer; an overwritten entry is a new object, so its earlier timer
+        // no longer affects it.
         StartCoroutine(Hide(ft, buff, referId));
     }
 
@@ -213,8 +211,8 @@ public class HPBar : MonoBehaviour
         StopCoroutine("Hide");
         for (int i = 0; i < mBuffs.Count; i++)
         {
-            // Entries newer than the removed one's list position shift down so num stays dense.
-            if (mBuffs[i].num > mBuffs.IndexOf(buff))
+            // Entries newer than the removed one shift down so num stays dense.
+            if (mBuffs.Contains(buff) && mBuffs[i].num > buff.num)
             {
                 mBuffs[i].num--;
             }
