@@ -62,15 +62,17 @@ public class MessageBoxYesNo : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Delegate version. Delegates are checked before the SendMessage names. m_yesFunc and m_noFunc
-	/// are left as they were.
+	/// Delegate version. Delegates are checked before the SendMessage names, which are cleared so a
+	/// missing delegate means no callback.
 	/// </summary>
 	public void SetData(string msg,SureDelegate sure,CancelDelegate cancel)
 	{
 		m_message.GetComponent<UILabel>().text = msg;
 		m_target 	= null;
-		_SureDelegate = new SureDelegate(sure);
-		_CancelDelegate = new CancelDelegate(cancel);
+		m_yesFunc	= string.Empty;
+		m_noFunc	= string.Empty;
+		_SureDelegate = sure;
+		_CancelDelegate = cancel;
 		
 		SetButtonDefaultLabel();
 	}
