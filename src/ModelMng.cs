@@ -312,8 +312,8 @@ public class ModelMng : MonoBehaviour
 	
 	public void ReleaseSFX()
 	{
-		// Only builds the iterator without starting it, so this overload performs no release.
-		ReleaseSFX(null, null);
+		// Starts the release coroutine without progress or done callbacks.
+		StartCoroutine( ReleaseSFX(null, null) );
 	}
 	
 	public IEnumerator ReleaseSFX(OnLoadModelsProgress _OnLoadModelsSProgress, OnLoadModelsDone _OnLoadModelsDonedModelsDone)
@@ -397,6 +397,13 @@ public class ModelMng : MonoBehaviour
 		if ( modelDB.m_bInitLoad == false && modelDB.GetPoolSize() > 0 )
 		{
 			modelDB.m_gameObject = null;
+		}
+		foreach ( KeyValuePair<int, ModelDB> pair in m_ModelDB )
+		{
+			if ( pair.Value.m_bInitLoad == false && pair.Value.GetPoolSize() > 0 )
+			{
+				pair.Value.m_gameObject = null;
+			}
 		}
 		// ReCreate "Pool"
 		SpawnPool sp = PoolManager.Pools.Create("Object");
