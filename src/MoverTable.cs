@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 using TooEncryption;
 
 /// <summary>
@@ -112,7 +113,7 @@ public class MoverTable
 			cMonsterDB.m_AttackType = HeroMng.HERO_DMG_TYPE.None;
 			
 			
-			cMonsterDB.m_fHP                = float.Parse(item1["HP"].InnerText);
+			cMonsterDB.m_fHP                = float.Parse(item1["HP"].InnerText, CultureInfo.InvariantCulture);
 			
 			cMonsterDB.m_iDropGold          = int.Parse(item1["DropGold"].InnerText);
 			cMonsterDB.m_iDropRating        = int.Parse(item1["Droprating"].InnerText);
@@ -123,11 +124,11 @@ public class MoverTable
 			// Exp, hit, dodge and spell values are never read from the XML and always stay zero.
 			cMonsterDB.m_iDropExp = 0;
 			
-			cMonsterDB.m_fSpeed             = float.Parse(item1["Speed"].InnerText);
-			cMonsterDB.m_fScale             = float.Parse(item1["Scale"].InnerText);
+			cMonsterDB.m_fSpeed             = float.Parse(item1["Speed"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fScale             = float.Parse(item1["Scale"].InnerText, CultureInfo.InvariantCulture);
 
-			cMonsterDB.m_fAttackPower       = float.Parse(item1["Attackpower"].InnerText);
-			cMonsterDB.m_fDefensePower      = float.Parse(item1["Defensepower"].InnerText);
+			cMonsterDB.m_fAttackPower       = float.Parse(item1["Attackpower"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fDefensePower      = float.Parse(item1["Defensepower"].InnerText, CultureInfo.InvariantCulture);
 
 			cMonsterDB.m_iSkillID           = int.Parse(item1["SkillID"].InnerText);
 			cMonsterDB.m_EffectChance       = int.Parse(item1["Effectchances"].InnerText);
@@ -136,7 +137,7 @@ public class MoverTable
 			// default of 0.
 			if(item1["Criticalrating"]!= null )
 			{
-				cMonsterDB.m_fCriticalrating    = float.Parse(item1["Criticalrating"].InnerText);				
+				cMonsterDB.m_fCriticalrating    = float.Parse(item1["Criticalrating"].InnerText, CultureInfo.InvariantCulture);				
 			}
 			else
 			{
@@ -149,9 +150,9 @@ public class MoverTable
 			}
 			
 
-			cMonsterDB.m_fHpLvUP			= float.Parse(item1["hplvup"].InnerText);
-			cMonsterDB.m_fAttackLvUP		= float.Parse(item1["Attacklvup"].InnerText);
-			cMonsterDB.m_fDefenseLvUP		= float.Parse(item1["Defenselvup"].InnerText);
+			cMonsterDB.m_fHpLvUP			= float.Parse(item1["hplvup"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fAttackLvUP		= float.Parse(item1["Attacklvup"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fDefenseLvUP		= float.Parse(item1["Defenselvup"].InnerText, CultureInfo.InvariantCulture);
 
 			cMonsterDB.m_fHitRate			= 0;
 			cMonsterDB.m_fDodgeRate			= 0;
