@@ -314,10 +314,10 @@ public class ObjectArrangeControl : MonoBehaviour
 			
 		if(bShow && !m_bObjectisNew)
 		{
+			m_iAbleButtonCount = 0;
 			if(PlayerData.CURRENTPLAYER.IsGearLvUpAble())
 			{
-				// The count accumulates across calls; Reset, OnOK and new-gear display set it back
-				// to 0.
+				// The count is rebuilt from 0 on each display of an existing gear.
 				m_iAbleButtonCount++;
 				m_BtnLevelUp.gameObject.SetActive(true);
 				m_BtnLevelUp.GetComponent<UIButton>().isEnabled = !m_GearTable.IsMaxLv();
@@ -595,7 +595,8 @@ public class ObjectArrangeControl : MonoBehaviour
 		}
 
 		m_floor.GearColliderEnable(true);
-		SetOccupy(true);
+		if(m_bAssign)
+			SetOccupy(true);
 		m_floor.GetComponentInChildren<Floor>().SetRestricGridBone(false);
 
 		// A new gear is sent to the server and added to the floor list with a sort value of -1.
@@ -638,9 +639,9 @@ public class ObjectArrangeControl : MonoBehaviour
 	
 	public void GearNewSet()
 	{	
-		// The model index goes where other callers pass a handle, and x is passed in hundredths.
+		// The handle is registered as with other callers, and x is passed in hundredths.
 		m_floor.AddGearList(m_controlObject
-			, m_controlObject.GetComponent<IGear>().GetGearModelIndex()
+			, m_controlObject.GetComponent<IGear>().GetHandle()
 			, m_controlObject.transform.position.x * 100
 			, -1); 
 		
