@@ -226,8 +226,8 @@ public class ObjectMng : MonoBehaviour
 		m_MonsterObject.Clear();
 		
 		
-		// Only MILITIAMAN heroes are killed and destroyed, but the whole hero list is cleared, so
-		// surviving heroes are no longer tracked here.
+		// Only MILITIAMAN heroes are killed, destroyed and removed from the list; surviving heroes
+		// stay tracked here.
 		for (int i = 0; i < m_HeroObject.Count; i++)
 		{
 			if (m_HeroObject[i] != null)
@@ -241,7 +241,7 @@ public class ObjectMng : MonoBehaviour
 			}
 		}
 		
-		m_HeroObject.Clear();
+		m_HeroObject.RemoveAll(h => h == null || h.GetMoverTypeX() == OType.MoverType.MILITIAMAN);
 	}
 	
 	public void AllStop()
@@ -754,8 +754,8 @@ public class ObjectMng : MonoBehaviour
 		else
 		{
 			// When the prefab already has a CSfx, the callback object, function and real-time flag
-			// are not passed on.
-			retObj.GetComponent<CSfx>().InitPlay(vPos, nSfxIndex);
+			// are passed on as well.
+			retObj.GetComponent<CSfx>().InitPlay(vPos, nSfxIndex, callObj, func, bRealTime);
 		}
 		
         return retObj;	
@@ -780,8 +780,8 @@ public class ObjectMng : MonoBehaviour
 		else
 		{
 			// When the prefab already has a CSfx, the callback object, function and real-time flag
-			// are not passed on.
-			retObj.GetComponent<CSfx>().InitNonPlay(vPos, nSfxIndex);
+			// are passed on as well.
+			retObj.GetComponent<CSfx>().InitNonPlay(vPos, nSfxIndex, callObj, func, bRealTime);
 		}
 		
         return retObj;	
