@@ -59,7 +59,10 @@ public class PacketLossMng : MonoBehaviour
 
         //모험////////////////
         if (pk_finish_venture != null)
+        {
+            ConnectMng.GetInstance().SendPacket(pk_finish_venture, "SC_FINISHVENTURE");
             bReSend = true;
+        }
         /////////////////////
         //무한////////////////
         else if (pk_finish_infinite != null)
