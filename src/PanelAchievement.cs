@@ -526,12 +526,17 @@ public class PanelAchievement : GeneralBehaviour
     /// <summary>
     /// Sort order: Finished tasks go last, tasks 1021 and 1022 go first in id order, tasks where
     /// both counts are 0 sort by id, and the rest go by descending progress ratio. With Finished on
-    /// both sides the result is 1 either way, so that order is not stable.
+    /// both sides the tasks sort by id.
     /// </summary>
     private static int ActiveCompare(DailyActiveMng.DailyTask n1, DailyActiveMng.DailyTask n2)
     {
         if (n1.State == DailyActiveMng.DailyTask.STATE_TYPE.Finished)
         {
+            if (n2.State == DailyActiveMng.DailyTask.STATE_TYPE.Finished)
+            {
+                return n1.ID.CompareTo(n2.ID);
+            }
+
             return 1;
         }
 
