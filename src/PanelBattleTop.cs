@@ -372,9 +372,9 @@ public class PanelBattleTop : GeneralBehaviour
 		int m_nMinute = (int)(m_fAccumTime / 60);
 		int m_nSecond = (int)(m_fAccumTime % 60);
 		int m_nMilsecond = (int)((m_fAccumTime * 100) % 100);
-		// All three parts must reach zero or below together, which first happens at about 299.99 s
-		// with the default of 4.
-		if(m_maxFightTime - m_nMinute <= 0 && 59 - m_nSecond <= 0 && 99 - m_nMilsecond <= 0)
+		// Fires when all three parts reach zero or below together, or once the minute passes the
+		// limit; this first happens at about 299.99 s with the default of 4.
+		if(m_maxFightTime - m_nMinute < 0 || (m_maxFightTime - m_nMinute <= 0 && 59 - m_nSecond <= 0 && 99 - m_nMilsecond <= 0))
 		{
 			transform.FindChild("PanelPVP").FindChild("Panel_Time").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().SumString("00", ":","00", ":","00");
 			
