@@ -41,7 +41,7 @@ public class PanelDialogue : MonoBehaviour
             Vector3 dv3 = m_SpeakerBoard.transform.localScale;
             dv3.x = Mathf.Abs(dv3.x);
             m_SpeakerBoard.transform.localScale = dv3;
-			m_SpeakerBoard.transform.localRotation = new Quaternion(0,0,0,0);
+			m_SpeakerBoard.transform.localRotation = Quaternion.identity;
 
             dv3 = m_SpeakerImage.transform.localScale;
             dv3.x = Mathf.Abs(dv3.x);
