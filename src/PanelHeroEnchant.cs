@@ -774,6 +774,7 @@ public class PanelHeroEnchant : MonoBehaviour
 	{
 		// Sorting drops the selection, so the first bound row is chosen again.
 		m_SelectHandle = -1;
+		bIsInit = false;
 
 		ClearSlot();		
 		AddHeroSlotList();
