@@ -13,6 +13,7 @@ public class PanelReConnect : MonoBehaviour
     public GameObject m_Button;
 
     DateTime dStart;
+    bool bTiming = false;
 
     public static bool m_bReAgainReConnect = false;
     public static DateTime dReLoginStart;
@@ -52,6 +53,11 @@ public class PanelReConnect : MonoBehaviour
 
         if (GameMng.bReconnect == true)
         {
+            if (bTiming == false)
+            {
+                bTiming = true;
+                dStart = DateTime.Now;
+            }
             // After 5 seconds of reconnecting, the spinner gives way to the retry button again.
             if ((DateTime.Now - dStart).TotalSeconds > 5)
             {
@@ -59,6 +65,10 @@ public class PanelReConnect : MonoBehaviour
                 m_Button.SetActive(true);
                 GameMng.bReconnect = false;
             }
+        }
+        else
+        {
+            bTiming = false;
         }
 	}
 
@@ -68,6 +78,7 @@ public class PanelReConnect : MonoBehaviour
     public void Init(string sp)
     {
         GameMng.bReconnect = false;
+        bTiming = false;
         m_bReAgainReConnect = false;
         m_span.SetActive(false);
         m_Button.SetActive(true);
