@@ -610,7 +610,7 @@ public class PanelResultEx : MonoBehaviour {
         {
             StartCoroutine("RpUpdate");
         }
-        else
+        else if (!m_bIsEndlessVenture)
         {
             StartCoroutine("ExpUpdate");
             m_ExpSlider.gameObject.SetActive(true);

@@ -212,7 +212,9 @@ public class FightTests
 			Wait(() => EndlessVenture.GetInstance().GetClearWave() >= 1, "a wave cleared", BATTLE_FRAMES);
 			GiveUp();
 			int won = game.State.Catalog.InfiniteGoldPerWave * EndlessVenture.GetInstance().GetClearWave();
-			Result(won);
+			PanelResultEx result = Result(won);
+			// The result counts the score, not exp: no exp bar runs beside it.
+			Assert.False(result.m_ExpSlider.gameObject.activeSelf);
 			Assert.Equal(1, game.State.Player.InfiniteCount);
 			Assert.Equal(gold + won, game.State.Player.Gold);
 			Assert.Equal(game.State.Player.Gold, PlayerData.CURRENTPLAYER.Gold);
