@@ -192,6 +192,7 @@ public class PanelSpendReturn : GeneralBehaviour
 		for(int i = 0; i < (giftIds.Count > 6 ? 6 : giftIds.Count); i++)
 		{
 			giftInfo.GetChild (i).name = giftIds [i];
+			giftInfo.GetChild (i).gameObject.SetActive (true);
 			
 			giftInfo.GetChild (i).FindChild ("Sprite").GetComponent<UISprite> ().spriteName = ShopTable.GetInstance ().GetSpriteName (int.Parse (giftIds [i]));
 			giftInfo.GetChild (i).FindChild ("Sprite").GetComponent<UISprite> ().MakePixelPerfect ();
@@ -208,13 +209,13 @@ public class PanelSpendReturn : GeneralBehaviour
 			}
 		}
 		
-		// Hides the grid cells past the item count; these are found by name, so cells must be
-		// named "0" to "5".
+		// Hides the grid cells past the item count; these are found by position, so the grid must
+		// have six cells.
 		if (giftIds.Count < 6)
 		{
 			for (int i = 0; i < 6 - giftIds.Count; i++)
 			{
-				giftInfo.FindChild ((i + giftIds.Count).ToString ()).gameObject.SetActive (false);
+				giftInfo.GetChild (i + giftIds.Count).gameObject.SetActive (false);
 			}
 		}
 		
