@@ -734,8 +734,13 @@ public class PanelVentureInfo : GeneralBehaviour
     /// </summary>
     public void OnVipStart()
     {
-        // Same formula as the VIP label in RefreshMobility. OnVipStart skips the unlock check that
-        // OnStart makes.
+        // A locked mode goes through OnStart, which shows the unlock message and stops.
+        if (EnablePlay(m_mode) == false)
+        {
+            OnStart();
+            return;
+        }
+        // Same formula as the VIP label in RefreshMobility.
         int iConsumeAP_Vip = Util.GetInstance().FloatToInt(mGuard.iCost * VipTable.GetInstance().GetApCost(VipMng.GetInstance().GetCurrentVipLevel()));
         if (PlayerData.CURRENTPLAYER.Mobility < iConsumeAP_Vip)
         {
