@@ -83,14 +83,14 @@ public class PlatformUtils
         }
         else if(UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
         {
-            FileInfo t = new FileInfo(url);
+            FileInfo t = new FileInfo(UnityEngine.Application.streamingAssetsPath + "/" + filePath);
             StreamReader r = t.OpenText();
             fileData = r.ReadToEnd();
             r.Close();
         }
         else
         {
-            UnityEngine.WWW www = new UnityEngine.WWW(url);
+            UnityEngine.WWW www = new UnityEngine.WWW("file://" + UnityEngine.Application.streamingAssetsPath + "/" + filePath);
             while(!www.isDone)
             {
             }
