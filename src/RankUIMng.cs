@@ -37,7 +37,7 @@ public class RankUIMng {
 	
 	/// <summary>
 	/// On first open it sets the static type before creating the UI and then initialises it;
-	/// reopening only reactivates it and ignores a different type.
+	/// reopening reactivates it and re-initialises it when the type differs.
 	/// </summary>
 	public void ShowRank(RankingUI.RANK_TYPE type = RankingUI.RANK_TYPE.WORLD_RANK)
     {
@@ -51,7 +51,11 @@ public class RankUIMng {
         }
         else
         {
+            bool bOtherType = RankingUI.m_RankType != type;
+            RankingUI.m_RankType = type;
             mRank.SetActive(true);
+            if (bOtherType)
+                mRank.GetComponent<RankingUI>().InitControl(type);
         }
 	}
 	
