@@ -417,9 +417,9 @@ public class RankingUI : MonoBehaviour {
 		data.Level = 0;
 		data.Rank = rank;
 		
-		// The fields read here depend on the currently selected m_RankType, not on isPVP. PVP rows
+		// The fields read here depend on isPVP, the mode of the incoming data. PVP rows
 		// need RP, AS and AT; PVE rows need SCORE.
-		if(m_RankType == RANK_TYPE.PVP)
+		if(isPVP)
 		{
 			data.Point = int.Parse(v["RP"].ToString());
 			data.AS = int.Parse(v["AS"].ToString());

@@ -186,6 +186,25 @@ public class SocialTests
 		}
 	}
 
+	[Fact]
+	public void RankingSwitchedToTheVentureBoardBeforeThePvpBoardCameReadsEachBoardAsItsOwn()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			ScreenTests.Menu(page, "Button_Rank");
+			RankingUI rank = null;
+			Assert.True(GameStart.RunUntil(() => (rank = GameStart.Find<RankingUI>()) != null), "the ranking never opened");
+			// The venture tab is tapped while the PVP board is still on its way.
+			GameStart.Click(rank.transform.Find("PanelMyRanking/ButtonRank1"));
+			Transform pvp = rank.transform.Find("PanelRankList/PVP/Table");
+			Transform pve = rank.transform.Find("PanelRankList/PVE/Table");
+			Assert.True(GameStart.RunUntil(() => pvp.childCount == 4 && pve.childCount == 4), "the boards have " + pvp.childCount + " and " + pve.childCount + " rows\n" + game.Log);
+			Assert.DoesNotContain("Exception", game.Log);
+			Assert.Equal(new[] { "Ally", "Rival", "Stranger", "Tester" }, Names(pvp).OrderBy(n => n));
+		}
+	}
+
 	static string[] Names(Transform table)
 	{
 		return Enumerable.Range(0, table.childCount).Select(i => table.GetChild(i))
