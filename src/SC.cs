@@ -269,12 +269,12 @@ public class CS_AR_GET : PacketWorker
 public class SC_AR_GET : PacketWorker
 {
     /// <summary>
-    /// This reply is labelled "CS_AR_GET", the same as the request, so anything routing on NAME
-    /// sees both as the same message.
+    /// This reply is labelled "SC_AR_GET", so anything routing on NAME can tell it apart from
+    /// the request.
     /// </summary>
     public SC_AR_GET(int _Group, bool _BSucc)
     {
-        _ht.Add("NAME", "CS_AR_GET");
+        _ht.Add("NAME", "SC_AR_GET");
         _ht.Add("G", _Group.ToString());
         // bool.ToString gives "True" or "False" with a capital letter, not the JSON literals true
         // and false.
