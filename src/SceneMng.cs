@@ -545,6 +545,7 @@ public class SceneMng : MonoBehaviour
         if (m_OpenList.Count <= OpenIndex)
         {
             m_OpenList.Clear();
+            OpenIndex = 0;
             CheckAttackStatus();
             return;
         }
