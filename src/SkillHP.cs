@@ -28,9 +28,9 @@ public class SkillHP : SkillBase {
         }
         else
         {
-            // In ATTACK mode the value is scaled by 10.5, e.g. 20 becomes 210.
+            // In ATTACK mode the value is halved, e.g. 20 becomes 10.
             if (GameMng.GAME_TYPE == GAMETYPE.GameType.ATTACK)
-                heal = m_fValue * 10.5f;
+                heal = m_fValue * 0.5f;
             else
                 heal = m_fValue;
 
