@@ -13,10 +13,10 @@ public class SkillTransform : SkillBase {
         gameObject.GetComponent<IMover>().RemoveSpeedRate(m_nMyHandle);
         gameObject.GetComponent<IMover>().RemoveAttackPowerRate(m_nMyHandle);
         // m_Chicken and Array are only set if Init got past its ScrollCamera check.
-        Destroy(m_Chicken.gameObject);
+        if (m_Chicken) Destroy(m_Chicken.gameObject);
         
         // 顯示英雄
-        foreach (SkinnedMeshRenderer skin in Array)
+        foreach (SkinnedMeshRenderer skin in Array ?? new SkinnedMeshRenderer[0])
         {
             // Children may be destroyed before this runs, so each one is checked first.
             if (skin && skin.gameObject)
