@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 // 데이타 테이블
 public class SkillTable
@@ -78,8 +79,8 @@ public class SkillTable
 				if (node["InvokeType"] != null) db.m_fInvokeType = float.Parse(node["InvokeType"].InnerText);
 				else db.m_fInvokeType = 0.0f;
 
-				// Absent optional reference columns default to -1, which GetSkillDesc treats as no
-				// reference.
+				// Absent optional reference ID columns default to -1, which GetSkillDesc treats as no
+				// reference; absent reference value columns default to 0.
 				if (node["ReferID1"] != null) db.m_iReferID1 = int.Parse(node["ReferID1"].InnerText);
 				else db.m_iReferID1 = -1;
 
@@ -87,12 +88,12 @@ public class SkillTable
 				else db.m_iReferID2 = -1;
 
 				if (node["ReferValue1"] != null) db.m_iReferValue1 = int.Parse(node["ReferValue1"].InnerText);
-				else db.m_iReferValue1 = -1;
+				else db.m_iReferValue1 = 0;
 
 				if (node["ReferValue2"] != null) db.m_iReferValue2 = int.Parse(node["ReferValue2"].InnerText);
-				else db.m_iReferValue2 = -1;
+				else db.m_iReferValue2 = 0;
 
-				if (node["Time"] != null) db.m_fTime = float.Parse(node["Time"].InnerText);
+				if (node["Time"] != null) db.m_fTime = float.Parse(node["Time"].InnerText, CultureInfo.InvariantCulture);
 				else db.m_fTime = 0.0f;
 
 				// CoolTime, SFX columns and the FightingIndex columns are required; a missing one
@@ -111,7 +112,7 @@ public class SkillTable
 
 				// 스킬업글 DB
 				if (node["Timechange"] != null) db.m_fTimeChange = float.Parse(node["Timechange"].InnerText);
-				else db.m_fTimeChange = -1.0f;
+				else db.m_fTimeChange = 0.0f;
 
 				if (node["CoolTimechange"] != null) db.m_iCollTimeChange = int.Parse(node["CoolTimechange"].InnerText);
 				else db.m_iCollTimeChange = -1;
@@ -224,7 +225,7 @@ public class SkillTable
 			if (skillDB.m_fTime.CompareTo(0.0f) != 0)
 			{
 				// Duration grows the same way: Time 4.0, Timechange 0.5, level 3 gives 4 + 0.5*2 =
-				// 5. An absent Timechange is stored as -1, so it shrinks the duration per level.
+				// 5. An absent Timechange is stored as 0, so the duration stays constant per level.
 				duration = Math.Abs(m_SkillDB[id].m_fTime + m_SkillDB[id].m_fTimeChange * skillLv).ToString();
 			}
 
