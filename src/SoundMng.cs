@@ -154,7 +154,7 @@ public class SoundMng : MonoBehaviour
 				int nLength = strMusic[i].Length;
 				string strName = strMusic[i].Remove(nLength - 4 , 4);//확장자 .ogg 제거
 				
-				m_AudioSources.Add(strName, audioSource);
+				m_AudioSources[strName] = audioSource;
 			}
         }
     }
@@ -300,7 +300,8 @@ public class SoundMng : MonoBehaviour
 	/// </summary>
 	public void StopMusic()
 	{
-		bFadeMusic = true;
+		if(m_currentMusicAudioSource)
+			bFadeMusic = true;
 	}
 	
 	public void StopMusic(string strName)
@@ -419,6 +420,11 @@ public class SoundMng : MonoBehaviour
 	{
 		// Volume drops by 1.5 per second, so a track at 1.0 fades out in about 0.67 s. The faded
 		// source stays at volume 0 until PlayMusic sets it again.
+		if(bFadeMusic && !m_currentMusicAudioSource)
+		{
+			bFadeMusic = false;
+		}
+		
 		if(bFadeMusic)
 		{
 			m_currentMusicAudioSource.volume  -= Time.deltaTime*1.5f;
