@@ -728,10 +728,13 @@ public class SuperVenturePack : MonoBehaviour
     private void CallMonster()
     {
         // Monsters are released in the order they were preloaded, which follows the wave and unit
-        // order in SetNextData. The index is out of range if preloading is incomplete.
-        m_packMonster[m_nAddMonsterCount].SetActive(true);
+        // order in SetNextData. A release past the end of the list is skipped if preloading is incomplete.
+        if (m_nAddMonsterCount < m_packMonster.Count)
+        {
+            m_packMonster[m_nAddMonsterCount].SetActive(true);
 
-        m_packMonster[m_nAddMonsterCount].GetComponent<IMover>().ContinueMove();
+            m_packMonster[m_nAddMonsterCount].GetComponent<IMover>().ContinueMove();
+        }
         m_nAddMonsterCount++;
 
         SetNextData();
