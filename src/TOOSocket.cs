@@ -179,7 +179,7 @@ public  class TOOSocket : MonoBehaviour
 		m_isConnectingLoginServer = false;
         // The error here is only recorded; Update picks it up on the main thread and publishes
         // LOGIN_SERVER_CONNECT_ERROR there.
-        if (LogInSocket.ClientSocket != null)
+        if (LogInSocket.ClientSocket != null && LogInSocket.IsConnected)
         {
             LogInSocket.ClientSocket.Disconnect(true);            
         }
@@ -216,6 +216,16 @@ public  class TOOSocket : MonoBehaviour
         // This closes the game socket on the current instance, so the old connection is shut down
         // before the new one opens.
         CloseClientSocket();
+
+        if (Gamesock != null)
+        {
+            Gamesock.OnConnect -= OnConnectGame;
+            Gamesock.OnSend -= OnSend;
+            Gamesock.OnClose -= OnCloseGame;
+            Gamesock.OnError -= OnErrorGame;
+            Gamesock.OnReceive -= OnReceive;
+            Gamesock.Close();
+        }
 
 		Gamesock = new AdvancedAsyncSocketClient(Encoding.UTF8.GetBytes("\r\n"));
         Gamesock.OnConnect += OnConnectGame;
@@ -272,6 +282,7 @@ public  class TOOSocket : MonoBehaviour
 	/// </summary>
 	public void OnConnectGame(object sender, AsyncSocketConnectionEventArgs e)
     {
+        m_isConnectingGameServer = false;
         Util.CustomLog("OnConnectGame");
         bTryConnect = true;
         GameMng.m_bConnectFail = false;
@@ -281,6 +292,7 @@ public  class TOOSocket : MonoBehaviour
 
     public void OnCloseGame(object sender, AsyncSocketConnectionEventArgs e)
     {
+        m_isConnectingGameServer = false;
         Util.CustomLog("OnCloseGame");
         GameMng.m_bConnectFail = true;
 		GameSocketStatus = SocketConnectStatus.Close;
@@ -291,6 +303,7 @@ public  class TOOSocket : MonoBehaviour
     /// </summary>
     public void OnErrorGame(object sender, AsyncSocketErrorEventArgs e)
     {
+        m_isConnectingGameServer = false;
         Util.CustomLog("------------------OnErrorGame");
         GameMng.m_bConnectFail = true;
 
