@@ -382,6 +382,8 @@ public class TouchMng : MonoBehaviour {
 	/// </summary>
 	public void Reset()
 	{
+		CancelInvoke("ShowHeroMenu");
+		CancelInvoke("ShowGearMenu");
 		PickListClear();
 		HideHeroMenu();
 		HideGearMenu();

@@ -115,6 +115,22 @@ public class ScreenTests
 	}
 
 	[Fact]
+	public void TouchOnAHeroThenAtOnceOnItsFloorLeavesNoHeroMenu()
+	{
+		using (GameStart game = new GameStart())
+		{
+			game.Login();
+			Assert.True(GameStart.RunUntil(() => GameObject.Find("TouchMng").transform.Find("HeroTouch/3") != null), "no touch on hero 3");
+			// The floor's tap comes before the hero menu's short delay is over, and puts the touch away.
+			GameStart.Click(GameObject.Find("TouchMng").transform.Find("HeroTouch/3"));
+			GameStart.Click(Floor.GetFloorByStair(5).transform);
+			GameStart.RunUntil(() => false, 30);
+			Assert.Null(GameStart.Shown<HeroMenu>());
+			Assert.DoesNotContain("Exception", game.Log);
+		}
+	}
+
+	[Fact]
 	public void ShopItemTabBuysAGoldBagForCrystals()
 	{
 		using (GameStart game = new GameStart())
