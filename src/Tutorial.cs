@@ -39,6 +39,7 @@ public class Tutorial : MonoBehaviour
         // Resets to the start position so repeated calls do not drift from a half-finished tween.
         m_Tween.Reset();
 
+        StopAllCoroutines();
         StartCoroutine(DelayTween(0.3f));
     }
 
