@@ -688,19 +688,19 @@ public class UIDraggablePanel2 : UIDraggablePanel
     }
 
     /// <summary>
-    /// Works out head and tail indices from the horizontal offset after restriction; only x is
-    /// used, whatever the arrangement.
+    /// Works out head and tail indices from the offset along the grid arrangement after
+    /// restriction.
     /// </summary>
     private void UpdateHeadTailIndex()
     {
         Vector3 a = this.panel.CalculateConstrainOffset(this.bounds.min, this.bounds.max);
         Vector3 vector = this.mFirstPosition - (this.mTrans.localPosition + a);
-        // One cell is subtracted so the head index stays a line behind the visible edge.
-        int num = (int)((vector.x - this.Grid.cellWidth) / this.Grid.cellWidth) * this.mLineCount;
+        // In a horizontal list one cell is subtracted so the head index stays a line behind the visible edge.
+        int num = (this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? (int)((vector.x - this.Grid.cellWidth) / this.Grid.cellWidth) * this.mLineCount : (int)(-vector.y / this.Grid.cellHeight) * this.mLineCount;
         num = Mathf.Clamp(num, 0, this.ItemCount - 1);
         this.mHeadIndex = num;
         int num2 = -1;
-        num2 = (int)((vector.x + this.panel.clipRange.z) / this.Grid.cellWidth) * this.mLineCount;
+        num2 = (this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? (int)((vector.x + this.panel.clipRange.z) / this.Grid.cellWidth) * this.mLineCount : (int)((-vector.y + this.panel.clipRange.w) / this.Grid.cellHeight) * this.mLineCount;
         // When the items fill whole lines the tail is held at the start of the last line.
         if (this.ItemCount % this.mLineCount == 0)
         {
@@ -740,7 +740,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
                     // moved.
                     if (num <= this.ItemCount - this.mList.Count)
                     {
-                        int num2 = this.Head.Index - num;
+                        int num2 = (this.Head.Index - num) / this.mLineCount;
                         for (int j = 0; j < this.mLineCount; j++)
                         {
                             for (int i = 0; i < num2; i++)
@@ -786,7 +786,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
                 this.mHeadIndex = num5;
                 if (this.Head != null && this.Head.Index != num5 && num5 <= this.ItemCount - this.mList.Count)
                 {
-                    int num6 = this.Head.Index - num5;
+                    int num6 = (this.Head.Index - num5) / this.mLineCount;
                     for (int n = 0; n < this.mLineCount; n++)
                     {
                         for (int m = 0; m < num6; m++)
@@ -905,7 +905,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
             }
             else
             {
-                target.localPosition = new Vector3((float)(this.Grid.cellWidth * (i % this.mLineCount)), (float)(-(float)this.Grid.cellHeight * this.mList[i].Index), z);
+                target.localPosition = new Vector3((float)(this.Grid.cellWidth * (i % this.mLineCount)), (float)(-(float)this.Grid.cellHeight * (this.mList[i].Index / this.mLineCount)), z);
             }
         }
     }
