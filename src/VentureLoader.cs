@@ -264,8 +264,8 @@ public class VentureLoader
     }
 
     /// <summary>
-    /// id starts at 0 and the condition requires id != 0, so the branch never runs and the method
-    /// always returns 0.
+    /// Returns the lowest stage ID whose first mode slot is not cleared, or 0 when every stage is
+    /// cleared.
     /// </summary>
     public int GetLastChapterId()
     {
@@ -274,7 +274,7 @@ public class VentureLoader
         {
 			if (!venture.data[0].bIsClear)
 			{
-				if (venture.index < id && id != 0)
+				if (id == 0 || venture.index < id)
 				{
 					id = venture.index;
 				}
