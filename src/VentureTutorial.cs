@@ -129,15 +129,16 @@ public class VentureTutorial : MonoBehaviour {
 				new Vector3(goldTrans.localPosition.x, goldTrans.localPosition.y - 25, m_BlackPanel.localPosition.z));
 		// Reparenting makes the button follow the gold item; z of -3000 puts it in front of the
 		// dimmed panel.
-		transform.FindChild("GoldButton").SetParent(goldTrans);
-		transform.FindChild("GoldButton").localPosition = new Vector3(0f, -20f, -3000f);
-		transform.FindChild("GoldButton").gameObject.SetActive(true);
+		Transform goldButton = transform.FindChild("GoldButton");
+		goldButton.SetParent(goldTrans);
+		goldButton.localPosition = new Vector3(0f, -20f, -3000f);
+		goldButton.gameObject.SetActive(true);
     }
     
     public void GetGold() {
     	Time.timeScale = 1f;
     	m_BlackPanel.gameObject.SetActive(false);
-    	transform.FindChild("GoldButton").gameObject.SetActive(false);
+    	m_GoldTrans.FindChild("GoldButton").gameObject.SetActive(false);
     	UIMng.SELF.DisableTutorialMessage();
     	// Collects the item exactly as a direct tap would, after time has been resumed.
     	m_GoldTrans.GetComponent<DropResourceItem>().OnClickItem();
