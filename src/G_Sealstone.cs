@@ -47,7 +47,8 @@ public class G_Sealstone : IGear
         for (int i = 0; i < enemyList.Count; ++i)
         {
             IMover enemyMover = enemyList[i];
-            // Unlike Jellytrap, null or destroyed entries are not checked before use.
+            if (enemyMover == null)
+                continue;
             if (enemyMover.IsDeath())
                 continue;
 
