@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -64,7 +65,7 @@ public class HeroMng
 
 	private static float Float(XmlElement row, string col)
 	{
-		return row[col] == null ? 0f : float.Parse(row[col].InnerText);
+		return row[col] == null ? 0f : float.Parse(row[col].InnerText, CultureInfo.InvariantCulture);
 	}
 
 	private static string Text(XmlElement row, string col)
