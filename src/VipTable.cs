@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Singleton table of VIP perks keyed by VIP level. The range checks below compare the level with
@@ -124,12 +125,12 @@ public class VipTable
         
 			// The discount columns are stored unscaled. The getters return 1.0 when no row exists
 			// for a level.
-			item.m_HeroLvUpDiscount = float.Parse(node["HeroLvupcost"].InnerText);
-            item.m_HeroSkillUpDiscount = float.Parse(node["SkillLevelupCost"].InnerText);
-			item.m_GearLvUpDiscount = float.Parse(node["GearLvupcost"].InnerText);
-            item.m_EnchantDiscount = float.Parse(node["EnchantCost"].InnerText);
-            item.m_EvolutionDiscount = float.Parse(node["EvolutionCost"].InnerText);
-			item.m_BuildDiscount = float.Parse(node["Buildcost"].InnerText);
+			item.m_HeroLvUpDiscount = float.Parse(node["HeroLvupcost"].InnerText, CultureInfo.InvariantCulture);
+            item.m_HeroSkillUpDiscount = float.Parse(node["SkillLevelupCost"].InnerText, CultureInfo.InvariantCulture);
+			item.m_GearLvUpDiscount = float.Parse(node["GearLvupcost"].InnerText, CultureInfo.InvariantCulture);
+            item.m_EnchantDiscount = float.Parse(node["EnchantCost"].InnerText, CultureInfo.InvariantCulture);
+            item.m_EvolutionDiscount = float.Parse(node["EvolutionCost"].InnerText, CultureInfo.InvariantCulture);
+			item.m_BuildDiscount = float.Parse(node["Buildcost"].InnerText, CultureInfo.InvariantCulture);
 			item.m_ApCost = float.Parse(node["APcost"].InnerText);
 			item.m_IncomeUp = int.Parse(node["incomeup"].InnerText);
             
