@@ -135,6 +135,26 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void SearchTabOpenedAgainShowsTheNextPlayersInPlaceOfTheFirst()
+	{
+		using (GameStart game = new GameStart())
+		{
+			lock (game.State)
+				for (int key = 3001; key <= 3006; key++)
+					game.State.Others.Add(new server::GameServer.OtherPlayer { Key = key, Nick = "Player" + key, Helper = game.State.Other(2003).Helper });
+			PanelMainPage page = game.Login();
+			FriendRoot friends = OpenFriends(page);
+			// Eight players are offered; the tab shows five, Rival first, and keeps the others for later.
+			ScreenTests.Tap(friends.transform, "PanelBack/Button_Search");
+			Assert.True(GameStart.RunUntil(() => RowNamed<FriendSearchData>("2002") != null), "no recommended players\n" + game.Log);
+			ScreenTests.Tap(friends.transform, "PanelBack/Button_Search");
+			Assert.True(GameStart.RunUntil(() => RowNamed<FriendSearchData>("3004") != null), "the next players never showed\n" + game.Log);
+			Assert.Null(RowNamed<FriendSearchData>("2002"));
+			Assert.Equal(3, friends.GetSearchObj().GetComponent<FriendSearch>().SearchFriendCount());
+		}
+	}
+
+	[Fact]
 	public void RankingShowsThePvpBoardThenTheVentureBoardAndSharesIt()
 	{
 		using (GameStart game = new GameStart())
@@ -163,6 +183,25 @@ public class SocialTests
 			// Share: the screen is captured, then the share panel offers its networks.
 			ScreenTests.Tap(rank.transform, "Button_Share", () => GameStart.Find<PanelShare>() != null, "no share panel\n" + game.Log);
 			ScreenTests.Tap(GameStart.Find<PanelShare>().transform, "Button_Close", () => GameStart.Find<PanelShare>() == null, "the share panel stayed");
+		}
+	}
+
+	[Fact]
+	public void RankingSwitchedToTheVentureBoardBeforeThePvpBoardCameReadsEachBoardAsItsOwn()
+	{
+		using (GameStart game = new GameStart())
+		{
+			PanelMainPage page = game.Login();
+			ScreenTests.Menu(page, "Button_Rank");
+			RankingUI rank = null;
+			Assert.True(GameStart.RunUntil(() => (rank = GameStart.Find<RankingUI>()) != null), "the ranking never opened");
+			// The venture tab is tapped while the PVP board is still on its way.
+			GameStart.Click(rank.transform.Find("PanelMyRanking/ButtonRank1"));
+			Transform pvp = rank.transform.Find("PanelRankList/PVP/Table");
+			Transform pve = rank.transform.Find("PanelRankList/PVE/Table");
+			Assert.True(GameStart.RunUntil(() => pvp.childCount == 4 && pve.childCount == 4), "the boards have " + pvp.childCount + " and " + pve.childCount + " rows\n" + game.Log);
+			Assert.DoesNotContain("Exception", game.Log);
+			Assert.Equal(new[] { "Ally", "Rival", "Stranger", "Tester" }, Names(pvp).OrderBy(n => n));
 		}
 	}
 
