@@ -7,7 +7,7 @@ using Xunit;
 using static GameStart;
 
 /// <summary>
-/// Faults found by use (issue 16): the login server down, the gift box, the first-buy rewards, the
+/// Faults found by use: the login server down, the gift box, the first-buy rewards, the
 /// shield, the stand-in's rules against the client's numbers, a friend's hero, the timed discount.
 /// </summary>
 public class FaultTests

@@ -6,7 +6,7 @@ using Xunit;
 using static GameStart;
 
 /// <summary>
-/// The fight jobs (issue 7) from the main page through the fight to its result, as the player's
+/// The fight jobs from the main page through the fight to its result, as the player's
 /// buttons run them. Battles run on the frame loop (60 frames a game second).
 /// </summary>
 public class FightTests

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Main page screens (issue 6): each test opens a screen by its button, does one job by tapping
+/// Main page screens: each test opens a screen by its button, does one job by tapping
 /// and checks what the screen shows or the server holds afterwards.
 /// </summary>
 public class ScreenTests
