@@ -152,7 +152,7 @@ using System.Collections;
 			
 			if( GPakcet[ "NOTICE" ] != null )
 			{
-				MsgBoxMng.GetInstance().ShowMessageBox_None( StringMng.GetInstance().Get( 16006 , new string[]{Value.ToString() , StringMng.GetInstance().Get( 5016 )} ) ) ;
+				MsgBoxMng.GetInstance().ShowMessageBox_None( StringMng.GetInstance().Get( 16006 , new string[]{Value.ToString() , StringMng.GetInstance().Get( StringID.STAMINA )} ) ) ;
 			}
 			
 			// Adding the difference leaves stored stamina equal to the packet value.
@@ -170,7 +170,7 @@ using System.Collections;
 			// ignored.
 			if( GPakcet[ "NOTICE" ] != null )
 			{
-				MsgBoxMng.GetInstance().ShowMessageBox_None( StringMng.GetInstance().Get( 16006 , new string[]{Value.ToString() , StringMng.GetInstance().Get( 5015 )} ) ) ;
+				MsgBoxMng.GetInstance().ShowMessageBox_None( StringMng.GetInstance().Get( 16006 , new string[]{Value.ToString() , StringMng.GetInstance().Get( StringID.MOBILITY )} ) ) ;
 			}
 		}
 

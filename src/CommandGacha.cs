@@ -30,8 +30,8 @@ public class CommandGacha : MonoBehaviour {
 		for(int i = 0;i < 11;i++ )
 		{
 			// D2 pads i+1 to two digits, e.g. 3 gives "CardBack03".
-			string str = string.Format("{0:D2}", (i+1));
-			SlotPos11[i] = transform.FindChild("CardBack"+str).localPosition;
+			string slotNumber = string.Format("{0:D2}", (i+1));
+			SlotPos11[i] = transform.FindChild("CardBack"+slotNumber).localPosition;
 			// Positions are scaled by the parent scale, and z is fixed at -1.
 			SlotPos11[i].x *= v3LocalScale.x;
 			SlotPos11[i].y *= v3LocalScale.y;

@@ -104,10 +104,10 @@ public class DockSkillButton : ISkillButton
 
     protected override void CreateSFX()
     {
-        GameObject GameObj = m_MasterGO;
-        if (GameObj == null) return;
+        GameObject master = m_MasterGO;
+        if (master == null) return;
 
-        SoundMng.GetInstance().PlaySound("hero_skill", GameObj.transform.position);
+        SoundMng.GetInstance().PlaySound("hero_skill", master.transform.position);
 
         if (m_MasterGO.GetComponent<IMover>())
         {
@@ -117,7 +117,7 @@ public class DockSkillButton : ISkillButton
         else if (m_MasterGO.GetComponent<IGear>())
         {
             //gear skill
-            ObjectMng.GetInstance().CreateSfx(80039, GameObj.gameObject, false, true, false);
+            ObjectMng.GetInstance().CreateSfx(80039, master.gameObject, false, true, false);
         }
     }
 

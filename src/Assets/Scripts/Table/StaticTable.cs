@@ -379,7 +379,7 @@ namespace Assets.Scripts.Table
 
 		private static void Reset_SceneMng()
 		{
-			SceneMng.m_nTotalLoading = 150;
+			SceneMng.m_nTotalLoading = SceneMng.TOTAL_LOADING_DEFAULT_COUNT;
 			SceneMng.m_nCurrentLoading = 0;
 			SceneMng.m_bSubMenuShow = false;
 			SceneMng.m_bLoginSucc = false;
