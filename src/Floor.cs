@@ -177,7 +177,7 @@ public class Floor : MonoBehaviour
 			bounds.center = Util.Round (bounds.center, 1);
 			if(bounds.Contains(vPos))
 			{
-				return instances[i] as Floor;
+				return instances[i];
 			}
 		}
 		
@@ -622,14 +622,14 @@ public class Floor : MonoBehaviour
 	/// <summary>
 	/// Expects children named UserSkillButton1 and UserSkillButton2.
 	/// </summary>
-	public void ShowUserSkill(bool bFlag)
+	public void ShowUserSkill(bool bShow)
 	{
 		string floorButton = "UserSkillButton";
 		for(int i = 0; i < 2; i++)
 		{
 			GameObject floorSkill = transform.FindChild(floorButton + (i+1)).gameObject;
 			if(floorSkill)
-				floorSkill.gameObject.SetActive(bFlag);
+				floorSkill.gameObject.SetActive(bShow);
 		}
 	}
 	
@@ -671,27 +671,27 @@ public class Floor : MonoBehaviour
 		
 		for(int i = 0; i < 2; i++)
 		{
-			Transform obj = myTransform.FindChild("UserSkillButton" + (i + 1));
+			Transform skillButton = myTransform.FindChild("UserSkillButton" + (i + 1));
 			if(m_SummonHero.Count <= i || m_SummonHero[i] == null)
 			{
-				obj.GetComponent<FloorUserSkill>().Clear();
-				obj.GetComponent<FloorUserSkill>().GetComponent<UIButtonMessage>().functionName = "SummonHero";
-				obj.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "need_hero";
+				skillButton.GetComponent<FloorUserSkill>().Clear();
+				skillButton.GetComponent<FloorUserSkill>().GetComponent<UIButtonMessage>().functionName = "SummonHero";
+				skillButton.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "need_hero";
 			}
 			else
 			{
-				obj.GetComponent<FloorUserSkill>().GetComponent<UIButtonMessage>().functionName = "SelectHero";
-				obj.GetComponent<FloorUserSkill>().SetSkillImage(m_SummonHero[i].gameObject,
+				skillButton.GetComponent<FloorUserSkill>().GetComponent<UIButtonMessage>().functionName = "SelectHero";
+				skillButton.GetComponent<FloorUserSkill>().SetSkillImage(m_SummonHero[i].gameObject,
 					                                                 m_SummonHero[i].GetHeroData().iUserSkillID);
 			}
 		}
 	}
 	
-	private void SetFloorName(string str, Color color)
+	private void SetFloorName(string floorName, Color color)
 	{
 		if(m_floorBar != null)
 		{
-			m_floorBar.SetFloorName(str, color);
+			m_floorBar.SetFloorName(floorName, color);
 		}
 	}
 	
@@ -1145,14 +1145,14 @@ public class Floor : MonoBehaviour
 		else
 		{
 			SetBeforeGearGrid();
-			List<int> x = new List<int>();
+			List<int> freeGrid = new List<int>();
 			foreach(int iGrid in list)
 			{
 				if(m_bOccupyGrid[iGrid / 100, iGrid % 100] == false)
-					x.Add(iGrid);
+					freeGrid.Add(iGrid);
 			}
-			SetGrid(x, true);
-			eraseGrid = x;
+			SetGrid(freeGrid, true);
+			eraseGrid = freeGrid;
 		}
 	}
 	
@@ -1274,14 +1274,14 @@ public class Floor : MonoBehaviour
 		}
 	}
 	
-	public void SetEnableGear( bool bFlag )
+	public void SetEnableGear( bool bEnable )
 	{
 		foreach( GearInfo.CGearInfo.Info stGear in m_GearList.gearList )
 		{
 			GameObject objGear = stGear.GetGearObj();
 			if( objGear != null )
 			{
-				if( bFlag )
+				if( bEnable )
 					objGear.GetComponent<IGear>().StartAttackInvoke();
 				else
 					objGear.GetComponent<IGear>().StopAttackInvoke();
@@ -1309,9 +1309,9 @@ public class Floor : MonoBehaviour
 	{
 	}
 	
-	public void ShowRange(bool bFlag)
+	public void ShowRange(bool bShow)
 	{
-		m_Range.SetActive(bFlag);
+		m_Range.SetActive(bShow);
 	}
 	
 	/// <summary>
@@ -1605,8 +1605,7 @@ public class Floor : MonoBehaviour
 		
 		foreach ( RaycastHit hit  in hits )		
 		{
-			GameObject obj	= hit.collider.gameObject;
-			prevObj			= obj;
+			prevObj			= hit.collider.gameObject;
 			if( prevObj != null && prevObj.tag == tagName )
 				return prevObj;
 		}
@@ -1840,9 +1839,9 @@ public class Floor : MonoBehaviour
 		return m_GearList.CreateHandle ();
 	}
 	
-	public int GetGearHandle(GameObject obj)
+	public int GetGearHandle(GameObject gearObj)
 	{
-		return m_GearList.GetGearHandle(obj);
+		return m_GearList.GetGearHandle(gearObj);
 	}
 	
 	public GameObject GetGear(int nHandle)
@@ -1873,7 +1872,7 @@ public class Floor : MonoBehaviour
 	}
 	
 	// 현재 층 기어 리스트에 추가
-	public void AddGearList( GameObject obj, int handle, float posX , int grade)
+	public void AddGearList( GameObject gearObj, int handle, float posX , int grade)
 	{
 		// 이미 있는지 검사
 		for(int i = 0; i < m_GearList.GetCount(); i++ )
@@ -1883,7 +1882,7 @@ public class Floor : MonoBehaviour
 		}
 		
 		// 리스트에 추가
-		m_GearList.Add(obj, handle, posX , grade);
+		m_GearList.Add(gearObj, handle, posX , grade);
 		updateGearButtons();
 	}
 	

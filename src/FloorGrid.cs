@@ -77,17 +77,17 @@ public class FloorGrid : MonoBehaviour
         nIndex = 99;		// reset default key index
 
         // The order here is the build order: food first, so it takes floor number 1.
-        GameObject[] array = new GameObject[] { floorFood, floorGold, floorBase };
-        nBaseFloor = array.Length;
+        GameObject[] floorPrefabs = new GameObject[] { floorFood, floorGold, floorBase };
+        nBaseFloor = floorPrefabs.Length;
         
-		return DoLoadingResourceFloor( array );
+		return DoLoadingResourceFloor( floorPrefabs );
 	}
 	
-	IEnumerator DoLoadingResourceFloor( GameObject[] array )
+	IEnumerator DoLoadingResourceFloor( GameObject[] floorPrefabs )
 	{
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < floorPrefabs.Length; i++)
 		{
-			AddFloor(array[i]);
+			AddFloor(floorPrefabs[i]);
 			nBaseFloor--;
 			yield return null;
 		}

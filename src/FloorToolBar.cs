@@ -190,16 +190,16 @@ public class FloorToolBar : MonoBehaviour
         }
 
         List<CHero> heros = m_floor.GetSummonHero();
-        int num = 0;
+        int heroIndex = 0;
         for (int i = 0; i < heros.Count; i++)
         {
             if (heros[i] != null)
             {
-                if (num == index)
+                if (heroIndex == index)
                 {
                     return heros[i].gameObject;
                 }
-                num++;
+                heroIndex++;
             }
         }
         return null;
@@ -413,10 +413,10 @@ public class FloorToolBar : MonoBehaviour
         onButtonSelected(button);
     }
 
-    public void SetFloorName( string str, Color color )
+    public void SetFloorName( string floorName, Color color )
     {
         m_FloorNameLabel.SetActive(true);
-        m_FloorNameLabel.GetComponent<UILabel>().text = str;		// floor name
+        m_FloorNameLabel.GetComponent<UILabel>().text = floorName;		// floor name
         m_FloorNameLabel.GetComponent<UILabel>().color = color;		// floor name
         m_FloorNameBg.SetActive(true);			// floor bg
     }

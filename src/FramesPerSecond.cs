@@ -17,7 +17,7 @@ public class FramesPerSecond : MonoBehaviour {
 	void Start () {
         // Needs UIMng.SELF.PanelDebugObject to have a child named "TextFPS" with a UILabel, which
         // starts out blank.
-        GameObject go = (GameObject)UIMng.SELF.PanelDebugObject.transform.Find("TextFPS").gameObject;
+        GameObject go = UIMng.SELF.PanelDebugObject.transform.Find("TextFPS").gameObject;
         go.GetComponent<UILabel>().text = string.Empty;
         timeleft = updateInterval;
         lastSample = Time.realtimeSinceStartup;

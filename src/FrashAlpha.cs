@@ -12,7 +12,7 @@ public class FrashAlpha : MonoBehaviour {
     public float m_OffDuration = 1.4f;
 
 	void Awake () {
-        m_tweenAlpha = (TweenAlpha)GetComponent<TweenAlpha>();
+        m_tweenAlpha = GetComponent<TweenAlpha>();
         // The tween calls callWhenFinished by name on eventReceiver, so these private methods must
         // keep their exact names.
         m_tweenAlpha.eventReceiver = gameObject;

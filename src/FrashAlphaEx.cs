@@ -11,7 +11,7 @@ public class FrashAlphaEx : MonoBehaviour {
     public float m_OffDuration = 1.4f;
 
 	void Awake () {
-        m_tweenAlpha = (TweenAlpha)GetComponent<TweenAlpha>();
+        m_tweenAlpha = GetComponent<TweenAlpha>();
         // The finish callbacks are looked up by name on this object.
         m_tweenAlpha.eventReceiver = gameObject;        
     }

@@ -115,7 +115,7 @@ public class FrequenceButton : GeneralBehaviour {
     }
     void SetImage()
     {
-        UISlicedSprite uiSlice = (UISlicedSprite)transform.FindChild("Background").GetComponent<UISlicedSprite>();
+        UISlicedSprite uiSlice = transform.FindChild("Background").GetComponent<UISlicedSprite>();
         // Any value outside 1 to 3 shows the 4x sprite.
         switch ((int)fFrequenceTime)
         {

@@ -332,12 +332,12 @@ public class FriendList : MonoBehaviour
 
     public void SaveSortState()
     {
-        string s = m_SortMenu.GetComponentInChildren<UIPopupList>().textLabel.text;
+        string sortString = m_SortMenu.GetComponentInChildren<UIPopupList>().textLabel.text;
         // If the label matches no sort name, 0 (the power sort) is saved.
         int select = 0;
         for (int i = 0; i < strSortName.Length; ++i)
         {
-            if (strSortName[i].CompareTo(s) == 0)
+            if (strSortName[i].CompareTo(sortString) == 0)
             {
                 select = i;
                 break;

@@ -146,7 +146,7 @@ public class FriendRequest : MonoBehaviour
 	/// Reads SocialMng's own request list, not m_RequestList, so a key already removed here can
 	/// still be answered.
 	/// </summary>
-	public void AgreeFriend(int key, bool bFlag)
+	public void AgreeFriend(int key, bool bAgree)
 	{
 		Dictionary<int, SocialMng.FriendData> list = SocialMng.GetInstance().GetRequestList();
 		if (list.ContainsKey(key) == false)
@@ -157,7 +157,7 @@ public class FriendRequest : MonoBehaviour
 		{
 			SocialMng.FriendData data = list[key];
 			
-			CS_FRIEND_OK_NO packetInfo = new CS_FRIEND_OK_NO(data.MailKey, data.FriendKey, data.Name, data.Level, bFlag);
+			CS_FRIEND_OK_NO packetInfo = new CS_FRIEND_OK_NO(data.MailKey, data.FriendKey, data.Name, data.Level, bAgree);
 			ConnectMng.GetInstance().SendPacket(packetInfo, new string[]{"SC_FRIEND_OK_NO"});
 		}
 	}

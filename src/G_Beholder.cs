@@ -60,9 +60,9 @@ public class G_Beholder : IGear
     /// Runs the target's AddDamage coroutine on this gear, so the damage stops if this gear is
     /// destroyed.
     /// </summary>
-    IEnumerator AddDamageCo(IMover mover, float fDamage, GameObject go, bool bFlag1, bool bFlag2)
+    IEnumerator AddDamageCo(IMover mover, float fDamage, GameObject go, bool bCritical, bool bIgnoreDefence)
     {
-        StartCoroutine(mover.AddDamage(fDamage, go.GetComponent<IAttacker>(), bFlag1, bFlag2));
+        StartCoroutine(mover.AddDamage(fDamage, go.GetComponent<IAttacker>(), bCritical, bIgnoreDefence));
         yield return null;
     }
 

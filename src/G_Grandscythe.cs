@@ -53,7 +53,7 @@ public class G_Grandscythe : IGear {
             if (enemyMover.GetFloor() != GetFloor())
                 continue;
 
-            float fEnemyRadius = ((BoxCollider)enemyObject.GetComponent<BoxCollider>()).bounds.size.x * 0.5f;
+            float fEnemyRadius = enemyObject.GetComponent<BoxCollider>().bounds.size.x * 0.5f;
             if (Util.GetInstance().SphereIntersection(myTransform.position, enemyObject.transform.position, fRadius, fEnemyRadius))
             {
                 if (IMover.IsAttackType(enemyObject.tag, OType.MoverType.GEAR))

@@ -55,7 +55,7 @@ public class G_Sealstone : IGear
             if (enemyMover.GetFloor() != GetFloor())
                 continue;
 
-            float fEnemyRadius = ((BoxCollider)enemyMover.GetComponent<BoxCollider>()).bounds.size.x * 0.5f;
+            float fEnemyRadius = enemyMover.GetComponent<BoxCollider>().bounds.size.x * 0.5f;
             if (Util.GetInstance().SphereIntersection(myTransform.position, enemyMover.transform.position, fRadius, fEnemyRadius))
             {
                 if (IMover.IsAttackType(enemyMover.tag, OType.MoverType.GEAR))

@@ -82,9 +82,9 @@ public class GameEventData
 	/// Each packet key is parsed with int.Parse, so a missing key or non-numeric value throws
 	/// before later slots are written; earlier slots keep their new values.
 	/// </summary>
-	public void SetReward(Hashtable packet, bool bFlag)
+	public void SetReward(Hashtable packet, bool ableReward)
 	{
-		AbleReward = bFlag;
+		AbleReward = ableReward;
 		PID = int.Parse(packet["PID"].ToString());
 
 		m_EventCristalReward[0].mItemID = int.Parse(packet["B1"].ToString());

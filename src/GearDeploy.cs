@@ -34,7 +34,7 @@ public class GearDeploy : MonoBehaviour {
 	private Vector3 select_pos = new Vector3(0f, 40f, -20f);
 	
 	public static Floor floor = null;
-	public static void SetFloor(Floor obj) { floor = obj; }
+	public static void SetFloor(Floor target) { floor = target; }
 
 	void Awake()
 	{
@@ -214,21 +214,21 @@ public class GearDeploy : MonoBehaviour {
 	// 정렬 선택 실행
 	public void OnSelectionChange () 
 	{	
-		string str = m_SortMenu.GetComponentInChildren<UIPopupList>().textLabel.text;
+		string sortName = m_SortMenu.GetComponentInChildren<UIPopupList>().textLabel.text;
 		
-		if(strSortName[0].CompareTo(str) == 0)
+		if(strSortName[0].CompareTo(sortName) == 0)
 		{
 			GearMng.GetInstance().RunSort(GearMng.GEAR_SORT.GRADE, m_DeployList, true);
 		}
-		else if(strSortName[1].CompareTo(str) == 0)
+		else if(strSortName[1].CompareTo(sortName) == 0)
 		{
 			GearMng.GetInstance().RunSort(GearMng.GEAR_SORT.TIME, m_DeployList, true);
 		}
-		else if(strSortName[2].CompareTo(str) == 0)
+		else if(strSortName[2].CompareTo(sortName) == 0)
 		{
 			GearMng.GetInstance().RunSort(GearMng.GEAR_SORT.LEVEL, m_DeployList, true);
 		}			
-		else if(strSortName[3].CompareTo(str) == 0)
+		else if(strSortName[3].CompareTo(sortName) == 0)
 		{		
 			GearMng.GetInstance().RunSort(GearMng.GEAR_SORT.ENCHANT, m_DeployList, true);
 		}
@@ -240,7 +240,7 @@ public class GearDeploy : MonoBehaviour {
 		// During the tutorial, grade order is forced whatever the player picked.
 		if (NewTutorialMng.bRunning) {
 			m_SortMenu.GetComponent<UIPopupList> ().selection = strSortName [0];
-			str = strSortName [0];
+			sortName = strSortName [0];
 			GearMng.GetInstance ().RunSort (GearMng.GEAR_SORT.GRADE, m_DeployList, true);
 		}
 

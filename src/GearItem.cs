@@ -91,7 +91,7 @@ public class GearItem : MonoBehaviour {
 		// A row may be reused, so an existing card is updated instead of a second one being added.
 		if(card == null)
 		{
-			((PrefabMaker)transform.GetComponent<PrefabMaker>()).AddGearCard( table, GearCard.CALL_TYPE.GEAR_ITEM); //AddGearCard
+			transform.GetComponent<PrefabMaker>().AddGearCard( table, GearCard.CALL_TYPE.GEAR_ITEM); //AddGearCard
 		}
 		else
 		{

@@ -305,9 +305,9 @@ public class GearMng
 		Floor floor = Floor.GetFloorByStair(gear.iFloorIndex);
 		if (floor != null)
 		{
-			GameObject obj = floor.GetGear(gear.iHandle);
-			if (obj)
-				obj.GetComponent<IGear>().SetLevel(gear.iLvShow);
+			GameObject gearObj = floor.GetGear(gear.iHandle);
+			if (gearObj)
+				gearObj.GetComponent<IGear>().SetLevel(gear.iLvShow);
 			floor.updateGearButtons();
 		}
 		PlayerData.CURRENTPLAYER.AddGearPower(gear.iHandle);

@@ -15,9 +15,9 @@ public class GearMoveControl : MonoBehaviour {
 	void Start () {
 	}
 	
-	public void SetControlObject( GameObject obj)
+	public void SetControlObject( GameObject controlObject)
 	{
-		m_controlObject		= obj;
+		m_controlObject		= controlObject;
 	}
 	
 	void OnMove()

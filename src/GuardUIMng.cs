@@ -62,8 +62,8 @@ public class GuardUIMng: MonoBehaviour
 		ShowVentureUI(PanelVentureEx.VENTURE_TAB.VENTURE);
 		if (mGuard == null)
 			return;
-		CS_CLEAR_CHAPTER j = new CS_CLEAR_CHAPTER();
-		ConnectMng.GetInstance().SendPacket(j, "SC_CLEAR_CHAPTER");
+		CS_CLEAR_CHAPTER packet = new CS_CLEAR_CHAPTER();
+		ConnectMng.GetInstance().SendPacket(packet, "SC_CLEAR_CHAPTER");
 	}
 
 	public void ShowEndlessGuard()

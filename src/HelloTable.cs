@@ -10,18 +10,18 @@ public class HelloTable
 	public HelloTable(HELLO_SYETEM system, string configStr)
 	{
 		this.m_system = system;
-		string[] array = configStr.Split(new char[]
+		string[] fields = configStr.Split(new char[]
 		{
 			','
 		});
-		int num = array.Length;
-		this.m_itemId = int.Parse(array[0]);
-		this.m_itemCount = int.Parse(array[1]);
-		this.m_canRewarkBack = (int.Parse(array[2]) == 1);
+		int fieldCount = fields.Length;
+		this.m_itemId = int.Parse(fields[0]);
+		this.m_itemCount = int.Parse(fields[1]);
+		this.m_canRewarkBack = (int.Parse(fields[2]) == 1);
 		// Missing trailing fields default to 0, so "1,10,1" leaves all three limits at zero.
-		this.m_maxGetHelloCount = ((num <= 3) ? 0 : int.Parse(array[3]));
-		this.m_maxGetRewardCcount = ((num <= 4) ? 0 : int.Parse(array[4]));
-		this.m_maxHaveRewardCount = ((num <= 5) ? 0 : int.Parse(array[5]));
+		this.m_maxGetHelloCount = ((fieldCount <= 3) ? 0 : int.Parse(fields[3]));
+		this.m_maxGetRewardCcount = ((fieldCount <= 4) ? 0 : int.Parse(fields[4]));
+		this.m_maxHaveRewardCount = ((fieldCount <= 5) ? 0 : int.Parse(fields[5]));
 		// The remaining claimable count starts at the maximum reward count.
 		this.m_canGetCount = this.m_maxGetRewardCcount;
 		// Item ids outside 1 to 6 leave the icon name null.
@@ -62,37 +62,37 @@ public class HelloTable
 
 	public static void ShowItemFullTips(int resId)
 	{
-		int num = 0;
+		int nameId = 0;
 		if (resId == 1)
 		{
-			num = 5011;
+			nameId = 5011;
 		}
 		if (resId == 2)
 		{
-			num = 5012;
+			nameId = 5012;
 		}
 		if (resId == 3)
 		{
-			num = 5015;
+			nameId = 5015;
 		}
 		if (resId == 4)
 		{
-			num = 5016;
+			nameId = 5016;
 		}
 		if (resId == 5)
 		{
-			num = 5013;
+			nameId = 5013;
 		}
 		if (resId == 6)
 		{
-			num = 5014;
+			nameId = 5014;
 		}
-		// Resource ids outside 1 to 6 keep num at 0, so no message box is shown.
-		if (num > 0)
+		// Resource ids outside 1 to 6 keep nameId at 0, so no message box is shown.
+		if (nameId > 0)
 		{
 			MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(16007, new string[]
 			{
-				StringMng.GetInstance().Get(num, new string[0])
+				StringMng.GetInstance().Get(nameId, new string[0])
 			}));
 		}
 	}

@@ -288,13 +288,13 @@ public class HeroCard : MonoBehaviour
         starsPanel.localPosition = vPos;
     }
 
-	private void SetActiveChild( bool bFlag )
+	private void SetActiveChild( bool bActive )
 	{
 		Transform[] arrTrans = gameObject.GetComponentsInChildren< Transform >();
 
 		foreach( Transform t in arrTrans )
 		{
-			t.gameObject.SetActive( bFlag );
+			t.gameObject.SetActive( bActive );
 		}
 	}
 

@@ -36,7 +36,7 @@ public class HeroDeploy : MonoBehaviour
 	private Vector3 select_pos = new Vector3(0f, 40f, -20f);
 
 	public static Floor floor = null;
-	public static void SetFloor(Floor obj) { floor = obj; }
+	public static void SetFloor(Floor target) { floor = target; }
 
 	void Awake()
 	{
@@ -178,13 +178,13 @@ public class HeroDeploy : MonoBehaviour
 
 	public void OnSelectionChange()
 	{
-		string str = m_SortMenu.GetComponentInChildren<UIPopupList>().selection;
+		string sortName = m_SortMenu.GetComponentInChildren<UIPopupList>().selection;
 
-		if (strSortName[1].CompareTo(str) == 0)
+		if (strSortName[1].CompareTo(sortName) == 0)
 			HeroMng.GetInstance().RunSort(HeroMng.HERO_SORT.TIME, m_DeployList, true);
-		else if (strSortName[2].CompareTo(str) == 0)
+		else if (strSortName[2].CompareTo(sortName) == 0)
 			HeroMng.GetInstance().RunSort(HeroMng.HERO_SORT.LEVEL_D, m_DeployList, true);
-		else if (strSortName[3].CompareTo(str) == 0)
+		else if (strSortName[3].CompareTo(sortName) == 0)
 			HeroMng.GetInstance().RunSort(HeroMng.HERO_SORT.ENCHANT_D, m_DeployList, true);
 		else
 			HeroMng.GetInstance().RunSort(HeroMng.HERO_SORT.GRADE, m_DeployList, true);

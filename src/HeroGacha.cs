@@ -57,9 +57,9 @@ public class HeroGacha : MonoBehaviour
 		SetNewSlot();
 	}
 
-	public void SetFreeTypeGacha(bool bFlag)
+	public void SetFreeTypeGacha(bool bFree)
 	{
-		m_bFree = bFlag;
+		m_bFree = bFree;
 		// A free draw cannot be repeated from here.
 		transform.FindChild("Button_Again").gameObject.SetActive(!m_bFree);
 	}

@@ -173,10 +173,10 @@ public class IGear : IAttacker
 		m_LevelObject.GetComponentInChildren<UILabel>().text = level.ToString();
 	}
 
-	public void SetLevelUpActive(bool bFlag)
+	public void SetLevelUpActive(bool bActive)
 	{
 		if (m_LevelObject != null)
-			m_LevelObject.transform.FindChild("LevelUp").gameObject.SetActive(bFlag);
+			m_LevelObject.transform.FindChild("LevelUp").gameObject.SetActive(bActive);
 	}
 
 	/// <summary>

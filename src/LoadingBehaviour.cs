@@ -17,10 +17,10 @@ public class LoadingBehaviour : MonoBehaviour
 		m_Slider = transform.FindChild("Loading").GetComponent<UISlider>();
 		m_Slider.sliderValue = 0.0f;
 
-		string text = tip as string;
-		if (text == null)
-			text = StringMng.GetInstance().SumString("TIPS:\n", Util.GetGameTipRand());
-		transform.FindChild("TipText").GetComponent<UILabel>().text = text;
+		string tipText = tip as string;
+		if (tipText == null)
+			tipText = StringMng.GetInstance().SumString("TIPS:\n", Util.GetGameTipRand());
+		transform.FindChild("TipText").GetComponent<UILabel>().text = tipText;
 	}
 
 	public void SetProgress(int current, int total)

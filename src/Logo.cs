@@ -161,30 +161,30 @@ public class Logo : MonoBehaviour
 	{
 		string channel = PlatformMng.GetChannel();
 		string appChannel = PlatformMng.GetAppChannel();
-		int num = 1;
+		int platform = 1;
 		// Platform code 1 stands for iOS and 2 for every other platform, matching the Platform
 		// values read from the XML.
 		if (PlatformMng.GetPlatformName() != "ios")
 		{
-			num = 2;
+			platform = 2;
 		}
 		// The first entry in file order wins; platform 0 matches both platforms, and AppChannel
 		// "0" matches any app channel.
 		foreach (Logo.LogoData logoData in this.m_ChannelLogoList)
 		{
-			if (logoData.Platofrm == 0 || logoData.Platofrm == num)
+			if (logoData.Platofrm == 0 || logoData.Platofrm == platform)
 			{
 				if (logoData.Channel.Equals(channel))
 				{
 					if (logoData.AppChannel.Equals("0") || logoData.AppChannel.Equals(appChannel))
 					{
 						this.ChannelLogo.transform.FindChild("SpritePLogoBG").GetComponent<UISprite>().spriteName = logoData.LogoBG;
-						UISprite component = this.ChannelLogo.transform.FindChild("SpriteLogo").GetComponent<UISprite>();
+						UISprite logoSprite = this.ChannelLogo.transform.FindChild("SpriteLogo").GetComponent<UISprite>();
 						// Atlases are loaded from a Resources folder under "Logo/" using the name
 						// from the XML.
-						component.atlas = (Resources.Load("Logo/" + logoData.LogoAtlas, typeof(UIAtlas)) as UIAtlas);
-						component.spriteName = logoData.LogoName;
-						component.MakePixelPerfect();
+						logoSprite.atlas = (Resources.Load("Logo/" + logoData.LogoAtlas, typeof(UIAtlas)) as UIAtlas);
+						logoSprite.spriteName = logoData.LogoName;
+						logoSprite.MakePixelPerfect();
 						return true;
 					}
 				}
@@ -259,10 +259,10 @@ public class Logo : MonoBehaviour
 				this.m_startTime = Time.time;
 				this.bFirstInit = true;
 			}
-			float num = Time.time - this.m_startTime;
+			float elapsed = Time.time - this.m_startTime;
 			// Step length is 0.8 times the key count of m_FadeCurvePLogo, so a 5-key curve holds
 			// this logo for 4 seconds.
-			if (this.m_FadeCurvePLogo.length * 0.8f < num)
+			if (this.m_FadeCurvePLogo.length * 0.8f < elapsed)
 			{
 				this.bFirstInit = false;
 				this.LogoStep = 1;
@@ -270,10 +270,10 @@ public class Logo : MonoBehaviour
 				SoundMng.GetInstance().PlaySound("logo", 0.6f);
 				return;
 			}
-			float num2 = this.m_FadeCurvePLogo.Evaluate(num);
+			float fade = this.m_FadeCurvePLogo.Evaluate(elapsed);
 			// Tapping is only allowed once the curve value reaches 0.8, so a tap cannot cut the
 			// logo before it has faded in.
-			if (num2 >= 0.8f)
+			if (fade >= 0.8f)
 			{
 				this.m_bLogo1Skip = true;
 			}
@@ -285,10 +285,10 @@ public class Logo : MonoBehaviour
 				this.m_startTime = Time.time;
 				this.bFirstInit = true;
 			}
-			float num = Time.time - this.m_startTime;
+			float elapsed = Time.time - this.m_startTime;
 			// Step length is 1.2 times the key count of m_FadeCurve; 5 keys give 6 seconds before
 			// the scene change.
-			if (this.m_FadeCurve.length * 1.2f < num)
+			if (this.m_FadeCurve.length * 1.2f < elapsed)
 			{
 				this.bFirstInit = false;
 				this.LogoStep = 2;
@@ -299,8 +299,8 @@ public class Logo : MonoBehaviour
 				Util.g_date2 = System.DateTime.Now;
 				return;
 			}
-			float num2 = this.m_FadeCurve.Evaluate(num);
-			if (num2 >= 0.8f)
+			float fade = this.m_FadeCurve.Evaluate(elapsed);
+			if (fade >= 0.8f)
 			{
 				this.m_bLogo2Skip = true;
 			}
@@ -323,36 +323,36 @@ public class Logo : MonoBehaviour
 		XmlElement documentElement = xmlDocument.DocumentElement;
 		XmlNodeList xmlNodeList = documentElement.ChildNodes;
 		this.m_ChannelLogoList.Clear();
-		foreach (XmlElement xmlElement in xmlNodeList)
+		foreach (XmlElement row in xmlNodeList)
 		{
 			Logo.LogoData item = default(Logo.LogoData);
 			// ID, LogoBG, LogoAtlas and LogoName must exist; a missing element or an ID that is
 			// not a number throws and stops loading the rest.
-			item.ID = int.Parse(xmlElement["ID"].InnerText);
-			item.LogoBG = xmlElement["LogoBG"].InnerText;
-			item.LogoAtlas = xmlElement["LogoAtlas"].InnerText;
-			item.LogoName = xmlElement["LogoName"].InnerText;
+			item.ID = int.Parse(row["ID"].InnerText);
+			item.LogoBG = row["LogoBG"].InnerText;
+			item.LogoAtlas = row["LogoAtlas"].InnerText;
+			item.LogoName = row["LogoName"].InnerText;
 			// Missing Platform, Channel or AppChannel fall back to 0 or "0", the values
 			// IsShowChannel treats as a wildcard.
-			if (xmlElement["Platform"] != null)
+			if (row["Platform"] != null)
 			{
-				item.Platofrm = int.Parse(xmlElement["Platform"].InnerText);
+				item.Platofrm = int.Parse(row["Platform"].InnerText);
 			}
 			else
 			{
 				item.Platofrm = 0;
 			}
-			if (xmlElement["Channel"] != null)
+			if (row["Channel"] != null)
 			{
-				item.Channel = xmlElement["Channel"].InnerText;
+				item.Channel = row["Channel"].InnerText;
 			}
 			else
 			{
 				item.Channel = "0";
 			}
-			if (xmlElement["AppChannel"] != null)
+			if (row["AppChannel"] != null)
 			{
-				item.AppChannel = xmlElement["AppChannel"].InnerText;
+				item.AppChannel = row["AppChannel"].InnerText;
 			}
 			else
 			{

@@ -413,42 +413,42 @@ public class MasteryMng : MonoBehaviour
 	private void ParsingXml( XmlDocument data )
 	{
 		XmlElement root = data.DocumentElement;
-		XmlNodeList childNode1 = root.ChildNodes;
+		XmlNodeList rows = root.ChildNodes;
 
 		string strLang = StringMng.GetInstance().GetLanguage( "ETC1" ) ;
 
 		string strLang2 = StringMng.GetInstance().GetLanguage( "ETC2" ) ;
 		
-		foreach( XmlElement child1 in childNode1 ) 
+		foreach( XmlElement row in rows ) 
 		{
-			MasteryData data2 = new MasteryData();
+			MasteryData entry = new MasteryData();
 
-			data2.id 				= int.Parse( child1["MasteryID"].InnerText );
-			data2.strName			= child1["MasteryName"].InnerText ;
+			entry.id 				= int.Parse( row["MasteryID"].InnerText );
+			entry.strName			= row["MasteryName"].InnerText ;
 			// Enum.Parse needs the text to match a MASTERY_TYPE name exactly, and it throws
 			// otherwise.
-			data2.tType				= (MASTERY_TYPE)Enum.Parse(typeof(MASTERY_TYPE), child1["MasteryType"].InnerXml );
-			data2.iTier				= int.Parse( child1["Tier"].InnerText );
-			data2.iPoint			= int.Parse( child1["Point"].InnerText );
-			data2.iCondition		= int.Parse( child1["ConsumePoint"].InnerText );
+			entry.tType				= (MASTERY_TYPE)Enum.Parse(typeof(MASTERY_TYPE), row["MasteryType"].InnerXml );
+			entry.iTier				= int.Parse( row["Tier"].InnerText );
+			entry.iPoint			= int.Parse( row["Point"].InnerText );
+			entry.iCondition		= int.Parse( row["ConsumePoint"].InnerText );
 
-			data2.fAblilty1			= float.Parse( child1["Ability1Up"].InnerText );
-			data2.fAblilty2			= float.Parse( child1["Ability2Up"].InnerText );
+			entry.fAblilty1			= float.Parse( row["Ability1Up"].InnerText );
+			entry.fAblilty2			= float.Parse( row["Ability2Up"].InnerText );
 
-			data2.strAblilty		= child1[strLang].InnerText ; 
+			entry.strAblilty		= row[strLang].InnerText ; 
 
 			// A value of "0" in the second language column means there is no second line. Anything
 			// else is appended after a newline.
-			if( !child1[strLang2].InnerText.Equals("0") )
-				data2.strAblilty 	= StringMng.GetInstance().SumString( data2.strAblilty, "\n", child1[strLang2].InnerText );
+			if( !row[strLang2].InnerText.Equals("0") )
+				entry.strAblilty 	= StringMng.GetInstance().SumString( entry.strAblilty, "\n", row[strLang2].InnerText );
 
 			// Gives the position within a group of MAX_MASTERY ids. Example: ids 1, 8 and 15 all
 			// give 0, and id 7 gives 6.
-			data2.UnitID			= ( data2.id - 1 ) % MAX_MASTERY ;
-			data2.sprite			= child1["Sprite"].InnerText;
+			entry.UnitID			= ( entry.id - 1 ) % MAX_MASTERY ;
+			entry.sprite			= row["Sprite"].InnerText;
 
 			// Add throws on a duplicate MasteryID, so ids must be unique in the table.
-			m_dataList.Add( data2.id, data2 );
+			m_dataList.Add( entry.id, entry );
 		}
 	}
 

@@ -15,8 +15,8 @@ public class CGearInfo{
 		public GameObject m_Gear;
 		int m_handle;
 
-		public void SetInfo(GameObject obj, int handle, float posX, int grade){
-			m_Gear = obj;
+		public void SetInfo(GameObject gearObj, int handle, float posX, int grade){
+			m_Gear = gearObj;
 			m_handle = handle;
 		}
 
@@ -42,9 +42,9 @@ public class CGearInfo{
 
 	}
 
-	public void Add(GameObject obj, int handle, float posX, int grade){
+	public void Add(GameObject gearObj, int handle, float posX, int grade){
 		Info info = new Info();
-		info.SetInfo(obj, handle, posX, grade);
+		info.SetInfo(gearObj, handle, posX, grade);
 		gearList.Add(info);
 		m_GearHanelMng.AddHandle(handle);
 	}
@@ -55,11 +55,11 @@ public class CGearInfo{
 		}
 	}
 
-	public void RemoveGear(GameObject obj){	//GameObject를 넘기면 넘어간다.
+	public void RemoveGear(GameObject gearObj){	//GameObject를 넘기면 넘어간다.
 		int idx = -1;
 		for(int i=0; i<gearList.Count; i++)
 		{
-			if(gearList[i].GetGearObj() == obj)
+			if(gearList[i].GetGearObj() == gearObj)
 			{
 				idx = i;
 				m_GearHanelMng.RemoveHandle(gearList[i].GetHandle());
@@ -127,9 +127,9 @@ public class CGearInfo{
 		}
 	}
 
-	public int GetGearHandle(GameObject obj){
+	public int GetGearHandle(GameObject gearObj){
 		foreach (Info info in gearList){
-			if(info.m_Gear == obj){
+			if(info.m_Gear == gearObj){
 				return info.GetHandle();
 			}
 		}
