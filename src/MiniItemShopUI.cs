@@ -45,11 +45,11 @@ public class MiniItemShopUI : GeneralBehaviour
 	/// <summary>
 	/// Price labels show the crystal price times the pack size, as the shop rows do.
 	/// </summary>
-	private void SetOption(Transform button, int num, string functionName)
+	private void SetOption(Transform button, int quantity, string functionName)
 	{
 		button.GetComponent<UIButtonMessage>().target = gameObject;
 		button.GetComponent<UIButtonMessage>().functionName = functionName;
-		button.FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(5050, (m_ShopItem.price[0] * num).ToString(), num.ToString());
+		button.FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(5050, (m_ShopItem.price[0] * quantity).ToString(), quantity.ToString());
 	}
 
 	void OnBuy_1()
@@ -62,9 +62,9 @@ public class MiniItemShopUI : GeneralBehaviour
 		Buy(10);
 	}
 
-	private void Buy(int num)
+	private void Buy(int quantity)
 	{
-		int count = m_ShopItem.count[0] * num;
+		int count = m_ShopItem.count[0] * quantity;
 		if (PlayerData.CURRENTPLAYER.CP < m_ShopItem.price[0] * count)
 		{
 			UIMng.SELF.ShowNotEnoughCrystal();

@@ -89,10 +89,10 @@ public class MoverTable
 		
 		// Every child of the root must be an element with the required tags; a missing tag makes
 		// the indexer return null and InnerText throws.
-		foreach( XmlElement item1 in node)
+		foreach( XmlElement row in node)
 		{
 			int iMonsterID;
-			iMonsterID = int.Parse(item1["ID"].InnerText);
+			iMonsterID = int.Parse(row["ID"].InnerText);
 			
 			MoverDB	cMonsterDB;
 
@@ -113,46 +113,46 @@ public class MoverTable
 			cMonsterDB.m_AttackType = HeroMng.HERO_DMG_TYPE.None;
 			
 			
-			cMonsterDB.m_fHP                = float.Parse(item1["HP"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fHP                = float.Parse(row["HP"].InnerText, CultureInfo.InvariantCulture);
 			
-			cMonsterDB.m_iDropGold          = int.Parse(item1["DropGold"].InnerText);
-			cMonsterDB.m_iDropRating        = int.Parse(item1["Droprating"].InnerText);
+			cMonsterDB.m_iDropGold          = int.Parse(row["DropGold"].InnerText);
+			cMonsterDB.m_iDropRating        = int.Parse(row["Droprating"].InnerText);
 			
-			cMonsterDB.m_iDropFood          = int.Parse(item1["DropFood"].InnerText);
-			cMonsterDB.m_iDropFoodRating    = int.Parse(item1["DropFoodrating"].InnerText);
+			cMonsterDB.m_iDropFood          = int.Parse(row["DropFood"].InnerText);
+			cMonsterDB.m_iDropFoodRating    = int.Parse(row["DropFoodrating"].InnerText);
 			
 			// Exp, hit, dodge and spell values are never read from the XML and always stay zero.
 			cMonsterDB.m_iDropExp = 0;
 			
-			cMonsterDB.m_fSpeed             = float.Parse(item1["Speed"].InnerText, CultureInfo.InvariantCulture);
-			cMonsterDB.m_fScale             = float.Parse(item1["Scale"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fSpeed             = float.Parse(row["Speed"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fScale             = float.Parse(row["Scale"].InnerText, CultureInfo.InvariantCulture);
 
-			cMonsterDB.m_fAttackPower       = float.Parse(item1["Attackpower"].InnerText, CultureInfo.InvariantCulture);
-			cMonsterDB.m_fDefensePower      = float.Parse(item1["Defensepower"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fAttackPower       = float.Parse(row["Attackpower"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fDefensePower      = float.Parse(row["Defensepower"].InnerText, CultureInfo.InvariantCulture);
 
-			cMonsterDB.m_iSkillID           = int.Parse(item1["SkillID"].InnerText);
-			cMonsterDB.m_EffectChance       = int.Parse(item1["Effectchances"].InnerText);
+			cMonsterDB.m_iSkillID           = int.Parse(row["SkillID"].InnerText);
+			cMonsterDB.m_EffectChance       = int.Parse(row["Effectchances"].InnerText);
 			
 			// Criticalrating and EffectID are optional; a missing EffectID leaves the struct
 			// default of 0.
-			if(item1["Criticalrating"]!= null )
+			if(row["Criticalrating"]!= null )
 			{
-				cMonsterDB.m_fCriticalrating    = float.Parse(item1["Criticalrating"].InnerText, CultureInfo.InvariantCulture);				
+				cMonsterDB.m_fCriticalrating    = float.Parse(row["Criticalrating"].InnerText, CultureInfo.InvariantCulture);				
 			}
 			else
 			{
 				cMonsterDB.m_fCriticalrating    = 0.0f;
 			}
 			
-			if(item1["EffectID"] != null)
+			if(row["EffectID"] != null)
 			{
-				cMonsterDB.m_iEffectID = int.Parse(item1["EffectID"].InnerText);
+				cMonsterDB.m_iEffectID = int.Parse(row["EffectID"].InnerText);
 			}
 			
 
-			cMonsterDB.m_fHpLvUP			= float.Parse(item1["hplvup"].InnerText, CultureInfo.InvariantCulture);
-			cMonsterDB.m_fAttackLvUP		= float.Parse(item1["Attacklvup"].InnerText, CultureInfo.InvariantCulture);
-			cMonsterDB.m_fDefenseLvUP		= float.Parse(item1["Defenselvup"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fHpLvUP			= float.Parse(row["hplvup"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fAttackLvUP		= float.Parse(row["Attacklvup"].InnerText, CultureInfo.InvariantCulture);
+			cMonsterDB.m_fDefenseLvUP		= float.Parse(row["Defenselvup"].InnerText, CultureInfo.InvariantCulture);
 
 			cMonsterDB.m_fHitRate			= 0;
 			cMonsterDB.m_fDodgeRate			= 0;
@@ -164,17 +164,17 @@ public class MoverTable
 			// An unknown Type string keeps the Normal default set above, so parsing continues
 			// after the log.
 			try{
-			HeroMng.HERO_TYPE value = (HeroMng.HERO_TYPE)Enum.Parse(typeof(HeroMng.HERO_TYPE) , item1["Type"].InnerText);
+			HeroMng.HERO_TYPE value = (HeroMng.HERO_TYPE)Enum.Parse(typeof(HeroMng.HERO_TYPE) , row["Type"].InnerText);
 			cMonsterDB.m_Type = value;
 			}catch( Exception ){		
-				Debug.LogError( item1["Type"].InnerText + " Enum을 찾을수 없습니다!");
+				Debug.LogError( row["Type"].InnerText + " Enum을 찾을수 없습니다!");
 			}
 			
 			try{
 			// DamageType is never parsed; every monster gets Physical regardless of the XML.
 			cMonsterDB.m_AttackType = HeroMng.HERO_DMG_TYPE.Physical;
 			}catch( Exception ){		
-				Debug.LogError( item1["DamageType"].InnerText + " Enum을 찾을수 없습니다!");
+				Debug.LogError( row["DamageType"].InnerText + " Enum을 찾을수 없습니다!");
 			}
 		
 		

@@ -161,7 +161,7 @@ public class ObjectArrangeControl : MonoBehaviour
 	List<int> GetOccpuyList(int pibot)
 	{
 		List<int> listOccupy = new List<int>();
-		int startx = pibot - (int)(m_iObjectWith / 2);
+		int startx = pibot - (m_iObjectWith / 2);
 		
 		if(m_bObjectIsCeilingType)
 		{
@@ -194,7 +194,7 @@ public class ObjectArrangeControl : MonoBehaviour
 	List<int> GetOccpuyList(int pibot, int Height, int With, bool bCeiling)
 	{
 		List<int> listOccupy = new List<int>();
-		int startx = pibot - (int)(With / 2);
+		int startx = pibot - (With / 2);
 
 		if(bCeiling)
 		{
@@ -484,7 +484,7 @@ public class ObjectArrangeControl : MonoBehaviour
 		
 		// 255 is the floor index sent here, and BestGearMake treats gears with index 255 as
 		// unplaced.
-		CS_MOVE_GEAR pakcet = new CS_MOVE_GEAR(gear.GetHandle(), (int)255, 0f);
+		CS_MOVE_GEAR pakcet = new CS_MOVE_GEAR(gear.GetHandle(), 255, 0f);
 					ConnectMng.GetInstance().SendPacket(pakcet, new string[]{"SC_MOVE_GEAR", "SC_MOVE_GEAR_FAILED"});	
 	}
 
@@ -603,7 +603,7 @@ public class ObjectArrangeControl : MonoBehaviour
 		if(IsObjectsisNew())
 		{
 			//서버에 패킷전송
-			CS_MOVE_GEAR pakcet = new CS_MOVE_GEAR(m_controlObject.GetComponent<IGear>().GetHandle(), (int)m_floor.GetFloorIndex(), m_controlObject.transform.position.x);
+			CS_MOVE_GEAR pakcet = new CS_MOVE_GEAR(m_controlObject.GetComponent<IGear>().GetHandle(), m_floor.GetFloorIndex(), m_controlObject.transform.position.x);
 							ConnectMng.GetInstance().SendPacket(pakcet
 															, new string[]{"SC_MOVE_GEAR", "SC_MOVE_GEAR_FAILED"});
 			m_floor.AddGearList(m_controlObject
@@ -625,7 +625,7 @@ public class ObjectArrangeControl : MonoBehaviour
 			if(m_bAssign)
 			{
 				CS_MOVE_GEAR pakcet = new CS_MOVE_GEAR(m_controlObject.GetComponent<IGear>().GetHandle()
-				                                       , (int)m_floor.GetFloorIndex()
+				                                       , m_floor.GetFloorIndex()
 				                                       , m_controlObject.transform.position.x);
 								ConnectMng.GetInstance().SendPacket(pakcet, new string[]{"SC_MOVE_GEAR", "SC_MOVE_GEAR_FAILED"});	
 			}
@@ -814,7 +814,7 @@ public class ObjectArrangeControl : MonoBehaviour
 		GearRepositionSet();
 		LastFloor.GearMakeStart(GearMng.GetInstance().GetGearList()[nGearCount].iHandle);
 		
-		GearMng.GetInstance().UpdateGearPosition(GearMng.GetInstance().GetGearList()[nGearCount].iHandle, (int)4, fPos / 100f);
+		GearMng.GetInstance().UpdateGearPosition(GearMng.GetInstance().GetGearList()[nGearCount].iHandle, 4, fPos / 100f);
 	}
 	/// <summary>
 	/// Fills the floor with up to 2 heroes and, on non-base floors, up to 3 gears. Heroes are
@@ -824,14 +824,14 @@ public class ObjectArrangeControl : MonoBehaviour
 	{
 		if(m_floor.IsFloorType(Floor.FloorType.BASE))
 		{
-			if(!(NewTutorialMng.bRunning && NewTutorialMng.m_nTutorialStep == 1))
+			if(!(NewTutorialMng.bRunning && NewTutorialMng.m_nTutorialStep == (int)NewTutorialMng.TUTORIAL_STEP.ADD_GEAR))
 			{
 				BaseFloorHeroMake(2 - m_floor.GetSummonHeroCount() );
 			}
 		}
 		else
 		{ 
-			if(!(NewTutorialMng.bRunning && NewTutorialMng.m_nTutorialStep == 1))
+			if(!(NewTutorialMng.bRunning && NewTutorialMng.m_nTutorialStep == (int)NewTutorialMng.TUTORIAL_STEP.ADD_GEAR))
 			{
 				BestHeroMake(2 - m_floor.GetSummonHeroCount() );
 			}
@@ -846,15 +846,15 @@ public class ObjectArrangeControl : MonoBehaviour
 		}
 		FloorMenu.GetInstance().ResetAllFloorMenu();
 	}
-	void BaseFloorHeroMake(int num)
+	void BaseFloorHeroMake(int count)
 	{
 		// A zero or negative count, meaning the floor is already full, places no one.
-		if(num <= 0)return;
+		if(count <= 0)return;
 		
 		List<HeroData> heros = HeroMng.GetInstance().GetHeroList();
 		HeroData bestHero = null;
 		List<int> exceptions = new List<int>();
-		for(int j = 0; j < num; j++)
+		for(int j = 0; j < count; j++)
 		{										
 			for(int i = 0; i < heros.Count; i++)
 			{ 
@@ -886,14 +886,14 @@ public class ObjectArrangeControl : MonoBehaviour
 		}
 	}
 	
-	void BestHeroMake(int num)
+	void BestHeroMake(int count)
 	{
-		if(num <= 0)return;
+		if(count <= 0)return;
 		
 		List<HeroData> heros = HeroMng.GetInstance().GetHeroList();
 		HeroData bestHero = null;
 		List<int> exceptions = new List<int>();
-		for(int j = 0; j < num; j++)
+		for(int j = 0; j < count; j++)
 		{										
 			for(int i = 0; i < heros.Count; i++)
 			{ 
@@ -932,7 +932,7 @@ public class ObjectArrangeControl : MonoBehaviour
 		{ 
 			// Only gears on floor 255 are candidates; the highest attack power wins, and ties keep
 			// the earlier gear.
-			if(gears[i].iFloorIndex == (int)255 )
+			if(gears[i].iFloorIndex == 255 )
 			{   
 				if(bestGear == null) bestGear = gears[i]; 
 				else if(gears[i].GetAtkPower() > bestGear.GetAtkPower()) bestGear = gears[i];
@@ -954,7 +954,7 @@ public class ObjectArrangeControl : MonoBehaviour
 			, fPos2
 			, (int)bestGear.m_GearXML.GearGrade ); 
 		
-		GearMng.GetInstance().UpdateGearPosition(bestGear.iHandle, (int)4, fPos2 / 100f);
+		GearMng.GetInstance().UpdateGearPosition(bestGear.iHandle, 4, fPos2 / 100f);
 		
 	}
 	public void SetFloor(Floor floor)

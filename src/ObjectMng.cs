@@ -903,7 +903,7 @@ public class ObjectMng : MonoBehaviour
 		GameObject retObj = ModelMng.GetInstance().LoadPrefab(90006);
 		// The prefab must contain Slider/Foreground with a UISlicedSprite; the colour tints only
 		// that foreground.
-		UISlicedSprite pSprite = (UISlicedSprite)retObj.transform.FindChild("Slider").FindChild("Foreground").GetComponent<UISlicedSprite>();
+		UISlicedSprite pSprite = retObj.transform.FindChild("Slider").FindChild("Foreground").GetComponent<UISlicedSprite>();
 		pSprite.color = color;
 		retObj.transform.parent = m_ObjectRoot.transform;
 		

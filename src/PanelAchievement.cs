@@ -578,9 +578,9 @@ public class PanelAchievement : GeneralBehaviour
 
     public void RefreshActiveList()
     {
-        foreach (GameObject obj in m_ActiveItemList)
+        foreach (GameObject activeItem in m_ActiveItemList)
         {
-            NGUITools.Destroy(obj);
+            NGUITools.Destroy(activeItem);
         }
 
         m_ActiveItemList.Clear();

@@ -52,16 +52,16 @@ public class PanelCollection : MonoBehaviour
         // would reach null labels.
         EventDispatcher.SELF.RegistEventHandle("PLAYER_PROPERTY_CHANGED", OnDataChanged);
 
-        Label_ID = (UILabel)transform.FindChild("PanelTop").FindChild("Button_Player").FindChild("Label_ID").GetComponent<UILabel>();
-        Label_Level = (UILabel)transform.FindChild("PanelTop").FindChild("Button_Player").FindChild("Label_Level").GetComponent<UILabel>();
-        Label_CP = (UILabel)transform.FindChild("PanelTop").FindChild("Label_CP").GetComponent<UILabel>();
-        Label_Mobility = (UILabel)transform.FindChild("PanelTop").FindChild("Label_Mobility").GetComponent<UILabel>();
-        Label_Stamina = (UILabel)transform.FindChild("PanelTop").FindChild("Label_Stamina").GetComponent<UILabel>();
-        Label_BP = (UILabel)transform.FindChild("PanelTop").FindChild("Label_BP").GetComponent<UILabel>();
-        Label_Gold = (UILabel)transform.FindChild("PanelTop").FindChild("Label_Gold").GetComponent<UILabel>();
-        Label_Food = (UILabel)transform.FindChild("PanelTop").FindChild("Label_Food").GetComponent<UILabel>();
-        Label_Shield = (UILabel)transform.FindChild("PanelTop").FindChild("Label_SHIELD").GetComponent<UILabel>();
-        VipLevel = (UISprite)transform.FindChild("PanelTop").FindChild("VipButton").FindChild("VipLevel").GetComponent<UISprite>();
+        Label_ID = transform.FindChild("PanelTop").FindChild("Button_Player").FindChild("Label_ID").GetComponent<UILabel>();
+        Label_Level = transform.FindChild("PanelTop").FindChild("Button_Player").FindChild("Label_Level").GetComponent<UILabel>();
+        Label_CP = transform.FindChild("PanelTop").FindChild("Label_CP").GetComponent<UILabel>();
+        Label_Mobility = transform.FindChild("PanelTop").FindChild("Label_Mobility").GetComponent<UILabel>();
+        Label_Stamina = transform.FindChild("PanelTop").FindChild("Label_Stamina").GetComponent<UILabel>();
+        Label_BP = transform.FindChild("PanelTop").FindChild("Label_BP").GetComponent<UILabel>();
+        Label_Gold = transform.FindChild("PanelTop").FindChild("Label_Gold").GetComponent<UILabel>();
+        Label_Food = transform.FindChild("PanelTop").FindChild("Label_Food").GetComponent<UILabel>();
+        Label_Shield = transform.FindChild("PanelTop").FindChild("Label_SHIELD").GetComponent<UILabel>();
+        VipLevel = transform.FindChild("PanelTop").FindChild("VipButton").FindChild("VipLevel").GetComponent<UISprite>();
 
         // Every label is filled with a change of zero, so no floating +/- number shows on the
         // first draw.
@@ -239,12 +239,12 @@ public class PanelCollection : MonoBehaviour
         string nValueStr = Util.GetInstance().GetNumberFormat(Mathf.Abs(nValue));
         // Alpha tweens are reset before the object is shown, so a repeated change restarts the
         // fade.
-        UILabel britney = NumberHUD.GetComponent<UILabel>();
+        UILabel label = NumberHUD.GetComponent<UILabel>();
 
         if (nValue > 0)
-            britney.text = string.Format("+{0}", nValueStr);
+            label.text = string.Format("+{0}", nValueStr);
         else
-            britney.text = string.Format("-{0}", nValueStr);
+            label.text = string.Format("-{0}", nValueStr);
 
         TweenAlpha[] btAlpah = NumberHUD.GetComponentsInChildren<TweenAlpha>();
         foreach (TweenAlpha tween in btAlpah)

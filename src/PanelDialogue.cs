@@ -74,10 +74,10 @@ public class PanelDialogue : MonoBehaviour
 
     private void Awake()
     {
-        m_Title = (UILabel)transform.FindChild("PanelMsg").FindChild("TitleMessage").GetComponent<UILabel>();
-        m_Message = (UILabel)transform.FindChild("PanelMsg").FindChild("MainMessage").GetComponent<UILabel>();
-        m_SpeakerImage = (UISprite)transform.FindChild("SpeakerImage").GetComponent<UISprite>();
-        m_SpeakerBoard = (UISprite)transform.FindChild("SpeakerBoard").GetComponent<UISprite>();
+        m_Title = transform.FindChild("PanelMsg").FindChild("TitleMessage").GetComponent<UILabel>();
+        m_Message = transform.FindChild("PanelMsg").FindChild("MainMessage").GetComponent<UILabel>();
+        m_SpeakerImage = transform.FindChild("SpeakerImage").GetComponent<UISprite>();
+        m_SpeakerBoard = transform.FindChild("SpeakerBoard").GetComponent<UISprite>();
 
         transform.FindChild("Button").GetComponent<UIButtonMessage>().target = gameObject;
         transform.FindChild("Button").GetComponent<UIButtonMessage>().functionName = "NextShow";

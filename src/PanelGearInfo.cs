@@ -261,24 +261,24 @@ public class PanelGearInfo : MonoBehaviour
 		Sort(selected);
 	}
 
-	private void Sort(string text)
+	private void Sort(string sortName)
 	{
 		// The sell tab sorts ascending while every other tab sorts descending, so the same sort
 		// entry flips order when the tab changes.
 		bool bDescending = !(m_NowTab == GEAR_TAB.Sell);
-		if (strSortName[0].CompareTo(text) == 0)
+		if (strSortName[0].CompareTo(sortName) == 0)
 		{
 			GearMng.GetInstance().RunSort(GearMng.GEAR_SORT.GRADE, GearMng.GetInstance().GetGearList(), bDescending);
 		}
-		else if (strSortName[1].CompareTo(text) == 0)
+		else if (strSortName[1].CompareTo(sortName) == 0)
 		{
 			GearMng.GetInstance().RunSort(GearMng.GEAR_SORT.TIME, GearMng.GetInstance().GetGearList(), bDescending);
 		}
-		else if (strSortName[2].CompareTo(text) == 0)
+		else if (strSortName[2].CompareTo(sortName) == 0)
 		{
 			GearMng.GetInstance().RunSort(GearMng.GEAR_SORT.LEVEL, GearMng.GetInstance().GetGearList(), bDescending);
 		}
-		else if (strSortName[3].CompareTo(text) == 0)
+		else if (strSortName[3].CompareTo(sortName) == 0)
 		{
 			GearMng.GetInstance().RunSort(GearMng.GEAR_SORT.ENCHANT, GearMng.GetInstance().GetGearList(), bDescending);
 		}

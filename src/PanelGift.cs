@@ -193,21 +193,21 @@ public class PanelGift : GeneralBehaviour
 
     private void SaveBoxList()
     {
-        string list = string.Empty;
+        string giftKeys = string.Empty;
 
         int count = 0;
         foreach (GiftData giftData in m_GiftList)
         {
             // The last key gets no trailing comma, so keys 12, 7 and 3 are saved as "12,7,3".
             if (m_GiftList.Count - 1 == count)
-                list = StringMng.GetInstance().SumString(list, giftData.giftKey);
+                giftKeys = StringMng.GetInstance().SumString(giftKeys, giftData.giftKey);
             else
-                list = StringMng.GetInstance().SumString(list, giftData.giftKey, ',');
+                giftKeys = StringMng.GetInstance().SumString(giftKeys, giftData.giftKey, ',');
 
             ++count;
         }
 
-        PlayerPrefs.SetString("TOO_NEW_GIFTLIST", list);
+        PlayerPrefs.SetString("TOO_NEW_GIFTLIST", giftKeys);
     }
 
     private void OnGetAll()

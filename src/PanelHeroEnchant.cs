@@ -65,8 +65,8 @@ public class PanelHeroEnchant : MonoBehaviour
 		if(!show)
 			return;
 
-		UILabel text = m_noHeroMenu.transform.FindChild("Label_NoHero").GetComponent<UILabel>();
-		text.text	= StringMng.GetInstance().Get( 7009 );
+		UILabel label = m_noHeroMenu.transform.FindChild("Label_NoHero").GetComponent<UILabel>();
+		label.text	= StringMng.GetInstance().Get( 7009 );
 
 		Vector3 pos = m_noHeroMenu.transform.position;
 		// The notice is aligned vertically with the inner back frame.

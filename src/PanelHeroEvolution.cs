@@ -400,7 +400,7 @@ public class PanelHeroEvolution : MonoBehaviour
 		if(m_enableHeroProtection)
 		{
 			m_PanelResource.FindChild("UseItem").FindChild("Label_ItemCount").GetComponent<UILabel>().color = UIMng.ENABLE_GREEN_COLOR;
-			m_PanelResource.FindChild("UseItem").FindChild("Label_ItemCount").GetComponent<UILabel>().text = StringMng.GetInstance().Get(2009, m_ItemCount.ToString(), ((int)0).ToString());
+			m_PanelResource.FindChild("UseItem").FindChild("Label_ItemCount").GetComponent<UILabel>().text = StringMng.GetInstance().Get(2009, m_ItemCount.ToString(), 0.ToString());
 		}
 		//영웅정보
 		m_PanelStat.FindChild("BValue").FindChild("Label_BVal0").GetComponent<UILabel>().text = StringMng.GetInstance().SumString(m_HeroData.iLV, "/", m_HeroData.GetHeroXml().iMaxLv);

@@ -367,19 +367,19 @@ public class PanelHeroInfo : MonoBehaviour
 
     public void OnSelectionChange()
     {
-        string text = this.m_SortMenu.GetComponentInChildren<UIPopupList>().textLabel.text;
+        string sortName = this.m_SortMenu.GetComponentInChildren<UIPopupList>().textLabel.text;
 
         // The same sort is not run twice in a row. m_LastSort also holds the sort that RefreshTab
         // applies again.
-        if (text == m_LastSort)
+        if (sortName == m_LastSort)
             return;
 
-        this.m_LastSort = text;
+        this.m_LastSort = sortName;
 
-        Sort(text);
+        Sort(sortName);
     }
 
-    void Sort(string text)
+    void Sort(string sortName)
     {
         bool bUseList       = true;
         // On the SELL tab bUseList is false. The same sort is passed to HeroMng with a different
@@ -387,19 +387,19 @@ public class PanelHeroInfo : MonoBehaviour
         if (m_NowTab == HERO_TAB.SELL)
             bUseList = false;
             
-        if (strSortName[0].CompareTo(text) == 0)
+        if (strSortName[0].CompareTo(sortName) == 0)
         {
             HeroMng.GetInstance().RunSort(HeroMng.HERO_SORT.GRADE, HeroMng.GetInstance().GetHeroList(), bUseList);
         }
-        else if (strSortName[1].CompareTo(text) == 0)
+        else if (strSortName[1].CompareTo(sortName) == 0)
         {
             HeroMng.GetInstance().RunSort(HeroMng.HERO_SORT.TIME, HeroMng.GetInstance().GetHeroList(), bUseList);
         }
-        else if (strSortName[2].CompareTo(text) == 0)
+        else if (strSortName[2].CompareTo(sortName) == 0)
         {
             HeroMng.GetInstance().RunSort(HeroMng.HERO_SORT.LEVEL_D, HeroMng.GetInstance().GetHeroList(), bUseList);
         }
-        else if (strSortName[3].CompareTo(text) == 0)
+        else if (strSortName[3].CompareTo(sortName) == 0)
         {
             HeroMng.GetInstance().RunSort(HeroMng.HERO_SORT.ENCHANT_D, HeroMng.GetInstance().GetHeroList(), bUseList);
         }
@@ -412,7 +412,7 @@ public class PanelHeroInfo : MonoBehaviour
         // tutorial-specific sort, and every other step forces grade order.
         if (NewTutorialMng.bRunning == true)
         {
-            if (NewTutorialMng.m_nTutorialStep == 26)
+            if (NewTutorialMng.m_nTutorialStep == (int)NewTutorialMng.TUTORIAL_STEP.HERO_EVOL)
             {
                 HeroMng.GetInstance().RunSort(HeroMng.HERO_SORT.EVOL_TURO, HeroMng.GetInstance().GetHeroList(), true);
             }

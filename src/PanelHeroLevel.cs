@@ -342,7 +342,7 @@ public class PanelHeroLevel : MonoBehaviour
 
             // During tutorial step 6 the full bar advances the tutorial to step 7 instead of
             // levelling the hero; the level-up packet is not sent on that path.
-            if (NewTutorialMng.bRunning && NewTutorialMng.m_nTutorialStep == 6)
+            if (NewTutorialMng.bRunning && NewTutorialMng.m_nTutorialStep == (int)NewTutorialMng.TUTORIAL_STEP.HERO_GROW)
             {
                 CS_TUTORIAL Send = new CS_TUTORIAL(NewTutorialMng.m_nTutorialStep + 1, 0, 0, 0);
                 ConnectMng.GetInstance().SendPacket(Send, "SC_TUTORIAL_END");

@@ -113,7 +113,7 @@ public class PanelInvade : GeneralBehaviour
 		this.m_InvadeGrid = this.m_InvadeDragScript.transform.FindChild("Grid").gameObject;
 		this.m_Label_Stamina = base.transform.FindChild("CommonPanel").FindChild("Label_Stamina").GetComponent<UILabel>();
 		this.m_Label_RP = base.transform.FindChild("CommonPanel").FindChild("Label_RankingPoint").GetComponent<UILabel>();
-		string text = StringMng.GetInstance().SumString(new object[]
+		string staminaText = StringMng.GetInstance().SumString(new object[]
 		{
 			PlayerData.CURRENTPLAYER.Stamina,
 			"/",
@@ -127,7 +127,7 @@ public class PanelInvade : GeneralBehaviour
 		{
 			this.m_Label_Stamina.color = UIMng.NORMAL_LABEL_COLOR;
 		}
-		this.m_Label_Stamina.text = text;
+		this.m_Label_Stamina.text = staminaText;
 		this.m_Label_RP.text = Util.GetInstance().GetNumberFormat(PlayerData.CURRENTPLAYER.RP);
 		this.m_RefreshButton = base.transform.FindChild("PanelInvade").FindChild("Button_Refresh").gameObject;
 		this.m_RefreshButton.GetComponent<UIButtonMessage>().target = base.gameObject;
@@ -185,9 +185,8 @@ public class PanelInvade : GeneralBehaviour
 
 	private void UpdateStamina(EventData data)
 	{
-		// Only property change events whose first argument is 5 update the stamina label; all
-		// other property changes are ignored.
-		if ((int)data.args[0] != 5)
+		// Only stamina changes update the stamina label; all other property changes are ignored.
+		if ((int)data.args[0] != (int)PlayerData.PropertyType.STAMINA)
 		{
 			return;
 		}
@@ -196,7 +195,7 @@ public class PanelInvade : GeneralBehaviour
 		{
 			return;
 		}
-		string text = StringMng.GetInstance().SumString(new object[]
+		string staminaText = StringMng.GetInstance().SumString(new object[]
 		{
 			PlayerData.CURRENTPLAYER.Stamina,
 			"/",
@@ -210,7 +209,7 @@ public class PanelInvade : GeneralBehaviour
 		{
 			this.m_Label_Stamina.color = UIMng.NORMAL_LABEL_COLOR;
 		}
-		this.m_Label_Stamina.text = text;
+		this.m_Label_Stamina.text = staminaText;
 	}
 
 	/// <summary>
@@ -260,7 +259,7 @@ public class PanelInvade : GeneralBehaviour
 			}
 			this.m_InvadeList.Clear();
 		}
-		for (int j = 0; j < 5; j++)
+		for (int j = 0; j < ATTACK_LIST_MAX; j++)
 		{
 			InvadeList invadeList = new InvadeList();
 			invadeList.prefab = NGUITools.AddChild(this.m_InvadeGrid, this.m_InvadeItemTemplate);
@@ -279,18 +278,18 @@ public class PanelInvade : GeneralBehaviour
 	public void SelectItem(string strIndex)
 	{
 		// strIndex must be a row index text; int.Parse throws on anything else.
-		int num = int.Parse(strIndex);
+		int index = int.Parse(strIndex);
 		// Picking the already selected row does nothing.
-		if (this.m_SelectIndex == num)
+		if (this.m_SelectIndex == index)
 		{
 			return;
 		}
-		if (this.m_InvadeList.ContainsKey(num))
+		if (this.m_InvadeList.ContainsKey(index))
 		{
 			// The old highlight is cleared before the index moves, so at most one row shows as
 			// selected.
 			this.SetSelectItem(this.m_SelectIndex, false);
-			this.m_SelectIndex = num;
+			this.m_SelectIndex = index;
 			this.SetSelectItem(this.m_SelectIndex, true);
 		}
 		else
@@ -318,13 +317,13 @@ public class PanelInvade : GeneralBehaviour
 
 	public void Init()
 	{
-		string text = StringMng.GetInstance().SumString(new object[]
+		string staminaText = StringMng.GetInstance().SumString(new object[]
 		{
 			PlayerData.CURRENTPLAYER.Stamina,
 			"/",
 			HeroMng.GetInstance().GetAttackStamia().ToString()
 		});
-		this.m_PanelFirst.FindChild("CommonPanel").FindChild("Label_Stamina").GetComponent<UILabel>().text = text;
+		this.m_PanelFirst.FindChild("CommonPanel").FindChild("Label_Stamina").GetComponent<UILabel>().text = staminaText;
 		if (PlayerData.CURRENTPLAYER.Stamina < HeroMng.GetInstance().GetAttackStamia())
 		{
 			this.m_PanelFirst.FindChild("CommonPanel").FindChild("Label_Stamina").GetComponent<UILabel>().color = Color.red;
@@ -405,8 +404,8 @@ public class PanelInvade : GeneralBehaviour
 	/// </summary>
 	public void SetInvadeList(ArrayList array)
 	{
-		int num = 0;
-		string text = StringMng.GetInstance().SumString(new object[]
+		int count = 0;
+		string staminaText = StringMng.GetInstance().SumString(new object[]
 		{
 			PlayerData.CURRENTPLAYER.Stamina,
 			"/",
@@ -420,53 +419,53 @@ public class PanelInvade : GeneralBehaviour
 		{
 			this.m_Label_Stamina.color = UIMng.NORMAL_LABEL_COLOR;
 		}
-		this.m_Label_Stamina.text = text;
+		this.m_Label_Stamina.text = staminaText;
 		this.m_Label_RP.text = Util.GetInstance().GetNumberFormat(PlayerData.CURRENTPLAYER.RP);
 		this.UpdateResource();
 		this.ChangePanel(PanelInvade.m_NowTab);
-		foreach (Hashtable hashtable in array)
+		foreach (Hashtable entry in array)
 		{
 			// KEY 0 marks an empty slot and takes no row.
-			int num2 = int.Parse(hashtable["KEY"].ToString());
-			if (num2 != 0)
+			int key = int.Parse(entry["KEY"].ToString());
+			if (key != 0)
 			{
-				if (num >= 5)
+				if (count >= ATTACK_LIST_MAX)
 				{
 					break;
 				}
-				this.m_InvadeList[num].key = num2;
-				this.m_InvadeList[num].lv = hashtable["LV"].ToString();
+				this.m_InvadeList[count].key = key;
+				this.m_InvadeList[count].lv = entry["LV"].ToString();
 				// ROBOT is true only when its text is exactly "1".
-				this.m_InvadeList[num].robot = hashtable["ROBOT"].ToString().Equals("1");
-				this.m_InvadeList[num].rp = hashtable["RP"].ToString();
-				this.m_InvadeList[num].gold = int.Parse(hashtable["GOLD"].ToString());
-				this.m_InvadeList[num].food = int.Parse(hashtable["FOOD"].ToString());
-				this.m_InvadeList[num].name = hashtable["NAME"].ToString();
-				this.m_InvadeList[num].urCount = hashtable["UR"].ToString();
-				this.m_InvadeList[num].hsrCount = hashtable["HSR"].ToString();
-				this.m_InvadeList[num].srCount = hashtable["SR"].ToString();
-				this.m_InvadeList[num].rCount = hashtable["R"].ToString();
-				this.m_InvadeList[num].nCount = hashtable["N"].ToString();
-				this.m_InvadeList[num].nVIPLevel = int.Parse(hashtable["VIP"].ToString());
-				num++;
+				this.m_InvadeList[count].robot = entry["ROBOT"].ToString().Equals("1");
+				this.m_InvadeList[count].rp = entry["RP"].ToString();
+				this.m_InvadeList[count].gold = int.Parse(entry["GOLD"].ToString());
+				this.m_InvadeList[count].food = int.Parse(entry["FOOD"].ToString());
+				this.m_InvadeList[count].name = entry["NAME"].ToString();
+				this.m_InvadeList[count].urCount = entry["UR"].ToString();
+				this.m_InvadeList[count].hsrCount = entry["HSR"].ToString();
+				this.m_InvadeList[count].srCount = entry["SR"].ToString();
+				this.m_InvadeList[count].rCount = entry["R"].ToString();
+				this.m_InvadeList[count].nCount = entry["N"].ToString();
+				this.m_InvadeList[count].nVIPLevel = int.Parse(entry["VIP"].ToString());
+				count++;
 			}
 		}
 		// Rows past the filled count are hidden, so a shorter new list never shows stale rows.
-		this.SetItemLabel(num);
+		this.SetItemLabel(count);
 	}
 
 	private void SetDropItems(Transform items, string ur, string hsr, string sr, string r, string n)
 	{
-		UILabel component = items.FindChild("Label_ur").GetComponent<UILabel>();
-		component.text = "x" + ur;
-		component = items.FindChild("Label_hsr").GetComponent<UILabel>();
-		component.text = "x" + hsr;
-		component = items.FindChild("Label_sr").GetComponent<UILabel>();
-		component.text = "x" + sr;
-		component = items.FindChild("Label_r").GetComponent<UILabel>();
-		component.text = "x" + r;
-		component = items.FindChild("Label_n").GetComponent<UILabel>();
-		component.text = "x" + n;
+		UILabel label = items.FindChild("Label_ur").GetComponent<UILabel>();
+		label.text = "x" + ur;
+		label = items.FindChild("Label_hsr").GetComponent<UILabel>();
+		label.text = "x" + hsr;
+		label = items.FindChild("Label_sr").GetComponent<UILabel>();
+		label.text = "x" + sr;
+		label = items.FindChild("Label_r").GetComponent<UILabel>();
+		label.text = "x" + r;
+		label = items.FindChild("Label_n").GetComponent<UILabel>();
+		label.text = "x" + n;
 	}
 
 	/// <summary>
@@ -474,18 +473,18 @@ public class PanelInvade : GeneralBehaviour
 	/// </summary>
 	private void SetItemLabel(int count)
 	{
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < ATTACK_LIST_MAX; i++)
 		{
 			if (i < count)
 			{
 				this.m_InvadeList[i].prefab.SetActive(true);
-				string text = StringMng.GetInstance().SumString(new object[]
+				string levelText = StringMng.GetInstance().SumString(new object[]
 				{
 					"Lv.",
 					this.m_InvadeList[i].lv
 				});
 				this.m_InvadeList[i].prefab.transform.FindChild("Label_Name").GetComponent<UILabel>().text = this.m_InvadeList[i].name;
-				this.m_InvadeList[i].prefab.transform.FindChild("Label_Level").GetComponent<UILabel>().text = text;
+				this.m_InvadeList[i].prefab.transform.FindChild("Label_Level").GetComponent<UILabel>().text = levelText;
 				// rp is kept as text and parsed here, so a non-numeric RP from the server throws
 				// at display time.
 				this.m_InvadeList[i].prefab.transform.FindChild("Label_RP").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(int.Parse(this.m_InvadeList[i].rp));
@@ -512,7 +511,7 @@ public class PanelInvade : GeneralBehaviour
 		this.SetSelectItem(this.m_SelectIndex, false);
 		this.m_SelectIndex = -1;
 		this.m_RevengeSelectIndex = -1;
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < ATTACK_LIST_MAX; i++)
 		{
 			this.m_InvadeList[i].prefab.SetActive(false);
 		}
@@ -781,7 +780,7 @@ public class PanelInvade : GeneralBehaviour
 		this.AddRevangeList(array);
 		this.m_RevangeDragScript.Init(this.m_RevengeList.Count, new UIDraggablePanel2.ChangeIndexDelegate(this.SetRevangeGridData));
 		this.m_RevangeDragScript.UpdatePosition();
-		string text = StringMng.GetInstance().SumString(new object[]
+		string staminaText = StringMng.GetInstance().SumString(new object[]
 		{
 			PlayerData.CURRENTPLAYER.Stamina,
 			"/",
@@ -795,7 +794,7 @@ public class PanelInvade : GeneralBehaviour
 		{
 			this.m_Label_Stamina.color = UIMng.NORMAL_LABEL_COLOR;
 		}
-		this.m_Label_Stamina.text = text;
+		this.m_Label_Stamina.text = staminaText;
 	}
 
 	/// <summary>
@@ -813,13 +812,13 @@ public class PanelInvade : GeneralBehaviour
 		// The row is renamed to its index each time it is reused, because RunRevange parses the
 		// clicked object's name.
 		transform.name = index.ToString();
-		string text = StringMng.GetInstance().SumString(new object[]
+		string levelText = StringMng.GetInstance().SumString(new object[]
 		{
 			"Lv.",
 			revengeList.level
 		});
 		transform.FindChild("Label_Name").GetComponentInChildren<UILabel>().text = revengeList.name;
-		transform.FindChild("Label_Level").GetComponentInChildren<UILabel>().text = text;
+		transform.FindChild("Label_Level").GetComponentInChildren<UILabel>().text = levelText;
 		// Zero losses show as plain "0"; any other amount gets a minus sign.
 		if (revengeList.loseGold == 0)
 		{
@@ -928,35 +927,35 @@ public class PanelInvade : GeneralBehaviour
 	private void AddRevangeList(ArrayList array)
 	{
 		this.m_RevengeList.Clear();
-		foreach (Hashtable hashtable in array)
+		foreach (Hashtable entry in array)
 		{
 			RevengeList item = new RevengeList();
-			item.name = hashtable["NAME"].ToString();
-			item.RKey = int.Parse(hashtable["RKEY"].ToString());
-			item.key = int.Parse(hashtable["KEY"].ToString());
-			item.level = int.Parse(hashtable["LV"].ToString());
+			item.name = entry["NAME"].ToString();
+			item.RKey = int.Parse(entry["RKEY"].ToString());
+			item.key = int.Parse(entry["KEY"].ToString());
+			item.level = int.Parse(entry["LV"].ToString());
 			// TIME is parsed as long because it holds ticks used in SetRevangeGridData.
-			item.time = long.Parse(hashtable["TIME"].ToString());
-			item.loseGold = int.Parse(hashtable["GOLD"].ToString());
-			item.loseFood = int.Parse(hashtable["FOOD"].ToString());
-			item.losePoint = int.Parse(hashtable["DRP"].ToString());
+			item.time = long.Parse(entry["TIME"].ToString());
+			item.loseGold = int.Parse(entry["GOLD"].ToString());
+			item.loseFood = int.Parse(entry["FOOD"].ToString());
+			item.losePoint = int.Parse(entry["DRP"].ToString());
 			// SUCC must be "True" or "False" text, as bool.Parse accepts no other form.
-			item.succ = bool.Parse(hashtable["SUCC"].ToString());
-			item.revenged = int.Parse(hashtable["REVENGE"].ToString());
-			item.ableFood = int.Parse(hashtable["AFOOD"].ToString());
-			item.ableGold = int.Parse(hashtable["AGOLD"].ToString());
-			item.Point = int.Parse(hashtable["ARP"].ToString());
-			item.ur = int.Parse(hashtable["UR"].ToString());
-			item.hsr = int.Parse(hashtable["HSR"].ToString());
-			item.sr = int.Parse(hashtable["SR"].ToString());
-			item.r = int.Parse(hashtable["R"].ToString());
-			item.n = int.Parse(hashtable["N"].ToString());
-			item.nVIPLevel = int.Parse(hashtable["VIP"].ToString());
+			item.succ = bool.Parse(entry["SUCC"].ToString());
+			item.revenged = int.Parse(entry["REVENGE"].ToString());
+			item.ableFood = int.Parse(entry["AFOOD"].ToString());
+			item.ableGold = int.Parse(entry["AGOLD"].ToString());
+			item.Point = int.Parse(entry["ARP"].ToString());
+			item.ur = int.Parse(entry["UR"].ToString());
+			item.hsr = int.Parse(entry["HSR"].ToString());
+			item.sr = int.Parse(entry["SR"].ToString());
+			item.r = int.Parse(entry["R"].ToString());
+			item.n = int.Parse(entry["N"].ToString());
+			item.nVIPLevel = int.Parse(entry["VIP"].ToString());
 			this.m_RevengeList.Add(item);
 		}
-		bool flag = this.m_RevengeList == null || this.m_RevengeList.Count == 0;
-		this.ShowNoItemTips(flag);
-		this.m_PanelRevenge.FindChild("Background").gameObject.SetActive(!flag);
+		bool isEmpty = this.m_RevengeList == null || this.m_RevengeList.Count == 0;
+		this.ShowNoItemTips(isEmpty);
+		this.m_PanelRevenge.FindChild("Background").gameObject.SetActive(!isEmpty);
 	}
 
 	/// <summary>
@@ -987,11 +986,11 @@ public class PanelInvade : GeneralBehaviour
 	/// </summary>
 	public int FindKey(int RKey)
 	{
-		foreach (RevengeList current in this.m_RevengeList)
+		foreach (RevengeList revenge in this.m_RevengeList)
 		{
-			if (current.RKey == RKey)
+			if (revenge.RKey == RKey)
 			{
-				return current.key;
+				return revenge.key;
 			}
 		}
 		Debug.LogError("RevangeUI.FindeRKey key Error");
@@ -1065,20 +1064,20 @@ public class PanelInvade : GeneralBehaviour
 			// On refusal the support screen is closed before the reason message appears, so the
 			// player returns to the target list.
 			UIMng.SELF.HideAttackSupport();
-			string text = GPakcet["REASON"].ToString();
-			if (text.CompareTo("Already") == 0)
+			string reason = GPakcet["REASON"].ToString();
+			if (reason.CompareTo("Already") == 0)
 			{
 				MsgBoxMng.GetInstance().ShowMessageBox(StringMng.GetInstance().Get(1219));
 			}
-			else if (text.CompareTo("LogIn") == 0)
+			else if (reason.CompareTo("LogIn") == 0)
 			{
 				MsgBoxMng.GetInstance().ShowMessageBox(StringMng.GetInstance().Get(1220));
 			}
-			else if (text.CompareTo("SHIELD") == 0)
+			else if (reason.CompareTo("SHIELD") == 0)
 			{
 				MsgBoxMng.GetInstance().ShowMessageBox(StringMng.GetInstance().Get(1628));
 			}
-			else if (text.CompareTo("Stamina") == 0)
+			else if (reason.CompareTo("Stamina") == 0)
 			{
 				// For a stamina refusal the server sends the required amount under the "Stamina"
 				// key, which fills the message.
@@ -1087,14 +1086,14 @@ public class PanelInvade : GeneralBehaviour
 					GPakcet["Stamina"].ToString()
 				}));
 			}
-			else if (text.CompareTo("LV") == 0 && GPakcet["MODE"].ToString().CompareTo("ATTACK") == 0)
+			else if (reason.CompareTo("LV") == 0 && GPakcet["MODE"].ToString().CompareTo("ATTACK") == 0)
 			{
 				MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1060, new string[]
 				{
 					ConstValueTable.GetInstance().GetInvadeLevel().ToString()
 				}));
 			}
-			else if (text.CompareTo("LV") == 0 && GPakcet["MODE"].ToString().CompareTo("REVENGE") == 0)
+			else if (reason.CompareTo("LV") == 0 && GPakcet["MODE"].ToString().CompareTo("REVENGE") == 0)
 			{
 				MsgBoxMng.GetInstance().ShowMessageBox_None(StringMng.GetInstance().Get(1603, new string[]
 				{
@@ -1103,7 +1102,7 @@ public class PanelInvade : GeneralBehaviour
 			}
 			else
 			{
-				Util.CustomLogError("RevangeUI.SetExplain Error" + text);
+				Util.CustomLogError("RevangeUI.SetExplain Error" + reason);
 			}
 		}
 	}

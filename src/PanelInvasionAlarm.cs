@@ -75,7 +75,7 @@ public class PanelInvasionAlarm : MonoBehaviour
             {
                 if (i > 6)
                     break;
-                ((UILabel)transform.FindChild("PanelInGame").FindChild("list" + i.ToString()).GetComponent<UILabel>()).text = str;
+                transform.FindChild("PanelInGame").FindChild("list" + i.ToString()).GetComponent<UILabel>().text = str;
                 i++;
             }
         }

@@ -7,7 +7,7 @@ public class PanelLevelUp : MonoBehaviour
     /// <summary>
     /// Text keys matched by position to the three m_OpenList entries: two box entries, then floor.
     /// </summary>
-    static int[] str = new int[] { 2050, 2051, 2052};
+    static int[] OPEN_TEXT_IDS = new int[] { 2050, 2051, 2052};
     private List<int> m_OpenList = new List<int>();
     private List<int> m_OpenValue = new List<int>();
     public GameObject m_CloseButton = null;
@@ -168,7 +168,7 @@ public class PanelLevelUp : MonoBehaviour
                     labelTf.position = pos;
                 }
                 labelTf.GetComponent<UILabel>().text = StringMng.GetInstance().Get(
-                str[i],
+                OPEN_TEXT_IDS[i],
                     m_OpenValue[i].ToString()
                     );
                 ++count;

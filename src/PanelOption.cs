@@ -65,9 +65,9 @@ public class PanelOption : MonoBehaviour
 		SetCheck(m_PanelAlram.FindChild("Button_Resource"), OptionUI.bAlramResource);
 	}
 
-	private void SetCheck(Transform button, bool flag)
+	private void SetCheck(Transform button, bool isChecked)
 	{
-		button.FindChild("Check").gameObject.SetActive(flag);
+		button.FindChild("Check").gameObject.SetActive(isChecked);
 	}
 
 	void OnMusic()

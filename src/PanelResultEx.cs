@@ -1219,7 +1219,7 @@ public class PanelResultEx : MonoBehaviour {
         Close();
         switch(NewTutorialMng.m_nTutorialStep)
         {
-            case 20:
+            case (int)NewTutorialMng.TUTORIAL_STEP.INVADE_PVE:
                 {
                     UIMng.SELF.DisableTutorialMessage();
                     NewTutorialMng.GetInstance().Show();

@@ -320,8 +320,8 @@ public class PanelVentureEx : GeneralBehaviour
 	void UpdateMobility( EventData data )
 	{
 		int type = (int)data.args[0];
-        // Only property type 3, mobility, changes the endless cost label.
-        if ( type != 3 /* mobility */)
+        // Only mobility changes the endless cost label.
+        if ( type != (int)PlayerData.PropertyType.MOBILITY)
             return;
 		
 		// The label is refreshed on every tab switch anyway, so updates while the tab is hidden

@@ -119,7 +119,7 @@ public class PanelVentureInfo : GeneralBehaviour
         mTrans.Find("Label_Notice").GetComponent<UILabel>().text                    = StringMng.GetInstance().Get(2111);
 
         m_BtnStart.gameObject.SetActive(true);
-		((UILabel)m_BtnStart.GetComponentInChildren<UILabel>()).text  = StringMng.GetInstance().Get(1067);
+		m_BtnStart.GetComponentInChildren<UILabel>().text  = StringMng.GetInstance().Get(1067);
 
         // Keeps the stamina text current while the panel is open. UpdateMobility ignores every
         // property except Mobility.
@@ -311,32 +311,32 @@ public class PanelVentureInfo : GeneralBehaviour
                 for (int j = 0; j < (rewardList.Count > 5 ? 5 : rewardList.Count); j++)
                 {
                     if (j > vCardPos.Length) break;
-                    GameObject obj = null;
+                    GameObject card = null;
                     // Only Hero, Gear and Item entries get a prefab.
                     if (rewardList[j].Type == DropBoxTable.DropBoxType.Hero)
                     {
                         // 名將
-                        obj = NGUITools.AddChild(trfPos.gameObject, m_HeroGetCardPrefab);
+                        card = NGUITools.AddChild(trfPos.gameObject, m_HeroGetCardPrefab);
                         // Builds a display-only copy of the card to preview, with the arguments 1
                         // and 0.
                         HeroData data = HeroMng.GetInstance().GetGuessHero(rewardList[j].nCardID, 1, 0);
-                        obj.GetComponent<HeroCard>().SetCardData(data);
+                        card.GetComponent<HeroCard>().SetCardData(data);
                     }
                     else if (rewardList[j].Type == DropBoxTable.DropBoxType.Gear)
                     {
                         // 裝備
-                        obj = NGUITools.AddChild(trfPos.gameObject, m_GearGetCardPrefab);
+                        card = NGUITools.AddChild(trfPos.gameObject, m_GearGetCardPrefab);
                         GearMng.GearData data = GearMng.GetInstance().GetGuessGear(rewardList[j].nCardID, 1, 0);
-                        obj.GetComponent<GearCard>().SetCardData(data, GearCard.CALL_TYPE.NONE);
+                        card.GetComponent<GearCard>().SetCardData(data, GearCard.CALL_TYPE.NONE);
                     }
                     else if (rewardList[j].Type == DropBoxTable.DropBoxType.Item)
                     {
                         // 道具
-                        obj = NGUITools.AddChild(trfPos.gameObject, m_ItemCardPrefab);
-                        obj.GetComponent<ShopItemCardData>().SetData(rewardList[j].nCardID);
+                        card = NGUITools.AddChild(trfPos.gameObject, m_ItemCardPrefab);
+                        card.GetComponent<ShopItemCardData>().SetData(rewardList[j].nCardID);
                     }
-                    m_GetCardList.Add(obj);
-                    obj.transform.localPosition = vCardPos[j];
+                    m_GetCardList.Add(card);
+                    card.transform.localPosition = vCardPos[j];
                 }
                 break;
             }
@@ -366,29 +366,29 @@ public class PanelVentureInfo : GeneralBehaviour
                 for (int j = 0; j < (rewardList.Count > 5 ? 5 : rewardList.Count); j++)
                 {
                     if (j > vCardPos.Length) break;
-                    GameObject obj = null;
+                    GameObject card = null;
                     if (rewardList[j].Type == DropBoxTable.DropBoxType.Hero)
                     {
                         // 名將
-                        obj = NGUITools.AddChild(trfPos.gameObject, m_HeroGetCardPrefab);
+                        card = NGUITools.AddChild(trfPos.gameObject, m_HeroGetCardPrefab);
                         HeroData data = HeroMng.GetInstance().GetGuessHero(rewardList[j].nCardID, 1, 0);
-                        obj.GetComponent<HeroCard>().SetCardData(data);
+                        card.GetComponent<HeroCard>().SetCardData(data);
                     }
                     else if (rewardList[j].Type == DropBoxTable.DropBoxType.Gear)
                     {
                         // 裝備
-                        obj = NGUITools.AddChild(trfPos.gameObject, m_GearGetCardPrefab);
+                        card = NGUITools.AddChild(trfPos.gameObject, m_GearGetCardPrefab);
                         GearMng.GearData data = GearMng.GetInstance().GetGuessGear(rewardList[j].nCardID, 1, 0);
-                        obj.GetComponent<GearCard>().SetCardData(data, GearCard.CALL_TYPE.NONE);
+                        card.GetComponent<GearCard>().SetCardData(data, GearCard.CALL_TYPE.NONE);
                     }
                     else if (rewardList[j].Type == DropBoxTable.DropBoxType.Item)
                     {
                         // 道具
-                        obj = NGUITools.AddChild(trfPos.gameObject, m_ItemCardPrefab);
-                        obj.GetComponent<ShopItemCardData>().SetData(rewardList[j].nCardID);
+                        card = NGUITools.AddChild(trfPos.gameObject, m_ItemCardPrefab);
+                        card.GetComponent<ShopItemCardData>().SetData(rewardList[j].nCardID);
                     }
-                    m_GetCardList.Add(obj);
-                    obj.transform.localPosition = vCardPos[j];
+                    m_GetCardList.Add(card);
+                    card.transform.localPosition = vCardPos[j];
                 }
                 break;
             }

@@ -24,7 +24,7 @@ public class RandomMng
         {
             // Scaled down by 0.00001, so a draw of 500 becomes 0.005.
             m_RandData.Add((float)MersenTwister.RandomRange(100, 1000) * 0.00001f);
-            m_RandRate.Add((float)MersenTwister.RandomRange(0.1f, 1.0f) * 0.00001f);
+            m_RandRate.Add(MersenTwister.RandomRange(0.1f, 1.0f) * 0.00001f);
         }
     }
 	

@@ -457,9 +457,9 @@ public class RankingUI : MonoBehaviour {
 		
 		// Old rows are destroyed first, so a refresh never stacks a second set of rows on top of
 		// the first.
-		foreach(GameObject obj in itemList)
+		foreach(GameObject row in itemList)
 		{
-			NGUITools.Destroy(obj);
+			NGUITools.Destroy(row);
 		}
 		itemList.Clear();
 

@@ -73,9 +73,9 @@ public class ReferSkill
 			XmlElement root = data.DocumentElement;
 			XmlNodeList node = root.ChildNodes;
 			
-			foreach( XmlElement item1 in node)
+			foreach( XmlElement row in node)
 			{
-				int iID = int.Parse(item1["ReferID"].InnerText);
+				int iID = int.Parse(row["ReferID"].InnerText);
 				
 				ReferSkillDB cReferSkillDB = new	ReferSkillDB();
 				 
@@ -93,63 +93,63 @@ public class ReferSkill
 				try{
 				// An unparsable enum text only logs and leaves the field at the enum's default
 				// value, so the row is still added.
-				REFERSKILL.DEST value = (REFERSKILL.DEST)Enum.Parse(cReferSkillDB.m_iDest.GetType() , item1["Dest"].InnerText);
+				REFERSKILL.DEST value = (REFERSKILL.DEST)Enum.Parse(cReferSkillDB.m_iDest.GetType() , row["Dest"].InnerText);
 				cReferSkillDB.m_iDest = value;
 				}catch( Exception ){						
-					Debug.LogError( item1["Dest"].InnerText + " Enum을 찾을수 없습니다! = "+iID);
+					Debug.LogError( row["Dest"].InnerText + " Enum을 찾을수 없습니다! = "+iID);
 				}
 				
-				cReferSkillDB.m_iHeroValue    = int.Parse(item1["HeroValue"].InnerText);
-				cReferSkillDB.m_iSkillValue    = int.Parse(item1["SkillValue"].InnerText);
+				cReferSkillDB.m_iHeroValue    = int.Parse(row["HeroValue"].InnerText);
+				cReferSkillDB.m_iSkillValue    = int.Parse(row["SkillValue"].InnerText);
 				
 				try{
-				REFERSKILL.VALUE_TYPE value = (REFERSKILL.VALUE_TYPE)Enum.Parse(cReferSkillDB.m_HeroValueType.GetType() , item1["HeroValueType"].InnerText);
+				REFERSKILL.VALUE_TYPE value = (REFERSKILL.VALUE_TYPE)Enum.Parse(cReferSkillDB.m_HeroValueType.GetType() , row["HeroValueType"].InnerText);
 				cReferSkillDB.m_HeroValueType = value;
 				}catch( Exception ){										
-					Debug.LogError( item1["HeroValueType"].InnerText + " Enum을 찾을수 없습니다! "+iID);
+					Debug.LogError( row["HeroValueType"].InnerText + " Enum을 찾을수 없습니다! "+iID);
 				}
 				 
 				try{
-				REFERSKILL.VALUE_TYPE value = (REFERSKILL.VALUE_TYPE)Enum.Parse(cReferSkillDB.m_SkillValueType.GetType() , item1["SkillValueType"].InnerText);
+				REFERSKILL.VALUE_TYPE value = (REFERSKILL.VALUE_TYPE)Enum.Parse(cReferSkillDB.m_SkillValueType.GetType() , row["SkillValueType"].InnerText);
 				cReferSkillDB.m_SkillValueType = value;
 				}catch( Exception ){										
-					Debug.LogError( item1["SkillValueType"].InnerText + " Enum을 찾을수 없습니다! "+iID);
+					Debug.LogError( row["SkillValueType"].InnerText + " Enum을 찾을수 없습니다! "+iID);
 				}
 				
 				try{
-				REFERSKILL.TARGET value = (REFERSKILL.TARGET)Enum.Parse(cReferSkillDB.m_iTarget.GetType() , item1["Target"].InnerText);
+				REFERSKILL.TARGET value = (REFERSKILL.TARGET)Enum.Parse(cReferSkillDB.m_iTarget.GetType() , row["Target"].InnerText);
 				cReferSkillDB.m_iTarget = value;
 				}catch( Exception ){						
-					Debug.LogError( item1["Target"].InnerText + " Enum을 찾을수 없습니다! "+iID);
+					Debug.LogError( row["Target"].InnerText + " Enum을 찾을수 없습니다! "+iID);
 				}
 
 
 				//--- Trans 요소 추가 ---------------
-				if(item1["TransID"]!= null)
+				if(row["TransID"]!= null)
 				{
-					cReferSkillDB.m_iTransID = int.Parse(item1["TransID"].InnerText);
+					cReferSkillDB.m_iTransID = int.Parse(row["TransID"].InnerText);
 				}	
 
-				if(item1["MyBuff"]!= null)
+				if(row["MyBuff"]!= null)
 				{
-					cReferSkillDB.mBuffSprite = item1["MyBuff"].InnerText;
+					cReferSkillDB.mBuffSprite = row["MyBuff"].InnerText;
 				}	
 
-				if(item1["TargetBuff"]!= null)
+				if(row["TargetBuff"]!= null)
 				{
-					cReferSkillDB.mTargetBuffSprite = item1["TargetBuff"].InnerText;
+					cReferSkillDB.mTargetBuffSprite = row["TargetBuff"].InnerText;
 				}
 
-				if(item1["MyBuffType"]!= null)
+				if(row["MyBuffType"]!= null)
 				{
 					// Buff types are stored as integers in the XML and cast straight to the enum,
 					// so out-of-range numbers are kept as they are.
-					cReferSkillDB.mBuffType = (REFERSKILL.BUFF_TYPE)int.Parse(item1["MyBuffType"].InnerText);
+					cReferSkillDB.mBuffType = (REFERSKILL.BUFF_TYPE)int.Parse(row["MyBuffType"].InnerText);
 				}	
 
-				if(item1["TargetBuffType"]!= null)
+				if(row["TargetBuffType"]!= null)
 				{
-					cReferSkillDB.mTargetBuffType = (REFERSKILL.BUFF_TYPE)int.Parse(item1["TargetBuffType"].InnerText);
+					cReferSkillDB.mTargetBuffType = (REFERSKILL.BUFF_TYPE)int.Parse(row["TargetBuffType"].InnerText);
 				}
 				
 				m_ReferSkillDB.Add(iID, cReferSkillDB);

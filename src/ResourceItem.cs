@@ -149,12 +149,12 @@ public class ResourceItem : MonoBehaviour {
         m_ResourceTable.iLastTime += (int)diff.TotalSeconds;        
 
         // 시간을 계산해서 양을 정해준다.
-        double diff1 = ((m_ResourceTable.iLastTime) / 60); 
+        double minutes = ((m_ResourceTable.iLastTime) / 60); 
 
         // 더하는 양 = 시간(분)당 UpDown * 단계 + 이전 수량
         // 버림
         m_ResourceTable.iAmount = ResourceUpgradeTable.SELF.GetResourceOutput(m_ResourceTable.iLevel)
-            * (int)Math.Truncate(diff1) + m_ResourceTable.iAmount1;
+            * (int)Math.Truncate(minutes) + m_ResourceTable.iAmount1;
 
         // 금방 레벨을 올렸지만 넘은 시간분 갯수가 0일수 도있다.
         if (m_ResourceTable.iAmount <= 0)

@@ -48,7 +48,7 @@ public class ResourceMng : MonoBehaviour
 		public void SetTable(int handle, int type, int num, int level, int amount, int time)
 		{
 			iHandle = handle;
-			Type = (RESOURCE_TYPE)((type == 1)?RESOURCE_TYPE.GOLD:RESOURCE_TYPE.FOOD);
+			Type = (type == (int)RESOURCE_TYPE.GOLD)?RESOURCE_TYPE.GOLD:RESOURCE_TYPE.FOOD;
 			iBoxNumber = num;
 			iLevel = level;
 			iAmount1 = amount;

@@ -83,22 +83,22 @@ public class ResourceUpgradeTable
 		XmlDocument xmlResource = XmlMng.GetInstance().GetXMLResource(XML_TABLE.ResourceUpgradeCost, true);
 		XmlElement documentElement = xmlResource.DocumentElement;
 		XmlNodeList childNodes = documentElement.ChildNodes;
-		foreach (XmlElement xmlElement in childNodes)
+		foreach (XmlElement row in childNodes)
 		{
 			ResourceUpgradeCost resourceUpgradeCost = new ResourceUpgradeCost();
-			resourceUpgradeCost.resourceLevel = int.Parse(xmlElement["ResourceLevel"].InnerText);
-			resourceUpgradeCost.resourceOutput = int.Parse(xmlElement["ResourceOutput"].InnerText);
-			resourceUpgradeCost.ResourceKeep = int.Parse(xmlElement["ResourceKeep"].InnerText);
+			resourceUpgradeCost.resourceLevel = int.Parse(row["ResourceLevel"].InnerText);
+			resourceUpgradeCost.resourceOutput = int.Parse(row["ResourceOutput"].InnerText);
+			resourceUpgradeCost.ResourceKeep = int.Parse(row["ResourceKeep"].InnerText);
 			// Reads columns UpgradeCost1 to UpgradeCost5. A missing element makes the indexer
 			// return null and the access throw.
 			for (int i = 0; i < 5; i++)
 			{
-				string text = StringMng.GetInstance().SumString(new object[]
+				string columnName = StringMng.GetInstance().SumString(new object[]
 				{
 					"UpgradeCost",
 					(i + 1).ToString()
 				});
-				resourceUpgradeCost.UpgradeCost[i] = int.Parse(xmlElement[text].InnerText);
+				resourceUpgradeCost.UpgradeCost[i] = int.Parse(row[columnName].InnerText);
 			}
 			// The first row for a level wins. Later duplicates are logged and dropped.
 			if (this.m_ResourceUpCost.ContainsKey(resourceUpgradeCost.resourceLevel))
