@@ -106,8 +106,7 @@ public class ServerMng
             // not stable, so equal times may swap order.
             m_SortedLoginServer.Sort(delegate(ServerData n1, ServerData n2)
             {
-                int tc = n2.logouttime.CompareTo(n1.logouttime);
-                return tc;
+                return n2.logouttime.CompareTo(n1.logouttime);
             });
         }
         // Published even when infos is null, so listeners also see the list being emptied.

@@ -126,10 +126,10 @@ public class ShopTable
 			// language strings, so they are resolved once before the loop.
 			string strLanguage = StringMng.GetInstance().GetLanguage("Name");
 			string stdStr = StringMng.GetInstance().GetLanguage("STDstr0");
-			foreach( XmlElement item1 in node)
+			foreach( XmlElement row in node)
 			{
-				int iItemID = int.Parse(item1["ItemID"].InnerText);
-				int iItemRank = int.Parse(item1["ItemGroup"].InnerText) -1;
+				int iItemID = int.Parse(row["ItemID"].InnerText);
+				int iItemRank = int.Parse(row["ItemGroup"].InnerText) -1;
 				
 				ShopItem itemData;
 				
@@ -156,10 +156,10 @@ public class ShopTable
 					
 					
 					itemData.id = iItemID;
-					itemData.type =  (ITEM_TYPE)Enum.Parse(typeof(ITEM_TYPE),item1["ItemType"].InnerText);
-					itemData.selltype = (SELL_TYPE)Enum.Parse(typeof(SELL_TYPE),item1["SellType"].InnerText);
-					itemData.bIsPackage = bool.Parse(item1["PackageType"].InnerText);
-					itemData.strSprite = (item1["Sprite"] != null) ?item1["Sprite"].InnerText:null;
+					itemData.type =  (ITEM_TYPE)Enum.Parse(typeof(ITEM_TYPE),row["ItemType"].InnerText);
+					itemData.selltype = (SELL_TYPE)Enum.Parse(typeof(SELL_TYPE),row["SellType"].InnerText);
+					itemData.bIsPackage = bool.Parse(row["PackageType"].InnerText);
+					itemData.strSprite = (row["Sprite"] != null) ?row["Sprite"].InnerText:null;
 					// 10 sorts as a usable inventory item; the InventoryType FALSE check below
 					// lowers it to 0.
 					itemData.sortUseType = 10;
@@ -167,46 +167,46 @@ public class ShopTable
 					m_ItemList.Add(iItemID,itemData);
 				}
 				
-				if(item1[strLanguage] != null)
-					itemData.strName	= item1[strLanguage].InnerText;
+				if(row[strLanguage] != null)
+					itemData.strName	= row[strLanguage].InnerText;
 				
-				if(item1[stdStr] != null)
-					itemData.strExplain	= item1[stdStr].InnerText;
+				if(row[stdStr] != null)
+					itemData.strExplain	= row[stdStr].InnerText;
 			
 				// The match is exact and case-sensitive, so only the text "FALSE" clears the flag
 				// and "TRUE" sets the gacha one.
-				if(item1["InventoryType"] != null && item1["InventoryType"].InnerText.CompareTo("FALSE")==0)
+				if(row["InventoryType"] != null && row["InventoryType"].InnerText.CompareTo("FALSE")==0)
 				{
 					itemData.bInventoryType = false;
 					itemData.sortUseType = 0;
 				}
 				
-				if(item1["HeroGacha"] != null && item1["HeroGacha"].InnerText.CompareTo("TRUE")==0)
+				if(row["HeroGacha"] != null && row["HeroGacha"].InnerText.CompareTo("TRUE")==0)
 				{
 					itemData.bHeroCachaType = true;
 				}
 				
-				if(item1["VIPLV"] != null)
+				if(row["VIPLV"] != null)
 				{
-					itemData.iVipLv = int.Parse(item1["VIPLV"].InnerText);
+					itemData.iVipLv = int.Parse(row["VIPLV"].InnerText);
 				}
 				
-				itemData.count[iItemRank] = int.Parse(item1["Stack"].InnerText);
-				itemData.price[iItemRank] = int.Parse(item1["Buyprice"].InnerText);
-				itemData.goldPrice[iItemRank] = int.Parse(item1["Goldprice"].InnerText);
-				itemData.foodPrice[iItemRank] = int.Parse(item1["Foodprice"].InnerText);
+				itemData.count[iItemRank] = int.Parse(row["Stack"].InnerText);
+				itemData.price[iItemRank] = int.Parse(row["Buyprice"].InnerText);
+				itemData.goldPrice[iItemRank] = int.Parse(row["Goldprice"].InnerText);
+				itemData.foodPrice[iItemRank] = int.Parse(row["Foodprice"].InnerText);
 				
 				//추가된 부분
-				if(item1["Packages"] != null)
+				if(row["Packages"] != null)
 				{
 					itemData.packageID = new List<string>();
 					itemData.packageCount = new List<string>();
 						
 					// The format is chosen from the whole text; a list that mixes both forms makes
 					// a colon-less entry throw on id2[1].
-					if( item1["Packages"].InnerText.IndexOf(":") > 0 )
+					if( row["Packages"].InnerText.IndexOf(":") > 0 )
 					{
-						String[] id1 = item1["Packages"].InnerText.Split(',');
+						String[] id1 = row["Packages"].InnerText.Split(',');
 		
 						for(int i = 0; i < id1.Length; i++ )
 						{
@@ -218,7 +218,7 @@ public class ShopTable
 					}
 					else
 					{
-						String[] id1 = item1["Packages"].InnerText.Split(',');
+						String[] id1 = row["Packages"].InnerText.Split(',');
 						
 						for(int i = 0; i < id1.Length; i++ )
 						{

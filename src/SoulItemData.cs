@@ -32,13 +32,13 @@ public class SoulItemData : MonoBehaviour
 		string strColor = HeroMng.GetInstance().GetGradeColor((HeroMng.HERO_GRADE)((itemID - 50197) % 6));
 		Label_Title.text = strColor + m_ShopItem.strName;
 		
-		int num = ShopTable.GetInstance().GetItemCount(itemID);
+		int ownedCount = ShopTable.GetInstance().GetItemCount(itemID);
 		ItemTable.Item item = ItemTable.GetInstance().GetItemByID(m_ItemID);
 		
 		// item.iTemp is the fragment count needed; the label reads "(owned/needed)" and turns red
 		// while it is short.
-		Label_Desc2.text = StringMng.GetInstance().SumString("(", num, "/", item.iTemp, ")");
-		if( num < item.iTemp)
+		Label_Desc2.text = StringMng.GetInstance().SumString("(", ownedCount, "/", item.iTemp, ")");
+		if( ownedCount < item.iTemp)
 		{
 			Label_Desc2.color = Color.red;
 		}

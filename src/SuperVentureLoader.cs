@@ -209,71 +209,71 @@ public class SuperVentureLoader
 		XmlElement documentElement = data.DocumentElement;
 		XmlNodeList childNodes = documentElement.ChildNodes;
 		string language = StringMng.GetInstance().GetLanguage("Name");
-		foreach (XmlElement xmlElement in childNodes)
+		foreach (XmlElement row in childNodes)
 		{
-			int num = int.Parse(xmlElement["ID"].InnerText);
+			int id = int.Parse(row["ID"].InnerText);
 			// Stays -1 when the Race text matches none of the names below. Such rows are still
 			// stored under race -1.
-			int num2 = -1;
-			if (xmlElement["Race"].InnerText == HeroMng.HERO_TYPE.Fairy.ToString())
+			int race = -1;
+			if (row["Race"].InnerText == HeroMng.HERO_TYPE.Fairy.ToString())
 			{
-				num2 = 0;
+				race = 0;
 			}
-			else if (xmlElement["Race"].InnerText == HeroMng.HERO_TYPE.Golem.ToString())
+			else if (row["Race"].InnerText == HeroMng.HERO_TYPE.Golem.ToString())
 			{
-				num2 = 1;
+				race = 1;
 			}
-			else if (xmlElement["Race"].InnerText == HeroMng.HERO_TYPE.Human.ToString())
+			else if (row["Race"].InnerText == HeroMng.HERO_TYPE.Human.ToString())
 			{
-				num2 = 2;
+				race = 2;
 			}
-			else if (xmlElement["Race"].InnerText == HeroMng.HERO_TYPE.Demigod.ToString())
+			else if (row["Race"].InnerText == HeroMng.HERO_TYPE.Demigod.ToString())
 			{
-				num2 = 3;
+				race = 3;
 			}
-			else if (xmlElement["Race"].InnerText == HeroMng.HERO_TYPE.Dragon.ToString())
+			else if (row["Race"].InnerText == HeroMng.HERO_TYPE.Dragon.ToString())
 			{
-				num2 = 4;
+				race = 4;
 			}
-			else if (xmlElement["Race"].InnerText == "All")
+			else if (row["Race"].InnerText == "All")
 			{
-				num2 = 5;
+				race = 5;
 			}
 			
 			// Rows sharing an ID and race merge into one entry. Name, image and cost come only
 			// from the first such row; later rows fill in only their mode slot.
-			SuperVentureLoader.SuperVentures superVenture = this.GetSuperVenture(num, num2);
+			SuperVentureLoader.SuperVentures superVenture = this.GetSuperVenture(id, race);
 
 			if (superVenture == null)
 			{
 				superVenture = new SuperVentures();
-				superVenture.index = num;
-				superVenture.iRace = num2;
-				superVenture.strName = xmlElement[language].InnerText;
-				superVenture.strImage = xmlElement["Image"].InnerText;
-				superVenture.iCost = int.Parse(xmlElement["Cost"].InnerText);
+				superVenture.index = id;
+				superVenture.iRace = race;
+				superVenture.strName = row[language].InnerText;
+				superVenture.strImage = row["Image"].InnerText;
+				superVenture.iCost = int.Parse(row["Cost"].InnerText);
 
 				this.SuperVentureList.Add(superVenture);
 			}			
 
 			// Mode in the XML is 1-based, so Mode 1 goes to slot 0. A Mode of 0 or above
 			// SuperVentureModeMax throws IndexOutOfRange.
-			int num3 = int.Parse(xmlElement["Mode"].InnerText) - 1;
-			superVenture.data[num3] = default(SuperVentureLoader.SuperVentureData);
-			superVenture.data[num3].iVentureLv = int.Parse(xmlElement["Lv"].InnerText);
-			superVenture.data[num3].iExp = int.Parse(xmlElement["Exp"].InnerText);
-			superVenture.data[num3].iFood = int.Parse(xmlElement["Food"].InnerText);
-			superVenture.data[num3].iGold = int.Parse(xmlElement["Gold"].InnerText);
-			superVenture.data[num3].iBp = int.Parse(xmlElement["BP"].InnerText);
-			superVenture.data[num3].iDropMin = int.Parse(xmlElement["Min"].InnerText);
-			superVenture.data[num3].iDropMax = int.Parse(xmlElement["Max"].InnerText);
-			superVenture.data[num3].iDropBoxID = int.Parse(xmlElement["DropBoxID"].InnerText);
-			superVenture.data[num3].iHpLv = int.Parse(xmlElement["hplv"].InnerText);
-			superVenture.data[num3].iAttackLv = int.Parse(xmlElement["Attacklv"].InnerText);
-			superVenture.data[num3].iDefenseLv = int.Parse(xmlElement["Defenselv"].InnerText);
-            superVenture.data[num3].iName_CH = xmlElement["Name_CH"].InnerText;
-            superVenture.data[num3].iRestrictLevel = int.Parse(xmlElement["Lvlimit"].InnerText);
-			superVenture.data[num3].bIsClear = false;
+			int modeIndex = int.Parse(row["Mode"].InnerText) - 1;
+			superVenture.data[modeIndex] = default(SuperVentureLoader.SuperVentureData);
+			superVenture.data[modeIndex].iVentureLv = int.Parse(row["Lv"].InnerText);
+			superVenture.data[modeIndex].iExp = int.Parse(row["Exp"].InnerText);
+			superVenture.data[modeIndex].iFood = int.Parse(row["Food"].InnerText);
+			superVenture.data[modeIndex].iGold = int.Parse(row["Gold"].InnerText);
+			superVenture.data[modeIndex].iBp = int.Parse(row["BP"].InnerText);
+			superVenture.data[modeIndex].iDropMin = int.Parse(row["Min"].InnerText);
+			superVenture.data[modeIndex].iDropMax = int.Parse(row["Max"].InnerText);
+			superVenture.data[modeIndex].iDropBoxID = int.Parse(row["DropBoxID"].InnerText);
+			superVenture.data[modeIndex].iHpLv = int.Parse(row["hplv"].InnerText);
+			superVenture.data[modeIndex].iAttackLv = int.Parse(row["Attacklv"].InnerText);
+			superVenture.data[modeIndex].iDefenseLv = int.Parse(row["Defenselv"].InnerText);
+            superVenture.data[modeIndex].iName_CH = row["Name_CH"].InnerText;
+            superVenture.data[modeIndex].iRestrictLevel = int.Parse(row["Lvlimit"].InnerText);
+			superVenture.data[modeIndex].bIsClear = false;
 		}
 	}
 
@@ -295,9 +295,9 @@ public class SuperVentureLoader
 			return;
 		}
 
-        foreach (Hashtable hashtable in list)
+        foreach (Hashtable entry in list)
         {
-            this.SetClearFlag(int.Parse(hashtable["ID"].ToString()), int.Parse(hashtable["MODE"].ToString()), false);
+            this.SetClearFlag(int.Parse(entry["ID"].ToString()), int.Parse(entry["MODE"].ToString()), false);
         }
 
         if (chapter == 1)

@@ -478,9 +478,9 @@ public class SuperVenturePack : MonoBehaviour
         // Counts inactive monsters from the front and stops at the first active one. The result
         // reaches the total only when every preloaded monster is inactive.
         int count = 0;
-        foreach (GameObject obj in m_packMonster)
+        foreach (GameObject monster in m_packMonster)
         {
-            if (obj.activeSelf) break;
+            if (monster.activeSelf) break;
             ++count;
         }
 
@@ -509,9 +509,9 @@ public class SuperVenturePack : MonoBehaviour
     public int GetDeadBossCount()
     {
         int count = 0;
-        foreach (GameObject obj in m_packMonster)
+        foreach (GameObject monster in m_packMonster)
         {
-            if (MoverTable.GetInstance().IsBoss(obj.GetComponent<IMover>().GetMoverID()))
+            if (MoverTable.GetInstance().IsBoss(monster.GetComponent<IMover>().GetMoverID()))
                 ++count;
         }
 
@@ -541,12 +541,12 @@ public class SuperVenturePack : MonoBehaviour
             int count = 0;
             int deadBossCount = 0;
 
-            foreach (GameObject obj in m_packMonster)
+            foreach (GameObject monster in m_packMonster)
             {
-                if (obj.GetComponent<IMover>().IsDeath())
+                if (monster.GetComponent<IMover>().IsDeath())
                 {
                     ++count;
-                    if (MoverTable.GetInstance().IsBoss(obj.GetComponent<IMover>().GetMoverID()))
+                    if (MoverTable.GetInstance().IsBoss(monster.GetComponent<IMover>().GetMoverID()))
                         ++deadBossCount;
                 }
             }

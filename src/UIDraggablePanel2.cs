@@ -134,32 +134,32 @@ public class UIDraggablePanel2 : UIDraggablePanel
     /// </summary>
     public Vector3 GetStartPos()
     {
-        Vector3 zero = Vector3.zero;
-        Vector3 zero2 = Vector3.zero;
+        Vector3 offset = Vector3.zero;
+        Vector3 startPos = Vector3.zero;
         if (this.Grid.arrangement == UIGrid.Arrangement.Horizontal)
         {
-            zero.x = (this.panel.clipRange.x - this.panel.clipRange.z / 2f) - this.bounds.min.x;
+            offset.x = (this.panel.clipRange.x - this.panel.clipRange.z / 2f) - this.bounds.min.x;
         }
         else if (this.Grid.arrangement == UIGrid.Arrangement.Vertical)
         {
-            zero.y = (this.panel.clipRange.y + this.panel.clipRange.w / 2f) - this.bounds.max.y;
+            offset.y = (this.panel.clipRange.y + this.panel.clipRange.w / 2f) - this.bounds.max.y;
         }
-        zero2 = this.mTrans.localPosition + zero;
-        return zero2;
+        startPos = this.mTrans.localPosition + offset;
+        return startPos;
     }
 
     public void QuickMoveToTail()
     {
-        Vector3 zero = Vector3.zero;
-        Vector3 zero2 = Vector3.zero;
+        Vector3 offset = Vector3.zero;
+        Vector3 targetPos = Vector3.zero;
         if (this.Grid.arrangement == UIGrid.Arrangement.Vertical)
         {
             // Shifts the content so its bottom edge meets the bottom of the clip area, which shows
             // the last items.
-            zero.y = this.panel.clipRange.y - this.panel.clipRange.w / 2f - this.bounds.min.y;
-            zero2 = this.mTrans.localPosition + zero;
+            offset.y = this.panel.clipRange.y - this.panel.clipRange.w / 2f - this.bounds.min.y;
+            targetPos = this.mTrans.localPosition + offset;
         }
-        this.QuickMove(zero2);
+        this.QuickMove(targetPos);
     }
 
     /// <summary>
@@ -168,31 +168,31 @@ public class UIDraggablePanel2 : UIDraggablePanel
     /// </summary>
     public void QuickMoveToIndex(int index)
     {
-        Vector3 zero = Vector3.zero;
-        Vector3 zero2 = Vector3.zero;
+        Vector3 offset = Vector3.zero;
+        Vector3 targetPos = Vector3.zero;
         if (this.Grid.arrangement == UIGrid.Arrangement.Vertical)
         {
             // For example, with 100 high cells, index 5 and a 300 high clip, the offset is 500 -
             // 100 = 400.
-            zero.y = (float)(this.Grid.cellHeight * index) - this.panel.clipRange.w * 1f / 3f;
-            if (zero.y < 0f)
+            offset.y = this.Grid.cellHeight * index - this.panel.clipRange.w * 1f / 3f;
+            if (offset.y < 0f)
             {
                 // Near the top no upward shift is needed, so the offset is held at zero.
-                zero.y = 0f;
+                offset.y = 0f;
             }
-            else if (this.panel.clipRange.y + this.panel.clipRange.w / 2f - this.bounds.size.y + zero.y > this.panel.clipRange.y - this.panel.clipRange.w / 2f)
+            else if (this.panel.clipRange.y + this.panel.clipRange.w / 2f - this.bounds.size.y + offset.y > this.panel.clipRange.y - this.panel.clipRange.w / 2f)
             {
                 // When the shift would carry the content bottom past the clip bottom, stop at the
                 // position that shows the last items.
-                zero.y = this.panel.clipRange.y - this.panel.clipRange.w / 2f - this.bounds.min.y;
+                offset.y = this.panel.clipRange.y - this.panel.clipRange.w / 2f - this.bounds.min.y;
             }
             else
             {
-                zero.y += (this.panel.clipRange.y + this.panel.clipRange.w / 2f - this.bounds.max.y);
+                offset.y += (this.panel.clipRange.y + this.panel.clipRange.w / 2f - this.bounds.max.y);
             }
         }
-        zero2 = this.mTrans.localPosition + zero;
-        this.QuickMove(zero2);
+        targetPos = this.mTrans.localPosition + offset;
+        this.QuickMove(targetPos);
     }
 
     public void SetIndexHeadtoTail(int headIndex)
@@ -269,23 +269,23 @@ public class UIDraggablePanel2 : UIDraggablePanel
             if (!this.mCalculatedBounds && this.mList.Count != 0)
             {
                 this.mCalculatedBounds = true;
-                Vector3 vector = default(Vector3);
-                Vector3 vector2 = default(Vector3);
+                Vector3 min = default(Vector3);
+                Vector3 max = default(Vector3);
 
                 if (this.Grid.arrangement == UIGrid.Arrangement.Horizontal)
                 {
                     // Extends the bounds back by the cells before the head row and forward to the
                     // last item, for example a head of 3 with 10 items and 50 wide cells gives
                     // -150 to 300.
-                    vector = new Vector3(-this.mList[0].Index * this.Grid.cellWidth, 0f, 0f);
-                    vector2 = new Vector3((this.ItemCount - 1 - this.mList[0].Index) * this.Grid.cellWidth, 0f, 0f);
+                    min = new Vector3(-this.mList[0].Index * this.Grid.cellWidth, 0f, 0f);
+                    max = new Vector3((this.ItemCount - 1 - this.mList[0].Index) * this.Grid.cellWidth, 0f, 0f);
                 }
                 else
                 {
-                    vector2 = new Vector3(0f, this.mList[0].Index * this.Grid.cellHeight, 0f);
-                    vector = new Vector3(0f, -(this.ItemCount - 1 - this.mList[0].Index) * this.Grid.cellHeight, 0f);
+                    max = new Vector3(0f, this.mList[0].Index * this.Grid.cellHeight, 0f);
+                    min = new Vector3(0f, -(this.ItemCount - 1 - this.mList[0].Index) * this.Grid.cellHeight, 0f);
                 }
-                this.mBounds = NGUIMath.CalculateRelativeWidgetBounds2(this.mTrans, this.mList[0].Target.transform, vector, vector2);
+                this.mBounds = NGUIMath.CalculateRelativeWidgetBounds2(this.mTrans, this.mList[0].Target.transform, min, max);
             }
             return this.mBounds;
         }
@@ -317,26 +317,26 @@ public class UIDraggablePanel2 : UIDraggablePanel
         this.mMinMakeCount += 2;
 
 
-        int num = Mathf.Min(count, this.mMinMakeCount);
-        GameObject gameObject = null;
-        UIListItem uIListItem = null;
+        int makeCount = Mathf.Min(count, this.mMinMakeCount);
+        GameObject rowObject = null;
+        UIListItem prevItem = null;
         this.mList.Clear();
-        Transform transform = this.Grid.transform;
-        int childCount = transform.childCount;
+        Transform gridTransform = this.Grid.transform;
+        int childCount = gridTransform.childCount;
         // Removes extra children from the end, reading the child count each time because
         // DestroyImmediate shrinks it at once.
-        if (num < transform.childCount)
+        if (makeCount < gridTransform.childCount)
         {
-            for (int i = 0; i < childCount - num; i++)
+            for (int i = 0; i < childCount - makeCount; i++)
             {
-                GameObject.DestroyImmediate(transform.GetChild(transform.childCount - 1).gameObject);
+                GameObject.DestroyImmediate(gridTransform.GetChild(gridTransform.childCount - 1).gameObject);
             }
         }
-        for (int j = 0; j < num; j++)
+        for (int j = 0; j < makeCount; j++)
         {
             if (j < childCount)
             {
-                gameObject = transform.GetChild(j).gameObject;
+                rowObject = gridTransform.GetChild(j).gameObject;
             }
             else
             {
@@ -344,39 +344,39 @@ public class UIDraggablePanel2 : UIDraggablePanel
                 // first row so they match it.
                 if (this.mList.Count == 0)
                 {
-                    gameObject = NGUITools.AddChild(this.Grid.gameObject, this.TemplatePrefab);
+                    rowObject = NGUITools.AddChild(this.Grid.gameObject, this.TemplatePrefab);
                 }
                 else
                 {
-                    gameObject = NGUITools.AddClone(this.mList[0].Target);
+                    rowObject = NGUITools.AddClone(this.mList[0].Target);
                 }
                 // Rows reused or cloned may already carry the drag component, so it is added only
                 // when absent.
-                if (!gameObject.GetComponent<UIDragPanelContents>())
+                if (!rowObject.GetComponent<UIDragPanelContents>())
                 {
-                    gameObject.AddComponent<UIDragPanelContents>().draggablePanel = this;
+                    rowObject.AddComponent<UIDragPanelContents>().draggablePanel = this;
                 }
             }
-            gameObject.SetActive(true);
+            rowObject.SetActive(true);
 
-            UIListItem uIListItem2 = new UIListItem();
-            uIListItem2.Target = gameObject;
-            this.mList.Add(uIListItem2);
-            uIListItem2.SetIndex(j);
-            uIListItem2.Prev = uIListItem;
-            uIListItem2.Next = null;
-            if (uIListItem != null)
+            UIListItem listItem = new UIListItem();
+            listItem.Target = rowObject;
+            this.mList.Add(listItem);
+            listItem.SetIndex(j);
+            listItem.Prev = prevItem;
+            listItem.Next = null;
+            if (prevItem != null)
             {
-                uIListItem.Next = uIListItem2;
+                prevItem.Next = listItem;
             }
-            uIListItem = uIListItem2;
-            if (uIListItem2.Index >= this.ItemCount)
+            prevItem = listItem;
+            if (listItem.Index >= this.ItemCount)
             {
-                uIListItem2.Target.SetActive(false);
+                listItem.Target.SetActive(false);
             }
             else
             {
-                this.mCallback(uIListItem2, uIListItem2.Index);
+                this.mCallback(listItem, listItem.Index);
             }
         }
         // Rows are placed first, the start position is then computed from their bounds, and only
@@ -411,41 +411,41 @@ public class UIDraggablePanel2 : UIDraggablePanel
         }
         this.mMinMakeCount += 2;
 
-        int num = Mathf.Min(count, this.mMinMakeCount);
-        GameObject gameObject = null;
-        UIListItem uIListItem = null;
-        for (int j = 0; j < num; j++)
+        int makeCount = Mathf.Min(count, this.mMinMakeCount);
+        GameObject rowObject = null;
+        UIListItem prevItem = null;
+        for (int j = 0; j < makeCount; j++)
         {
             if (this.mList.Count <= 0)
             {
-                gameObject = NGUITools.AddChild(this.Grid.gameObject, this.TemplatePrefab);
+                rowObject = NGUITools.AddChild(this.Grid.gameObject, this.TemplatePrefab);
             }
             else
             {
-                gameObject = NGUITools.AddClone(this.mList[0].Target);
+                rowObject = NGUITools.AddClone(this.mList[0].Target);
             }
 
-            gameObject.AddComponent<UIDragPanelContents>().draggablePanel = this;
-            gameObject.SetActive(true);
+            rowObject.AddComponent<UIDragPanelContents>().draggablePanel = this;
+            rowObject.SetActive(true);
 
-            UIListItem uIListItem2 = new UIListItem();
-            uIListItem2.Target = gameObject;
-            this.mList.Add(uIListItem2);
-            uIListItem2.SetIndex(j);
-            uIListItem2.Prev = uIListItem;
-            uIListItem2.Next = null;
-            if (uIListItem != null)
+            UIListItem listItem = new UIListItem();
+            listItem.Target = rowObject;
+            this.mList.Add(listItem);
+            listItem.SetIndex(j);
+            listItem.Prev = prevItem;
+            listItem.Next = null;
+            if (prevItem != null)
             {
-                uIListItem.Next = uIListItem2;
+                prevItem.Next = listItem;
             }
-            uIListItem = uIListItem2;
-            if (uIListItem2.Index >= this.ItemCount)
+            prevItem = listItem;
+            if (listItem.Index >= this.ItemCount)
             {
-                uIListItem2.Target.SetActive(false);
+                listItem.Target.SetActive(false);
             }
             else
             {
-                this.mCallback(uIListItem2, uIListItem2.Index);
+                this.mCallback(listItem, listItem.Index);
             }
         }
         this.UpdatePosition();
@@ -473,57 +473,57 @@ public class UIDraggablePanel2 : UIDraggablePanel
         this.mMinMakeCount += 2;
 
 
-        int num = Mathf.Min(count, this.mMinMakeCount);
-        GameObject gameObject = null;
-        UIListItem uIListItem = null;
+        int makeCount = Mathf.Min(count, this.mMinMakeCount);
+        GameObject rowObject = null;
+        UIListItem prevItem = null;
 
-        Transform transform = this.Grid.transform;
-        int childCount = transform.childCount;
+        Transform gridTransform = this.Grid.transform;
+        int childCount = gridTransform.childCount;
 
-        if (num < transform.childCount)
+        if (makeCount < gridTransform.childCount)
         {
-            for (int i = 0; i < childCount - num; i++)
+            for (int i = 0; i < childCount - makeCount; i++)
             {
-                GameObject.DestroyImmediate(transform.GetChild(transform.childCount - 1).gameObject);
+                GameObject.DestroyImmediate(gridTransform.GetChild(gridTransform.childCount - 1).gameObject);
             }
         }
-        for (int j = 0; j < num; j++)
+        for (int j = 0; j < makeCount; j++)
         {
             if (j < childCount)
             {
-                gameObject = transform.GetChild(j).gameObject;
+                rowObject = gridTransform.GetChild(j).gameObject;
             }
             else
             {
                 if (this.mList.Count == 0)
                 {
-                    gameObject = NGUITools.AddChild(this.Grid.gameObject, this.TemplatePrefab);
+                    rowObject = NGUITools.AddChild(this.Grid.gameObject, this.TemplatePrefab);
                 }
                 else
                 {
-                    gameObject = NGUITools.AddClone(this.mList[0].Target);
+                    rowObject = NGUITools.AddClone(this.mList[0].Target);
                 }
             }
-            gameObject.SetActive(true);
+            rowObject.SetActive(true);
 
-            UIListItem uIListItem2 = new UIListItem();
-            uIListItem2.Target = gameObject;
-            this.mList.Add(uIListItem2);
-            uIListItem2.SetIndex(j);
-            uIListItem2.Prev = uIListItem;
-            uIListItem2.Next = null;
-            if (uIListItem != null)
+            UIListItem listItem = new UIListItem();
+            listItem.Target = rowObject;
+            this.mList.Add(listItem);
+            listItem.SetIndex(j);
+            listItem.Prev = prevItem;
+            listItem.Next = null;
+            if (prevItem != null)
             {
-                uIListItem.Next = uIListItem2;
+                prevItem.Next = listItem;
             }
-            uIListItem = uIListItem2;
-            if (uIListItem2.Index >= this.ItemCount)
+            prevItem = listItem;
+            if (listItem.Index >= this.ItemCount)
             {
-                uIListItem2.Target.SetActive(false);
+                listItem.Target.SetActive(false);
             }
             else
             {
-                this.mCallback(uIListItem2, uIListItem2.Index);
+                this.mCallback(listItem, listItem.Index);
             }
         }
         this.UpdatePosition();
@@ -561,25 +561,25 @@ public class UIDraggablePanel2 : UIDraggablePanel
         // Two spare lines, each holding lineCount rows.
         this.mMinMakeCount += 2 * this.mLineCount;
 
-        int num = Mathf.Min(count, this.mMinMakeCount);
-        GameObject gameObject = null;
-        UIListItem uIListItem = null;
-        for (int i = 0; i < num; i++)
+        int makeCount = Mathf.Min(count, this.mMinMakeCount);
+        GameObject rowObject = null;
+        UIListItem prevItem = null;
+        for (int i = 0; i < makeCount; i++)
         {
-            gameObject = NGUITools.AddChild(this.Grid.gameObject, this.TemplatePrefab);
-            gameObject.AddComponent<UIDragPanelContents>().draggablePanel = this;
-            UIListItem uIListItem2 = new UIListItem();
-            uIListItem2.Target = gameObject;
-            uIListItem2.SetIndex(i);
-            this.mList.Add(uIListItem2);
-            uIListItem2.Prev = uIListItem;
-            uIListItem2.Next = null;
-            if (uIListItem != null)
+            rowObject = NGUITools.AddChild(this.Grid.gameObject, this.TemplatePrefab);
+            rowObject.AddComponent<UIDragPanelContents>().draggablePanel = this;
+            UIListItem listItem = new UIListItem();
+            listItem.Target = rowObject;
+            listItem.SetIndex(i);
+            this.mList.Add(listItem);
+            listItem.Prev = prevItem;
+            listItem.Next = null;
+            if (prevItem != null)
             {
-                uIListItem.Next = uIListItem2;
+                prevItem.Next = listItem;
             }
-            uIListItem = uIListItem2;
-            this.mCallback(uIListItem2, uIListItem2.Index);
+            prevItem = listItem;
+            this.mCallback(listItem, listItem.Index);
         }
         this.UpdatePosition();
         this.CalcStartPosition();
@@ -599,16 +599,16 @@ public class UIDraggablePanel2 : UIDraggablePanel
     /// </summary>
     public void QuickMove(Vector3 vec)
     {
-        float num;
+        float delta;
         if (this.Grid.arrangement == UIGrid.Arrangement.Horizontal)
         {
-            num = (float)this.Grid.cellWidth / 2f;
+            delta = this.Grid.cellWidth / 2f;
         }
         else
         {
-            num = (float)this.Grid.cellHeight / 2f;
+            delta = this.Grid.cellHeight / 2f;
         }
-        SpringPanel.Begin(this.panel.gameObject, vec, 13f, num, new SpringPanel.OnDeltaMove(this.UpdateCurrentPosition), new SpringPanel.OnFinished(this.Restrict));
+        SpringPanel.Begin(this.panel.gameObject, vec, 13f, delta, new SpringPanel.OnDeltaMove(this.UpdateCurrentPosition), new SpringPanel.OnFinished(this.Restrict));
     }
 
     /// <summary>
@@ -617,32 +617,32 @@ public class UIDraggablePanel2 : UIDraggablePanel
     /// </summary>
     public int GetFirstItemIndex()
     {
-        UIListItem uIListItem = null;
+        UIListItem first = null;
         for (int i = 0; i < this.mList.Count; i++)
         {
             if (this.mList[i].Target.transform.localPosition.x >= this.panel.clipRange.x - 5f)
             {
-                if (uIListItem == null)
+                if (first == null)
                 {
-                    uIListItem = this.mList[i];
+                    first = this.mList[i];
                 }
-                else if (uIListItem.Target.transform.localPosition.x > this.mList[i].Target.transform.localPosition.x)
+                else if (first.Target.transform.localPosition.x > this.mList[i].Target.transform.localPosition.x)
                 {
-                    uIListItem = this.mList[i];
+                    first = this.mList[i];
                 }
             }
         }
-        if (uIListItem == null)
+        if (first == null)
         {
             return -1;
         }
-        return uIListItem.Target.GetComponent<cUIScrollListBase>().ListItem.Index;
+        return first.Target.GetComponent<cUIScrollListBase>().ListItem.Index;
     }
 
     public bool IsRestrict()
     {
-        Vector3 vector = this.panel.CalculateConstrainOffset(this.bounds.min, this.bounds.max);
-        if (vector != Vector3.zero)
+        Vector3 offset = this.panel.CalculateConstrainOffset(this.bounds.min, this.bounds.max);
+        if (offset != Vector3.zero)
         {
             return true;
         }
@@ -661,18 +661,18 @@ public class UIDraggablePanel2 : UIDraggablePanel
     /// </summary>
     public override bool RestrictWithinBounds(bool instant)
     {
-        Vector3 vector = this.panel.CalculateConstrainOffsetEx(this.bounds.min, this.bounds.max);
+        Vector3 offset = this.panel.CalculateConstrainOffsetEx(this.bounds.min, this.bounds.max);
 
         // Ignores tiny offsets so rounding error does not start a spring every frame.
-        if (vector.magnitude > 0.001f)
+        if (offset.magnitude > 0.001f)
         {
             if (!instant && this.dragEffect == DragEffect.MomentumAndSpring)
             {
-                SpringPanel.Begin(this.panel.gameObject, this.mTrans.localPosition + vector, 13f, new SpringPanel.OnFinished(this.UpdateCurrentPosition));
+                SpringPanel.Begin(this.panel.gameObject, this.mTrans.localPosition + offset, 13f, new SpringPanel.OnFinished(this.UpdateCurrentPosition));
             }
             else
             {
-                this.MoveRelative(vector);
+                this.MoveRelative(offset);
                 this.mMomentum = Vector3.zero;
                 this.mScroll = 0f;
             }
@@ -693,24 +693,24 @@ public class UIDraggablePanel2 : UIDraggablePanel
     /// </summary>
     private void UpdateHeadTailIndex()
     {
-        Vector3 a = this.panel.CalculateConstrainOffset(this.bounds.min, this.bounds.max);
-        Vector3 vector = this.mFirstPosition - (this.mTrans.localPosition + a);
+        Vector3 constrainOffset = this.panel.CalculateConstrainOffset(this.bounds.min, this.bounds.max);
+        Vector3 offset = this.mFirstPosition - (this.mTrans.localPosition + constrainOffset);
         // In a horizontal list one cell is subtracted so the head index stays a line behind the visible edge.
-        int num = (this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? (int)((vector.x - this.Grid.cellWidth) / this.Grid.cellWidth) * this.mLineCount : (int)(-vector.y / this.Grid.cellHeight) * this.mLineCount;
-        num = Mathf.Clamp(num, 0, this.ItemCount - 1);
-        this.mHeadIndex = num;
-        int num2 = -1;
-        num2 = (this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? (int)((vector.x + this.panel.clipRange.z) / this.Grid.cellWidth) * this.mLineCount : (int)((-vector.y + this.panel.clipRange.w) / this.Grid.cellHeight) * this.mLineCount;
+        int headIndex = (this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? (int)((offset.x - this.Grid.cellWidth) / this.Grid.cellWidth) * this.mLineCount : (int)(-offset.y / this.Grid.cellHeight) * this.mLineCount;
+        headIndex = Mathf.Clamp(headIndex, 0, this.ItemCount - 1);
+        this.mHeadIndex = headIndex;
+        int tailIndex = -1;
+        tailIndex = (this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? (int)((offset.x + this.panel.clipRange.z) / this.Grid.cellWidth) * this.mLineCount : (int)((-offset.y + this.panel.clipRange.w) / this.Grid.cellHeight) * this.mLineCount;
         // When the items fill whole lines the tail is held at the start of the last line.
         if (this.ItemCount % this.mLineCount == 0)
         {
-            num2 = Mathf.Clamp(num2, 0, this.ItemCount - this.mLineCount);
+            tailIndex = Mathf.Clamp(tailIndex, 0, this.ItemCount - this.mLineCount);
         }
         else
         {
-            num2 = Mathf.Clamp(num2, 0, this.ItemCount - 1);
+            tailIndex = Mathf.Clamp(tailIndex, 0, this.ItemCount - 1);
         }
-        this.mTailIndex = num2;
+        this.mTailIndex = tailIndex;
     }
 
     public void StopScroll()
@@ -725,25 +725,25 @@ public class UIDraggablePanel2 : UIDraggablePanel
     /// </summary>
     public void UpdateCurrentPosition()
     {
-        Vector3 vector = this.mFirstPosition - this.mTrans.localPosition;
+        Vector3 offset = this.mFirstPosition - this.mTrans.localPosition;
         if (this.Grid.arrangement == UIGrid.Arrangement.Horizontal)
         {
-            bool flag = vector.x < this.mPrevPosition.x;
-            if (flag)
+            bool scrollingBack = offset.x < this.mPrevPosition.x;
+            if (scrollingBack)
             {
-                int num = (int)(vector.x / this.Grid.cellWidth) * this.mLineCount;
-                num = Mathf.Clamp(num, 0, this.ItemCount - 1);
-                this.mHeadIndex = num;
-                if (this.Head != null && this.Head.Index != num)
+                int headIndex = (int)(offset.x / this.Grid.cellWidth) * this.mLineCount;
+                headIndex = Mathf.Clamp(headIndex, 0, this.ItemCount - 1);
+                this.mHeadIndex = headIndex;
+                if (this.Head != null && this.Head.Index != headIndex)
                 {
                     // Past this point there are no earlier items left to bring in, so rows are not
                     // moved.
-                    if (num <= this.ItemCount - this.mList.Count)
+                    if (headIndex <= this.ItemCount - this.mList.Count)
                     {
-                        int num2 = (this.Head.Index - num) / this.mLineCount;
+                        int headShift = (this.Head.Index - headIndex) / this.mLineCount;
                         for (int j = 0; j < this.mLineCount; j++)
                         {
-                            for (int i = 0; i < num2; i++)
+                            for (int i = 0; i < headShift; i++)
                             {
                                 this.TailToHead();
                             }
@@ -754,18 +754,18 @@ public class UIDraggablePanel2 : UIDraggablePanel
             }
             else
             {
-                int num3 = -1;
-                num3 = (int)((vector.x + this.panel.clipRange.z) / this.Grid.cellWidth) * this.mLineCount;
-                num3 = Mathf.Clamp(num3, 0, this.ItemCount - 1);
-                this.mTailIndex = num3;
+                int tailIndex = -1;
+                tailIndex = (int)((offset.x + this.panel.clipRange.z) / this.Grid.cellWidth) * this.mLineCount;
+                tailIndex = Mathf.Clamp(tailIndex, 0, this.ItemCount - 1);
+                this.mTailIndex = tailIndex;
                 // Recycling begins only once the wanted tail index is past the pool size, so the
                 // first screenful keeps its original rows.
-                if (this.Tail != null && this.Tail.Index != num3 && num3 >= this.mList.Count)
+                if (this.Tail != null && this.Tail.Index != tailIndex && tailIndex >= this.mList.Count)
                 {
-                    int num4 = num3 - this.Tail.Index;
+                    int tailShift = tailIndex - this.Tail.Index;
                     for (int l = 0; l < this.mLineCount; l++)
                     {
-                        for (int k = 0; k < num4; k++)
+                        for (int k = 0; k < tailShift; k++)
                         {
                             this.HeadToTail();
                         }
@@ -776,20 +776,20 @@ public class UIDraggablePanel2 : UIDraggablePanel
         }
         else
         {
-            bool flag2 = vector.y < this.mPrevPosition.y;
-            if (!flag2)
+            bool scrollingForward = offset.y < this.mPrevPosition.y;
+            if (!scrollingForward)
             {
                 // Vertical content moves up as y grows, so the head index comes from the negated
                 // offset, for example -350 with 100 high cells gives head 3.
-                int num5 = (int)(-vector.y / this.Grid.cellHeight) * this.mLineCount;
-                num5 = Mathf.Clamp(num5, 0, this.ItemCount - 1);
-                this.mHeadIndex = num5;
-                if (this.Head != null && this.Head.Index != num5 && num5 <= this.ItemCount - this.mList.Count)
+                int headIndex = (int)(-offset.y / this.Grid.cellHeight) * this.mLineCount;
+                headIndex = Mathf.Clamp(headIndex, 0, this.ItemCount - 1);
+                this.mHeadIndex = headIndex;
+                if (this.Head != null && this.Head.Index != headIndex && headIndex <= this.ItemCount - this.mList.Count)
                 {
-                    int num6 = (this.Head.Index - num5) / this.mLineCount;
+                    int headShift = (this.Head.Index - headIndex) / this.mLineCount;
                     for (int n = 0; n < this.mLineCount; n++)
                     {
-                        for (int m = 0; m < num6; m++)
+                        for (int m = 0; m < headShift; m++)
                         {
                             this.TailToHead();
                         }
@@ -799,17 +799,17 @@ public class UIDraggablePanel2 : UIDraggablePanel
             }
             else
             {
-                int num7 = (int)((-vector.y + this.panel.clipRange.w) / this.Grid.cellHeight) * this.mLineCount;
-                num7 = Mathf.Clamp(num7, 0, this.ItemCount - 1);
-                this.mTailIndex = num7;
+                int tailIndex = (int)((-offset.y + this.panel.clipRange.w) / this.Grid.cellHeight) * this.mLineCount;
+                tailIndex = Mathf.Clamp(tailIndex, 0, this.ItemCount - 1);
+                this.mTailIndex = tailIndex;
                 if (this.Tail != null)
                 {
-                    if (this.Tail.Index != num7)
+                    if (this.Tail.Index != tailIndex)
                     {
-                        if (num7 >= this.mList.Count)
+                        if (tailIndex >= this.mList.Count)
                         {
-                            int num8 = num7 - this.Tail.Index;
-                            for (int num9 = 0; num9 < num8; num9++)
+                            int tailShift = tailIndex - this.Tail.Index;
+                            for (int i = 0; i < tailShift; i++)
                             {
                                 this.HeadToTail();
                             }
@@ -820,7 +820,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
             }
         }
         // Saved after recycling so the next call can tell the scroll direction.
-        this.mPrevPosition = vector;
+        this.mPrevPosition = offset;
     }
 
     /// <summary>
@@ -848,17 +848,17 @@ public class UIDraggablePanel2 : UIDraggablePanel
             this.mTailIndex = this.mList.Count - 1;
             this.mPrevTailIndex = this.mTailIndex;
         }
-        int num = this.mTailIndex;
+        int lastIndex = this.mTailIndex;
         // In multi-column grids the tail index marks the start of the last line, so the run ends
         // lineCount - 1 later.
         if (this.mLineCount != 1)
         {
-            num = this.mTailIndex + this.mLineCount - 1;
+            lastIndex = this.mTailIndex + this.mLineCount - 1;
         }
         for (int j = 0; j < this.mList.Count; j++)
         {
-            this.mList[this.mList.Count - j - 1].SetIndex(num - j);
-            if (this.mLineCount != 1 && this.ItemCount % this.mLineCount != 0 && num - j >= this.ItemCount)
+            this.mList[this.mList.Count - j - 1].SetIndex(lastIndex - j);
+            if (this.mLineCount != 1 && this.ItemCount % this.mLineCount != 0 && lastIndex - j >= this.ItemCount)
             {
                 this.mList[this.mList.Count - j - 1].Target.SetActive(false);
             }
@@ -901,11 +901,11 @@ public class UIDraggablePanel2 : UIDraggablePanel
             {
                 // Horizontal layout puts each line in a column and stacks the rows of a line
                 // downward by cellHeight.
-                target.localPosition = new Vector3((float)(this.Grid.cellWidth * ((this.mList[i].Index - i % this.mLineCount) / this.mLineCount)), (float)(-(float)this.Grid.cellHeight * (i % this.mLineCount)), z);
+                target.localPosition = new Vector3(this.Grid.cellWidth * ((this.mList[i].Index - i % this.mLineCount) / this.mLineCount), -this.Grid.cellHeight * (i % this.mLineCount), z);
             }
             else
             {
-                target.localPosition = new Vector3((float)(this.Grid.cellWidth * (i % this.mLineCount)), (float)(-(float)this.Grid.cellHeight * (this.mList[i].Index / this.mLineCount)), z);
+                target.localPosition = new Vector3(this.Grid.cellWidth * (i % this.mLineCount), -this.Grid.cellHeight * (this.mList[i].Index / this.mLineCount), z);
             }
         }
     }
@@ -937,17 +937,17 @@ public class UIDraggablePanel2 : UIDraggablePanel
         {
             item.Next.Prev = item.Prev;
         }
-        UIListItem uIListItem = item.Next as UIListItem;
-        int num = item.Index;
+        UIListItem row = item.Next as UIListItem;
+        int newIndex = item.Index;
         // Each row takes the index of the one before it, so the gap left by the removed item
         // closes.
-        while (uIListItem != null)
+        while (row != null)
         {
-            int index = uIListItem.Index;
-            uIListItem.Index = num;
-            this.mCallback(uIListItem, uIListItem.Index);
-            num = index;
-            uIListItem = (uIListItem.Next as UIListItem);
+            int index = row.Index;
+            row.Index = newIndex;
+            this.mCallback(row, row.Index);
+            newIndex = index;
+            row = (row.Next as UIListItem);
         }
         this.mList.Remove(item);
         this.ItemCount--;
@@ -964,8 +964,8 @@ public class UIDraggablePanel2 : UIDraggablePanel
             item.Index = this.Head.Index - 1;
             this.mList.Insert(0, item);
             this.mCallback(item, item.Index);
-            Vector3 vector = this.panel.CalculateConstrainOffset(this.bounds.min, this.bounds.max);
-            SpringPanel.Begin(this.panel.gameObject, this.mTrans.localPosition + vector, 13f, new SpringPanel.OnFinished(this.UpdateCurrentPosition));
+            Vector3 offset = this.panel.CalculateConstrainOffset(this.bounds.min, this.bounds.max);
+            SpringPanel.Begin(this.panel.gameObject, this.mTrans.localPosition + offset, 13f, new SpringPanel.OnFinished(this.UpdateCurrentPosition));
         }
         else if (this.Tail.Index + 1 <= this.ItemCount - 1)
         {
@@ -984,8 +984,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
     {
         for (int i = 0; i < this.mList.Count; i++)
         {
-            UIListItem uIListItem = this.mList[i];
-            GameObject.DestroyImmediate(uIListItem.Target);
+            GameObject.DestroyImmediate(this.mList[i].Target);
         }
         this.mList.Clear();
     }
@@ -1029,8 +1028,8 @@ public class UIDraggablePanel2 : UIDraggablePanel
         }
         else
         {
-            this.mHeadIndex = (int)((float)(-(float)currentPos.y) / this.Grid.cellHeight) * this.mLineCount;
-            this.mTailIndex = (int)((float)(-(float)currentPos.y + this.panel.clipRange.w) / this.Grid.cellHeight) * this.mLineCount;
+            this.mHeadIndex = (int)(-currentPos.y / this.Grid.cellHeight) * this.mLineCount;
+            this.mTailIndex = (int)((-currentPos.y + this.panel.clipRange.w) / this.Grid.cellHeight) * this.mLineCount;
         }
         this.mHeadIndex = Mathf.Clamp(this.mHeadIndex, 0, this.ItemCount - 1);
         if (this.ItemCount % this.mLineCount == 0)
@@ -1079,14 +1078,14 @@ public class UIDraggablePanel2 : UIDraggablePanel
                 {
                     this.Tail.Target.SetActive(false);
                 }
-                bool flag = false;
+                bool reached = false;
                 for (int i = 0; i < this.mList.Count; i++)
                 {
                     if (this.mList[i].Index == index)
                     {
-                        flag = true;
+                        reached = true;
                     }
-                    if (flag && this.mList[i].Target.activeInHierarchy)
+                    if (reached && this.mList[i].Target.activeInHierarchy)
                     {
                         this.mCallback(this.mList[i], this.mList[i].Index);
                     }

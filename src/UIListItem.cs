@@ -29,8 +29,7 @@ public class UIListItem : ListItemBase
             {
                 // Throws a null reference when the row object lacks cUIScrollListBase, so every
                 // row prefab needs one.
-                cUIScrollListBase cUIScrollListBase = Target.GetComponent<cUIScrollListBase>();
-                cUIScrollListBase.ListItem = this;
+                Target.GetComponent<cUIScrollListBase>().ListItem = this;
             }
         }
     }

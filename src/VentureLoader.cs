@@ -202,43 +202,43 @@ public class VentureLoader
         XmlNodeList childNodes = documentElement.ChildNodes;
 
         string language = StringMng.GetInstance().GetLanguage("Name");
-        foreach (XmlElement xmlElement in childNodes)
+        foreach (XmlElement row in childNodes)
         {
-            int num = int.Parse(xmlElement["ID"].InnerText);
-            Ventures venture = this.GetVenture(num);
+            int id = int.Parse(row["ID"].InnerText);
+            Ventures venture = this.GetVenture(id);
             if (venture == null)
             {
 				venture = new Ventures();
-                venture.index = num;
-                venture.strName = xmlElement[language].InnerText;
-                venture.strImage = xmlElement["Image"].InnerText;
-                venture.iGrade = int.Parse(xmlElement["Grade"].InnerText);
-                venture.Chapter = (VentureLoader.VentureType)int.Parse(xmlElement["Chapter"].InnerText);
-                venture.iCost = int.Parse(xmlElement["Cost"].InnerText);
-                venture.iRestrictLevel = int.Parse(xmlElement["Level"].InnerText);
-				this.mVentureDictionary.Add(num, venture);
-				if (this.VentureEndID[(int)venture.Chapter] < num)
+                venture.index = id;
+                venture.strName = row[language].InnerText;
+                venture.strImage = row["Image"].InnerText;
+                venture.iGrade = int.Parse(row["Grade"].InnerText);
+                venture.Chapter = (VentureLoader.VentureType)int.Parse(row["Chapter"].InnerText);
+                venture.iCost = int.Parse(row["Cost"].InnerText);
+                venture.iRestrictLevel = int.Parse(row["Level"].InnerText);
+				this.mVentureDictionary.Add(id, venture);
+				if (this.VentureEndID[(int)venture.Chapter] < id)
 				{
-					this.VentureEndID[(int)venture.Chapter] = num;
+					this.VentureEndID[(int)venture.Chapter] = id;
 				}
             }
 
             // Mode is used as-is as the index, unlike the super loader, which subtracts 1. It must
             // be below VentureModeMax.
-            int num2 = int.Parse(xmlElement["Mode"].InnerText);
-			venture.data[num2] = default(VentureLoader.VentureData);
-			venture.data[num2].iVentureLv = int.Parse(xmlElement["VentureLv"].InnerText);
-			venture.data[num2].iExp = int.Parse(xmlElement["Exp"].InnerText);
-			venture.data[num2].iFood = int.Parse(xmlElement["Food"].InnerText);
-			venture.data[num2].iGold = int.Parse(xmlElement["Gold"].InnerText);
-			venture.data[num2].iBp = int.Parse(xmlElement["BP"].InnerText);
-			venture.data[num2].iDropMin = int.Parse(xmlElement["Min"].InnerText);
-			venture.data[num2].iDropMax = int.Parse(xmlElement["Max"].InnerText);
-			venture.data[num2].iDropBoxID = int.Parse(xmlElement["DropBoxID"].InnerText);
-			venture.data[num2].iHpLv = int.Parse(xmlElement["hplv"].InnerText);
-			venture.data[num2].iAttackLv = int.Parse(xmlElement["Attacklv"].InnerText);
-			venture.data[num2].iDefenseLv = int.Parse(xmlElement["Defenselv"].InnerText);
-			venture.data[num2].bIsClear = false;
+            int mode = int.Parse(row["Mode"].InnerText);
+			venture.data[mode] = default(VentureLoader.VentureData);
+			venture.data[mode].iVentureLv = int.Parse(row["VentureLv"].InnerText);
+			venture.data[mode].iExp = int.Parse(row["Exp"].InnerText);
+			venture.data[mode].iFood = int.Parse(row["Food"].InnerText);
+			venture.data[mode].iGold = int.Parse(row["Gold"].InnerText);
+			venture.data[mode].iBp = int.Parse(row["BP"].InnerText);
+			venture.data[mode].iDropMin = int.Parse(row["Min"].InnerText);
+			venture.data[mode].iDropMax = int.Parse(row["Max"].InnerText);
+			venture.data[mode].iDropBoxID = int.Parse(row["DropBoxID"].InnerText);
+			venture.data[mode].iHpLv = int.Parse(row["hplv"].InnerText);
+			venture.data[mode].iAttackLv = int.Parse(row["Attacklv"].InnerText);
+			venture.data[mode].iDefenseLv = int.Parse(row["Defenselv"].InnerText);
+			venture.data[mode].bIsClear = false;
         }
     }
 
@@ -249,9 +249,9 @@ public class VentureLoader
 			return;
 		}
 
-        foreach (Hashtable hashtable in list)
+        foreach (Hashtable entry in list)
         {
-            this.SetClearFlag(int.Parse(hashtable["ID"].ToString()), int.Parse(hashtable["MODE"].ToString()));
+            this.SetClearFlag(int.Parse(entry["ID"].ToString()), int.Parse(entry["MODE"].ToString()));
         }
     }
 
@@ -317,9 +317,9 @@ public class VentureLoader
         XmlElement documentElement = data.DocumentElement;
         XmlNodeList childNodes = documentElement.ChildNodes;
 
-		foreach (XmlElement xmlElement in childNodes)
+		foreach (XmlElement row in childNodes)
         {
-			 m_chapterNameDict.Add(int.Parse(xmlElement["Chapter"].InnerText), xmlElement["Name"].InnerText);
+			 m_chapterNameDict.Add(int.Parse(row["Chapter"].InnerText), row["Name"].InnerText);
 		}
 
 		data.RemoveAll();

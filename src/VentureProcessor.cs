@@ -67,7 +67,7 @@ public class VentureProcessor : GeneralProcessor
     // m_venLoadflag is written at index m_curChapter, so the chapter number from the packet must
     // be a valid index for it.
     GameMng.m_venLoadflag[GameMng.m_curChapter] = true;
-    EventDispatcher.SELF.Publish("REFRESH_CHAPTER", (object) GameMng.m_curChapter);
+    EventDispatcher.SELF.Publish("REFRESH_CHAPTER", GameMng.m_curChapter);
   }
 
   private void ON_SC_CHPREWARD_INFO(Hashtable GPakcet)
@@ -76,7 +76,7 @@ public class VentureProcessor : GeneralProcessor
     // ShowRewardInfo.
     PanelVentureEx.m_nRewardGiftBoxID = int.Parse(GPakcet["GID"].ToString());
     ChapterRewardInfo info = new ChapterRewardInfo(int.Parse(GPakcet["CHAPTER"].ToString()), int.Parse(GPakcet["STEP"].ToString()), int.Parse(GPakcet["STARS"].ToString()), int.Parse(GPakcet["GID"].ToString()));
-    ((Component) PanelVentureEx.instance).SendMessage("ShowRewardInfo", (object) info);
+    PanelVentureEx.instance.SendMessage("ShowRewardInfo", info);
   }
 
   private void ON_SC_GET_VENTRUE_CHAPTER_REWARD(Hashtable GPakcet)
@@ -85,7 +85,7 @@ public class VentureProcessor : GeneralProcessor
     // The server CODE is passed as the reward flag; stars and gift id are zero because this reply
     // carries only the claim result.
     info.m_rewardFlag = int.Parse(GPakcet["CODE"].ToString());
-    ((Component) PanelVentureEx.instance).SendMessage("ResponseRewardResult", (object) info);
+    PanelVentureEx.instance.SendMessage("ResponseRewardResult", info);
   }
 
   private void ON_SC_STARTVENTURE(Hashtable GPakcet)
@@ -151,7 +151,7 @@ public class VentureProcessor : GeneralProcessor
   {
     // The result panel is closed only when there is no main page; with a main page present this
     // handler does nothing.
-    if (!((Object) UIMng.SELF.MainPage == (Object) null))
+    if (!(UIMng.SELF.MainPage == null))
       return;
     UIMng.SELF.PanelResultUI.Close();
   }
@@ -166,7 +166,7 @@ public class VentureProcessor : GeneralProcessor
     bool isSuccess = false;
     if (GPakcet["bSucc"].ToString().Contains("True"))
       isSuccess = true;
-    Util.CustomLog("Finish Venture = " + (object) isSuccess);
+    Util.CustomLog("Finish Venture = " + isSuccess);
     // Enemy lists and monster objects are cleared before the result UI opens, whether the run
     // succeeded or failed.
     Floor.AllClearEnemyList();
@@ -257,7 +257,7 @@ public class VentureProcessor : GeneralProcessor
     bool isSuccess = false;
     if (GPakcet["bSucc"].ToString().Contains("True"))
       isSuccess = true;
-    Util.CustomLog("Finish SuperVenture = " + (object) isSuccess);
+    Util.CustomLog("Finish SuperVenture = " + isSuccess);
     Floor.AllClearEnemyList();
     ObjectMng.GetInstance().RemoveAllMonster();
     if (isSuccess)
