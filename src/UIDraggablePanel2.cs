@@ -762,7 +762,8 @@ public class UIDraggablePanel2 : UIDraggablePanel
                 // first screenful keeps its original rows.
                 if (this.Tail != null && this.Tail.Index != tailIndex && tailIndex >= this.mList.Count)
                 {
-                    int tailShift = tailIndex - this.Tail.Index;
+                    // Lines to bring in, so the new tail ends the line that starts at tailIndex.
+                    int tailShift = (tailIndex - this.Tail.Index + this.mLineCount - 1) / this.mLineCount;
                     for (int l = 0; l < this.mLineCount; l++)
                     {
                         for (int k = 0; k < tailShift; k++)
@@ -808,7 +809,8 @@ public class UIDraggablePanel2 : UIDraggablePanel
                     {
                         if (tailIndex >= this.mList.Count)
                         {
-                            int tailShift = tailIndex - this.Tail.Index;
+                            // Rows up to the end of the line that starts at tailIndex.
+                            int tailShift = tailIndex - this.Tail.Index + this.mLineCount - 1;
                             for (int i = 0; i < tailShift; i++)
                             {
                                 this.HeadToTail();
